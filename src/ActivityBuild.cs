@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ActivityBuild : MonoBehaviour {
+
+    void OnClick()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// WarShip
+/// </summary>
+public class AircraftCarrier : WarShip
+{
+	public AircraftCarrier()
+	{
+
+	}
+}

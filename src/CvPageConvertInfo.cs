@@ -1,0 +1,8 @@
+public class CvPageConvertInfo
+{
+	public int id;
+
+	public int convertNeedItemId;
+
+	public int convertNeedItemNum;
+}

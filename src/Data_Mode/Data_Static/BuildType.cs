@@ -1,0 +1,17 @@
+namespace Data_Mode.Data_Static
+{
+	public enum BuildType
+	{
+		BTYPE_HOME = 1,
+		BTYPE_NORMAL = 2,
+		BTYPE_UNIVERSITY = 3,
+		BTYPE_FACTORY = 4,
+		BTYPE_RESOURENCE = 5,
+		BTYPE_HOSPITIAL = 6,
+		BTYPE_COLLECTION = 7,
+		BTYPE_LORD = 8,
+		BTYPE_BUILDING = 9,
+		BTYPE_BUILD_SAMPLE = 10,
+		BTYPE_CITYWALL = 20
+	}
+}

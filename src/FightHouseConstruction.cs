@@ -1,0 +1,15 @@
+public class FightHouseConstruction : FunctionConstruction
+{
+    public FightHouseConstruction()
+    {
+    }
+
+    /// <summary>
+    /// 获取此建筑类型
+    /// </summary>
+    /// <returns></returns>
+    public override BuildingType getBuildingType()
+    {
+        return BuildingType.FIGHTHOUSE;
+    }
+}

@@ -1,0 +1,6 @@
+public class FightPropertyTypeValue
+{
+	public FightPropertyType type;
+
+	public float tValue;
+}

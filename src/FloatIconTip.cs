@@ -1,0 +1,12 @@
+using UnityEngine;
+using Net;
+
+public class FloatIconTip : FloatTip {
+
+    public UIIcon icon;
+
+    public void SetIcon(object obj)
+    {
+        icon.SetIcon(obj);
+    }
+}

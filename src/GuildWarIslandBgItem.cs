@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GuildWarIslandBgItem : MonoBehaviour
+{
+    void Start()
+    {
+    }
+    void Update()
+    {
+
+    }
+}

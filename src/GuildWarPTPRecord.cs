@@ -1,0 +1,6 @@
+public class GuildWarPTPRecord
+{
+    public GuildWarTeam myTeam;
+    public GuildWarTeam enemyTeam;
+    public byte isWin;
+}

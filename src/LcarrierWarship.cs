@@ -1,0 +1,11 @@
+public class LcarrierWarship : AbsWarship
+{
+	public LcarrierWarship()
+	{
+	}
+
+	public override WarshipType GetType()
+	{
+		return WarshipType.LCARRIER;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+
+public class MopUpGoodsInfo
+{
+	public ushort goodId;
+	public int goodCount;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class PropertyItemManage : MonoBehaviour {
+
+    public List<PropertyTextItem> ItemList;
+}

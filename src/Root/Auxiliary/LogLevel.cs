@@ -1,0 +1,11 @@
+namespace Root.Auxiliary
+{
+	public enum LogLevel
+	{
+		Debug,
+		Info,
+		Warn,
+		Error,
+		Fatal
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ShipFlotageAni : MonoBehaviour {
+
+	void Start () 
+	{
+		
+	}
+
+	void FixUpdate()
+	{
+		
+	}
+}

@@ -1,0 +1,5 @@
+public class SpecialProperty
+{
+    public int propertyId;
+    public int addPropertyValue;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WarshipBoardPlaneDecorator : UnitDecorator {
+	
+	public WarshipBoardPlaneDecorator():base()
+	{}
+	public WarshipBoardPlaneDecorator(IUnit unit):base(unit)
+	{}
+}
