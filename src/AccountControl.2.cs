@@ -1,17 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using GameClientNet;
-using Net;
-using Channel;
-using ChannelLib;
 using System;
 using System.Net.Sockets;
-using PdSdkiPhone;
 using LitJson;
-using PdSdk;
-using Pandora;
-using lorbevel.UI;
-using Pandora.Platform;
 
 
 public partial class AccountControl : MonoBehaviour {

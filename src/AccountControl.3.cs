@@ -12,8 +12,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using CalraliaApp;
-using SDK;
 
 
 public partial class AccountControl : MonoBehaviour {

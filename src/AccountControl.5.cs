@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 using System;
-using Games.GameModes;
-using Games.Items;
-using ShareDefine;
 
 public partial class AccountControl : MonoBehaviour
 {

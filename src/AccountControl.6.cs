@@ -1,15 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using GameClientNet;
-using Message;
 using System;
-using ProtobufProtocol;
-using myWWW;
-using GamePlayerData;
-using PCustomDataType;
 using System.Collections.Generic;
-using DraviTraPay;
-using CommonUnionBattle;
 
 public partial class AccountControl : MonoBehaviour {
 

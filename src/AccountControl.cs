@@ -7,7 +7,6 @@ using UnityEngine;
 using System.Text;
 using System.Security.Cryptography;
 using LitJson;
-using zlib;
 
 public partial class AccountControl : MonoBehaviour
 {

@@ -7,7 +7,6 @@
  * the matching Apply call.
  */
 using GameClientNet;
-using GameClientNet.Model;
 using Util;
 using UnityEngine;
 //报文号9178-9179,9180-9181 Ares请示

@@ -8,7 +8,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoTable;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using Main;
-using Common;
 using GameClientNet;
 using UnityEngine;
 using Util;

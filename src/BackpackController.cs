@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Common;
 public class BackpackController : IHandler
 {
     public BackpackData CurData;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Common;
 public class BackpackItem : MonoBehaviour,IItemValue
 {
     private BackpackData data;

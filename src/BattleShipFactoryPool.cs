@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoTable;
 using System.Collections;
 
 /// <summary>

@@ -9,7 +9,6 @@
  */
 using UnityEngine;
 using LitJson;
-using Message;
 using System.Collections;
 using System.Text;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Game.Logic;
 
 public class CaptainLightenItem : MonoBehaviour, IItemValue
 {

@@ -1,4 +1,3 @@
-using Net;
 using GameClientNet;
 
 public class ChatAction : IAction {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Welrovo.Util;
 
 /// <summary>
 /// 聊天气泡

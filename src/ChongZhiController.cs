@@ -2,13 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net.Mime;
 using System.Text;
-using Framework;
 using GameClientNet;
-using GameClientNet.Domain;
 using LitJson;
 using Object = UnityEngine.Object;
 using UnityEngine;
-using GameClientNet.Model;
 
 public class ChongZhiController : IHandler
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using Welrovo.GameData;
 
 /// <summary>
 /// 角色身上的货币类型

@@ -7,8 +7,6 @@
  * refreshing the current panel.
  */
 using System;
-using sdkEntity;
-using sdkInfo;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol.Player;
 using System.Collections.Generic;
 
 public class DrawBlueMapResult

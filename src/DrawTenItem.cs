@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol.Player;
 
 public class DrawTenItem : MonoBehaviour, IItemValue
 {

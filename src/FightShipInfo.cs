@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 public class FightShipInfo : MonoBehaviour ,IItemValue
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Net;
 
 public class FloatIconTip : FloatTip {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Net;
 /// <summary>
 /// 一般浮动提示
 /// </summary>

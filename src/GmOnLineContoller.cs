@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
 
-using Msg;
 public class GmOnLineContoller : IHandler
 {
     bool isEnd = false;

@@ -1,10 +1,8 @@
 using GameClientNet;
-using Net;
 using UnityEngine;
 using System.Collections.Generic;
 using Util;
 using System;
-using PCustomDataType;
 
 public class LimitActivityAction : IAction {
     private static LimitActivityAction instance;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.UI;
 using GameClientNet;
 
 public class LimitActivityButtonItem : MonoBehaviour, IItemValue {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Game.Configs;
 using System;
 
 public class LimitActivityController : IHandler

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Game.Configs;
 
 public class LimitActivityItem : MonoBehaviour,IItemValue
 {

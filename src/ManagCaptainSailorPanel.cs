@@ -1,11 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Model;
-using Common;
-using Config = Model.Config;
-using Utils = Common.Utils;
-using UI;
 
 public class ManagCaptainSailorPanel : BasePanel
 {

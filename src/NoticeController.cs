@@ -1,6 +1,5 @@
 using GameClientNet;
 using System.Collections.Generic;
-using Controller;
 using Util;
 public class NoticeController : IHandler
 {

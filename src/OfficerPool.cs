@@ -8,7 +8,6 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Cross;
 using UnityEngine;
 
 public class OfficerPool : IDatabase

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Net;
 
 
 public class PaopaoTip : MonoBehaviour {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using RenvoLix;
-using CloudLib;
 
 public class PlayerPanel : BasePanel
 {

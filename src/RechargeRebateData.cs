@@ -1,7 +1,6 @@
 /*
  * Plain holder for the rebate percent, the diamond cap and the rebate earned so far.
  */
-using Ixlarel.Config;
 using UnityEngine;
 
 public class RechargeRebateData

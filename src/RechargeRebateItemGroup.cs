@@ -2,7 +2,6 @@
  * Shows the recharge rebate activity from the controller's rechargeRebateData and opens the
  * recharge panel on request; Init does nothing, so all display work happens in Refresh.
  */
-using Ixlarel.Config;
 using System;
 using UnityEngine;
 

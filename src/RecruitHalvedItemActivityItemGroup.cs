@@ -2,7 +2,6 @@
  * Shows the captain recruiting discount. When tapped, it sends three school requests and opens the
  * school panel on its captain view, all from a coroutine.
  */
-using Ixlarel.Config;
 using System.Collections;
 using UnityEngine;
 

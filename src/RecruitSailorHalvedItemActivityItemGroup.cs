@@ -2,7 +2,6 @@
  * Shows the sailor recruiting discount. When tapped, it sends the same school requests as the
  * captain group and opens the school panel on its sailor view.
  */
-using Ixlarel.Config;
 using System.Collections;
 using UnityEngine;
 

@@ -2,7 +2,6 @@
  * Shows the ship recruiting discount, worked out like the other recruit groups, and opens
  * DrawBlueMapPanel directly without sending any requests first.
  */
-using Ixlarel.Config;
 using UnityEngine;
 
 public class RecruitShipHalvedItemActivityItemGroup : AbsActivityItemGroup

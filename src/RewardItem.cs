@@ -6,7 +6,6 @@
  * fields, which is why rewardData is protected. OnDetailed opens the detail tip for the same
  * reward info.
  */
-using Ixlarel.Config;
 using System;
 using UnityEngine;
 

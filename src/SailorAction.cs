@@ -1,6 +1,5 @@
 using GameClientNet;
 using Util;
-using ConchShared;
 using System;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common;
-using Utils = Common.Utils;
 
 public class SailorRecruitedItem : MonoBehaviour
 {

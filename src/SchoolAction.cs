@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Common;
-using Utils = Common.Utils;
 
 public class SchoolAction : IAction
 {

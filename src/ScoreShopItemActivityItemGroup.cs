@@ -3,7 +3,6 @@
  * wayLabel, and resizes the clipped panel so the list starts below that text. The player's Score
  * is shown as the voucher balance.
  */
-using Ixlarel.Config;
 using UnityEngine;
 
 public class ScoreShopItemActivityItemGroup : AbsActivityItemGroup

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameClientNet.MsgBody;
 using Util;
 using GameClientNet;
 public class ShareMissionAction : IAction {

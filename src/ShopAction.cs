@@ -3,7 +3,6 @@ using UnityEngine;
 using GameClientNet;
 using Util;
 using System.Collections.Generic;
-using Effect;
 using System.Text;
 
 /// <summary>

@@ -1,11 +1,6 @@
-using Old;
-using Datenum;
-using Main;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AccountMessage;
-using LC.NewNGUI;
 
 
 public class ShopGoodsPayItem : MonoBehaviour

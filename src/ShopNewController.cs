@@ -1,11 +1,5 @@
 using System.Collections.Generic;
-using Old;
-using Datenum;
-using Main;
 using System;
-using Ghost.Handler;
-using Ghost.Utils;
-using AccountMessage;
 using UnityEngine;
 
  public class ShopNew

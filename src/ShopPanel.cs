@@ -1,11 +1,6 @@
 using System.Collections.Generic;
-using Datenum;
-using Main;
-using Old;
 using UnityEngine;
 using System.Collections;
-using AccountMessage;
-using LC.NewNGUI;
 
 public class ShopTSPurbuffInfo
 {

@@ -1,9 +1,5 @@
 using System;
-using Old;
-using Datenum;
-using Main;
 using UnityEngine;
-using AccountMessage;
 
  	public class Shoptsitem: MonoBehaviour,IItemValue
     {

@@ -3,7 +3,6 @@
  * filled from a SpringItemData. SpringExchange sends the exchange request only while that number
  * is above zero.
  */
-using Ixlarel.Config;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@
  * Lists every exchange row held by SpringManager.Instance in a pooled grid, one SpringFestivalItem
  * per row; the rows come from the singleton, not from the limit activity controller.
  */
-using Ixlarel.Config;
 using UnityEngine;
 
 public class SpringFestivalItemGroup : AbsActivityItemGroup

@@ -5,7 +5,6 @@
  * follow the same steps as the base class. SpringFestivalItem uses it for both the input slots and
  * the final reward.
  */
-using Ixlarel.Config;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using RS.ResourceManagement;
 using System;
 using System.Collections.Generic;
 using GameClientNet;

@@ -4,7 +4,6 @@
  * request and ToChongZhi opens the recharge panel; neither refreshes the view itself, so Refresh
  * has to be called again to show the result.
  */
-using Ixlarel.Config;
 using UnityEngine;
 
 public class TiroActivityItemGroup : AbsActivityItemGroup

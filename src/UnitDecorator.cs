@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Util;
-using DataTable;
 public abstract class UnitDecorator : IUnit
 {
     public int id;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 /// <summary>
 /// 单位的工厂
 /// </summary>

@@ -2,7 +2,6 @@
  * Formats one way of earning vouchers: way picks a ConfigString key from strList, counting from 1,
  * and {A} is replaced by count.
  */
-using Ixlarel.Config;
 using System;
 
 public class VoucherGetWayData
