@@ -8,29 +8,6 @@ using LitJson;
 
 public partial class AccountControl : MonoBehaviour {
 
-	public const string Regist_Succeed_New_User = "0";
-	public const string Login_Succeed_Exist_Actor = "1";
-	public const string Account_Not_Exist = "2";
-	public const string Account_Locked = "3";
-	public const string Password_Not_Correct = "4";
-	public const string Account_Exist_On_Regist = "5";
-    public const string Server_WeiHu = "10";
-
-	public static uint udid;
-
-	public Uri uri;
-
-	public int currentServerId;
-
-	public bool IsLoginSdk;
-
-	private Account account;
-
-	public static ChannelType Channel;
-
-	public static StoreType BranchChannel;
-
-	public static string mess;
 
 	public IEnumerator LoginRiBen( int id, bool loginLogicServer )
 	{

@@ -10,6 +10,7 @@ public class ActivityController : IHandler
         Activity,
         GrowUp,
 		ZCG,
+        BASE = Activity,
     }
 
     public bool isCanRewardMedal = false;

@@ -442,7 +442,7 @@ public class BackpackPanel : BasePanel
         {
             if (currencyController.UseCurrency(Currency.CURRENCY_TYPE.GOLD, data.composeGoldNum, gameObject, "ComposeByDim"))
             {
-                BackpackAction.GetInstance().ComposeItem(data.id);
+                BackpackAction.GetInstance().ComposeItem(data.id, 0);
             }
         }
         else

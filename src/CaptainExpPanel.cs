@@ -75,7 +75,7 @@ public class CaptainExpPanel : BasePanel
 
         icon.SetIcon(backpackController.CurData.GetInfo());
         labItemCount.text = "x" + backpackController.CurData.num;
-        itemListPool.Refresh(tmpList);
+        itemListPool.Refresh(tmpList, "SetItemValue");
         grid.Reposition();
         if (captainController.upgradeLevel)
         {

@@ -8,6 +8,8 @@
 using UnityEngine;
 
 public class CommonDragDropItem : UIDragDropItem {
+	[System.NonSerialized] public GameObject orgGameObject;
+	[System.NonSerialized] public bool isCloneObj;
 	
 	protected override void OnDragDropStart()
 	{

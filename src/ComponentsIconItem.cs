@@ -54,7 +54,7 @@ public class ComponentsIconItem : MonoBehaviour, IItemValue
         UnitType type = (UnitType)((byte)Type);
         WarshipController wsController = (WarshipController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP);
         AbsWarship TargetWarship = wsController.GetWarship(ID);
-        List<IUnit> unitlist = TargetWarship.GetUnitCollection().GetUnitList();
+        List<UnitDecorator> unitlist = TargetWarship.GetUnitCollection().GetUnitList();
         UnitDecorator unitD = null;
         for (int i = 0; i < unitlist.Count; i++)
         {

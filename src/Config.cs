@@ -8,7 +8,7 @@ using Util;
 /// <summary>
 /// Config表参数读取类 
 /// </summary>
-public static class Config  
+public static partial class Config
 {   
    
     /// <summary>

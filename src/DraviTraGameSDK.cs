@@ -77,7 +77,7 @@ public class DraviTraGameSDK : MonoBehaviour {
 	/// string such as {"parameter1":5,...,"parameter8":1234,"parameter9":7}. A player and an
 	/// AccountControl instance must exist, because both are read before any JSON is built.
 	/// </summary>
-	public static void submitExtendData(string eventType, int parameter1, int parameter2,int parameter3 ,int parameter4 ,int parameter5 ,int parameter6 ,int parameter7) {
+	public static void submitExtendData(string eventType, int parameter1, int parameter2,int parameter3 ,int parameter4 ,int parameter5 = 0,int parameter6 = 0,int parameter7 = 0) {
 		int playergamerid = (int)GameManager.GetInstance().GetPlayer().id;
 		int playerServerid = AccountControl.GetInstance().currentServerId;
 		JsonData submitextenddata = new JsonData();

@@ -88,7 +88,7 @@ public class DrawBlueMapItem : MonoBehaviour, IItemValue
 			{
 				string text = Config.ConfigString[966].Replace("{PlayerLevel}", this.drawBlueMapData.drawBlueMapInfo.needLv.ToString());
 				string text2 = string.Empty;
-				MilitaryRankInfo militaryRankInfo = MilitaryRankPool.GetMilitaryRankInfo((int)this.drawBlueMapData.drawBlueMapInfo.needRankLv);
+				MilitaryRankInfo militaryRankInfo = MilitaryRankPool.GetMilitaryRankInfo((ushort)this.drawBlueMapData.drawBlueMapInfo.needRankLv);
 				if (militaryRankInfo != null)
 				{
 					text2 = militaryRankInfo.militaryName;

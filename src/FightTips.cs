@@ -89,7 +89,7 @@ public class FightTips : MonoBehaviour
     /// <param name="enemyShip"></param>
     /// <param name="unit"></param>
     /// <param name="isSelf"></param>
-    public void ShipUnitDestory(WarShip ship, WarShip enemyShip, UnitDecorator unit, bool isSelf)
+    public void ShipUnitDestory(WarShip ship, WarShip enemyShip, UnitDecorator unit, bool isSelf = true)
     {
         string str = string.Empty;
         if (isSelf)

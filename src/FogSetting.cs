@@ -6,16 +6,16 @@ public class FogSetting : MonoBehaviour {
     public bool fog;
     public Color fogColor;
     public FogMode fogMode;
-    [Range(0, 1)]
+    [UnityEngine.Range(0, 1)]
     public float fogDensity;
     public float fogStartDistance;
     public float fogEndDistance;
 
     public Color ambientLight;
 
-    [Range(0, 1)]
+    [UnityEngine.Range(0, 1)]
     public float haloStrength;
-    [Range(0, 1)]
+    [UnityEngine.Range(0, 1)]
     public float flareStrength;
     public float flareFadeSpeed;
 

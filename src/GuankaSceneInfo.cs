@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GuankaSceneInfo
+public partial class GuankaSceneInfo
 {
     public int id;
 

@@ -41,7 +41,7 @@ public class GuildWarIslandItem : MonoBehaviour
         {
             attackIndexObj.SetActive(false);
         }
-        if (guild.guildWarState == GuildWarState.None)
+        if (guild.guildWarState == GuildWarGuildState.None)
         {
             stateSprite.gameObject.SetActive(false);
         }

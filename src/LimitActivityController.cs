@@ -100,7 +100,7 @@ public class LimitActivityController : IHandler
         if (activityController.IsOpenActivity(ActivityType.FRUIT_MACHINE))
         {
             LimitActivityData fruitActivity = new LimitActivityData();
-            fruitActivity.activityType = (ushort)ActivityType.FRUIT_MACHINE;
+            fruitActivity.activityType = (byte)ActivityType.FRUIT_MACHINE;
             fruitActivity.activityId = fruitActivity.activityType;
             fruitActivity.leftTime = activityController.Turn_Time;
             limitActivityDataList.Add(fruitActivity);
@@ -108,7 +108,7 @@ public class LimitActivityController : IHandler
         if (activityController.IsOpenActivity(ActivityType.SLOT_MACHINE))
         {
             LimitActivityData slotActivity = new LimitActivityData();
-            slotActivity.activityType = (ushort)ActivityType.SLOT_MACHINE;
+            slotActivity.activityType = (byte)ActivityType.SLOT_MACHINE;
             slotActivity.activityId = slotActivity.activityType;
             slotActivity.leftTime = activityController.slotsFadeTime;
             limitActivityDataList.Add(slotActivity);

@@ -161,7 +161,7 @@ public class NoticePanel : BasePanel
             yield return PanelManager.GetInstance().StartCoroutine(PanelManager.GetInstance().CreatePanel(Config.ShipHouse, false));
             PanelManager.GetInstance().ClearPanelHistory();
 
-            if (guideController.IsFinishGuide(Guide.GuideType.Guanka)
+            if (guideController.IsFinishGuide(GuideType.Guanka)
                 && BuildViewManager.GetInstance().CheckShowBuildAni())
             {
                 yield return GameManager.GetInstance().StartCoroutine(PanelManager.GetInstance().ShowPanelCoroutine(Config.PlayerPanel, false, false));

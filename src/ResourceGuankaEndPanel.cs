@@ -204,7 +204,7 @@ public class ResourceGuankaEndPanel : BasePanel {
             {
                 Windows_Lose.GetComponent<Animation>().Play();
             }
-            if (shipHouseController.CheckUnit())
+            if (shipHouseController.CheckUnit() != null)
             {
                 Btn_Unit.GetComponent<Animation>().enabled = true;
             }

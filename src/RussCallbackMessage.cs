@@ -43,7 +43,7 @@ public class RussCallbackMessage : MonoBehaviour {
         string callType = (string)data["callbackType"];
         int errorCode = (int)data["code"];
         JsonData response = data["data"];
-        switch ((RussChannel)RussChannel)
+        switch ((global::RussChannel)RussChannel)
         {
             case global::RussChannel.FB:
                 fb.FaceBookCallbackMessage.OnGameSdkCallback(jsonstr);

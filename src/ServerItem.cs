@@ -101,7 +101,7 @@ public class ServerItem : MonoBehaviour,IItemValue {
 		MusicManager.instance.Play(AudioConfig.UI_Return_BT, null);
 		{
             System.Collections.Generic.List<ServerInfo> aServerList = AccountControl.GetInstance().serList;
-            System.Collections.Generic.List<int> curList=new List<int>();
+            System.Collections.Generic.List<int> curList=new System.Collections.Generic.List<int>();
             for(int i=0;i<1;i++)
             {
 				int tmpid = PlayerPrefs.GetInt("LastLogin"+i,0);

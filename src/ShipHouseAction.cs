@@ -909,7 +909,7 @@ public class ShipHouseAction : IAction
 		readBytes.ReadInt32(out num);
 		byte b;
 		readBytes.ReadByte(out b);
-		this.shiphouseController.OnApplyWarshipReform((int)shipid, num, (int)b);
+		this.shiphouseController.OnApplyWarshipReform(shipid, num, b);
 	}
 
 	public void ApplyWarshipReformSucessPoint(int shipId)
@@ -951,7 +951,7 @@ public class ShipHouseAction : IAction
 		readBytes.ReadByte(out sailorIndex);
 		byte sailorLevel;
 		readBytes.ReadByte(out sailorLevel);
-		this.shiphouseController.OnApplyWarshipSoul((int)shipid, (int)sailorIndex, (int)sailorLevel);
+		this.shiphouseController.OnApplyWarshipSoul(shipid, sailorIndex, sailorLevel);
 	}
 
 	public void ApplyWarshipAwaken(int shipId, byte useDiamond = 0)
@@ -968,7 +968,7 @@ public class ShipHouseAction : IAction
 		readBytes.ReadUInt16(out shipid);
 		int expensePoint;
 		readBytes.ReadInt32(out expensePoint);
-		this.shiphouseController.OnApplyWarShipAwaken((int)shipid, expensePoint);
+		this.shiphouseController.OnApplyWarShipAwaken(shipid, expensePoint);
 	}
 
 	private ShipBluePrintsController blueprintController

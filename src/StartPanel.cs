@@ -606,7 +606,7 @@ public class StartPanel : BasePanel
 			}
 			else
 			{
-				StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.GetInstance().currentServerId, autoLogin: true));
+				StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.GetInstance().currentServerId, loginLogicServer: true));
 			}
 
 
@@ -628,7 +628,7 @@ public class StartPanel : BasePanel
             else
             {
 
-                StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.GetInstance().currentServerId, autoLogin: true));
+                StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.GetInstance().currentServerId, loginLogicServer: true));
             }
         }
 	}
@@ -1181,7 +1181,7 @@ public class StartPanel : BasePanel
             string loginPassword = PlayerPrefs.GetString("loginPassword", string.Empty);
             if (!string.IsNullOrEmpty(loginName))
             {
-                StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.instance.currentServerId, autoLogin: false));
+                StartCoroutine(AccountControl.GetInstance().Login(loginName, loginPassword, AccountControl.instance.currentServerId, loginLogicServer: false));
             }
         }
         else if (type == DraviTraLoginType.Facebook)

@@ -354,18 +354,18 @@ public class TurntableItemGroup : AbsActivityItemGroup
         }
         else if (o is BackpackInfo)
         {
-            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo(), null);
+            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo());
         }
         else if (o is SailorInfo)
         {
         }
         else if (o is OfficerInfo)
         {
-            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo(), null);
+            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo());
         }
         else if (o is WarshipInfo)
         {            
-            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo(), null);
+            TipManager.GetInstance().ShowAllGoodsDetailTip(data.GetRewardInfo());
         }
     }
 

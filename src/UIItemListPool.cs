@@ -71,7 +71,7 @@ public class UIItemListPool
         NGUITools.SetActive(obj, false);
 	}
 
-    public virtual List<GameObject> Refresh(IList list, string itemFinishCall, string itemFinishCallNull = "")
+    public virtual List<GameObject> Refresh(IList list, string itemFinishCall = "SetItemValue", string itemFinishCallNull = "")
     {
         //参数中列表的总数
         int count = list.Count;

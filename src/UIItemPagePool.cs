@@ -34,7 +34,7 @@ public class UIItemPagePool : UIItemListPool
         pageRefreshDelegate = tPageRefreshDelegate;
     }
 
-    public override List<GameObject> Refresh(IList list, string itemFinishCall, string itemFinishCallNull = "")
+    public override List<GameObject> Refresh(IList list, string itemFinishCall = "SetItemValue", string itemFinishCallNull = "")
     {
         //参数中列表的总数
         int count = list.Count;

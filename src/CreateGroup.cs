@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// 创建联盟: the guild name input and the create buttons (gold or diamond)
+/// </summary>
+public class CreateGroup : MonoBehaviour
+{
+    public UIInput nameInput;
+
+    public void Refresh()
+    {
+        nameInput.value = string.Empty;
+    }
+
+    public void OnCreateByGold()
+    {
+        Create(0);
+    }
+
+    public void OnCreateByDiamond()
+    {
+        Create(1);
+    }
+
+    void Create(byte isDim)
+    {
+        string name = nameInput.value.Trim();
+        if (name.Length == 0)
+            return;
+        GuildAction.GetInstance().CreateGuild(name, isDim);
+    }
+}

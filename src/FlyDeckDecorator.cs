@@ -1,0 +1,10 @@
+/// <summary>
+/// 飞行甲板单元
+/// </summary>
+public class FlyDeckDecorator : UnitDecorator {
+	
+	public FlyDeckDecorator():base()
+	{}
+	public FlyDeckDecorator(IUnit unit):base(unit)
+	{}
+}

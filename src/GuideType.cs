@@ -1,0 +1,38 @@
+/// <summary>
+/// 引导类型: the value is the guide's bit in the guide data (GuideController) and its queue id in Data/GuideQueue
+/// </summary>
+public enum GuideType
+{
+    Guanka = 0,
+    Mine,
+    Mission,
+    FightAgain1,
+    FightAgain2,
+    BluePrints,
+    CaptainSchool,
+    ShipHouse,
+    Factory,
+    GeneralSoulShop,
+    CaptainPromotion,
+    UseSkill2,
+    MilitaryRank,
+    ResourceShip,
+    ResourceBuilding,
+    ResourceCaptain,
+    Medal,
+    WarshipReform,
+    UseSkill,
+    CaptainRank,
+    Mine_Steel,
+    Arena,
+    ClimbingTower,
+    Institute,
+    CaptianSkill,
+    Sailor,
+    Shop,
+    Friend,
+    Guild,
+    FightAgain3,
+    FightAgain4,
+    FightAgain5,
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// 公会成员排序方式
+/// </summary>
+public enum GuildSortType
+{
+    LV,
+    Combat,
+    ContrbuitionToday,
+    Contrbuition,
+    Pos,
+}

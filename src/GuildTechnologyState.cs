@@ -1,0 +1,8 @@
+/// <summary>
+/// 公会科技状态
+/// </summary>
+public enum GuildTechnologyState
+{
+    Normal,
+    Closed,
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+/// <summary>
+/// 岛屿（基地）界面：点击建筑显示建筑信息，收取产出
+/// </summary>
+public class IslandPanel : BasePanel
+{
+    public BuildingItem buildItem;
+    public UILabel label_outPut;
+    Construction curBuilding;
+    static IslandPanel instance;
+
+    ConstructionController buildingController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING) as ConstructionController; }
+    }
+
+    public static IslandPanel GetInstance()
+    {
+        return instance;
+    }
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public override void Refresh()
+    {
+        if (curBuilding != null && buildItem.gameObject.activeSelf)
+        {
+            buildItem.SetItemValue(curBuilding);
+        }
+    }
+
+    public void ReSetData()
+    {
+        curBuilding = null;
+        buildItem.gameObject.SetActive(false);
+        label_outPut.text = string.Empty;
+    }
+
+    public void ClickBuildView(BuildView view)
+    {
+        LookAtBuilding(view.GetBuilding());
+    }
+
+    /// <summary>
+    /// 显示建筑信息
+    /// </summary>
+    public void LookAtBuilding(Construction building)
+    {
+        curBuilding = building;
+        buildItem.gameObject.SetActive(true);
+        buildItem.SetItemValue(building);
+    }
+
+    public void ShowMineView(BuildingType type)
+    {
+        LookAtBuilding(buildingController.GetBuilding((int)type));
+    }
+
+    /// <summary>
+    /// 服务器返回收取的产出
+    /// </summary>
+    public void ServerToOutPut()
+    {
+        label_outPut.text = "+" + buildingController.OutPutNum;
+        Refresh();
+    }
+
+    public void CloseBuildItem()
+    {
+        buildItem.gameObject.SetActive(false);
+    }
+}

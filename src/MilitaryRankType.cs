@@ -1,0 +1,4 @@
+/// <summary>军衔 (MilitaryRankInfo.id)</summary>
+public enum MilitaryRankType
+{
+}

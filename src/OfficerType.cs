@@ -1,0 +1,5 @@
+/// <summary>船长类型 (OfficerInfo.captainTypeId)</summary>
+public enum OfficerType
+{
+    NORMAL = 1,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 石油矿
+/// </summary>
+public class OilMine : AbsMineConstruction
+{
+    public override BuildingType getBuildingType()
+    {
+        return BuildingType.OILMINE;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 巅峰对决玩家信息
+/// </summary>
+public class PeakArenaPlayerInfo : ArenaPlayerInfo
+{
+}

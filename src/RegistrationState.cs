@@ -1,0 +1,7 @@
+/// <summary>
+/// The state of one day of the sign-in calendar.
+/// </summary>
+public enum RegistrationState : byte
+{
+    NoRegist = 0,
+}

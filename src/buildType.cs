@@ -1,0 +1,7 @@
+/// <summary>建筑大类</summary>
+public enum buildType
+{
+    Mine,
+    Function,
+    Other,
+}
