@@ -57,7 +57,7 @@ public class ChangeNamePanel : MonoBehaviour {
     {
         get
         {
-            return GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Backpack) as BackpackController;
+            return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Backpack) as BackpackController;
         }
     }
 }

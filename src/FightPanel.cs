@@ -456,7 +456,7 @@ public class FightPanel : BasePanel
 
     public IEnumerator UseSpell(Officer captain, SpellForPlayer spell)
     {
-        if (captain.ship.shipView.team == ControlTeam.Blue)
+        if (captain.ship.shipView.team == FightCamp.Self)
         {
             if (battleController.isSpellCaptain == true)
                 yield return GameManager.GetInstance().StartCoroutine(selfUseSpellTips.Show(captain, spell.spellInfo.name));

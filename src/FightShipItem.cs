@@ -56,7 +56,7 @@ public class FightShipItem : MonoBehaviour, IItemValue
             {
                 if (isInScene)
                 {
-                    if (ship.warShip.team == FightTeam.self)
+                    if (ship.warShip.team == FightCamp.Self)
                     {
                         (hpSlider.foregroundWidget as UISprite).spriteName = "ZD_t_xue";
 

@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour
         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
     }
 
-    /// <summary>Reads (or re-reads) every data pool: the IDatabase classes of the game, the language table first.</summary>
+    /// <summary>Reads (or re-reads) every data pool: the IDatabase classes of the game.</summary>
     private IEnumerator ReadPools(bool isReRead)
     {
         List<Type> types = new List<Type>();
@@ -67,31 +67,15 @@ public class GameManager : MonoBehaviour
         {
             if (t.IsSubclassOf(typeof(IDatabase)) && !t.IsAbstract && t != typeof(LoginServerPool)) types.Add(t);
         }
-        types.Sort((a, b) => a == typeof(LanguagePool) ? -1 : b == typeof(LanguagePool) ? 1 : string.CompareOrdinal(a.Name, b.Name));
+        // the language table first, the buff trigger conditions before the buffs that look them up
+        List<Type> first = new List<Type> { typeof(LanguagePool), typeof(BuffTriggerConditionPool) };
+        types.Sort((a, b) => first.Contains(a) || first.Contains(b)
+            ? (first.Contains(a) ? first.IndexOf(a) : first.Count) - (first.Contains(b) ? first.IndexOf(b) : first.Count)
+            : string.CompareOrdinal(a.Name, b.Name));
         foreach (Type t in types)
         {
             IDatabase db = (IDatabase)Activator.CreateInstance(t, true);
-            yield return StartCoroutine(Guard(isReRead ? db.ReRead() : db.Read(), t.Name));
-        }
-    }
-
-    /// <summary>Runs a loader; an error in one table is logged and the others still load.</summary>
-    private IEnumerator Guard(IEnumerator e, string name)
-    {
-        while (true)
-        {
-            object current;
-            try
-            {
-                if (!e.MoveNext()) yield break;
-                current = e.Current;
-            }
-            catch (Exception ex)
-            {
-                Debug.LogError(name + ": " + ex);
-                yield break;
-            }
-            yield return current;
+            yield return StartCoroutine(isReRead ? db.ReRead() : db.Read());
         }
     }
 

@@ -36,12 +36,4 @@ public class NationPool : IDatabase
     {
         return new List<NationInfo>(tableInfo.Values);
     }
-
-    /// <summary>
-    /// 可选语言（同语言表）
-    /// </summary>
-    public static List<LanguageData> GetLanguageList()
-    {
-        return LanguagePool.GetLanguageList();
-    }
 }

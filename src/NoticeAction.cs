@@ -24,7 +24,7 @@ public class NoticeAction : IAction
     }
     public void OnApplyNoticeRoll(ByteBuffer readBytes)
     {
-        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Notice);
+        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Notice);
         noticeController.OnApplyNoticeRoll(readBytes);
     }
     public void ApplyNoticeLogin()
@@ -33,7 +33,7 @@ public class NoticeAction : IAction
     }
     public void OnApplyNoticeLogin(ByteBuffer readBytes)
     {
-        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Notice);
+        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Notice);
         noticeController.OnApplyNotice(readBytes);
     }
 }

@@ -59,7 +59,7 @@ public class NoticePanel : BasePanel
                 {
                     if (!GameManager.GetInstance().IsTest)
                     {
-                        ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.BUILDING);
+                        ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
                         if (controller.isFinish == true)
                         {
                             isEnterIn = true;
@@ -95,7 +95,7 @@ public class NoticePanel : BasePanel
         }
         goods.Clear();
 
-        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Notice);
+        NoticeController noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Notice);
         if (noticeController != null && noticeController.NoticeLogin != null)
         {
             for (int i = 0; i < noticeController.NoticeLogin.Count; i++)
@@ -116,7 +116,7 @@ public class NoticePanel : BasePanel
         {
             return;
         }
-        ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.BUILDING);
+        ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
         if (!GameManager.GetInstance().IsTest)
         {
             if (controller.isFinish == true)
@@ -141,7 +141,7 @@ public class NoticePanel : BasePanel
         {
             FenveviaSdk.CheckRussBangdingFenvevia();
 
-            GuideController guideController = (GuideController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.GUIDE);
+            GuideController guideController = (GuideController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUIDE);
             Player player = GameManager.GetInstance().GetPlayer();
             List<IHandler> controllerList = player.GetControllerList();
             foreach (var controller in controllerList)
@@ -185,7 +185,7 @@ public class NoticePanel : BasePanel
             if (limitActivityController.isWaitCreateActivityPanel)
             {
                 limitActivityController.isWaitCreateActivityPanel = false;
-                RankController rankController = GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Rank) as RankController;
+                RankController rankController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Rank) as RankController;
                 rankController.ApplySurpassFightPower();
             }
 
@@ -212,7 +212,7 @@ public class NoticePanel : BasePanel
     }
     void NoGuide()
     {
-        GuideController guideController = (GuideController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.GUIDE);
+        GuideController guideController = (GuideController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUIDE);
         guideController.FinishAll();
     }
 
@@ -220,7 +220,7 @@ public class NoticePanel : BasePanel
     {
         get
         {
-            return GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.LIMIT_ACTIVITY) as LimitActivityController;
+            return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.LIMIT_ACTIVITY) as LimitActivityController;
         }
     }
 }

@@ -23,7 +23,7 @@ public class NoticeRollItem : MonoBehaviour,IItemValue
     private NoticeController noticeController;
     void Start()
     {
-        noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(Controller.HandlerType.Notice);
+        noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Notice);
     }
     void Update()
     {

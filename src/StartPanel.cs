@@ -1423,7 +1423,7 @@ public class StartPanel : BasePanel
         if (!LanguageGridObj.activeSelf)
         {
             LanguageGridObj.SetActive(true);
-            languagePool.Refresh(NationPool.GetLanguageList(), "SetItem", string.Empty);
+            languagePool.Refresh(LanguagePool.GetLanguageList(), "SetItem", string.Empty);
             languageGrid.Reposition();
 
         }

@@ -81,11 +81,11 @@ public class TiroActivityItemGroup : AbsActivityItemGroup
                 {
                     if (tiroData.isOpen == 1)
                     {
-                        countInfoLabel.text = TipInfo.ReplaceWildcard(Ixlarel.Config.Config.ConfigString[6666], tiroData.limitCount.ToString());
+                        countInfoLabel.text = TipInfo.ReplaceWildcard(Config.ConfigString[6666], tiroData.limitCount.ToString());
                     }
                     else
                     {
-                        countInfoLabel.text = TipInfo.ReplaceWildcard(Ixlarel.Config.Config.ConfigString[6665], tiroData.limitCount.ToString());
+                        countInfoLabel.text = TipInfo.ReplaceWildcard(Config.ConfigString[6665], tiroData.limitCount.ToString());
                     }
                 }
                 catch

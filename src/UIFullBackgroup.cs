@@ -4,6 +4,7 @@
  */
 using UnityEngine;
 
+[RequireComponent(typeof(UIWidget))]
 public class UIFullBackgroup : MonoBehaviour
 {
     public bool IsFullWidth = true;
