@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(Config.InitConfigStaticString());
         yield return StartCoroutine(ReadPools(false));
         yield return StartCoroutine(ResManager.GetInstance().JudgeVersion());
+        yield return StartCoroutine(AccountControl.GetInstance().GetServerList());
         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
     }
 

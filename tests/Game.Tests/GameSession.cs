@@ -1,0 +1,153 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the built headless player (and the server stand-in) as processes of their own, as a user
+    /// does from the README: commands go to the player's standard input, the screen comes back.
+    /// </summary>
+    public sealed class GameSession : IDisposable
+    {
+        static readonly string BuildDir = AppContext.BaseDirectory;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Process server, player;
+        readonly StringBuilder output = new StringBuilder();
+        readonly AutoResetEvent outputChanged = new AutoResetEvent(false);
+        int read;
+
+        public int HttpPort { get; private set; }
+
+        public GameSession()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        /// <summary>Starts the server stand-in on free loopback ports and waits until it listens.</summary>
+        public void StartServer()
+        {
+            HttpPort = FreePort();
+            int tcp = FreePort();
+            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp, dir, null);
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", HttpPort)) return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+            throw new TimeoutException("the server stand-in did not start");
+        }
+
+        /// <summary>
+        /// Starts the player from a copy of the build whose config.xml points at this session's server;
+        /// PlayerPrefs stay in this session's folder, so a second start finds them.
+        /// </summary>
+        public void StartPlayer(string args = "")
+        {
+            string build = Path.Combine(dir, "build");
+            if (!Directory.Exists(build))
+            {
+                CopyDir(BuildDir, build);
+                if (HttpPort != 0)
+                {
+                    string config = Path.Combine(build, "Resources", "Data", "config.xml");
+                    File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:8081", "127.0.0.1:" + HttpPort));
+                }
+            }
+            lock (output) { output.Clear(); read = 0; }
+            player = Start(Path.Combine(build, "UnityPlayer.dll"), args, dir, line =>
+            {
+                lock (output) output.AppendLine(line);
+                outputChanged.Set();
+            });
+        }
+
+        static void CopyDir(string from, string to)
+        {
+            foreach (string d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(Path.Combine(to, Path.GetRelativePath(from, d)));
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(f, Path.Combine(to, Path.GetRelativePath(from, f)));
+        }
+
+        Process Start(string dll, string args, string workDir, Action<string> onLine)
+        {
+            var psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(BuildDir, dll) + "\" " + args)
+            {
+                WorkingDirectory = workDir,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            psi.Environment["PERSISTENT_DATA_PATH"] = Path.Combine(dir, "persistent");
+            var p = new Process { StartInfo = psi };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) onLine?.Invoke(e.Data); };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) onLine?.Invoke(e.Data); };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+
+        /// <summary>Sends one command and returns what the player printed until its "> done".</summary>
+        public string Command(string command, int timeoutSeconds = 60)
+        {
+            player.StandardInput.WriteLine(command);
+            player.StandardInput.Flush();
+            DateTime end = DateTime.Now.AddSeconds(timeoutSeconds);
+            while (DateTime.Now < end)
+            {
+                lock (output)
+                {
+                    string text = output.ToString();
+                    int done = text.IndexOf("> done", read, StringComparison.Ordinal);
+                    if (done >= 0)
+                    {
+                        string result = text.Substring(read, done - read);
+                        read = done + "> done".Length;
+                        return result;
+                    }
+                }
+                outputChanged.WaitOne(200);
+            }
+            throw new TimeoutException("no answer to " + command + "; output:\n" + AllOutput);
+        }
+
+        public string AllOutput { get { lock (output) return output.ToString(); } }
+
+        /// <summary>Quits the player and returns its exit code.</summary>
+        public int Quit()
+        {
+            player.StandardInput.WriteLine("quit");
+            player.StandardInput.Flush();
+            if (!player.WaitForExit(30000)) player.Kill(true);
+            player.WaitForExit();
+            return player.ExitCode;
+        }
+
+        public void Dispose()
+        {
+            foreach (Process p in new[] { player, server })
+            {
+                if (p != null && !p.HasExited) p.Kill(true);
+                p?.Dispose();
+            }
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+    }
+}
