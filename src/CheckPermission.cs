@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@
  * JSON string. submitExtendData packs the caller's seven values, plus the player id and current
  * server id, into JSON the same way.
  */
+using LitJson;
 using UnityEngine;
 using System.Collections;
 

@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 
 public class HuaweiSdk : MonoBehaviour {

@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 
 /// <summary>

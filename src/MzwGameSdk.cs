@@ -4,6 +4,7 @@
  * MzwConfig holds shared flags and a token that nothing here changes, and MzwStatusCode lists
  * result codes for init, login and payment.
  */
+using LitJson;
 using UnityEngine;
 
 public static class MzwConfig {

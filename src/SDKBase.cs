@@ -3,6 +3,7 @@
  * a state code plus string fields to FenvonexSDK.CallBack, so Init must have set CallBack before
  * any result arrives. GetState and GetDataJson turn missing or empty values into defaults.
  */
+using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,6 +2,7 @@
  * Keeps one persistent receiver for native SDK messages and sends each JSON message on to the
  * handler for its channel.
  */
+using LitJson;
 using UnityEngine;
 
 public class TaiwanCallbackMessage : MonoBehaviour

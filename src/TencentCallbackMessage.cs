@@ -6,6 +6,7 @@
  * UCConfig, TencentSdk.tencentPersonInfo and GameManager.IsChongZhi. One instance lives across
  * scene loads, and any later copy removes itself in Start.
  */
+using LitJson;
 using UnityEngine;
 using System;
 

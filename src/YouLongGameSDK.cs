@@ -6,6 +6,7 @@
  * into one JSON string for topay. The getters go through the same class and return its strings
  * directly.
  */
+using LitJson;
 using UnityEngine;
 using System.Collections;
 
