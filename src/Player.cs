@@ -74,8 +74,10 @@ public class Player
         foreach (Type t in typeof(Player).Assembly.GetTypes())
         {
             if (t.IsAbstract || t.IsInterface || !typeof(IHandler).IsAssignableFrom(t)) continue;
-            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) continue;
-            IHandler h = (IHandler)Activator.CreateInstance(t, true);
+            // a handler is made with its Player when its constructor takes one
+            bool withPlayer = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null;
+            if (withPlayer && t.GetConstructor(new[] { typeof(Player) }) == null) continue;
+            IHandler h = (IHandler)(withPlayer ? Activator.CreateInstance(t, this) : Activator.CreateInstance(t, true));
             HandlerType type = h.GetHanderType();
             IHandler old;
             if (handlers.TryGetValue(type, out old))

@@ -66,7 +66,7 @@ namespace UnityEngine
 
         public static GameObject CreateRoot(string name, params string[] componentTypeNames)
         {
-            var g = new GameObject(name, false);
+            var g = new GameObject(name, false) { placeholder = true };
             foreach (var n in componentTypeNames)
             {
                 var t = FindType(n, typeof(Component));
@@ -334,6 +334,7 @@ namespace UnityEngine
                 if (!more) { c.stack.Pop(); continue; }
                 var cur = top.Current;
                 if (cur is IEnumerator inner) { c.stack.Push(inner); continue; }
+                if (cur is Coroutine sub && sub.done) continue;   // already finished: go on at once, like a nested IEnumerator
                 c.waitFor = cur;
                 c.yieldFrame = Time.frameCount;
                 c.yieldAtEnd = atEndOfFrame;
@@ -451,7 +452,9 @@ namespace UnityEngine
                         try { Assembly.Load(AssemblyName.GetAssemblyName(f)); } catch (Exception) { }
                 Scan();
             }
-            return types.TryGetValue(name, out var r) && baseType.IsAssignableFrom(r) ? r : null;
+            if (!types.TryGetValue(name, out var r))   // a prefab name may differ from its class name in case only
+                r = types.FirstOrDefault(kv => string.Equals(kv.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
+            return r != null && baseType.IsAssignableFrom(r) ? r : null;
         }
 
         static void Scan()
@@ -471,6 +474,31 @@ namespace UnityEngine
         }
 
         // ---- placeholders and wiring ----
+        static readonly Assembly engine = typeof(Component).Assembly;
+
+        /// <summary>True when the nearest caller outside the engine is the game's own code (not NGUI, a plug-in or the host).</summary>
+        internal static bool CalledFromGame()
+        {
+            var trace = new System.Diagnostics.StackTrace(1, false);
+            for (int i = 0; i < trace.FrameCount; i++)
+            {
+                var a = trace.GetFrame(i).GetMethod()?.DeclaringType?.Assembly;
+                if (a != null && a != engine) return a.GetName().Name == "Game";
+            }
+            return false;
+        }
+
+        /// <summary>The component a placeholder is asked for, added (and wired) as its prefab would have it.</summary>
+        internal static Component AddAsked(GameObject g, Type type)
+        {
+            var t = type == typeof(Transform) ? null : Concrete(type);
+            if (t == null) return null;
+            var c = g.AddComponent(t);
+            if (c is MonoBehaviour m) Wire(m, 2);
+            return c;
+        }
+
+
         static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
         internal static Object Placeholder(string path, Type type)
@@ -489,7 +517,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var mb = FindType(last, typeof(MonoBehaviour));
-                var g = new GameObject(last, false);
+                var g = new GameObject(last, false) { placeholder = true };
                 if (mb != null) g.AddComponent(mb);
                 if (type != typeof(GameObject) && g.GetComponent(type) == null && !type.IsAbstract) g.AddComponent(type);
                 foreach (var m in g.comps.OfType<MonoBehaviour>().ToArray()) Wire(m, 3);
@@ -546,7 +574,7 @@ namespace UnityEngine
                 {
                     var ct = ft == typeof(GameObject) || ft == typeof(Transform) ? typeof(Transform) : typeof(Component).IsAssignableFrom(ft) ? Concrete(ft) : null;
                     if (ct == null || depth <= 0) continue;
-                    var child = new GameObject(f.Name, false);
+                    var child = new GameObject(f.Name, false) { placeholder = true };
                     child.transform.SetParent(c.transform, false);
                     Object val = ft == typeof(GameObject) ? child : ct == typeof(Transform) ? child.transform : (Object)child.AddComponent(ct);
                     foreach (var m in child.comps.OfType<MonoBehaviour>().ToArray()) Wire(m, depth - 1);
@@ -576,7 +604,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name, false) { activeFlag = src.activeFlag, tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, false) { activeFlag = src.activeFlag, tag = src.tag, layer = src.layer, placeholder = src.placeholder };
             var t = g.transform; var s = src.transform;
             t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
             map[src] = g; map[s] = t;

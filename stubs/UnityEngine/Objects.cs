@@ -47,6 +47,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> comps = new List<Component>();
         internal bool activeFlag = true, inScene, keepOnLoad;
+        /// <summary>Made as a placeholder (or wired into one, or cloned from one): it stands in for a prefab or scene object.</summary>
+        internal bool placeholder;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; }
@@ -92,7 +94,13 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type) => comps.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+        public Component GetComponent(Type type)
+        {
+            var found = comps.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+            // A prefab carries the components that its own code asks it for: a placeholder, asked by the game, gets one.
+            if (found == null && placeholder && EngineHost.CalledFromGame()) found = EngineHost.AddAsked(this, type);
+            return found;
+        }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public Component[] GetComponents(Type type) => comps.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
