@@ -56,8 +56,8 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(Config.InitConfigStaticString());
         yield return StartCoroutine(ReadPools(false));
         yield return StartCoroutine(ResManager.GetInstance().JudgeVersion());
-        yield return StartCoroutine(AccountControl.GetInstance().GetServerList());
         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
+        yield return StartCoroutine(AccountControl.GetInstance().GetServerList());
     }
 
     /// <summary>Reads (or re-reads) every data pool: the IDatabase classes of the game.</summary>

@@ -33,8 +33,10 @@ public class IslandPanel : BasePanel
         }
     }
 
+    /// <summary>A new main panel: the island's building views take the player's buildings.</summary>
     public void ReSetData()
     {
+        BuildViewManager.GetInstance().Init();
         curBuilding = null;
         buildItem.gameObject.SetActive(false);
         label_outPut.text = string.Empty;

@@ -150,9 +150,10 @@ public class PanelManager : MonoBehaviour
         yield return null;
     }
 
-    /// <summary>A new player logged in: the panels start again from the main one.</summary>
+    /// <summary>A new player logged in: the panels start again with the NoticePanel, which loads the main city.</summary>
     public void OnLogin()
     {
         PanelHistory.Clear();
+        ShowPanel(Config.NoticePanel, false, false);
     }
 }

@@ -233,7 +233,6 @@ public class PlayerAction : IAction
         // builds it the same way.
         player.icon = "icon" + player.iconId;
         PanelManager.GetInstance().OnLogin();
-        PanelManager.GetInstance().ShowPanel(Config.NoticePanel, false, false);
         // First login after creating a role: the Korea area also requests icon 10, createRole is
         // reported, and the flag is cleared so that later logins skip this block.
         if (isRegisterPlayer)

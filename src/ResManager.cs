@@ -57,10 +57,11 @@ public class ResManager : MonoBehaviour
         return o;
     }
 
+    /// <summary>Loads asynchronously: the resource is there from the next frame.</summary>
     public IEnumerator Load(string path, ResGameObject res)
     {
+        yield return null;
         res.obj = LoadExist(path);
-        yield break;
     }
 
     public IEnumerator LoadLuckyDrawTexture(string path, UITexture texture)

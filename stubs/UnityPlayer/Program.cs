@@ -25,7 +25,7 @@ static class Program
             int index = int.Parse(parts[0], CultureInfo.InvariantCulture);
             while (EngineHost.SceneNames.Count <= index) EngineHost.SceneNames.Add("");
             EngineHost.SceneNames[index] = parts[1];
-            sceneObjects[index] = parts.Skip(2).ToArray();
+            sceneObjects[index] = (sceneObjects.TryGetValue(index, out string[] before) ? before : new string[0]).Concat(parts.Skip(2)).ToArray();
         }
         EngineHost.SceneLoader = LoadScene;
 
@@ -57,7 +57,7 @@ static class Program
         }
     }
 
-    // Creates the scene's objects as wired placeholders (called by the engine once the old roots are gone).
+    // Creates the scene's objects as wired placeholders (called by the engine once the old roots are gone), then sets the fields it gives.
     static void LoadScene(int index, string name)
     {
         if (!sceneObjects.TryGetValue(index, out string[] objects)) return;
@@ -66,12 +66,58 @@ static class Program
             string[] kv = spec.Split('=');
             string path = kv[0];
             int slash = path.LastIndexOf('/');
+            if (path.IndexOf('.', slash + 1) >= 0) continue;
             GameObject go = EngineHost.CreateRoot(path.Substring(slash + 1), kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0]);
             if (slash < 0) continue;
             GameObject parent = EngineHost.Find(path.Substring(0, slash));
             if (parent == null) Debug.LogError("scenes.txt: no object " + path.Substring(0, slash) + " in " + name);
             else go.transform.SetParent(parent.transform, false);
         }
+        foreach (string spec in objects)
+        {
+            string[] kv = spec.Split('=');
+            int dot = kv[0].LastIndexOf('.');
+            if (dot < kv[0].LastIndexOf('/') + 1) continue;
+            GameObject go = EngineHost.Find(kv[0].Substring(0, dot));
+            string field = kv[0].Substring(dot + 1);
+            System.Reflection.FieldInfo f = null;
+            Component owner = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (f = FieldOf(c.GetType(), field)) != null);
+            if (owner == null) { Debug.LogError("scenes.txt: no field " + kv[0] + " in " + name); continue; }
+            string[] values = kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+            Type t = f.FieldType, element = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
+            object[] items = values.Select(v => Value(v, element)).ToArray();
+            if (t.IsArray) { Array a = Array.CreateInstance(element, items.Length); Array.Copy(items, a, items.Length); f.SetValue(owner, a); }
+            else if (t.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(t); foreach (object i in items) l.Add(i); f.SetValue(owner, l); }
+            else f.SetValue(owner, items.FirstOrDefault());
+        }
+    }
+
+    static System.Reflection.FieldInfo FieldOf(Type t, string name)
+    {
+        for (; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return f;
+        }
+        return null;
+    }
+
+    // A value of scenes.txt: an object path for an object type, x:y:z for a vector, else a number, enum or string.
+    static object Value(string v, Type t)
+    {
+        if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+        {
+            GameObject g = EngineHost.Find(v);
+            if (g == null) Debug.LogError("scenes.txt: no object " + v);
+            return g == null || t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (object)g.GetComponent(t);
+        }
+        if (t.IsEnum) return Enum.Parse(t, v);
+        if (t.IsPrimitive || t == typeof(string)) return Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
+        object s = Activator.CreateInstance(t);
+        string[] parts = v.Split(':');
+        var fs = t.GetFields().Where(x => !x.IsStatic).ToArray();
+        for (int i = 0; i < parts.Length && i < fs.Length; i++) fs[i].SetValue(s, Convert.ChangeType(parts[i], fs[i].FieldType, CultureInfo.InvariantCulture));
+        return s;
     }
 
     static void Frame()

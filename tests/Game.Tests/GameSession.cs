@@ -128,6 +128,18 @@ namespace Game.Tests
             throw new TimeoutException("no answer to " + command + "; output:\n" + AllOutput);
         }
 
+        /// <summary>Runs frames a second at a time until the screen shows text (at most maxSeconds); returns the last screen.</summary>
+        public string WaitFor(string text, int maxSeconds)
+        {
+            string screen = string.Empty;
+            for (int i = 0; i < maxSeconds && !screen.Contains(text); i++)
+            {
+                Command("wait 1");
+                screen = Command("screen");
+            }
+            return screen;
+        }
+
         public string AllOutput { get { lock (output) return output.ToString(); } }
 
         /// <summary>Quits the player and returns its exit code.</summary>
