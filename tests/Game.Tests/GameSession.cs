@@ -37,6 +37,12 @@ namespace Game.Tests
             return port;
         }
 
+        /// <summary>Points the player at a free loopback port where no login server listens.</summary>
+        public void PointAtClosedPort()
+        {
+            HttpPort = FreePort();
+        }
+
         /// <summary>Starts the server stand-in on free loopback ports and waits until it listens.</summary>
         public void StartServer()
         {

@@ -19,5 +19,18 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.AllOutput);
             }
         }
+
+        [Fact]
+        public void AnUnreachableLoginServerShowsTheNoReconnectionTip()
+        {
+            using (var game = new GameSession())
+            {
+                game.PointAtClosedPort();
+                game.StartPlayer();
+                string screen = game.WaitFor("NoReconnectionTip", 15);
+                Assert.Contains("StartPanel", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
     }
 }
