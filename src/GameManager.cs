@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
     /// <summary>Low-memory device: panels are unloaded when the main panel shows.</summary>
     public bool isLow = false;
     public float FightTimeScale = 1f;
-    public float gravity = 9.8f;
+    public float gravity = -9.8f;
     /// <summary>Level from which the MyCard pay button shows (from GetStatus).</summary>
     public int mycardLevel = 0;
     /// <summary>Level from which the player is asked for a store comment.</summary>

@@ -27,6 +27,7 @@ public class IslandPanel : BasePanel
 
     public override void Refresh()
     {
+        buildingController.GetLevelUpBuild();   //升级队列
         if (curBuilding != null && buildItem.gameObject.activeSelf)
         {
             buildItem.SetItemValue(curBuilding);
@@ -53,6 +54,7 @@ public class IslandPanel : BasePanel
     public void LookAtBuilding(Construction building)
     {
         curBuilding = building;
+        buildingController.GetLevelUpBuild();
         buildItem.gameObject.SetActive(true);
         buildItem.SetItemValue(building);
     }
@@ -60,6 +62,26 @@ public class IslandPanel : BasePanel
     public void ShowMineView(BuildingType type)
     {
         LookAtBuilding(buildingController.GetBuilding((int)type));
+    }
+
+    /// <summary>
+    /// 收取当前矿的产出
+    /// </summary>
+    public void GetOutPut()
+    {
+        if (curBuilding is AbsMineConstruction)
+        {
+            ConstructionAction.GetInstance().ApplyOutPut(1, (byte)curBuilding.id);
+        }
+    }
+
+    /// <summary>
+    /// 取消升级警告窗口: 确定
+    /// </summary>
+    public void SureCancelLvUp()
+    {
+        buildItem.WarningWindow.SetActive(false);
+        ConstructionAction.GetInstance().CancelLevelUp(1, (byte)curBuilding.id);
     }
 
     /// <summary>

@@ -33,7 +33,15 @@ public class Player
     public int SailorSoul;
     public int vipLevel;
     public int vipExp;
-    public int fightPower;
+    /// <summary>战斗力: the fleet that goes to battle</summary>
+    public int fightPower
+    {
+        get
+        {
+            ShipHouseController shipHouse = GetHandler(HandlerType.ShipHouse) as ShipHouseController;
+            return shipHouse != null && shipHouse.WarShipTeam != null ? shipHouse.WarShipTeam.fightPower : 0;
+        }
+    }
     public string unionName = string.Empty;
     public int unionOil;
     public byte playerMilitaryRank;

@@ -64,7 +64,10 @@ namespace UnityEngine
             return AllActive().FirstOrDefault(g => g.name == path);
         }
 
-        public static GameObject CreateRoot(string name, params string[] componentTypeNames)
+        public static GameObject CreateRoot(string name, params string[] componentTypeNames) => Create(name, null, componentTypeNames);
+
+        /// <summary>A wired placeholder object under parent (a root if null), in the scene unless its parent is a prefab.</summary>
+        public static GameObject Create(string name, GameObject parent, params string[] componentTypeNames)
         {
             var g = new GameObject(name, false) { placeholder = true };
             foreach (var n in componentTypeNames)
@@ -74,9 +77,13 @@ namespace UnityEngine
                 g.AddComponent(t);
             }
             foreach (var m in g.comps.OfType<MonoBehaviour>().ToArray()) Wire(m, 3);
-            PutInScene(g);
+            if (parent != null) g.transform.SetParent(parent.transform, false);
+            if (parent == null || parent.inScene) PutInScene(g);
             return g;
         }
+
+        /// <summary>Set by the host: gives a new prefab placeholder what its prefab sets in the editor (children, list entries, values).</summary>
+        public static Action<GameObject> PrefabMade;
 
         // ---- frame ----
         public static void Frame()
@@ -521,6 +528,7 @@ namespace UnityEngine
                 if (mb != null) g.AddComponent(mb);
                 if (type != typeof(GameObject) && g.GetComponent(type) == null && !type.IsAbstract) g.AddComponent(type);
                 foreach (var m in g.comps.OfType<MonoBehaviour>().ToArray()) Wire(m, 3);
+                PrefabMade?.Invoke(g);
                 made = type == typeof(GameObject) ? g : (Object)g.GetComponent(type);
             }
             else if (type == typeof(Texture) || type == typeof(Texture2D)) made = new Texture2D(64, 64);
@@ -551,8 +559,12 @@ namespace UnityEngine
                 foreach (var fi in t.GetFields(f)) if (Serialized(fi)) yield return fi;
         }
 
+        /// <summary>The component a prefab usually holds in a field of a base type (set by the host, e.g. an NGUI widget is a sprite).</summary>
+        public static readonly Dictionary<Type, Type> WiredAs = new Dictionary<Type, Type>();
+
         static Type Concrete(Type t)
         {
+            if (WiredAs.TryGetValue(t, out var w)) return w;
             if (t == typeof(Collider)) return typeof(BoxCollider);
             if (t == typeof(Renderer)) return typeof(MeshRenderer);
             if (t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
@@ -578,6 +590,7 @@ namespace UnityEngine
                     child.transform.SetParent(c.transform, false);
                     Object val = ft == typeof(GameObject) ? child : ct == typeof(Transform) ? child.transform : (Object)child.AddComponent(ct);
                     foreach (var m in child.comps.OfType<MonoBehaviour>().ToArray()) Wire(m, depth - 1);
+                    if (c.gameObject.inScene) PutInScene(child);   // wired on an object already in the scene
                     f.SetValue(c, val);
                 }
                 else if (!ft.IsValueType && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));

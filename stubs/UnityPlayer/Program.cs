@@ -13,6 +13,7 @@ static class Program
 {
     const double FrameLength = 1.0 / 30;
     static readonly Dictionary<int, string[]> sceneObjects = new Dictionary<int, string[]>();
+    static readonly Dictionary<string, string[]> prefabObjects = new Dictionary<string, string[]>();
     static readonly Stopwatch clock = Stopwatch.StartNew();
     static double nextFrame;
 
@@ -22,12 +23,15 @@ static class Program
         {
             string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length < 2 || parts[0].StartsWith("#")) continue;
+            if (parts[0] == "prefab") { prefabObjects[parts[1]] = (prefabObjects.TryGetValue(parts[1], out string[] had) ? had : new string[0]).Concat(parts.Skip(2)).ToArray(); continue; }
             int index = int.Parse(parts[0], CultureInfo.InvariantCulture);
             while (EngineHost.SceneNames.Count <= index) EngineHost.SceneNames.Add("");
             EngineHost.SceneNames[index] = parts[1];
             sceneObjects[index] = (sceneObjects.TryGetValue(index, out string[] before) ? before : new string[0]).Concat(parts.Skip(2)).ToArray();
         }
         EngineHost.SceneLoader = LoadScene;
+        EngineHost.PrefabMade = g => { if (prefabObjects.TryGetValue(g.name, out string[] specs)) Apply(specs, "prefab " + g.name, p => FindIn(g, p)); };
+        EngineHost.WiredAs[typeof(UIWidget)] = typeof(UISprite);
 
         string start = "0";
         for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--scene") start = args[i + 1];
@@ -60,32 +64,45 @@ static class Program
     // Creates the scene's objects as wired placeholders (called by the engine once the old roots are gone), then sets the fields it gives.
     static void LoadScene(int index, string name)
     {
-        if (!sceneObjects.TryGetValue(index, out string[] objects)) return;
+        if (sceneObjects.TryGetValue(index, out string[] objects)) Apply(objects, name, EngineHost.Find);
+    }
+
+    // A path inside a prefab placeholder: its name, then its children's.
+    static GameObject FindIn(GameObject prefab, string path)
+    {
+        string[] parts = path.Split('/', 2);
+        if (parts[0] != prefab.name) return null;
+        return parts.Length == 1 ? prefab : prefab.transform.Find(parts[1])?.gameObject;
+    }
+
+    // The objects of a scene (or of a prefab: "prefab NAME ..." lines, paths from the prefab), then the fields they set.
+    static void Apply(string[] objects, string name, Func<string, GameObject> find)
+    {
         foreach (string spec in objects)
         {
             string[] kv = spec.Split('=');
             string path = kv[0];
             int slash = path.LastIndexOf('/');
             if (path.IndexOf('.', slash + 1) >= 0) continue;
-            GameObject go = EngineHost.CreateRoot(path.Substring(slash + 1), kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0]);
-            if (slash < 0) continue;
-            GameObject parent = EngineHost.Find(path.Substring(0, slash));
-            if (parent == null) Debug.LogError("scenes.txt: no object " + path.Substring(0, slash) + " in " + name);
-            else go.transform.SetParent(parent.transform, false);
+            string[] comps = kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+            GameObject parent = slash < 0 ? null : find(path.Substring(0, slash));
+            if (slash >= 0 && parent == null) Debug.LogError("scenes.txt: no object " + path.Substring(0, slash) + " in " + name);
+            if (slash < 0 && name.StartsWith("prefab ")) { foreach (string c in comps) find(path).AddComponent(c); }   // the prefab's own components
+            else EngineHost.Create(path.Substring(slash + 1), parent, comps);
         }
         foreach (string spec in objects)
         {
             string[] kv = spec.Split('=');
             int dot = kv[0].LastIndexOf('.');
             if (dot < kv[0].LastIndexOf('/') + 1) continue;
-            GameObject go = EngineHost.Find(kv[0].Substring(0, dot));
+            GameObject go = find(kv[0].Substring(0, dot));
             string field = kv[0].Substring(dot + 1);
             System.Reflection.FieldInfo f = null;
             Component owner = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (f = FieldOf(c.GetType(), field)) != null);
             if (owner == null) { Debug.LogError("scenes.txt: no field " + kv[0] + " in " + name); continue; }
             string[] values = kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
             Type t = f.FieldType, element = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
-            object[] items = values.Select(v => Value(v, element)).ToArray();
+            object[] items = values.Select(v => Value(v, element, find)).ToArray();
             if (t.IsArray) { Array a = Array.CreateInstance(element, items.Length); Array.Copy(items, a, items.Length); f.SetValue(owner, a); }
             else if (t.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(t); foreach (object i in items) l.Add(i); f.SetValue(owner, l); }
             else f.SetValue(owner, items.FirstOrDefault());
@@ -103,11 +120,11 @@ static class Program
     }
 
     // A value of scenes.txt: an object path for an object type, x:y:z for a vector, else a number, enum or string.
-    static object Value(string v, Type t)
+    static object Value(string v, Type t, Func<string, GameObject> find)
     {
         if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
         {
-            GameObject g = EngineHost.Find(v);
+            GameObject g = find(v);
             if (g == null) Debug.LogError("scenes.txt: no object " + v);
             return g == null || t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (object)g.GetComponent(t);
         }

@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering.
+// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; items got are pushed as 446.
 using System.Collections.Generic;
 using Util;
 
@@ -63,6 +63,16 @@ namespace GameServer
                 b.WriteByte(e.star);
                 b.WriteInt32(e.starExp);
             }
+            return b;
+        }
+
+        /// <summary>446 (CodeAction.OnAddItem), pushed when items are got: count, per item id and count.</summary>
+        public static ByteBuffer TakeGoods(ushort id, int num)
+        {
+            ByteBuffer b = new ByteBuffer();
+            b.WriteInt16(1);
+            b.WriteUInt16(id);
+            b.WriteInt16((short)num);
             return b;
         }
     }

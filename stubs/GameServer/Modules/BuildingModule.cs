@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the harbour's buildings (ConstructionAction 1300-1399), pushed as 1302 on entering.
+// Stands in for the game's logic server: the harbour's buildings (ConstructionAction 1300-1399): the list pushed as 1302 on entering, level-up 1303, finish 1305, cancel 1307, a mine's output 1309.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -11,6 +11,7 @@ namespace GameServer
         public short infoId;
         public int upEnd;          // end of the running level-up (unix seconds), 0 when none
         public int minedSince;     // a mine's output counts from here
+        public Dictionary<byte, int> paid = new Dictionary<byte, int>();   // the running level-up's resources, given back on cancel
     }
 
     public partial class PlayerState
@@ -33,14 +34,198 @@ namespace GameServer
             {
                 for (int i = 0; i < types.Length; i++)
                 {
-                    Building b = new Building { id = (byte)(i + 1), type = types[i], x = (byte)(i % 4), y = (byte)(i / 4), minedSince = World.Now };
+                    // a new harbour's mines start full
+                    Building b = new Building { id = (byte)(i + 1), type = types[i], x = (byte)(i % 4), y = (byte)(i / 4), minedSince = World.Now - 86400 };
                     Dictionary<string, string> row = Tables.Find(IsMine(b.type) ? "mineBuilding" : "functionBuilding", "type", b.type.ToString(), "level", "1");
                     b.infoId = (short)(row != null ? Tables.Int(row, "id") : b.type * 100 + 1);
                     p.buildings.Add(b);
                 }
                 Open(p);
             });
-            LogicServer.OnEnter.Add(s => { Open(s.player); s.Send(1302, BuildingList(s.player)); });
+            LogicServer.OnEnter.Add(s => { Open(s.player); FinishDue(s.player); s.Send(1302, BuildingList(s.player)); });
+            LogicServer.On(1303, LevelUp);
+            LogicServer.On(1305, FinishLevelUp);
+            LogicServer.On(1307, CancelLevelUp);
+            LogicServer.On(1309, (s, r) =>
+            {
+                Building b = Read(s, r);
+                if (b == null || !IsMine(b.type)) { Refuse(s, 2); return; }
+                int income = Output(b);
+                byte cur = (byte)(b.type - 4);          // gold, steel, oil, colour metal and parts mines: currencies 2-6
+                SetAmount(s.player, cur, Amount(s.player, cur) + income);
+                b.minedSince = World.Now;
+                SendCurrencies(s, cur);
+                ByteBuffer o = Head(b);
+                o.WriteInt32(income);
+                s.Send(1310, o);
+            });
+        }
+
+        static Dictionary<string, string> Info(Building b)
+        {
+            return Tables.Find(IsMine(b.type) ? "mineBuilding" : "functionBuilding", "id", b.infoId.ToString());
+        }
+
+        /// <summary>A request's island id and building id: the player's building.</summary>
+        static Building Read(Session s, ByteBuffer r)
+        {
+            short island;
+            byte id;
+            r.ReadInt16(out island);
+            r.ReadByte(out id);
+            return s.player.buildings.Find(x => x.id == id);
+        }
+
+        static ByteBuffer Head(Building b)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteInt16(1);
+            o.WriteByte(b.id);
+            return o;
+        }
+
+        /// <summary>444: the tip code (Data/tips) of a refused request.</summary>
+        static void Refuse(Session s, ushort code)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16(code);
+            s.Send(444, o);
+        }
+
+        /// <summary>1303 (island, id, pay): takes the next level's resources (what is lacking from diamonds, 100 a diamond, when pay is 1) and starts the timer; 1304 (island, id, seconds).</summary>
+        static void LevelUp(Session s, ByteBuffer r)
+        {
+            Building b = Read(s, r);
+            byte pay;
+            r.ReadByte(out pay);
+            PlayerState p = s.player;
+            Dictionary<string, string> row = b == null ? null : Info(b);
+            if (row == null || b.state != 1) { Refuse(s, 2); return; }
+            if (Tables.Int(row, "nextLevelId") == 0) { Refuse(s, 7); return; }
+            if (p.buildings.FindAll(x => x.state == 2).Count >= p.buildQueue) { Refuse(s, 1003); return; }
+            string[] ids = row["upLevelNeedCurrencyTypeIds"].Split('$'), nums = row["upLevelNeedCurrencyNums"].Split('$');
+            int dim = 0;
+            for (int i = 0; i < ids.Length; i++)
+            {
+                int lack = int.Parse(nums[i]) - Amount(p, byte.Parse(ids[i]));
+                if (lack > 0) dim += (lack + 99) / 100;
+            }
+            if (dim > 0 && pay == 0) { Refuse(s, 5); return; }
+            if (dim > p.diamond) { Refuse(s, 3); return; }
+            b.paid.Clear();
+            byte[] changed = new byte[ids.Length + 1];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                byte t = byte.Parse(ids[i]);
+                int have = Amount(p, t), need = int.Parse(nums[i]);
+                b.paid[t] = Math.Min(have, need);
+                SetAmount(p, t, have - b.paid[t]);
+                changed[i] = t;
+            }
+            p.diamond -= dim;
+            changed[ids.Length] = 1;
+            b.state = 2;
+            b.upEnd = World.Now + Tables.Int(row, "upLevelNeedTime");
+            SendCurrencies(s, changed);
+            ByteBuffer o = Head(b);
+            o.WriteInt32(b.upEnd - World.Now);
+            s.Send(1304, o);
+        }
+
+        /// <summary>1305 (island, id, pay): done when the time is up, or now for a diamond a minute left when pay is 1; 1306 (0, island, id). Too early: 1316 with the time left.</summary>
+        static void FinishLevelUp(Session s, ByteBuffer r)
+        {
+            Building b = Read(s, r);
+            byte pay;
+            r.ReadByte(out pay);
+            if (b == null || b.state != 2) { Refuse(s, 2); return; }
+            int left = Math.Max(0, b.upEnd - World.Now), dim = (left + 59) / 60;
+            if (left > 1 && (pay == 0 || dim > s.player.diamond))
+            {
+                if (pay != 0) Refuse(s, 3);
+                ByteBuffer t = Head(b);
+                t.WriteInt32(left);
+                s.Send(1316, t);
+                return;
+            }
+            if (left > 1)
+            {
+                s.player.diamond -= dim;
+                SendCurrencies(s, 1);
+            }
+            Finish(b);
+            ByteBuffer o = new ByteBuffer();
+            o.WriteByte(0);
+            o.WriteInt16(1);
+            o.WriteByte(b.id);
+            s.Send(1306, o);
+        }
+
+        /// <summary>1307 (island, id): stops the level-up and gives its resources back; 1308 (island, id).</summary>
+        static void CancelLevelUp(Session s, ByteBuffer r)
+        {
+            Building b = Read(s, r);
+            if (b == null || b.state != 2) { Refuse(s, 2); return; }
+            foreach (KeyValuePair<byte, int> kv in b.paid) SetAmount(s.player, kv.Key, Amount(s.player, kv.Key) + kv.Value);
+            SendCurrencies(s, new List<byte>(b.paid.Keys).ToArray());
+            b.paid.Clear();
+            b.state = 1;
+            b.upEnd = 0;
+            s.Send(1308, Head(b));
+        }
+
+        static void Finish(Building b)
+        {
+            b.infoId = (short)Tables.Int(Info(b), "nextLevelId");
+            b.state = 1;
+            b.upEnd = 0;
+            b.paid.Clear();
+        }
+
+        /// <summary>Level-ups whose time ran out while the player was away.</summary>
+        static void FinishDue(PlayerState p)
+        {
+            foreach (Building b in p.buildings) if (b.state == 2 && b.upEnd <= World.Now) Finish(b);
+        }
+
+        public static int Amount(PlayerState p, byte type)
+        {
+            switch (type)
+            {
+                case 1: return p.diamond;
+                case 2: return p.gold;
+                case 3: return p.iron;
+                case 4: return p.oil;
+                case 5: return p.colorMetal;
+                case 6: return p.partsSpare;
+            }
+            return 0;
+        }
+
+        public static void SetAmount(PlayerState p, byte type, int v)
+        {
+            switch (type)
+            {
+                case 1: p.diamond = v; break;
+                case 2: p.gold = v; break;
+                case 3: p.iron = v; break;
+                case 4: p.oil = v; break;
+                case 5: p.colorMetal = v; break;
+                case 6: p.partsSpare = v; break;
+            }
+        }
+
+        /// <summary>445 (CodeAction.OnCurrency): count, then each currency's type and new amount.</summary>
+        public static void SendCurrencies(Session s, params byte[] types)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteInt16((short)types.Length);
+            foreach (byte t in types)
+            {
+                o.WriteByte(t);
+                o.WriteInt32(Amount(s.player, t));
+            }
+            s.Send(445, o);
         }
 
         /// <summary>Opens the buildings whose level (Data/constructionOpen) the player has reached.</summary>
