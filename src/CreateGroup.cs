@@ -26,7 +26,10 @@ public class CreateGroup : MonoBehaviour
     {
         string name = nameInput.value.Trim();
         if (name.Length == 0)
+        {
+            TipManager.GetInstance().ShowTip(50016);
             return;
+        }
         GuildAction.GetInstance().CreateGuild(name, isDim);
     }
 }

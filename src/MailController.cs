@@ -1,10 +1,13 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// 邮件控制器: whether the player has unread mail
+/// 邮件控制器: whether the player has unread mail, and the mail list the server last sent
 /// </summary>
 public class MailController : IHandler
 {
     public bool newMail;
     bool initFinish;
+    public List<MailData> mailList = new List<MailData>();
 
     public HandlerType GetHanderType()
     {
@@ -15,6 +18,7 @@ public class MailController : IHandler
     {
         newMail = false;
         initFinish = false;
+        mailList.Clear();
     }
 
     /// <summary>第一次询问时向服务器请求邮件状态</summary>
@@ -26,5 +30,18 @@ public class MailController : IHandler
             MailAction.GetInstance().ApplyMailState();
         }
         return true;
+    }
+
+    public MailData GetMail(int id)
+    {
+        return mailList.Find(m => m.id == id);
+    }
+
+    /// <summary>服务器发来的一封邮件替换列表里的同一封</summary>
+    public void SetMail(MailData mail)
+    {
+        int i = mailList.FindIndex(m => m.id == mail.id);
+        if (i >= 0) mailList[i] = mail;
+        else mailList.Add(mail);
     }
 }

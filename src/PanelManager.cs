@@ -62,6 +62,7 @@ public class PanelManager : MonoBehaviour
             }
             panels[name] = panel;
             yield return StartCoroutine(panel.Init());
+            yield return null;   // the new panel's Start runs, as before the next frame in Unity
         }
         panel.gameObject.SetActive(isShow);
     }
@@ -94,9 +95,10 @@ public class PanelManager : MonoBehaviour
         if (panel == currentPanel && panel.gameObject.activeSelf) panel.Refresh();
     }
 
-    /// <summary>Goes back to the last panel kept in the PanelHistory.</summary>
+    /// <summary>Goes back to the last panel kept in the PanelHistory, or to the main city's PlayerPanel (once made) when none is kept.</summary>
     public void ShowPreviousWindow()
     {
+        if (PanelHistory.Count == 0 && GetPanel(Config.PlayerPanel) != null) PanelHistory.Add(Config.PlayerPanel);
         if (PanelHistory.Count == 0) return;
         string name = PanelHistory[PanelHistory.Count - 1];
         PanelHistory.RemoveAt(PanelHistory.Count - 1);

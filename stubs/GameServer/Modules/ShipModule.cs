@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the player's warships (WarshipAction 1101→1102) and fleets (ShipHouseAction 1200-1299, pushed as 1202).
+// Stands in for the game's logic server: the player's warships and their parts (WarshipAction 1101→1102) and fleets (pushed as 1202).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -14,6 +14,15 @@ namespace GameServer
         public byte[][] cabinState = { new byte[6], new byte[6] };
         public int[][] cabinSailor = { new int[6], new int[6] };
         public List<int> equips = new List<int>();
+        public List<ShipUnit> units = new List<ShipUnit>();
+    }
+
+    /// <summary>A part of a ship: its UnitType, number among that type, Data/part (or cannon) id, and the end of its running level-up (0 none).</summary>
+    public class ShipUnit
+    {
+        public byte type, id;
+        public ushort infoId;
+        public int upEnd;
     }
 
     public partial class PlayerState
@@ -27,17 +36,21 @@ namespace GameServer
 
     public static class ShipModule
     {
+        /// <summary>The Data/warship field of each default part and its UnitType (as the client's WarshipPool fits them).</summary>
+        static readonly string[] unitFields = { "mainGunId", "assistGunId", "", "isolationRoomId", "mainArmorId", "waterArmorId", "deckId", "", "", "commanderTowerId", "", "", "boilerId", "steamTurbineId", "radarId", "rangeFinderId", "fireCommandAnalyzerId", "", "", "", "", "radarInterferenceId" };
+
         /// <summary>Run after the warships are sent (messages the client reads against its ships).</summary>
         public static readonly List<Action<Session>> AfterWarships = new List<Action<Session>>();
 
         public static void Register()
         {
-            // a new player starts with the first ship of Data/warship, its first captain and sailors aboard, as flagship of fleet 1
+            // a new player starts with the first ship of Data/warship, its first captain and sailors aboard, as flagship of fleet 1, and the second ship in the harbour
             World.OnNewPlayer.Add(p =>
             {
                 List<Dictionary<string, string>> rows = Tables.Rows("warship");
                 if (rows.Count == 0) return;
-                Ship ship = new Ship { id = (ushort)Tables.Int(rows[0], "id") };
+                if (rows.Count > 1) p.ships.Add(NewShip(rows[1]));
+                Ship ship = NewShip(rows[0]);
                 if (p.captains.Count > 0) ship.captainId = p.captains[0].id;
                 for (int c = 0; c < 2; c++)
                 {
@@ -46,7 +59,7 @@ namespace GameServer
                     if (s != null) { ship.cabinState[c][0] = 2; ship.cabinSailor[c][0] = s.id; }
                 }
                 if (p.equips.Count > 0) ship.equips.Add(p.equips[0].id);
-                p.ships.Add(ship);
+                p.ships.Insert(0, ship);
                 p.teams[1] = new ushort[] { ship.id, 0, 0, 0, 0 };
             });
             LogicServer.On(WarshipAction.ApplyWarshipsId, (s, r) =>
@@ -57,7 +70,19 @@ namespace GameServer
             });
         }
 
-        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (none: the client fits the defaults), souls (none), both cabins, equipment ids.</summary>
+        /// <summary>A ship of a Data/warship row with its default parts: the main gun as many times as it has turrets, one of each other.</summary>
+        public static Ship NewShip(Dictionary<string, string> row)
+        {
+            Ship ship = new Ship { id = (ushort)Tables.Int(row, "id") };
+            for (int t = 0; t < unitFields.Length; t++)
+            {
+                int info = unitFields[t] == "" ? 0 : Tables.Int(row, unitFields[t]);
+                for (int i = 1; info != 0 && i <= (t == 0 ? Tables.Int(row, "mainTurretNum") : 1); i++) ship.units.Add(new ShipUnit { type = (byte)(t + 1), id = (byte)i, infoId = (ushort)info });
+            }
+            return ship;
+        }
+
+        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (type, number, id, level-up state, seconds left), souls (none), both cabins, equipment ids.</summary>
         public static ByteBuffer Warships(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
@@ -69,7 +94,16 @@ namespace GameServer
                 b.WriteByte(s.successPoint);
                 b.WriteByte(s.awaken);
                 b.WriteInt32(s.captainId);
-                b.WriteByte(0);
+                b.WriteByte((byte)s.units.Count);
+                foreach (ShipUnit u in s.units)
+                {
+                    if (u.upEnd != 0 && u.upEnd <= World.Now) ShipHouseModule.Finish(u);
+                    b.WriteByte(u.type);
+                    b.WriteByte(u.id);
+                    b.WriteUInt16(u.infoId);
+                    b.WriteByte((byte)(u.upEnd > World.Now ? 1 : 0));
+                    b.WriteInt32(Math.Max(0, u.upEnd - World.Now));
+                }
                 b.WriteByte(0);
                 for (int c = 0; c < 2; c++)
                 {

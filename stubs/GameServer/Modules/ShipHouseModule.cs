@@ -1,0 +1,168 @@
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a part's level-up 1223 and its finish 1227.
+using System;
+using System.Collections.Generic;
+using Util;
+
+namespace GameServer
+{
+    public static class ShipHouseModule
+    {
+        public static void Register()
+        {
+            LogicServer.On(1203, OnTeam);
+            LogicServer.On(1205, UnLoad);
+            LogicServer.On(1223, LevelUp);
+            LogicServer.On(1227, FinishLevelUp);
+        }
+
+        static void Refuse(Session s, ushort code)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16(code);
+            s.Send(444, o);
+        }
+
+        /// <summary>1203 (fleet, ship, position): puts the ship there (a ship of the fleet moving there swaps with the one there); 1204 (fleet, ship, position).</summary>
+        static void OnTeam(Session s, ByteBuffer r)
+        {
+            byte team, pos;
+            short id;
+            r.ReadByte(out team);
+            r.ReadInt16(out id);
+            r.ReadByte(out pos);
+            ushort[] t;
+            if (s.player.GetShip(id) == null || !s.player.teams.TryGetValue(team, out t) || pos >= t.Length) { Refuse(s, 2); return; }
+            int from = Array.IndexOf(t, (ushort)id);
+            if (from >= 0) t[from] = t[pos];
+            t[pos] = (ushort)id;
+            ByteBuffer o = new ByteBuffer();
+            o.WriteByte(team);
+            o.WriteUInt16((ushort)id);
+            o.WriteByte(pos);
+            s.Send(1204, o);
+        }
+
+        /// <summary>1205 (fleet, position, ship): takes the ship out of the fleet; 1206 (fleet, position, ship).</summary>
+        static void UnLoad(Session s, ByteBuffer r)
+        {
+            byte team, pos;
+            short id;
+            r.ReadByte(out team);
+            r.ReadByte(out pos);
+            r.ReadInt16(out id);
+            ushort[] t;
+            if (!s.player.teams.TryGetValue(team, out t) || pos >= t.Length || t[pos] != id) { Refuse(s, 2); return; }
+            t[pos] = 0;
+            ByteBuffer o = new ByteBuffer();
+            o.WriteByte(team);
+            o.WriteByte(pos);
+            o.WriteUInt16((ushort)id);
+            s.Send(1206, o);
+        }
+
+        /// <summary>A request's ship and part type: the ship's parts of that type.</summary>
+        static List<ShipUnit> Read(Session s, ByteBuffer r, out Ship ship, out short type)
+        {
+            short id;
+            r.ReadInt16(out id);
+            r.ReadInt16(out type);
+            ship = s.player.GetShip(id);
+            byte t = (byte)type;
+            return ship == null ? new List<ShipUnit>() : ship.units.FindAll(u => u.type == t);
+        }
+
+        static ByteBuffer Head(Ship ship, short type)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteInt16((short)ship.id);
+            o.WriteInt16(type);
+            return o;
+        }
+
+        /// <summary>1223 (ship, type, pay): takes the part's recipe (Data/recipes at the ship's level; what is lacking from diamonds, 100 a diamond, when pay is 1) and starts the timer; 1224 (ship, type, 0: running). One part of the player's ships levels up at a time.</summary>
+        static void LevelUp(Session s, ByteBuffer r)
+        {
+            Ship ship;
+            short type;
+            List<ShipUnit> units = Read(s, r, out ship, out type);
+            byte pay;
+            r.ReadByte(out pay);
+            PlayerState p = s.player;
+            if (units.Count == 0 || units[0].upEnd != 0) { Refuse(s, 2); return; }
+            Dictionary<string, string> part = Part(units[0].infoId), ws = Tables.Find("warship", "id", ship.id.ToString());
+            Dictionary<string, string> recipe = Tables.Find("recipes", "id", units[0].infoId.ToString(), "level", ws["lv"]);
+            if (Tables.Int(part, "nextLevelId") == 0 || Tables.Int(part, "lv") >= Tables.Int(ws, "maxLevel") || recipe == null) { Refuse(s, 7); return; }
+            if (p.ships.Exists(x => x.units.Exists(u => u.upEnd != 0))) { Refuse(s, 1003); return; }
+            string[] ids = recipe["upLevelNeedCurrencyTypeIds"].Split('$'), nums = recipe["upLevelNeedCurrencyNums"].Split('$');
+            int dim = 0;
+            for (int i = 0; i < ids.Length; i++)
+            {
+                int lack = int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]));
+                if (lack > 0) dim += (lack + 99) / 100;
+            }
+            if (dim > 0 && pay == 0) { Refuse(s, 5); return; }
+            if (dim > p.diamond) { Refuse(s, 3); return; }
+            byte[] changed = new byte[ids.Length + 1];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                changed[i] = byte.Parse(ids[i]);
+                BuildingModule.SetAmount(p, changed[i], Math.Max(0, BuildingModule.Amount(p, changed[i]) - int.Parse(nums[i])));
+            }
+            p.diamond -= dim;
+            changed[ids.Length] = 1;
+            foreach (ShipUnit u in units) u.upEnd = World.Now + Tables.Int(recipe, "upLevelNeedTime");
+            BuildingModule.SendCurrencies(s, changed);
+            ByteBuffer o = Head(ship, type);
+            o.WriteByte(0);
+            s.Send(1224, o);
+        }
+
+        /// <summary>1227 (ship, type, pay): done when the time is up, or now for a diamond a minute left when pay is 1; 1228 (0, ship, type, 1, 0, new part id, number, 0). Too early: 1228 (0, ship, type, 0, seconds left).</summary>
+        static void FinishLevelUp(Session s, ByteBuffer r)
+        {
+            Ship ship;
+            short type;
+            List<ShipUnit> units = Read(s, r, out ship, out type);
+            byte pay;
+            r.ReadByte(out pay);
+            if (units.Count == 0 || units[0].upEnd == 0) { Refuse(s, 2); return; }
+            int left = Math.Max(0, units[0].upEnd - World.Now), dim = (left + 59) / 60;
+            ByteBuffer o = new ByteBuffer();
+            o.WriteByte(0);
+            o.WriteInt16((short)ship.id);
+            o.WriteInt16(type);
+            if (left > 1 && (pay == 0 || dim > s.player.diamond))
+            {
+                if (pay != 0) Refuse(s, 3);
+                o.WriteByte(0);
+                o.WriteInt32(left);
+                s.Send(1228, o);
+                return;
+            }
+            if (left > 1)
+            {
+                s.player.diamond -= dim;
+                BuildingModule.SendCurrencies(s, 1);
+            }
+            foreach (ShipUnit u in units) Finish(u);
+            o.WriteByte(1);
+            o.WriteInt32(0);
+            o.WriteUInt16(units[0].infoId);
+            o.WriteUInt16(units[0].id);
+            o.WriteInt32(0);
+            s.Send(1228, o);
+        }
+
+        /// <summary>A part's row: Data/part, or Data/cannon for guns.</summary>
+        static Dictionary<string, string> Part(int infoId)
+        {
+            return Tables.Find("part", "id", infoId.ToString()) ?? Tables.Find("cannon", "id", infoId.ToString());
+        }
+
+        public static void Finish(ShipUnit u)
+        {
+            u.infoId = (ushort)Tables.Int(Part(u.infoId), "nextLevelId");
+            u.upEnd = 0;
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The activities: the seven-day login rewards opened from the main city, the first day's reward taken; the limited level gift's tiers.</summary>
+    static class ActivityJob
+    {
+        /// <summary>Enters the main city and opens the activities; returns the screen once the seven days are listed.</summary>
+        public static string OpenActivities(GameSession game, string id)
+        {
+            game.StartServer();
+            game.StartPlayer("--scene Picker");
+            game.Command("wait 8");
+            game.Command("type LoginTest/idInput " + id);
+            game.Command("send LoginTest Login");
+            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.Command("send PlayerPanel OnActivity");
+            return game.WaitFor("dayLabel: label \"Day 7\"", 15);
+        }
+
+        /// <summary>The lines of the screen from one object's line to the next line holding `to`.</summary>
+        public static string Part(string screen, string from, string to)
+        {
+            int a = screen.IndexOf(from);
+            int b = screen.IndexOf(to, a + from.Length);
+            return screen.Substring(a, b - a);
+        }
+    }
+
+    public class ActivityTests
+    {
+        [Fact]
+        public void TheFirstDaysRewardIsTakenOnceIntoDiamondsAndTheBackpack()
+        {
+            using (var game = new GameSession())
+            {
+                string screen = ActivityJob.OpenActivities(game, "7401");
+                Assert.Contains("nameLabel: label \"Seven-day login\"", screen);
+                string day1 = ActivityJob.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
+                Assert.Contains("dayLabel: label \"Day 1\"", day1);
+                Assert.Contains("buttonGet", day1);
+                Assert.Contains("labCount: label \"x50\"", day1);
+                Assert.Contains("labName: label \"Speed-up card\"", day1);
+                Assert.Contains("buttonLock", ActivityJob.Part(screen, "SevenDayRewardItem0001", "SevenDayRewardItem0002"));
+                Assert.Contains("labDiamond: label \"500\"", screen);
+
+                game.Command("send SevenDayRewardItem0000 OnClaimReward");
+                screen = game.WaitFor("labDiamond: label \"550\"", 10);
+                day1 = ActivityJob.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
+                Assert.Contains("buttonGot", day1);
+                Assert.DoesNotContain("buttonGet", day1);
+
+                game.Command("send SevenDayRewardItem0000 OnClaimReward");     // taken: the button is gone, nothing more is given
+                game.Command("send ActivityPanel OnClose");
+                game.WaitFor("PlayerPanel", 5);
+                game.Command("send PlayerPanel OnBackpack");
+                screen = game.WaitFor("BackpackItem", 10);
+                int at = screen.IndexOf("name: label \"Speed-up card\"");
+                Assert.Contains("num: label \"7\"", screen.Substring(screen.LastIndexOf("BackpackItem", at), at - screen.LastIndexOf("BackpackItem", at)));
+                Assert.Contains("labDiamond: label \"550\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class ActivityErrorTests
+    {
+        [Fact]
+        public void ALevelGiftTierNotReachedShowsItsTipAndGivesNothing()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.Command("wait 8");
+                game.Command("type LoginTest/idInput 7402");
+                game.Command("send LoginTest Login");
+                Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+                game.Command("send PlayerPanel OnLimitActivity");
+                string screen = game.WaitFor("LimitActivityItem0002", 15);
+                Assert.Contains("labName: label \"Level gift\"", screen);
+                string tier = ActivityJob.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002");
+                Assert.Contains("labProgress: label \"2: 5\"", tier);      // level 5 needed, the player is level 1
+                Assert.Contains("labClaim: label \"Not reached\"", tier);
+                Assert.Contains("labName: label \"Exp book\"", tier);
+
+                game.Command("send LimitActivityItem0001 OnClaim");
+                screen = game.WaitFor("Not claimable yet.", 5);
+                Assert.Contains("contentLabel: label \"Not claimable yet.\"", screen);
+                Assert.Contains("labClaim: label \"Not reached\"", ActivityJob.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002"));
+                Assert.Contains("labGold: label \"20K\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

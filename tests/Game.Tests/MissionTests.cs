@@ -1,0 +1,51 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Missions: a main mission met by the new harbour is claimed from the mission panel.</summary>
+    public class MissionTests
+    {
+        [Fact]
+        public void AFinishedMainMissionIsClaimedAndStaysClaimed()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.Command("wait 8");
+                game.Command("type LoginTest/idInput 7402");
+                game.Command("send LoginTest Login");
+                Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+
+                game.Command("send PlayerPanel OnMissionMain");
+                game.WaitFor("MissionItem0000", 10);
+                game.Command("send MissionPanel OnMain");
+                string screen = game.Command("screen");
+                int a = screen.IndexOf("MissionItem0000");
+                string item = screen.Substring(a, screen.IndexOf("MissionItem0001") - a);
+                Assert.Contains("titlle: label \"Harbour master\"", item);
+                Assert.Contains("proLabel: label \"1/1\"", item);
+                Assert.Contains("GetWard", item);
+                Assert.Contains("mainCount: label \"1\"", screen);
+
+                game.Command("send MissionItem0000 Award");
+                screen = game.WaitFor("Exp book x1", 10);
+                Assert.Contains("Gold x1000", screen);
+                Assert.Contains("labGold: label \"21K\"", screen);
+                Assert.Contains("labIron: label \"21K\"", screen);
+                Assert.Contains("mainCount: label \"0\"", screen);
+                Assert.DoesNotContain("Harbour master", screen);
+
+                game.Command("send MissionPanel OnClose");
+                game.WaitFor("PlayerPanel", 5);
+                game.Command("send PlayerPanel OnMissionMain");
+                game.WaitFor("MissionItem0000", 10);
+                game.Command("send MissionPanel OnMain");
+                screen = game.Command("screen");
+                Assert.Contains("titlle: label \"First battle\"", screen);
+                Assert.DoesNotContain("Harbour master", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
