@@ -131,7 +131,7 @@ public class ChatPanel : BasePanel
         
         ArrayList chatMsg = ChatPool.GetPanelMsg(chatcontroller.m_eChannelStyle);
 
-        chatItemPool.Refresh(chatMsg);
+        chatItemPool.Refresh(chatMsg, "SetItem");
         
         //重新调整在下方
         tableGO.GetComponent<UITable>().Reposition();

@@ -64,6 +64,7 @@ public class ChatPool : IDatabase
     /// <summary>加入一条消息: 进入它的频道, 也进入"全部"频道</summary>
     public static void AddMessage(e_ChannelStyle style, ChatMsgInfo info)
     {
+        if (style == e_ChannelStyle.All && info.TemplateId == 0) style = e_ChannelStyle.World;   // a line typed into "all" goes to the world
         info.style = style;
         Add(style, info);
         if (style != e_ChannelStyle.All)

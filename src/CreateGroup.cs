@@ -7,9 +7,9 @@ public class CreateGroup : MonoBehaviour
 {
     public UIInput nameInput;
 
+    /// <summary>Runs on every refresh of the guild panel: the name typed so far stays.</summary>
     public void Refresh()
     {
-        nameInput.value = string.Empty;
     }
 
     public void OnCreateByGold()

@@ -63,8 +63,9 @@ public class PanelManager : MonoBehaviour
             panels[name] = panel;
             yield return StartCoroutine(panel.Init());
             yield return null;   // the new panel's Start runs, as before the next frame in Unity
+            panel.gameObject.SetActive(isShow || panel == currentPanel);   // a ShowPanel meanwhile keeps it shown
         }
-        panel.gameObject.SetActive(isShow);
+        else if (isShow) panel.gameObject.SetActive(true);
     }
 
     /// <summary>Shows the panel; isSaveHistory keeps the current one for ShowPreviousWindow, isKeepCurrent leaves it visible below.</summary>

@@ -76,7 +76,7 @@ public class PlotController : IHandler
         get
         {
             BattleController battleController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController;
-            return battleController.battleMode == BattleMode.FightDemo ? 0 : guankaController.CurrentMapInfo.id;
+            return battleController.battleMode != BattleMode.GUANKA || guankaController.CurrentMapInfo == null ? 0 : guankaController.CurrentMapInfo.id;
         }
     }
 

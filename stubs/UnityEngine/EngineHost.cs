@@ -572,7 +572,7 @@ namespace UnityEngine
         }
 
         // What a prefab gives a component in the editor: children for its object fields, empty strings, lists and arrays.
-        internal static void Wire(MonoBehaviour c, int depth)
+        public static void Wire(MonoBehaviour c, int depth)
         {
             foreach (var f in Fields(c.GetType()))
             {

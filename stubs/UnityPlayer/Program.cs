@@ -78,6 +78,7 @@ static class Program
     // The objects of a scene (or of a prefab: "prefab NAME ..." lines, paths from the prefab), then the fields they set.
     static void Apply(string[] objects, string name, Func<string, GameObject> find)
     {
+        var added = new List<MonoBehaviour>();
         foreach (string spec in objects)
         {
             string[] kv = spec.Split('=');
@@ -87,7 +88,7 @@ static class Program
             string[] comps = kv.Length > 1 ? kv[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
             GameObject parent = slash < 0 ? null : find(path.Substring(0, slash));
             if (slash >= 0 && parent == null) Debug.LogError("scenes.txt: no object " + path.Substring(0, slash) + " in " + name);
-            if (slash < 0 && name.StartsWith("prefab ")) { foreach (string c in comps) find(path).AddComponent(c); }   // the prefab's own components
+            if (slash < 0 && name.StartsWith("prefab ")) { foreach (string c in comps) if (find(path).AddComponent(c) is MonoBehaviour m) added.Add(m); }   // the prefab's own components
             else EngineHost.Create(path.Substring(slash + 1), parent, comps);
         }
         foreach (string spec in objects)
@@ -97,6 +98,7 @@ static class Program
             if (dot < kv[0].LastIndexOf('/') + 1) continue;
             GameObject go = find(kv[0].Substring(0, dot));
             string field = kv[0].Substring(dot + 1);
+            if (field == "active" && go != null) { go.SetActive(kv.Length > 1 && kv[1] == "true"); continue; }   // the object's own tick box
             System.Reflection.FieldInfo f = null;
             Component owner = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (f = FieldOf(c.GetType(), field)) != null);
             if (owner == null) { Debug.LogError("scenes.txt: no field " + kv[0] + " in " + name); continue; }
@@ -107,6 +109,7 @@ static class Program
             else if (t.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(t); foreach (object i in items) l.Add(i); f.SetValue(owner, l); }
             else f.SetValue(owner, items.FirstOrDefault());
         }
+        foreach (MonoBehaviour m in added) EngineHost.Wire(m, 3);   // what the line leaves unset, as a placeholder's own components
     }
 
     static System.Reflection.FieldInfo FieldOf(Type t, string name)

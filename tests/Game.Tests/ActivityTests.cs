@@ -17,14 +17,6 @@ namespace Game.Tests
             game.Command("send PlayerPanel OnActivity");
             return game.WaitFor("dayLabel: label \"Day 7\"", 15);
         }
-
-        /// <summary>The lines of the screen from one object's line to the next line holding `to`.</summary>
-        public static string Part(string screen, string from, string to)
-        {
-            int a = screen.IndexOf(from);
-            int b = screen.IndexOf(to, a + from.Length);
-            return screen.Substring(a, b - a);
-        }
     }
 
     public class ActivityTests
@@ -36,17 +28,17 @@ namespace Game.Tests
             {
                 string screen = ActivityJob.OpenActivities(game, "7401");
                 Assert.Contains("nameLabel: label \"Seven-day login\"", screen);
-                string day1 = ActivityJob.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
+                string day1 = GameSession.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
                 Assert.Contains("dayLabel: label \"Day 1\"", day1);
                 Assert.Contains("buttonGet", day1);
                 Assert.Contains("labCount: label \"x50\"", day1);
                 Assert.Contains("labName: label \"Speed-up card\"", day1);
-                Assert.Contains("buttonLock", ActivityJob.Part(screen, "SevenDayRewardItem0001", "SevenDayRewardItem0002"));
+                Assert.Contains("buttonLock", GameSession.Part(screen, "SevenDayRewardItem0001", "SevenDayRewardItem0002"));
                 Assert.Contains("labDiamond: label \"500\"", screen);
 
                 game.Command("send SevenDayRewardItem0000 OnClaimReward");
                 screen = game.WaitFor("labDiamond: label \"550\"", 10);
-                day1 = ActivityJob.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
+                day1 = GameSession.Part(screen, "SevenDayRewardItem0000", "SevenDayRewardItem0001");
                 Assert.Contains("buttonGot", day1);
                 Assert.DoesNotContain("buttonGet", day1);
 
@@ -79,7 +71,7 @@ namespace Game.Tests
                 game.Command("send PlayerPanel OnLimitActivity");
                 string screen = game.WaitFor("LimitActivityItem0002", 15);
                 Assert.Contains("labName: label \"Level gift\"", screen);
-                string tier = ActivityJob.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002");
+                string tier = GameSession.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002");
                 Assert.Contains("labProgress: label \"2: 5\"", tier);      // level 5 needed, the player is level 1
                 Assert.Contains("labClaim: label \"Not reached\"", tier);
                 Assert.Contains("labName: label \"Exp book\"", tier);
@@ -87,7 +79,7 @@ namespace Game.Tests
                 game.Command("send LimitActivityItem0001 OnClaim");
                 screen = game.WaitFor("Not claimable yet.", 5);
                 Assert.Contains("contentLabel: label \"Not claimable yet.\"", screen);
-                Assert.Contains("labClaim: label \"Not reached\"", ActivityJob.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002"));
+                Assert.Contains("labClaim: label \"Not reached\"", GameSession.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002"));
                 Assert.Contains("labGold: label \"20K\"", screen);
                 Assert.Equal(0, game.Quit());
             }

@@ -42,9 +42,9 @@ namespace Game.Tests
                     game.Command("send PlotPanel ClickOn");
                     game.Command("wait 1");
                 }
-                string report = game.WaitFor("BattleReportPanel", 120);
+                string report = game.WaitFor("label_exp: label \"+50\"", 120);
                 Assert.Contains("Game Over Win", game.AllOutput);
-                Assert.Contains("label_exp: label \"+50\"", report);
+                Assert.Contains("BattleReportPanel", report);
                 Assert.Contains("name: label \"Exp book\"", report);
 
                 game.Command("send BattleReportPanel Exit");

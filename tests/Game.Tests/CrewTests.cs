@@ -66,7 +66,7 @@ namespace Game.Tests
                 string screen = game.WaitFor("CurrencyTip", 40);
                 Assert.Contains("labCaptainCount: label \"6/200\"", screen);
                 Assert.Contains("autoToggle: toggle off", screen);
-                Assert.Contains("labCount: label \"1000\"", ShopJob.Part(screen, "CurrencyTip", "staticTipInstance"));
+                Assert.Contains("labCount: label \"1000\"", GameSession.Part(screen, "CurrencyTip", "staticTipInstance"));
 
                 game.Command("send SchoolPanel OnCheckSailors");
                 game.WaitFor("labSailorCount: label \"4/200\"", 20);

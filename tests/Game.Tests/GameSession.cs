@@ -21,7 +21,7 @@ namespace Game.Tests
         readonly AutoResetEvent outputChanged = new AutoResetEvent(false);
         int read;
 
-        public int HttpPort { get; private set; }
+        public int HttpPort { get; set; }
 
         public GameSession()
         {
@@ -44,11 +44,11 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the server stand-in on free loopback ports and waits until it listens.</summary>
-        public void StartServer()
+        public void StartServer(string args = "")
         {
             HttpPort = FreePort();
             int tcp = FreePort();
-            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp, dir, null);
+            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp + " " + args, dir, null);
             for (int i = 0; i < 100; i++)
             {
                 try { using (new TcpClient("127.0.0.1", HttpPort)) return; }
@@ -110,8 +110,19 @@ namespace Game.Tests
             return p;
         }
 
-        /// <summary>Sends one command and returns what the player printed until its "> done".</summary>
+        /// <summary>Sends one command and returns what the player printed until its "> done"; a send, click or type whose object is not made yet is tried again a second later (at most 10 times).</summary>
         public string Command(string command, int timeoutSeconds = 60)
+        {
+            string result = Send(command, timeoutSeconds);
+            for (int i = 0; i < 10 && !command.StartsWith("wait") && result.Contains("error: no object"); i++)
+            {
+                Send("wait 1", timeoutSeconds);
+                result = Send(command, timeoutSeconds);
+            }
+            return result;
+        }
+
+        string Send(string command, int timeoutSeconds)
         {
             player.StandardInput.WriteLine(command);
             player.StandardInput.Flush();
@@ -147,6 +158,13 @@ namespace Game.Tests
         }
 
         public string AllOutput { get { lock (output) return output.ToString(); } }
+
+        /// <summary>The lines of a screen from one object's line to the next line holding `to`.</summary>
+        public static string Part(string screen, string from, string to)
+        {
+            int a = screen.IndexOf(from);
+            return screen.Substring(a, screen.IndexOf(to, a + from.Length) - a);
+        }
 
         /// <summary>Quits the player and returns its exit code.</summary>
         public int Quit()

@@ -37,7 +37,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                string screen = GuildJob.OpenGuild(game, "7401", "guildListWin");
+                string screen = GuildJob.OpenGuild(game, "7401", "PageNum: label \"1/1\"");
                 Assert.Contains("PageNum: label \"1/1\"", screen);
                 Assert.DoesNotContain("GuildItem0000", screen);
                 screen = GuildJob.Create(game, "Albatross", false, "Label_GuildName: label \"Albatross\"");
@@ -49,26 +49,26 @@ namespace Game.Tests
                 Assert.Equal(0, game.Quit());
 
                 screen = GuildJob.OpenGuild(game, "7402", "GuildItem0000");
-                string item = ShopJob.Part(screen, "GuildItem0000", "PageNum");
+                string item = GameSession.Part(screen, "GuildItem0000", "PageNum");
                 Assert.Contains("label_name: label \"Albatross\"", item);
                 Assert.Contains("label_president: label \"test7401\"", item);
                 Assert.Contains("label_number: label \"1/20\"", item);
                 Assert.DoesNotContain("appliedObj", item);
                 game.Command("send GuildItem0000 Join");
                 screen = game.WaitFor("appliedObj", 10);
-                Assert.Contains("appliedObj", ShopJob.Part(screen, "GuildItem0000", "PageNum"));
+                Assert.Contains("appliedObj", GameSession.Part(screen, "GuildItem0000", "PageNum"));
                 Assert.Equal(0, game.Quit());
 
                 screen = GuildJob.OpenGuild(game, "7401", "Label_GuildName: label \"Albatross\"");
                 game.Command("send GuildPanel ShowApplyList");
                 screen = game.WaitFor("GuildApplyItem0000", 10);
-                Assert.Contains("label_name: label \"test7402\"", ShopJob.Part(screen, "GuildApplyItem0000", "memberGroup"));
+                Assert.Contains("label_name: label \"test7402\"", GameSession.Part(screen, "GuildApplyItem0000", "memberGroup"));
                 game.Command("send GuildApplyItem0000 Accept");
                 Assert.Contains("contentLabel: label \"test7402 joined the guild.\"", game.WaitFor("test7402 joined the guild.", 10));
                 game.Command("send GuildPanel ShowMember");
                 screen = game.WaitFor("Member2", 10);
-                Assert.Contains("label_name: label \"test7401\"", ShopJob.Part(screen, "Member1", "Member2"));
-                string member = ShopJob.Part(screen, "Member2", "guildGroup");
+                Assert.Contains("label_name: label \"test7401\"", GameSession.Part(screen, "Member1", "Member2"));
+                string member = GameSession.Part(screen, "Member2", "guildGroup");
                 Assert.Contains("label_name: label \"test7402\"", member);
                 Assert.Contains("label_pos: label \"Member\"", member);
                 game.Command("send GuildPanel ShowMain");

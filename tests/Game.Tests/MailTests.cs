@@ -5,12 +5,6 @@ namespace Game.Tests
     /// <summary>Mail: from the main city the welcome mail is read and its attachment taken.</summary>
     public class MailTests
     {
-        static string Part(string screen, string from, string to)
-        {
-            int a = screen.IndexOf(from);
-            return screen.Substring(a, screen.IndexOf(to, a + from.Length) - a);
-        }
-
         [Fact]
         public void TheWelcomeMailIsReadAndItsAttachmentTaken()
         {
@@ -24,7 +18,7 @@ namespace Game.Tests
                 Assert.Contains("newMailObj", game.WaitFor("newMailObj", 40));
 
                 game.Command("send PlayerPanel OnMail");
-                string item = Part(game.WaitFor("MailItem0000", 10), "MailItem0000", "uicamera");
+                string item = GameSession.Part(game.WaitFor("MailItem0000", 10), "MailItem0000", "uicamera");
                 Assert.Contains("titleLabel: label \"Welcome, Admiral!\"", item);
                 Assert.Contains("newObj", item);
                 Assert.Contains("attachObj", item);
@@ -32,7 +26,7 @@ namespace Game.Tests
 
                 game.Command("send MailItem0000 OnClick");
                 string screen = game.WaitFor("contentLabel: label \"Your harbour is ready. Take these supplies to start.\"", 10);
-                item = Part(screen, "MailItem0000", "uicamera");
+                item = GameSession.Part(screen, "MailItem0000", "uicamera");
                 Assert.DoesNotContain("newObj", item);
                 Assert.Contains("labName: label \"Speed-up card\"", item);
                 Assert.Contains("takeBtn", item);
@@ -41,7 +35,7 @@ namespace Game.Tests
                 screen = game.WaitFor("labDiamond: label \"600\"", 10);
                 Assert.Contains("labGold: label \"25K\"", screen);
                 Assert.Contains("Speed-up card x2", screen);
-                item = Part(screen, "MailItem0000", "uicamera");
+                item = GameSession.Part(screen, "MailItem0000", "uicamera");
                 Assert.Contains("takenObj", item);
                 Assert.DoesNotContain("attachObj", item);
                 Assert.DoesNotContain("takeBtn", item);
@@ -51,7 +45,7 @@ namespace Game.Tests
                 game.Command("send PlayerPanel OnMail");
                 game.WaitFor("MailItem0000", 10);
                 game.Command("send MailItem0000 OnClick");
-                item = Part(game.WaitFor("takenObj", 5), "MailItem0000", "uicamera");
+                item = GameSession.Part(game.WaitFor("takenObj", 5), "MailItem0000", "uicamera");
                 Assert.DoesNotContain("takeBtn", item);
                 Assert.DoesNotContain("newObj", item);
 

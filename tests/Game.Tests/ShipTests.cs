@@ -53,8 +53,8 @@ namespace Game.Tests
                 game.Command("click " + Ships.House + "/toggleUnit");
                 game.Command("send " + Ships.House + " ShipRefitOnClick");
                 game.Command("click " + Ships.Refit + "/unit0/UnitItem");
-                string screen = game.WaitFor("Label_LV: label \"LV1\"", 5);
-                Assert.Contains("TitleLabel: label \"356mm gun\"", screen);
+                string screen = game.WaitFor("TitleLabel: label \"356mm gun\"", 10);
+                Assert.Contains("Label_LV: label \"LV1\"", screen);
                 Assert.Contains("labCount: label \"2K\"", screen);
 
                 game.Command("send " + Ships.Refit + "/unitDetailedItemItem LevelUp");

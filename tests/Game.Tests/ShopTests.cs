@@ -22,14 +22,6 @@ namespace Game.Tests
             game.Command("send ShopPanel ChoseShopOrMall");
             return game.WaitFor("ShopGoodsItem0003", 10);
         }
-
-        /// <summary>The lines of the screen from one object's line to the next line holding `to`.</summary>
-        public static string Part(string screen, string from, string to)
-        {
-            int a = screen.IndexOf(from);
-            int b = screen.IndexOf(to, a + from.Length);
-            return screen.Substring(a, b - a);
-        }
     }
 
     public class ShopTests
@@ -40,7 +32,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 string screen = ShopJob.OpenShop(game, "7301");
-                string books = ShopJob.Part(screen, "ShopGoodsItem0001", "ShopGoodsItem0002");
+                string books = GameSession.Part(screen, "ShopGoodsItem0001", "ShopGoodsItem0002");
                 Assert.Contains("Label_Name: label \"Skill book\"", books);
                 Assert.Contains("Label_Num: label \"X2\"", books);
                 Assert.Contains("cost: label \"38\"", books);
@@ -50,7 +42,7 @@ namespace Game.Tests
                 game.Command("send ShopGoodsItem0001 Buy");
                 screen = game.WaitFor("labDiamond: label \"462\"", 10);
                 Assert.Contains("label_Dia: label \"462\"", screen);
-                books = ShopJob.Part(screen, "ShopGoodsItem0001", "ShopGoodsItem0002");
+                books = GameSession.Part(screen, "ShopGoodsItem0001", "ShopGoodsItem0002");
                 Assert.DoesNotContain("Btn_Buy", books);
                 Assert.Contains("      Shop\n", books.Replace("\r", ""));
 

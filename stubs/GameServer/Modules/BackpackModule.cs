@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; items got are pushed as 446.
+// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407 and sell 1403; items got are pushed as 446, used ones as 447.
 using System.Collections.Generic;
 using Util;
 
@@ -38,6 +38,44 @@ namespace GameServer
                 for (int i = 0; i < rows.Count && i < 4; i++) p.AddItem((ushort)Tables.Int(rows[i], "id"), 5);
                 List<Dictionary<string, string>> equips = Tables.Rows("warshipEquip");
                 if (equips.Count > 0) p.equips.Add(new Equip { id = p.nextEquipId++, infoId = (ushort)Tables.Int(equips[0], "id") });
+                Dictionary<string, string> pack = Tables.Find("item", "typeId", "4");     // and two of the first resource pack
+                if (pack != null) p.AddItem((ushort)Tables.Int(pack, "id"), 2);
+            });
+            LogicServer.On(1401, (s, r) =>
+            {
+                short id;
+                r.ReadInt16(out id);
+                if (!Use(s, (ushort)id, 1)) return;
+                ByteBuffer o = new ByteBuffer();
+                o.WriteInt16(id);
+                s.Send(1401, o);
+            });
+            LogicServer.On(1407, (s, r) =>
+            {
+                ushort num, id;
+                r.ReadUInt16(out num);
+                r.ReadUInt16(out id);
+                if (!Use(s, id, num)) return;
+                ByteBuffer o = new ByteBuffer();
+                o.WriteUInt16(num);
+                o.WriteUInt16(id);
+                s.Send(1407, o);
+            });
+            // 1403 (id, count): sold for sellCurrencyNum gold each; answered with the same id and count
+            LogicServer.On(1403, (s, r) =>
+            {
+                short id, num;
+                r.ReadInt16(out id);
+                r.ReadInt16(out num);
+                Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
+                if (row == null || num <= 0 || Count(s.player, (ushort)id) < num) { ActivityModule.Tip(s, 8); return; }
+                s.player.AddItem((ushort)id, -num);
+                s.player.gold += num * Tables.Int(row, "sellCurrencyNum");
+                BuildingModule.SendCurrencies(s, 2);
+                ByteBuffer o = new ByteBuffer();
+                o.WriteInt16(id);
+                o.WriteInt16(num);
+                s.Send(1403, o);
             });
             LogicServer.OnEnter.Add(s => s.Send((ushort)OpCodes.Backpack, Backpack(s.player)));
         }
@@ -64,6 +102,29 @@ namespace GameServer
                 b.WriteInt32(e.starExp);
             }
             return b;
+        }
+
+        static int Count(PlayerState p, ushort id)
+        {
+            int n;
+            p.items.TryGetValue(id, out n);
+            return n;
+        }
+
+        /// <summary>Uses num of an item marked usable (Data/item use 1): takes them (447) and gives a pack's contents (typeId 4: effect gold each).</summary>
+        static bool Use(Session s, ushort id, int num)
+        {
+            Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
+            if (row == null || Tables.Int(row, "use") != 1) { ActivityModule.Tip(s, 2); return false; }
+            if (num <= 0 || Count(s.player, id) < num) { ActivityModule.Tip(s, 8); return false; }
+            s.player.AddItem(id, -num);
+            ByteBuffer d = new ByteBuffer();
+            d.WriteByte(1);
+            d.WriteUInt16(id);
+            d.WriteInt16((short)num);
+            s.Send(CodeAction.DropGoodsCmd, d);
+            if (Tables.Int(row, "typeId") == 4) ActivityModule.Give(s, new[] { 1, 2, num * Tables.Int(row, "effect") });
+            return true;
         }
 
         /// <summary>446 (CodeAction.OnAddItem), pushed when items are got: count, per item id and count.</summary>

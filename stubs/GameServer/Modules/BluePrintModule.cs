@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship blueprints (ShipBluePrintsAction 1800-1899), pushed as 1802 after the warships.
+// Stands in for the game's logic server: the ship blueprints (ShipBluePrintsAction 1800-1899): pushed as 1802 after the warships, development 1805, its finish 1807, building the ship 1809.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -19,7 +19,16 @@ namespace GameServer
         {
             // the blueprints with no precondition are developed from the start
             World.OnNewPlayer.Add(p => { foreach (var row in Tables.Rows("blueprint")) if (Tables.Int(row, "preCondition") == 0) p.blueprints.Add(Tables.Int(row, "id")); });
-            ShipModule.AfterWarships.Add(s => s.Send(1802, BluePrints(s.player)));
+            ShipModule.AfterWarships.Add(s =>
+            {
+                // a ship the player has is a blueprint known; a development whose time ran out is done
+                foreach (Ship ship in s.player.ships) if (Tables.Find("blueprint", "id", ship.id.ToString()) != null) s.player.blueprints.Add(ship.id);
+                if (s.player.developing != 0 && s.player.developEnd <= World.Now) Done(s.player);
+                s.Send(1802, BluePrints(s.player));
+            });
+            LogicServer.On(1805, Develop);
+            LogicServer.On(1807, FinishDev);
+            LogicServer.On(1809, Buy);
         }
 
         /// <summary>1802: developing id, seconds left, then a bit array of the developed ids (bit id - 10000).</summary>
@@ -39,6 +48,85 @@ namespace GameServer
             b.WriteByte((byte)bits.Length);
             b.WriteByteArray(bits);
             return b;
+        }
+
+        static void Reply(Session s, ushort msg, int id, bool ok)
+        {
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16((ushort)id);
+            o.WriteByte((byte)(ok ? 1 : 0));
+            s.Send(msg, o);
+        }
+
+        static void Done(PlayerState p)
+        {
+            p.blueprints.Add(p.developing);
+            p.developing = 0;
+            p.developEnd = 0;
+        }
+
+        /// <summary>1805 (id): starts developing a blueprint whose precondition is developed, when the shipyard's level and the prestige reach its row and none is under development; 1806 (id, 1 started / 0 not).</summary>
+        static void Develop(Session s, ByteBuffer r)
+        {
+            short id;
+            r.ReadInt16(out id);
+            PlayerState p = s.player;
+            Dictionary<string, string> row = Tables.Find("blueprint", "id", id.ToString());
+            Building yard = p.buildings.Find(b => b.type == 5);
+            Dictionary<string, string> info = yard == null ? null : Tables.Find("functionBuilding", "id", yard.infoId.ToString());
+            bool ok = row != null && info != null && p.developing == 0 && !p.blueprints.Contains(id)
+                && (Tables.Int(row, "preCondition") == 0 || p.blueprints.Contains(Tables.Int(row, "preCondition")))
+                && Tables.Int(info, "level") >= Tables.Int(row, "devNeedNavalPortLevel") && p.prestige >= Tables.Int(row, "needPrestige");
+            if (ok)
+            {
+                p.developing = (ushort)id;
+                p.developEnd = World.Now + Tables.Int(row, "devNeedTime");
+            }
+            Reply(s, 1806, id, ok);
+        }
+
+        /// <summary>1807 (pay): the development is done when its time is up, or now for a diamond a minute left when pay is 1; 1808 (id, 1 done / 0 not).</summary>
+        static void FinishDev(Session s, ByteBuffer r)
+        {
+            byte pay;
+            r.ReadByte(out pay);
+            PlayerState p = s.player;
+            int id = p.developing, left = Math.Max(0, p.developEnd - World.Now), dim = (left + 59) / 60;
+            if (id == 0 || (left > 1 && (pay == 0 || dim > p.diamond))) { Reply(s, 1808, id, false); return; }
+            if (left > 1)
+            {
+                p.diamond -= dim;
+                BuildingModule.SendCurrencies(s, 1);
+            }
+            Done(p);
+            Reply(s, 1808, id, true);
+        }
+
+        /// <summary>1809 (id, dim): builds the ship of a developed blueprint not yet had, for its Data/warship buy cost (what is lacking from diamonds, 100 a diamond, when dim is 1); 1810 (id, 1 built / 0 not).</summary>
+        static void Buy(Session s, ByteBuffer r)
+        {
+            short id;
+            byte byDim;
+            r.ReadInt16(out id);
+            r.ReadByte(out byDim);
+            PlayerState p = s.player;
+            Dictionary<string, string> row = Tables.Find("warship", "id", id.ToString());
+            if (row == null || !p.blueprints.Contains(id) || p.GetShip(id) != null) { Reply(s, 1810, id, false); return; }
+            string[] ids = row["buyNeedCurrencyTypeIds"].Split('$'), nums = row["buyNeedCurrencyNums"].Split('$');
+            int dim = 0;
+            for (int i = 0; i < ids.Length; i++) dim += (Math.Max(0, int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]))) + 99) / 100;
+            if ((dim > 0 && byDim == 0) || dim > p.diamond) { Reply(s, 1810, id, false); return; }
+            byte[] changed = new byte[ids.Length + 1];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                changed[i] = byte.Parse(ids[i]);
+                BuildingModule.SetAmount(p, changed[i], Math.Max(0, BuildingModule.Amount(p, changed[i]) - int.Parse(nums[i])));
+            }
+            p.diamond -= dim;
+            changed[ids.Length] = 1;
+            p.ships.Add(ShipModule.NewShip(row));
+            BuildingModule.SendCurrencies(s, changed);
+            Reply(s, 1810, id, true);
         }
     }
 }

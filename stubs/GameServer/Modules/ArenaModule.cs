@@ -1,0 +1,219 @@
+// Stands in for the game's logic server: the arena (ArenaAction 5301-5320): one ranking a server of its players and of rivals made from Data/enemyShip and Data/nickname, the defending fleet, challenges and results that swap ranks.
+using System;
+using System.Collections.Generic;
+using Util;
+
+namespace GameServer
+{
+    /// <summary>A place of the arena's ranking: a player of the server, or a rival made from the data (player null).</summary>
+    public class ArenaEntry
+    {
+        public int id;
+        public string name;
+        public byte icon, level;
+        public ushort[] ships;
+        public int power;
+        public PlayerState player;
+    }
+
+    public partial class PlayerState
+    {
+        /// <summary>Arena: challenges left, end of the cooldown after a lost challenge, best rank, the defending fleet (5 places, 0 empty), the challenged rival's id (0 none).</summary>
+        public byte arenaChallenges = 5;
+        public int arenaCdEnd, arenaBest, arenaRival;
+        public ushort[] arenaFleet = new ushort[5];
+    }
+
+    public static class ArenaModule
+    {
+        const int Cooldown = 600, WinGold = 1000, LoseGold = 200, WinPoints = 20, LosePoints = 5, DiamondsARank = 10;
+        /// <summary>Logic server id → its ranking, best first.</summary>
+        static readonly Dictionary<int, List<ArenaEntry>> rankings = new Dictionary<int, List<ArenaEntry>>();
+
+        public static void Register()
+        {
+            // 5301 → 5302 my rank, challenges left, cooldown, then the (up to 4) rivals ranked just above me (at rank 1 those below): id, icon, level, rank, fight power, name
+            LogicServer.On(5301, (s, r) =>
+            {
+                List<ArenaEntry> ranks = Ranking(s.player);
+                int me = Rank(s.player);
+                int from = me > 1 ? Math.Max(1, me - 4) : 2, to = me > 1 ? me - 1 : Math.Min(5, ranks.Count);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt32(me);
+                b.WriteByte(s.player.arenaChallenges);
+                b.WriteUInt16((ushort)Math.Max(0, s.player.arenaCdEnd - World.Now));
+                b.WriteByte((byte)Math.Max(0, to - from + 1));
+                for (int i = from; i <= to; i++)
+                {
+                    ArenaEntry e = Refresh(ranks[i - 1]);
+                    b.WriteInt32(e.id);
+                    b.WriteByte(e.icon);
+                    b.WriteByte(e.level);
+                    b.WriteInt32(i);
+                    b.WriteInt32(e.power);
+                    b.WriteStringByInt16(e.name);
+                }
+                s.Send(5302, b);
+            });
+            // 5303 → 5304 the defending fleet: count, ship ids
+            LogicServer.On(5303, (s, r) => s.Send(5304, Fleet(s.player)));
+            // 5305 the new defending fleet (count, ship ids; only the player's ships are kept) → 5304
+            LogicServer.On(5305, (s, r) =>
+            {
+                byte n;
+                r.ReadByte(out n);
+                ushort[] fleet = new ushort[5];
+                for (int i = 0; i < n; i++)
+                {
+                    ushort id;
+                    r.ReadUInt16(out id);
+                    if (i < 5 && s.player.GetShip(id) != null && Array.IndexOf(fleet, id) < 0) fleet[i] = id;
+                }
+                s.player.arenaFleet = fleet;
+                s.Send(5304, Fleet(s.player));
+            });
+            // 5309 challenge the rival at a rank → 5310 its id, robot flag, its ships (a rival of the data: ids; a player: each ship's data, then its level); no challenge left or the cooldown → 444
+            LogicServer.On(5309, (s, r) =>
+            {
+                int rank;
+                r.ReadInt32(out rank);
+                PlayerState p = s.player;
+                List<ArenaEntry> ranks = Ranking(p);
+                ushort code = rank < 1 || rank > ranks.Count || ranks[rank - 1].player == p ? (ushort)2
+                    : p.arenaChallenges == 0 ? (ushort)27008 : p.arenaCdEnd > World.Now ? (ushort)10091 : (ushort)0;
+                if (code != 0)
+                {
+                    ActivityModule.Tip(s, code);
+                    return;
+                }
+                ArenaEntry e = Refresh(ranks[rank - 1]);
+                p.arenaChallenges--;
+                p.arenaRival = e.id;
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt32(e.id);
+                b.WriteByte((byte)(e.player == null ? 1 : 0));
+                List<ushort> ships = new List<ushort>(e.ships);
+                ships.RemoveAll(id => id == 0 || e.player != null && e.player.GetShip(id) == null);
+                b.WriteByte((byte)ships.Count);
+                foreach (ushort id in ships)
+                {
+                    if (e.player == null) b.WriteUInt16(id);
+                    else EnemyShip(b, e.player.GetShip(id));
+                }
+                if (e.player != null) b.WriteByte(e.level);
+                s.Send(5310, b);
+            });
+            // 5319 the challenge's end (win, rival id, best ship and its damage) → a win over a better rank swaps the two; gold and diamonds (445), then 5320 win, diamonds, best rank, gold, arena points
+            LogicServer.On(5319, (s, r) =>
+            {
+                byte win;
+                int rival;
+                r.ReadByte(out win);
+                r.ReadInt32(out rival);
+                PlayerState p = s.player;
+                if (rival == 0 || rival != p.arenaRival)
+                {
+                    ActivityModule.Tip(s, 2);
+                    return;
+                }
+                p.arenaRival = 0;
+                List<ArenaEntry> ranks = Ranking(p);
+                int me = Rank(p), them = ranks.FindIndex(x => x.id == rival) + 1, diamonds = 0;
+                if (win == 1 && them > 0 && them < me)
+                {
+                    ArenaEntry t = ranks[them - 1];
+                    ranks[them - 1] = ranks[me - 1];
+                    ranks[me - 1] = t;
+                    if (them < p.arenaBest) diamonds = (p.arenaBest - them) * DiamondsARank;
+                    p.arenaBest = Math.Min(p.arenaBest, them);
+                }
+                if (win != 1) p.arenaCdEnd = World.Now + Cooldown;
+                int gold = win == 1 ? WinGold : LoseGold, points = win == 1 ? WinPoints : LosePoints;
+                p.pvpPoint += points;
+                ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds });
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte(win);
+                b.WriteUInt16((ushort)diamonds);
+                b.WriteInt32(p.arenaBest);
+                b.WriteInt32(gold);
+                b.WriteUInt16((ushort)points);
+                s.Send(5320, b);
+            });
+        }
+
+        /// <summary>The ranking of the player's server: the rivals of the data first (the strongest at rank 1), the players joining at the end when they first look.</summary>
+        static List<ArenaEntry> Ranking(PlayerState p)
+        {
+            List<ArenaEntry> ranks;
+            if (!rankings.TryGetValue(p.logicId, out ranks))
+            {
+                ranks = new List<ArenaEntry>();
+                List<Dictionary<string, string>> ships = new List<Dictionary<string, string>>(Tables.Rows("enemyShip")), names = Tables.Rows("nickname");
+                ships.Sort((a, b) => Tables.Int(b, "allCombat").CompareTo(Tables.Int(a, "allCombat")));
+                for (int i = 0; i < ships.Count; i++)
+                    ranks.Add(new ArenaEntry
+                    {
+                        id = i + 1,
+                        name = names.Count > 0 ? names[i % names.Count]["txt"] : "Rival " + (i + 1),
+                        icon = (byte)(i % 4 + 1),
+                        level = (byte)(ships.Count - i),
+                        ships = new[] { (ushort)Tables.Int(ships[i], "id") },
+                        power = Tables.Int(ships[i], "allCombat"),
+                    });
+                rankings[p.logicId] = ranks;
+            }
+            if (!ranks.Exists(e => e.player == p))
+            {
+                ranks.Add(new ArenaEntry { id = (int)p.id, player = p });
+                p.arenaBest = ranks.Count;
+            }
+            return ranks;
+        }
+
+        static int Rank(PlayerState p)
+        {
+            return Ranking(p).FindIndex(e => e.player == p) + 1;
+        }
+
+        /// <summary>A player's place with its current name, icon, level, fleet and fight power (the ships' Data/warship allCombat).</summary>
+        static ArenaEntry Refresh(ArenaEntry e)
+        {
+            if (e.player == null) return e;
+            e.name = e.player.name;
+            e.icon = e.player.iconId;
+            e.level = e.player.level;
+            e.ships = e.player.arenaFleet;
+            e.power = 0;
+            foreach (ushort id in e.ships) if (id != 0) e.power += Tables.Int(Tables.Find("warship", "id", id.ToString()), "allCombat");
+            return e;
+        }
+
+        /// <summary>5304: count, then the 5 places' ship ids.</summary>
+        static ByteBuffer Fleet(PlayerState p)
+        {
+            ByteBuffer b = new ByteBuffer();
+            b.WriteByte((byte)p.arenaFleet.Length);
+            foreach (ushort id in p.arenaFleet) b.WriteUInt16(id);
+            return b;
+        }
+
+        /// <summary>A rival player's ship as WarshipAction.OnApplyEnemyShipData reads it: id, reform, awakening, parts (type, number, id), no souls, no captain, no cabins.</summary>
+        static void EnemyShip(ByteBuffer b, Ship ship)
+        {
+            b.WriteUInt16(ship.id);
+            b.WriteInt32(ship.reformId);
+            b.WriteByte(ship.awaken);
+            b.WriteByte((byte)ship.units.Count);
+            foreach (ShipUnit u in ship.units)
+            {
+                b.WriteByte(u.type);
+                b.WriteByte(u.id);
+                b.WriteUInt16(u.infoId);
+            }
+            b.WriteByte(0);
+            b.WriteInt32(0);
+            b.WriteByte(0);
+            b.WriteByte(0);
+        }
+    }
+}
