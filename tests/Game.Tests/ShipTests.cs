@@ -52,9 +52,9 @@ namespace Game.Tests
                 Ships.Open(game, "6302");
                 game.Command("click " + Ships.House + "/toggleUnit");
                 game.Command("send " + Ships.House + " ShipRefitOnClick");
+                game.WaitFor("TitleLabel: label \"356mm gun\"", 10);      // the parts of the selected ship
                 game.Command("click " + Ships.Refit + "/unit0/UnitItem");
-                string screen = game.WaitFor("TitleLabel: label \"356mm gun\"", 10);
-                Assert.Contains("Label_LV: label \"LV1\"", screen);
+                string screen = game.WaitFor("Label_LV: label \"LV1\"", 10);
                 Assert.Contains("labCount: label \"2K\"", screen);
 
                 game.Command("send " + Ships.Refit + "/unitDetailedItemItem LevelUp");
