@@ -25,6 +25,14 @@ namespace GameServer
         {
             lock (stream) NetManager.WriteFrame(stream, msgId, body);
         }
+
+        /// <summary>444 (CodeAction.errorHeaderCmd): the tip code (Data/tips) of a refused request.</summary>
+        public void Tip(ushort code)
+        {
+            ByteBuffer b = new ByteBuffer();
+            b.WriteUInt16(code);
+            Send(CodeAction.errorHeaderCmd, b);
+        }
     }
 
     public static class LogicServer

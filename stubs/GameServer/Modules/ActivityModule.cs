@@ -35,7 +35,7 @@ namespace GameServer
             {
                 PlayerState p = s.player;
                 Dictionary<string, string> row = Tables.Find("onlineReward", "id", (p.onlineRewardsTaken + 1).ToString());
-                if (row == null || World.Now < p.onlineRewardAt) { Tip(s, 5003); return; }
+                if (row == null || World.Now < p.onlineRewardAt) { s.Tip(5003); return; }
                 string reward;
                 row.TryGetValue("reward", out reward);
                 List<int> list = new List<int>();
@@ -63,7 +63,7 @@ namespace GameServer
                 byte day;
                 r.ReadByte(out day);
                 byte state = day >= 1 && day <= 7 ? SevenDayState(s.player, day) : (byte)0;
-                if (state != 1) { Tip(s, (ushort)(state == 2 ? 30202 : 5003)); return; }
+                if (state != 1) { s.Tip((ushort)(state == 2 ? 30202 : 5003)); return; }
                 s.player.sevenDayTaken |= (byte)(1 << (day - 1));
                 Give(s, sevenDay[day - 1]);
                 s.Send(5622, SevenDayList(s.player));
@@ -166,14 +166,6 @@ namespace GameServer
                 }
             }
             if (currencies.Count > 0) BuildingModule.SendCurrencies(s, currencies.ToArray());
-        }
-
-        /// <summary>444: a tip code (Data/tips).</summary>
-        public static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(CodeAction.errorHeaderCmd, b);
         }
     }
 }

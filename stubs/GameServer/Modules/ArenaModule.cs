@@ -83,7 +83,7 @@ namespace GameServer
                     : p.arenaChallenges == 0 ? (ushort)27008 : p.arenaCdEnd > World.Now ? (ushort)10091 : (ushort)0;
                 if (code != 0)
                 {
-                    ActivityModule.Tip(s, code);
+                    s.Tip(code);
                     return;
                 }
                 ArenaEntry e = Refresh(ranks[rank - 1]);
@@ -113,7 +113,7 @@ namespace GameServer
                 PlayerState p = s.player;
                 if (rival == 0 || rival != p.arenaRival)
                 {
-                    ActivityModule.Tip(s, 2);
+                    s.Tip(2);
                     return;
                 }
                 p.arenaRival = 0;

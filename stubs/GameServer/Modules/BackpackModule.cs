@@ -68,7 +68,7 @@ namespace GameServer
                 r.ReadInt16(out id);
                 r.ReadInt16(out num);
                 Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
-                if (row == null || num <= 0 || Count(s.player, (ushort)id) < num) { ActivityModule.Tip(s, 8); return; }
+                if (row == null || num <= 0 || Count(s.player, (ushort)id) < num) { s.Tip(8); return; }
                 s.player.AddItem((ushort)id, -num);
                 s.player.gold += num * Tables.Int(row, "sellCurrencyNum");
                 BuildingModule.SendCurrencies(s, 2);
@@ -115,8 +115,8 @@ namespace GameServer
         static bool Use(Session s, ushort id, int num)
         {
             Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
-            if (row == null || Tables.Int(row, "use") != 1) { ActivityModule.Tip(s, 2); return false; }
-            if (num <= 0 || Count(s.player, id) < num) { ActivityModule.Tip(s, 8); return false; }
+            if (row == null || Tables.Int(row, "use") != 1) { s.Tip(2); return false; }
+            if (num <= 0 || Count(s.player, id) < num) { s.Tip(8); return false; }
             s.player.AddItem(id, -num);
             ByteBuffer d = new ByteBuffer();
             d.WriteByte(1);

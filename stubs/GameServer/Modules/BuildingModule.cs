@@ -49,7 +49,7 @@ namespace GameServer
             LogicServer.On(1309, (s, r) =>
             {
                 Building b = Read(s, r);
-                if (b == null || !IsMine(b.type)) { Refuse(s, 2); return; }
+                if (b == null || !IsMine(b.type)) { s.Tip(2); return; }
                 int income = Output(b);
                 byte cur = (byte)(b.type - 4);          // gold, steel, oil, colour metal and parts mines: currencies 2-6
                 SetAmount(s.player, cur, Amount(s.player, cur) + income);
@@ -84,14 +84,6 @@ namespace GameServer
             return o;
         }
 
-        /// <summary>444: the tip code (Data/tips) of a refused request.</summary>
-        static void Refuse(Session s, ushort code)
-        {
-            ByteBuffer o = new ByteBuffer();
-            o.WriteUInt16(code);
-            s.Send(444, o);
-        }
-
         /// <summary>1303 (island, id, pay): takes the next level's resources (what is lacking from diamonds, 100 a diamond, when pay is 1) and starts the timer; 1304 (island, id, seconds).</summary>
         static void LevelUp(Session s, ByteBuffer r)
         {
@@ -100,9 +92,9 @@ namespace GameServer
             r.ReadByte(out pay);
             PlayerState p = s.player;
             Dictionary<string, string> row = b == null ? null : Info(b);
-            if (row == null || b.state != 1) { Refuse(s, 2); return; }
-            if (Tables.Int(row, "nextLevelId") == 0) { Refuse(s, 7); return; }
-            if (p.buildings.FindAll(x => x.state == 2).Count >= p.buildQueue) { Refuse(s, 1003); return; }
+            if (row == null || b.state != 1) { s.Tip(2); return; }
+            if (Tables.Int(row, "nextLevelId") == 0) { s.Tip(7); return; }
+            if (p.buildings.FindAll(x => x.state == 2).Count >= p.buildQueue) { s.Tip(1003); return; }
             string[] ids = row["upLevelNeedCurrencyTypeIds"].Split('$'), nums = row["upLevelNeedCurrencyNums"].Split('$');
             int dim = 0;
             for (int i = 0; i < ids.Length; i++)
@@ -110,8 +102,8 @@ namespace GameServer
                 int lack = int.Parse(nums[i]) - Amount(p, byte.Parse(ids[i]));
                 if (lack > 0) dim += (lack + 99) / 100;
             }
-            if (dim > 0 && pay == 0) { Refuse(s, 5); return; }
-            if (dim > p.diamond) { Refuse(s, 3); return; }
+            if (dim > 0 && pay == 0) { s.Tip(5); return; }
+            if (dim > p.diamond) { s.Tip(3); return; }
             b.paid.Clear();
             byte[] changed = new byte[ids.Length + 1];
             for (int i = 0; i < ids.Length; i++)
@@ -138,11 +130,11 @@ namespace GameServer
             Building b = Read(s, r);
             byte pay;
             r.ReadByte(out pay);
-            if (b == null || b.state != 2) { Refuse(s, 2); return; }
+            if (b == null || b.state != 2) { s.Tip(2); return; }
             int left = Math.Max(0, b.upEnd - World.Now), dim = (left + 59) / 60;
             if (left > 1 && (pay == 0 || dim > s.player.diamond))
             {
-                if (pay != 0) Refuse(s, 3);
+                if (pay != 0) s.Tip(3);
                 ByteBuffer t = Head(b);
                 t.WriteInt32(left);
                 s.Send(1316, t);
@@ -165,7 +157,7 @@ namespace GameServer
         static void CancelLevelUp(Session s, ByteBuffer r)
         {
             Building b = Read(s, r);
-            if (b == null || b.state != 2) { Refuse(s, 2); return; }
+            if (b == null || b.state != 2) { s.Tip(2); return; }
             foreach (KeyValuePair<byte, int> kv in b.paid) SetAmount(s.player, kv.Key, Amount(s.player, kv.Key) + kv.Value);
             SendCurrencies(s, new List<byte>(b.paid.Keys).ToArray());
             b.paid.Clear();
@@ -188,32 +180,36 @@ namespace GameServer
             foreach (Building b in p.buildings) if (b.state == 2 && b.upEnd <= World.Now) Finish(b);
         }
 
-        public static int Amount(PlayerState p, byte type)
+        /// <summary>The player's amount of a currency (Currency.CURRENCY_TYPE); one the stand-in does not keep reads 0 and takes nothing.</summary>
+        public static ref int Money(PlayerState p, byte type)
         {
             switch (type)
             {
-                case 1: return p.diamond;
-                case 2: return p.gold;
-                case 3: return p.iron;
-                case 4: return p.oil;
-                case 5: return p.colorMetal;
-                case 6: return p.partsSpare;
+                case 1: return ref p.diamond;
+                case 2: return ref p.gold;
+                case 3: return ref p.iron;
+                case 4: return ref p.oil;
+                case 5: return ref p.colorMetal;
+                case 6: return ref p.partsSpare;
+                case 7: return ref p.exp;
+                case 8: return ref p.friendPoint;
+                case 9: return ref p.feat;
+                case 10: return ref p.score;
+                case 13: return ref p.prestige;
+                case 15: return ref p.pvpPoint;
+                case 16: return ref p.guildPoint;
+                case 17: return ref p.captainPoint;
+                case 18: return ref p.sailorSoul;
             }
-            return 0;
+            none = 0;
+            return ref none;
         }
 
-        public static void SetAmount(PlayerState p, byte type, int v)
-        {
-            switch (type)
-            {
-                case 1: p.diamond = v; break;
-                case 2: p.gold = v; break;
-                case 3: p.iron = v; break;
-                case 4: p.oil = v; break;
-                case 5: p.colorMetal = v; break;
-                case 6: p.partsSpare = v; break;
-            }
-        }
+        static int none;
+
+        public static int Amount(PlayerState p, byte type) => type == 11 ? p.energy : Money(p, type);   // 11: energy, a short
+
+        public static void SetAmount(PlayerState p, byte type, int v) => Money(p, type) = v;
 
         /// <summary>445 (CodeAction.OnCurrency): count, then each currency's type and new amount.</summary>
         public static void SendCurrencies(Session s, params byte[] types)

@@ -82,7 +82,7 @@ namespace GameServer
                 ushort code = tw.cleared >= TopFloor ? (ushort)32004 : tw.ships.Count == 0 ? (ushort)31003 : tw.surplus == 0 ? (ushort)24003 : (ushort)0;
                 if (code != 0)
                 {
-                    ActivityModule.Tip(s, code);
+                    s.Tip(code);
                     return;
                 }
                 tw.fightGroup = g;

@@ -58,7 +58,7 @@ namespace GameServer
             LogicServer.On((ushort)MsgID.P_S_SEARCH_FRIEND, (s, r) =>
             {
                 PlayerState p = Find(s, r);
-                if (p == null) { ActivityModule.Tip(s, NoSuchPlayer); return; }
+                if (p == null) { s.Tip(NoSuchPlayer); return; }
                 ByteBuffer b = new ByteBuffer();
                 Card(b, p, true);
                 s.Send((ushort)MsgID.P_C_SEARCH_FRIEND_R, b);
@@ -68,11 +68,11 @@ namespace GameServer
             {
                 PlayerState p = Find(s, r);
                 ushort refusal = p == null ? NoSuchPlayer : p == s.player ? NotYourself : s.player.friends.Contains(p.id) ? AlreadyFriends : (ushort)0;
-                if (refusal != 0) { ActivityModule.Tip(s, refusal); return; }
+                if (refusal != 0) { s.Tip(refusal); return; }
                 if (!p.friendRequests.Contains(s.player.id)) p.friendRequests.Add(s.player.id);
                 Session o = ChatModule.Online(p);
                 if (o != null) ChatModule.Send(o, (ushort)MsgID.P_C_AddFriend_Agree_Reject_Refresh_R1, News(p));
-                ActivityModule.Tip(s, RequestSent);
+                s.Tip(RequestSent);
             });
             // 2421 → 2422 the requests: count, per player code (its id), name, level, icon, combat, guild
             LogicServer.On((ushort)MsgID.SMSG_PLAPPLY_LIST, (s, r) =>

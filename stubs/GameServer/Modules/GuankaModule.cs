@@ -62,12 +62,12 @@ namespace GameServer
                     : st.challenges == 0 ? (ushort)24003 : p.energy < Tables.Int(row, "costEnergy") ? (ushort)24001 : (ushort)0;
                 if (code != 0)
                 {
-                    Tip(s, code);
+                    s.Tip(code);
                     return;
                 }
                 p.energy -= (short)Tables.Int(row, "costEnergy");
                 p.fightStage = (short)id;
-                s.Send(445, Currencies(new Dictionary<byte, int> { { 11, p.energy } }));
+                BuildingModule.SendCurrencies(s, 11);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteUInt16(id);
                 s.Send(1608, b);
@@ -84,7 +84,7 @@ namespace GameServer
                 PlayerState p = s.player;
                 if (p.fightStage != id)
                 {
-                    Tip(s, 2);
+                    s.Tip(2);
                     return;
                 }
                 p.fightStage = 0;
@@ -98,7 +98,7 @@ namespace GameServer
                 Dictionary<byte, int> gains = new Dictionary<byte, int>();
                 string[] ids = row["winCurrencyIds"].Split('$'), nums = row["winCurrencyNums"].Split('$');
                 for (int i = 0; i < ids.Length && i < nums.Length; i++) gains[byte.Parse(ids[i])] = int.Parse(nums[i]);
-                foreach (KeyValuePair<byte, int> g in gains) AddCurrency(p, g.Key, g.Value);
+                foreach (KeyValuePair<byte, int> g in gains) BuildingModule.Money(p, g.Key) += g.Value;
                 List<ushort> drops = new List<ushort>();
                 string dropshow;
                 if (row.TryGetValue("dropshow", out dropshow))
@@ -134,9 +134,9 @@ namespace GameServer
                     p.exp -= Tables.Int(lv, "exp");
                     p.level++;
                 }
-                Dictionary<byte, int> totals = new Dictionary<byte, int> { { 7, p.exp } };
-                foreach (byte type in gains.Keys) totals[type] = Currency(p, type);
-                s.Send(445, Currencies(totals));
+                List<byte> changed = new List<byte> { 7 };
+                foreach (byte type in gains.Keys) if (type != 7) changed.Add(type);
+                BuildingModule.SendCurrencies(s, changed.ToArray());
                 ByteBuffer items = new ByteBuffer();
                 items.WriteInt16((short)drops.Count);
                 foreach (ushort d in drops) { items.WriteUInt16(d); items.WriteInt16(1); }
@@ -148,48 +148,6 @@ namespace GameServer
                     s.Send(251, l);
                 }
             });
-        }
-
-        static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(444, b);
-        }
-
-        /// <summary>445: count (int16), per currency its type and the new amount.</summary>
-        static ByteBuffer Currencies(Dictionary<byte, int> amounts)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteInt16((short)amounts.Count);
-            foreach (KeyValuePair<byte, int> a in amounts) { b.WriteByte(a.Key); b.WriteInt32(a.Value); }
-            return b;
-        }
-
-        /// <summary>A currency (Currency.CURRENCY_TYPE) of the player.</summary>
-        static int Currency(PlayerState p, byte type)
-        {
-            switch (type)
-            {
-                case 1: return p.diamond;
-                case 2: return p.gold;
-                case 3: return p.iron;
-                case 4: return p.oil;
-                case 9: return p.feat;
-                default: return 0;
-            }
-        }
-
-        static void AddCurrency(PlayerState p, byte type, int n)
-        {
-            switch (type)
-            {
-                case 1: p.diamond += n; break;
-                case 2: p.gold += n; break;
-                case 3: p.iron += n; break;
-                case 4: p.oil += n; break;
-                case 9: p.feat += n; break;
-            }
         }
 
         /// <summary>1602: chapter count (int16), sweeps, chapter count (byte) and per chapter id, state, 3 boxes; the open stages' count, per stage id, challenges, state, stars, resets.</summary>

@@ -68,7 +68,7 @@ namespace GameServer
                 int price = Limit(cur == 1 ? 2 : 1);
                 ushort refusal = Mine(p) != null ? (ushort)1 : name.Length == 0 ? (ushort)50016
                     : Find(name) != null ? (ushort)10 : BuildingModule.Amount(p, cur) < price ? (ushort)(cur == 1 ? 3 : 4) : (ushort)0;
-                if (refusal != 0) { Tip(s, refusal); return; }
+                if (refusal != 0) { s.Tip(refusal); return; }
                 BuildingModule.SetAmount(p, cur, BuildingModule.Amount(p, cur) - price);
                 GuildRecord g = new GuildRecord { id = nextGuild++, name = name };
                 g.members[p.id] = 3;
@@ -85,7 +85,7 @@ namespace GameServer
                 ushort id;
                 r.ReadUInt16(out id);
                 GuildRecord g;
-                if (!Guilds.TryGetValue(id, out g)) { Tip(s, 1623); return; }
+                if (!Guilds.TryGetValue(id, out g)) { s.Tip(1623); return; }
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte((byte)g.members.Count);
                 foreach (KeyValuePair<uint, byte> m in g.members)
@@ -108,14 +108,14 @@ namespace GameServer
                 int id;
                 r.ReadInt32(out id);
                 GuildRecord g;
-                if (Mine(s.player) != null || !Guilds.TryGetValue(id, out g)) { Tip(s, 1); return; }
+                if (Mine(s.player) != null || !Guilds.TryGetValue(id, out g)) { s.Tip(1); return; }
                 g.applicants[s.player.id] = World.Now;
             });
             // 3731 → 3732 the applications to my guild: count, per player code (its id), time, level, name, combat
             LogicServer.On(3731, (s, r) =>
             {
                 GuildRecord g = Mine(s.player);
-                if (g == null) { Tip(s, 1623); return; }
+                if (g == null) { s.Tip(1623); return; }
                 s.Send(3732, Applications(g));
             });
             // 3711 (code, result): an officer accepts (1) or refuses (0) an application; accepted → 3734 the new member's name
@@ -129,11 +129,11 @@ namespace GameServer
                 uint id;
                 PlayerState p;
                 if (g == null || !uint.TryParse(code, out id) || !g.applicants.ContainsKey(id)) return;
-                if (g.members[s.player.id] < 2) { Tip(s, 1624); return; }
+                if (g.members[s.player.id] < 2) { s.Tip(1624); return; }
                 g.applicants.Remove(id);
                 if (result == 0) return;
-                if (!World.Players.TryGetValue(id, out p) || Mine(p) != null) { Tip(s, 1); return; }
-                if (g.members.Count >= MaxMembers()) { Tip(s, 9); return; }
+                if (!World.Players.TryGetValue(id, out p) || Mine(p) != null) { s.Tip(1); return; }
+                if (g.members.Count >= MaxMembers()) { s.Tip(9); return; }
                 g.members[id] = 0;
                 Join(p, g);
                 ByteBuffer b = new ByteBuffer();
@@ -148,7 +148,7 @@ namespace GameServer
                 r.ReadInt32(out id);
                 r.ReadByte(out nation);
                 GuildRecord g = Mine(s.player);
-                if (g == null || g.id != id || g.members[s.player.id] != 3) { Tip(s, 1624); return; }
+                if (g == null || g.id != id || g.members[s.player.id] != 3) { s.Tip(1624); return; }
                 g.nation = nation;
                 ByteBuffer b = new ByteBuffer();
                 b.WriteInt32(g.id);
@@ -263,13 +263,5 @@ namespace GameServer
         static int Limit(int condition) { return Tables.Int(Tables.Find("lianmengLimitCondition", "limitCondition", condition.ToString()), "value"); }
 
         static int MaxMembers() { return Limit(3); }
-
-        /// <summary>444: a tip code (Data/tips).</summary>
-        static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(CodeAction.errorHeaderCmd, b);
-        }
     }
 }

@@ -29,7 +29,7 @@ namespace GameServer
             LogicServer.On(7707, (s, r) =>
             {
                 Project x = Read(s, r);
-                if (x == null || x.state != 3) { ActivityModule.Tip(s, 2); return; }
+                if (x == null || x.state != 3) { s.Tip(2); return; }
                 foreach (KeyValuePair<byte, int> kv in x.paid) BuildingModule.SetAmount(s.player, kv.Key, BuildingModule.Amount(s.player, kv.Key) + kv.Value);
                 BuildingModule.SendCurrencies(s, new List<byte>(x.paid.Keys).ToArray());
                 x.paid.Clear();
@@ -61,8 +61,8 @@ namespace GameServer
             r.ReadByte(out pay);
             PlayerState p = s.player;
             Dictionary<string, string> row = x == null ? null : Info(x.infoId);
-            if (row == null || x.state != 1) { ActivityModule.Tip(s, 2); return; }
-            if (Tables.Int(row, "nextLevelId") == 0) { ActivityModule.Tip(s, 7); return; }
+            if (row == null || x.state != 1) { s.Tip(2); return; }
+            if (Tables.Int(row, "nextLevelId") == 0) { s.Tip(7); return; }
             string[] ids = row["upLevelNeedCurrencyTypeIds"].Split('$'), nums = row["upLevelNeedCurrencyNums"].Split('$');
             int dim = 0;
             for (int i = 0; i < ids.Length; i++)
@@ -70,8 +70,8 @@ namespace GameServer
                 int lack = int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]));
                 if (lack > 0) dim += (lack + 99) / 100;
             }
-            if (dim > 0 && pay == 0) { ActivityModule.Tip(s, 5); return; }
-            if (dim > p.diamond) { ActivityModule.Tip(s, 3); return; }
+            if (dim > 0 && pay == 0) { s.Tip(5); return; }
+            if (dim > p.diamond) { s.Tip(3); return; }
             byte[] changed = new byte[ids.Length + 1];
             for (int i = 0; i < ids.Length; i++)
             {
@@ -110,12 +110,12 @@ namespace GameServer
             Project x = Read(s, r);
             byte pay;
             r.ReadByte(out pay);
-            if (x == null || x.state != 2) { ActivityModule.Tip(s, 2); return; }
+            if (x == null || x.state != 2) { s.Tip(2); return; }
             int left = Math.Max(0, x.endTime - World.Now), dim = (left + 59) / 60;
             ByteBuffer o = new ByteBuffer();
             if (left > 1 && (pay == 0 || dim > s.player.diamond))
             {
-                if (pay != 0) ActivityModule.Tip(s, 3);
+                if (pay != 0) s.Tip(3);
                 o.WriteByte(1);
                 o.WriteUInt16(x.infoId);
                 o.WriteInt32(left);

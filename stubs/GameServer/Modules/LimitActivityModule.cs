@@ -29,7 +29,7 @@ namespace GameServer
                 ushort id;
                 r.ReadUInt16(out id);
                 int[] t = Array.Find(tiers, x => x[0] == id);
-                if (t == null || s.player.limitClaimed.Contains(id) || s.player.level < t[1]) { ActivityModule.Tip(s, (ushort)(t != null && s.player.limitClaimed.Contains(id) ? 30202 : 5003)); return; }
+                if (t == null || s.player.limitClaimed.Contains(id) || s.player.level < t[1]) { s.Tip((ushort)(t != null && s.player.limitClaimed.Contains(id) ? 30202 : 5003)); return; }
                 s.player.limitClaimed.Add(id);
                 ActivityModule.Give(s, t[2..]);
                 ByteBuffer b = new ByteBuffer();

@@ -44,7 +44,7 @@ namespace GameServer
             LogicServer.On(MailAction.READ_MAIL, (s, r) =>
             {
                 Mail m = Find(s, r);
-                if (m == null) { Tip(s, 2); return; }
+                if (m == null) { s.Tip(2); return; }
                 m.read = 1;
                 ByteBuffer b = new ByteBuffer();
                 Write(b, m);
@@ -55,7 +55,7 @@ namespace GameServer
             LogicServer.On(MailAction.TAKE_ATTACHMENT, (s, r) =>
             {
                 Mail m = Find(s, r);
-                if (m == null || m.attachments.Count == 0 || m.taken == 1) { Tip(s, 2); return; }
+                if (m == null || m.attachments.Count == 0 || m.taken == 1) { s.Tip(2); return; }
                 List<byte> currencies = new List<byte>();
                 foreach (int[] a in m.attachments)
                 {
@@ -107,14 +107,6 @@ namespace GameServer
                 b.WriteUInt16((ushort)a[1]);
                 b.WriteInt32(a[2]);
             }
-        }
-
-        /// <summary>444: a tip code (Data/tips).</summary>
-        static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(CodeAction.errorHeaderCmd, b);
         }
     }
 }

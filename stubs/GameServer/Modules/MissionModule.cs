@@ -42,7 +42,7 @@ namespace GameServer
                 Mission m = Read(s, r, true);
                 if (m == null) return;
                 Update(s.player, m);
-                if (m.finished == 0 || m.awarded == 1) { Tip(s, 2); return; }
+                if (m.finished == 0 || m.awarded == 1) { s.Tip(2); return; }
                 Dictionary<string, string> row = Tables.Find("mission", "id", m.id.ToString());
                 string currencies = Tables.Int(row, "containerTypeId") == 1 ? row["awardCurrencys"]
                     : Tables.Find("dayMissionReward", "playerLv", s.player.level.ToString())[new[] { "green", "blue", "purple" }[Math.Max(1, Math.Min(3, Tables.Int(row, "quality"))) - 1]];
@@ -71,9 +71,9 @@ namespace GameServer
             LogicServer.On(2907, (s, r) =>
             {
                 Mission m = Read(s, r, false);
-                if (m == null || m.type != 2 || m.finished == 1) { Tip(s, 2); return; }
+                if (m == null || m.type != 2 || m.finished == 1) { s.Tip(2); return; }
                 int price = 5 * Tables.Int(Tables.Find("mission", "id", m.id.ToString()), "quality");
-                if (s.player.diamond < price) { Tip(s, 3); return; }
+                if (s.player.diamond < price) { s.Tip(3); return; }
                 s.player.diamond -= price;
                 m.finished = 1;
                 BuildingModule.SendCurrencies(s, 1);
@@ -92,13 +92,6 @@ namespace GameServer
             if (withType) r.ReadByte(out type);
             r.ReadInt16(out id);
             return s.player.missions.Find(m => m.id == id && (!withType || m.type == type) && m.awarded == 0);
-        }
-
-        static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(CodeAction.errorHeaderCmd, b);
         }
 
         /// <summary>Progress of the kinds the state knows: 10 player level, 3 a campaign stage passed, 4 the level of the building of type progress.</summary>

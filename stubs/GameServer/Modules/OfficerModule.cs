@@ -93,7 +93,7 @@ namespace GameServer
                 : p.captains.Count + count > Config.MaxCaptainCount ? (ushort)22011 : p.gold < gold ? (ushort)4 : p.diamond < diamonds ? (ushort)3 : (ushort)0;
             if (tip != 0)
             {
-                SailorModule.Tip(s, tip);
+                s.Tip(tip);
                 return;
             }
             p.gold -= gold;

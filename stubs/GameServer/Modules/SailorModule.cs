@@ -57,7 +57,7 @@ namespace GameServer
                 ushort tip = slot < 0 ? (ushort)2 : p.sailors.Count >= Config.MaxSailorCount ? (ushort)9 : p.gold < fee ? (ushort)4 : (ushort)0;
                 if (tip != 0)
                 {
-                    Tip(s, tip);
+                    s.Tip(tip);
                     return;
                 }
                 p.gold -= fee;
@@ -76,7 +76,7 @@ namespace GameServer
                 if (p.staffFreeRolls > 0) p.staffFreeRolls--;
                 else if (p.diamond < RollDiamonds)
                 {
-                    Tip(s, 3);
+                    s.Tip(3);
                     return;
                 }
                 else
@@ -109,14 +109,6 @@ namespace GameServer
             b.WriteByte((byte)p.staff.Count);
             foreach (ushort id in p.staff) b.WriteUInt16(id);
             return b;
-        }
-
-        /// <summary>444: the tip code (Data/tips) of a refused request.</summary>
-        public static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(444, b);
         }
 
         /// <summary>5402: count, then per sailor id, infoId, level, the six upgraded properties, current level.</summary>

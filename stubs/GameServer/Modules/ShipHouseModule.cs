@@ -15,13 +15,6 @@ namespace GameServer
             LogicServer.On(1227, FinishLevelUp);
         }
 
-        static void Refuse(Session s, ushort code)
-        {
-            ByteBuffer o = new ByteBuffer();
-            o.WriteUInt16(code);
-            s.Send(444, o);
-        }
-
         /// <summary>1203 (fleet, ship, position): puts the ship there (a ship of the fleet moving there swaps with the one there); 1204 (fleet, ship, position).</summary>
         static void OnTeam(Session s, ByteBuffer r)
         {
@@ -31,7 +24,7 @@ namespace GameServer
             r.ReadInt16(out id);
             r.ReadByte(out pos);
             ushort[] t;
-            if (s.player.GetShip(id) == null || !s.player.teams.TryGetValue(team, out t) || pos >= t.Length) { Refuse(s, 2); return; }
+            if (s.player.GetShip(id) == null || !s.player.teams.TryGetValue(team, out t) || pos >= t.Length) { s.Tip(2); return; }
             int from = Array.IndexOf(t, (ushort)id);
             if (from >= 0) t[from] = t[pos];
             t[pos] = (ushort)id;
@@ -51,7 +44,7 @@ namespace GameServer
             r.ReadByte(out pos);
             r.ReadInt16(out id);
             ushort[] t;
-            if (!s.player.teams.TryGetValue(team, out t) || pos >= t.Length || t[pos] != id) { Refuse(s, 2); return; }
+            if (!s.player.teams.TryGetValue(team, out t) || pos >= t.Length || t[pos] != id) { s.Tip(2); return; }
             t[pos] = 0;
             ByteBuffer o = new ByteBuffer();
             o.WriteByte(team);
@@ -88,11 +81,11 @@ namespace GameServer
             byte pay;
             r.ReadByte(out pay);
             PlayerState p = s.player;
-            if (units.Count == 0 || units[0].upEnd != 0) { Refuse(s, 2); return; }
+            if (units.Count == 0 || units[0].upEnd != 0) { s.Tip(2); return; }
             Dictionary<string, string> part = Part(units[0].infoId), ws = Tables.Find("warship", "id", ship.id.ToString());
             Dictionary<string, string> recipe = Tables.Find("recipes", "id", units[0].infoId.ToString(), "level", ws["lv"]);
-            if (Tables.Int(part, "nextLevelId") == 0 || Tables.Int(part, "lv") >= Tables.Int(ws, "maxLevel") || recipe == null) { Refuse(s, 7); return; }
-            if (p.ships.Exists(x => x.units.Exists(u => u.upEnd != 0))) { Refuse(s, 1003); return; }
+            if (Tables.Int(part, "nextLevelId") == 0 || Tables.Int(part, "lv") >= Tables.Int(ws, "maxLevel") || recipe == null) { s.Tip(7); return; }
+            if (p.ships.Exists(x => x.units.Exists(u => u.upEnd != 0))) { s.Tip(1003); return; }
             string[] ids = recipe["upLevelNeedCurrencyTypeIds"].Split('$'), nums = recipe["upLevelNeedCurrencyNums"].Split('$');
             int dim = 0;
             for (int i = 0; i < ids.Length; i++)
@@ -100,8 +93,8 @@ namespace GameServer
                 int lack = int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]));
                 if (lack > 0) dim += (lack + 99) / 100;
             }
-            if (dim > 0 && pay == 0) { Refuse(s, 5); return; }
-            if (dim > p.diamond) { Refuse(s, 3); return; }
+            if (dim > 0 && pay == 0) { s.Tip(5); return; }
+            if (dim > p.diamond) { s.Tip(3); return; }
             byte[] changed = new byte[ids.Length + 1];
             for (int i = 0; i < ids.Length; i++)
             {
@@ -125,7 +118,7 @@ namespace GameServer
             List<ShipUnit> units = Read(s, r, out ship, out type);
             byte pay;
             r.ReadByte(out pay);
-            if (units.Count == 0 || units[0].upEnd == 0) { Refuse(s, 2); return; }
+            if (units.Count == 0 || units[0].upEnd == 0) { s.Tip(2); return; }
             int left = Math.Max(0, units[0].upEnd - World.Now), dim = (left + 59) / 60;
             ByteBuffer o = new ByteBuffer();
             o.WriteByte(0);
@@ -133,7 +126,7 @@ namespace GameServer
             o.WriteInt16(type);
             if (left > 1 && (pay == 0 || dim > s.player.diamond))
             {
-                if (pay != 0) Refuse(s, 3);
+                if (pay != 0) s.Tip(3);
                 o.WriteByte(0);
                 o.WriteInt32(left);
                 s.Send(1228, o);

@@ -89,14 +89,14 @@ namespace GameServer
                 if (type > 2) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
                 PlayerState p = s.player;
                 ShopSlot slot = pos >= 1 && pos <= p.shopSlots.Count ? p.shopSlots[pos - 1] : null;
-                if (slot == null || slot.goodsId != id) { Tip(s, 2); return; }
-                if (slot.bought) { Tip(s, 7008); return; }
+                if (slot == null || slot.goodsId != id) { s.Tip(2); return; }
+                if (slot.bought) { s.Tip(7008); return; }
                 Dictionary<string, string> row = Tables.Find("shopGoods", "id", id.ToString());
                 List<string> nums = new List<string>(row["goodsNums"].Split('$'));
                 string[] prices = row["buyNeedCurrencyNums"].Split('$');
                 byte cur = (byte)Tables.Int(row, "currencyTypeId");
                 List<byte> paid = new List<byte>();
-                if (!Pay(p, cur, int.Parse(prices[Math.Max(0, nums.IndexOf(slot.num.ToString()))]), isDim == 1, paid)) { Tip(s, (ushort)(cur == 1 ? 3 : cur == 2 ? 4 : 5)); return; }
+                if (!Pay(p, cur, int.Parse(prices[Math.Max(0, nums.IndexOf(slot.num.ToString()))]), isDim == 1, paid)) { s.Tip((ushort)(cur == 1 ? 3 : cur == 2 ? 4 : 5)); return; }
                 slot.bought = true;
                 Give(s, Tables.Int(row, "typeID"), Tables.Int(row, "goodIds"), slot.num, paid);
                 ByteBuffer b = new ByteBuffer();
@@ -111,7 +111,7 @@ namespace GameServer
                 byte type;
                 r.ReadByte(out type);
                 List<byte> paid = new List<byte>();
-                if (!Pay(s.player, 1, RefreshCost, false, paid)) { Tip(s, 3); return; }
+                if (!Pay(s.player, 1, RefreshCost, false, paid)) { s.Tip(3); return; }
                 Roll(s.player);
                 SendCurrencies(s, paid);
                 s.Send(ShopAction.ON_APPLY_SHOPLIST, ShopList(s.player, type));
@@ -142,12 +142,12 @@ namespace GameServer
                 NewDay(p);
                 int i = 0;
                 while (i < Trade.GetLength(0) && Trade[i, 0] != type) i++;
-                if (i == Trade.GetLength(0)) { Tip(s, 2); return; }
+                if (i == Trade.GetLength(0)) { s.Tip(2); return; }
                 List<byte> paid = new List<byte>();
                 int price = 0;
                 if (TradeFreeLeft(p, type) > 0) Count(p.tradeFree, type, 1);
                 else if (Pay(p, 1, price = TradePrice(p, type), false, paid)) Count(p.tradePaid, type, 1);
-                else { Tip(s, 3); return; }
+                else { s.Tip(3); return; }
                 int amount = Trade[i, 1] * p.level;
                 Give(s, 1, type, amount, paid);
                 ByteBuffer b = new ByteBuffer();
@@ -222,34 +222,10 @@ namespace GameServer
 
         static int TradePrice(PlayerState p, int type) { int n; p.tradePaid.TryGetValue(type, out n); return 10 * (n + 1); }
 
-        /// <summary>The player's amount of a currency (Currency.CURRENCY_TYPE).</summary>
-        static ref int Money(PlayerState p, byte type)
-        {
-            switch (type)
-            {
-                case 1: return ref p.diamond;
-                case 2: return ref p.gold;
-                case 3: return ref p.iron;
-                case 4: return ref p.oil;
-                case 5: return ref p.colorMetal;
-                case 6: return ref p.partsSpare;
-                case 7: return ref p.exp;
-                case 8: return ref p.friendPoint;
-                case 9: return ref p.feat;
-                case 10: return ref p.score;
-                case 13: return ref p.prestige;
-                case 15: return ref p.pvpPoint;
-                case 16: return ref p.guildPoint;
-                case 17: return ref p.captainPoint;
-                case 18: return ref p.sailorSoul;
-            }
-            throw new ArgumentException("no currency " + type);
-        }
-
         /// <summary>Takes a price; with isDim what is lacking of a resource (gold to parts) is paid in diamonds, 100 a diamond, as the client's CurrencyController reckons it.</summary>
         static bool Pay(PlayerState p, byte type, int price, bool isDim, List<byte> paid)
         {
-            ref int have = ref Money(p, type);
+            ref int have = ref BuildingModule.Money(p, type);
             int dim = have >= price ? 0 : isDim && type >= 2 && type <= 6 ? (price - have + 99) / 100 : -1;
             if (dim < 0 || dim > p.diamond) return false;
             p.diamond -= dim;
@@ -262,7 +238,7 @@ namespace GameServer
         /// <summary>Gives a reward (RewardType 1 currency, 3 item) and sends the changed currencies (445) and the items got (446).</summary>
         static void Give(Session s, int rewardType, int id, int num, List<byte> changed)
         {
-            if (rewardType == 1) { Money(s.player, (byte)id) += num; changed.Add((byte)id); }
+            if (rewardType == 1) { BuildingModule.Money(s.player, (byte)id) += num; changed.Add((byte)id); }
             SendCurrencies(s, changed);
             if (rewardType != 3) return;
             s.player.AddItem((ushort)id, num);
@@ -271,23 +247,7 @@ namespace GameServer
 
         static void SendCurrencies(Session s, List<byte> types)
         {
-            types = new List<byte>(new HashSet<byte>(types));
-            ByteBuffer b = new ByteBuffer();
-            b.WriteInt16((short)types.Count);
-            foreach (byte t in types)
-            {
-                b.WriteByte(t);
-                b.WriteInt32(Money(s.player, t));
-            }
-            s.Send(CodeAction.costCurrencyCmd, b);
-        }
-
-        /// <summary>444: a tip code (Data/tips).</summary>
-        static void Tip(Session s, ushort code)
-        {
-            ByteBuffer b = new ByteBuffer();
-            b.WriteUInt16(code);
-            s.Send(CodeAction.errorHeaderCmd, b);
+            BuildingModule.SendCurrencies(s, new List<byte>(new HashSet<byte>(types)).ToArray());
         }
     }
 }
