@@ -9,11 +9,7 @@ namespace Game.Tests
         public static string OpenActivities(GameSession game, string id)
         {
             game.StartServer();
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnActivity");
             return game.WaitFor("dayLabel: label \"Day 7\"", 15);
         }
@@ -63,11 +59,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.Command("wait 8");
-                game.Command("type LoginTest/idInput 7402");
-                game.Command("send LoginTest Login");
-                Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+                game.EnterMainCity("7402");
                 game.Command("send PlayerPanel OnLimitActivity");
                 string screen = game.WaitFor("LimitActivityItem0002", 15);
                 Assert.Contains("labName: label \"Level gift\"", screen);

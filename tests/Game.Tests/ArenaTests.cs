@@ -8,10 +8,7 @@ namespace Game.Tests
         /// <summary>Enters the main city with the picker and opens the arena; returns its screen once it shows the player's rank.</summary>
         public static string Open(GameSession game, string id, string rank)
         {
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            game.WaitFor("PlayerPanel", 40);
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnArena");
             return game.WaitFor("label_rank: label \"" + rank + "\"", 15);
         }
@@ -25,7 +22,6 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 string arena = Arena.Open(game, "7601", "7");
                 Assert.Contains("label_times: label \"5\"", arena);
                 string rival = GameSession.Part(arena, "ArenaPlayerItem0003", "fleetGrid");
@@ -59,11 +55,9 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 Arena.Open(game, "7602", "7");
                 Assert.Equal(0, game.Quit());
 
-                game.StartPlayer("--scene Picker");
                 string arena = Arena.Open(game, "7603", "8");
                 string rival = GameSession.Part(arena, "ArenaPlayerItem0003", "fleetGrid");
                 Assert.Contains("label_name: label \"test7602\"", rival);

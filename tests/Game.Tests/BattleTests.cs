@@ -10,10 +10,7 @@ namespace Game.Tests
         /// <summary>Enters the main city with the picker and opens the stage map.</summary>
         public static void OpenStageMap(GameSession game, string id)
         {
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            game.WaitFor("PlayerPanel", 40);
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnGuanka");
             game.WaitFor("GuankaMapPanel", 20);
         }
@@ -27,7 +24,6 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 Battle.OpenStageMap(game, "7101");
                 game.Command("click " + Battle.Map + "Map1/MapItem");
                 string detail = game.WaitFor("label_CostEnery: label \"6\"", 10);
@@ -65,7 +61,6 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 Battle.OpenStageMap(game, "7102");
                 game.Command("click " + Battle.Map + "Map2/MapItem");
                 string screen = game.WaitFor("This stage is locked.", 5);

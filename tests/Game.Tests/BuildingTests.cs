@@ -11,11 +11,7 @@ namespace Game.Tests
         public static void EnterMainCity(GameSession game, string id)
         {
             game.StartServer();
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
         }
 
         public static string Select(GameSession game, string building)

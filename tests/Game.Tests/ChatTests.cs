@@ -10,11 +10,7 @@ namespace Game.Tests
         /// <summary>Enters the main city as account id and opens the chat.</summary>
         public static void OpenChat(GameSession game, string id)
         {
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnChat");
             Assert.Contains("ChatPanel", game.WaitFor("ChatPanel", 10));
         }

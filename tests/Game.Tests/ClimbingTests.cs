@@ -8,10 +8,7 @@ namespace Game.Tests
         /// <summary>Enters the main city with the picker, opens the climbing tower (not gated for a new player) and one of its towers; returns the screen with its floor's enemies.</summary>
         public static string OpenTower(GameSession game, string id, string check)
         {
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            game.WaitFor("PlayerPanel", 40);
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnClimbingTower");
             string center = game.WaitFor("nameLabel: label \"Climbing Tower\"", 10);
             Assert.DoesNotContain("Label_Open", center);
@@ -31,7 +28,6 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 Climbing.OpenTower(game, "7801", "OnCheckAxis");
                 string home = game.WaitFor("labName: label \"Fubuki\"", 10);
                 Assert.Contains("labCurrentStage: label \"Stage 1\"", home);
@@ -70,7 +66,6 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
                 Climbing.OpenTower(game, "7802", "OnCheckAlly");
                 game.Command("send ClimbingEnemy1 OnFight");
                 game.Command("send ClimbingHomePanel OnConfirm");

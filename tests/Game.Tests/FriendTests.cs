@@ -9,11 +9,7 @@ namespace Game.Tests
         /// <summary>Enters the main city as account id and opens the friends; returns the screen.</summary>
         public static string OpenFriends(GameSession game, string id)
         {
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnFriend");
             return game.WaitFor("label_Count", 10);
         }

@@ -159,6 +159,18 @@ namespace Game.Tests
 
         public string AllOutput { get { lock (output) return output.ToString(); } }
 
+        /// <summary>Starts the player with the picker and logs in as account id; returns the screen once the main city shows.</summary>
+        public string EnterMainCity(string id)
+        {
+            StartPlayer("--scene Picker");
+            Command("wait 8");
+            Command("type LoginTest/idInput " + id);
+            Command("send LoginTest Login");
+            string screen = WaitFor("PlayerPanel", 40);
+            Xunit.Assert.Contains("PlayerPanel", screen);
+            return screen;
+        }
+
         /// <summary>The lines of a screen from one object's line to the next line holding `to`.</summary>
         public static string Part(string screen, string from, string to)
         {

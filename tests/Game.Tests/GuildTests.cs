@@ -10,11 +10,7 @@ namespace Game.Tests
         /// <summary>Enters the main city as account id (the session's server already running) and opens the guild; returns its screen.</summary>
         public static string OpenGuild(GameSession game, string id, string waitFor)
         {
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
             game.Command("send PlayerPanel OnGuild");
             return game.WaitFor(waitFor, 10);
         }

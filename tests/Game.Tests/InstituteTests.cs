@@ -48,11 +48,7 @@ namespace Game.Tests
                 Assert.Contains("labNeedTime: label \"01:00:00\"", screen);
                 Assert.Equal(0, game.Quit());
 
-                game.StartPlayer("--scene Picker");
-                game.Command("wait 8");
-                game.Command("type LoginTest/idInput 7701");
-                game.Command("send LoginTest Login");
-                game.WaitFor("PlayerPanel", 40);
+                game.EnterMainCity("7701");
                 screen = Institute.Open(game);
                 Assert.Contains("labLevel: label \"Lv.2\"", GameSession.Part(screen, "ProjectItem0", "ProjectItem1"));
                 Assert.Contains("labGold: label \"18K\"", screen);

@@ -11,11 +11,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.Command("wait 8");
-                game.Command("type LoginTest/idInput 7402");
-                game.Command("send LoginTest Login");
-                Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+                game.EnterMainCity("7402");
 
                 game.Command("send PlayerPanel OnMissionMain");
                 game.WaitFor("MissionItem0000", 10);

@@ -9,11 +9,7 @@ namespace Game.Tests
         public static string OpenShop(GameSession game, string id)
         {
             game.StartServer();
-            game.StartPlayer("--scene Picker");
-            game.Command("wait 8");
-            game.Command("type LoginTest/idInput " + id);
-            game.Command("send LoginTest Login");
-            Assert.Contains("PlayerPanel", game.WaitFor("PlayerPanel", 40));
+            game.EnterMainCity(id);
             game.Command("click BuildViewManager/island/SHOP");
             game.WaitFor("buildItem", 5);
             game.Command("send buildItem EnterIn");
