@@ -13,7 +13,9 @@ namespace Game.Tests
         {
             Buildings.EnterMainCity(game, id);
             game.Command("send " + Login.Window + "PlayerPanel OnShowFleet");
-            return game.WaitFor("pos0", 10);
+            string screen = game.WaitFor("NameLabel: label \"Exeter\"", 10);   // the ship list, the second ship last
+            Assert.Contains("pos0", screen);
+            return screen;
         }
     }
 
