@@ -163,10 +163,10 @@ namespace Game.Tests
         public string EnterMainCity(string id)
         {
             StartPlayer("--scene Picker");
-            Command("wait 8");
+            WaitFor("LoginServerInfoItem", 30);   // the server list, which the login looks its server up in
             Command("type LoginTest/idInput " + id);
             Command("send LoginTest Login");
-            string screen = WaitFor("PlayerPanel", 40);
+            string screen = WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made
             Xunit.Assert.Contains("PlayerPanel", screen);
             return screen;
         }

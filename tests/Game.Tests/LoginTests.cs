@@ -49,16 +49,15 @@ namespace Game.Tests
                 game.Command("wait 1");
                 Assert.Contains("serverLabel: label \"S2 Pacific\"", game.Command("screen"));
                 game.Command("send StartPanel StartGame");
-                Login.AssertMainCity(game.WaitFor("PlayerPanel", 40), "marlow");
+                Login.AssertMainCity(game.WaitFor("PlayerTitle", 40), "marlow");
                 Assert.Equal(0, game.Quit());
 
                 game.StartPlayer();
-                game.Command("wait 8");
-                string start = game.Command("screen");
+                string start = game.WaitFor("serverLabel: label \"S2 Pacific\"", 30);   // the server list has come
                 Assert.Contains("accountLabel: label \"marlow\"", start);
                 Assert.Contains("serverLabel: label \"S2 Pacific\"", start);
                 game.Command("send StartPanel StartGame");
-                Login.AssertMainCity(game.WaitFor("PlayerPanel", 20), "marlow");
+                Login.AssertMainCity(game.WaitFor("PlayerTitle", 20), "marlow");
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -102,11 +101,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.Command("wait 8");
-                game.Command("type LoginTest/idInput 4242");
-                game.Command("send LoginTest Login");
-                Login.AssertMainCity(game.WaitFor("PlayerPanel", 40), "test4242");
+                Login.AssertMainCity(game.EnterMainCity("4242"), "test4242");
                 Assert.Equal(0, game.Quit());
             }
         }

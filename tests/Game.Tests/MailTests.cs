@@ -11,10 +11,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.Command("wait 8");
-                game.Command("type LoginTest/idInput 7401");
-                game.Command("send LoginTest Login");
+                game.EnterMainCity("7401");
                 Assert.Contains("newMailObj", game.WaitFor("newMailObj", 40));
 
                 game.Command("send PlayerPanel OnMail");
