@@ -91,13 +91,8 @@ namespace GameServer
             byte pay;
             r.ReadByte(out pay);
             PlayerState p = s.player;
-            int id = p.developing, left = Math.Max(0, p.developEnd - World.Now), dim = (left + 59) / 60;
-            if (id == 0 || (left > 1 && (pay == 0 || dim > p.diamond))) { Reply(s, 1808, id, false); return; }
-            if (left > 1)
-            {
-                p.diamond -= dim;
-                BuildingModule.SendCurrencies(s, 1);
-            }
+            int id = p.developing;
+            if (id == 0 || !BuildingModule.PayTime(s, Math.Max(0, p.developEnd - World.Now), pay, false)) { Reply(s, 1808, id, false); return; }
             Done(p);
             Reply(s, 1808, id, true);
         }
@@ -113,19 +108,10 @@ namespace GameServer
             Dictionary<string, string> row = Tables.Find("warship", "id", id.ToString());
             if (row == null || !p.blueprints.Contains(id) || p.GetShip(id) != null) { Reply(s, 1810, id, false); return; }
             string[] ids = row["buyNeedCurrencyTypeIds"].Split('$'), nums = row["buyNeedCurrencyNums"].Split('$');
-            int dim = 0;
-            for (int i = 0; i < ids.Length; i++) dim += (Math.Max(0, int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]))) + 99) / 100;
+            int dim = BuildingModule.LackInDiamonds(p, ids, nums);
             if ((dim > 0 && byDim == 0) || dim > p.diamond) { Reply(s, 1810, id, false); return; }
-            byte[] changed = new byte[ids.Length + 1];
-            for (int i = 0; i < ids.Length; i++)
-            {
-                changed[i] = byte.Parse(ids[i]);
-                BuildingModule.SetAmount(p, changed[i], Math.Max(0, BuildingModule.Amount(p, changed[i]) - int.Parse(nums[i])));
-            }
-            p.diamond -= dim;
-            changed[ids.Length] = 1;
+            BuildingModule.Pay(s, ids, nums, dim);
             p.ships.Add(ShipModule.NewShip(row));
-            BuildingModule.SendCurrencies(s, changed);
             Reply(s, 1810, id, true);
         }
     }

@@ -96,29 +96,13 @@ namespace GameServer
             if (Tables.Int(row, "nextLevelId") == 0) { s.Tip(7); return; }
             if (p.buildings.FindAll(x => x.state == 2).Count >= p.buildQueue) { s.Tip(1003); return; }
             string[] ids = row["upLevelNeedCurrencyTypeIds"].Split('$'), nums = row["upLevelNeedCurrencyNums"].Split('$');
-            int dim = 0;
-            for (int i = 0; i < ids.Length; i++)
-            {
-                int lack = int.Parse(nums[i]) - Amount(p, byte.Parse(ids[i]));
-                if (lack > 0) dim += (lack + 99) / 100;
-            }
+            int dim = LackInDiamonds(p, ids, nums);
             if (dim > 0 && pay == 0) { s.Tip(5); return; }
             if (dim > p.diamond) { s.Tip(3); return; }
             b.paid.Clear();
-            byte[] changed = new byte[ids.Length + 1];
-            for (int i = 0; i < ids.Length; i++)
-            {
-                byte t = byte.Parse(ids[i]);
-                int have = Amount(p, t), need = int.Parse(nums[i]);
-                b.paid[t] = Math.Min(have, need);
-                SetAmount(p, t, have - b.paid[t]);
-                changed[i] = t;
-            }
-            p.diamond -= dim;
-            changed[ids.Length] = 1;
+            Pay(s, ids, nums, dim, b.paid);
             b.state = 2;
             b.upEnd = World.Now + Tables.Int(row, "upLevelNeedTime");
-            SendCurrencies(s, changed);
             ByteBuffer o = Head(b);
             o.WriteInt32(b.upEnd - World.Now);
             s.Send(1304, o);
@@ -131,19 +115,13 @@ namespace GameServer
             byte pay;
             r.ReadByte(out pay);
             if (b == null || b.state != 2) { s.Tip(2); return; }
-            int left = Math.Max(0, b.upEnd - World.Now), dim = (left + 59) / 60;
-            if (left > 1 && (pay == 0 || dim > s.player.diamond))
+            int left = Math.Max(0, b.upEnd - World.Now);
+            if (!PayTime(s, left, pay))
             {
-                if (pay != 0) s.Tip(3);
                 ByteBuffer t = Head(b);
                 t.WriteInt32(left);
                 s.Send(1316, t);
                 return;
-            }
-            if (left > 1)
-            {
-                s.player.diamond -= dim;
-                SendCurrencies(s, 1);
             }
             Finish(b);
             ByteBuffer o = new ByteBuffer();
@@ -158,9 +136,7 @@ namespace GameServer
         {
             Building b = Read(s, r);
             if (b == null || b.state != 2) { s.Tip(2); return; }
-            foreach (KeyValuePair<byte, int> kv in b.paid) SetAmount(s.player, kv.Key, Amount(s.player, kv.Key) + kv.Value);
-            SendCurrencies(s, new List<byte>(b.paid.Keys).ToArray());
-            b.paid.Clear();
+            Refund(s, b.paid);
             b.state = 1;
             b.upEnd = 0;
             s.Send(1308, Head(b));
@@ -210,6 +186,54 @@ namespace GameServer
         public static int Amount(PlayerState p, byte type) => type == 11 ? p.energy : Money(p, type);   // 11: energy, a short
 
         public static void SetAmount(PlayerState p, byte type, int v) => Money(p, type) = v;
+
+        /// <summary>The diamonds that cover what the player lacks of a cost (a row's '$' lists of currency ids and amounts), 100 of a currency a diamond.</summary>
+        public static int LackInDiamonds(PlayerState p, string[] ids, string[] nums)
+        {
+            int dim = 0;
+            for (int i = 0; i < ids.Length; i++) dim += (Math.Max(0, int.Parse(nums[i]) - Amount(p, byte.Parse(ids[i]))) + 99) / 100;
+            return dim;
+        }
+
+        /// <summary>Takes a cost: what the player has of each currency (kept in paid, when given, to be given back) and the lack as dim diamonds; sends the changed amounts.</summary>
+        public static void Pay(Session s, string[] ids, string[] nums, int dim, Dictionary<byte, int> paid = null)
+        {
+            PlayerState p = s.player;
+            byte[] changed = new byte[ids.Length + 1];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                byte t = changed[i] = byte.Parse(ids[i]);
+                int have = Amount(p, t), take = Math.Min(have, int.Parse(nums[i]));
+                if (paid != null) paid[t] = take;
+                SetAmount(p, t, have - take);
+            }
+            p.diamond -= dim;
+            changed[ids.Length] = 1;
+            SendCurrencies(s, changed);
+        }
+
+        /// <summary>Whether a timer with left seconds may end now: when its time is up, or for a diamond a minute left, taken here, when pay is 1 (too few diamonds show tip 3 when tip is set).</summary>
+        public static bool PayTime(Session s, int left, byte pay, bool tip = true)
+        {
+            int dim = (left + 59) / 60;
+            if (left <= 1) return true;
+            if (pay == 0 || dim > s.player.diamond)
+            {
+                if (pay != 0 && tip) s.Tip(3);
+                return false;
+            }
+            s.player.diamond -= dim;
+            SendCurrencies(s, 1);
+            return true;
+        }
+
+        /// <summary>Gives back what a cancelled level-up or research paid, and sends the changed amounts.</summary>
+        public static void Refund(Session s, Dictionary<byte, int> paid)
+        {
+            foreach (KeyValuePair<byte, int> kv in paid) SetAmount(s.player, kv.Key, Amount(s.player, kv.Key) + kv.Value);
+            SendCurrencies(s, new List<byte>(paid.Keys).ToArray());
+            paid.Clear();
+        }
 
         /// <summary>445 (CodeAction.OnCurrency): count, then each currency's type and new amount.</summary>
         public static void SendCurrencies(Session s, params byte[] types)

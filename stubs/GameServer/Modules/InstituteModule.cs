@@ -30,9 +30,7 @@ namespace GameServer
             {
                 Project x = Read(s, r);
                 if (x == null || x.state != 3) { s.Tip(2); return; }
-                foreach (KeyValuePair<byte, int> kv in x.paid) BuildingModule.SetAmount(s.player, kv.Key, BuildingModule.Amount(s.player, kv.Key) + kv.Value);
-                BuildingModule.SendCurrencies(s, new List<byte>(x.paid.Keys).ToArray());
-                x.paid.Clear();
+                BuildingModule.Refund(s, x.paid);
                 x.state = 1;
                 ByteBuffer o = new ByteBuffer();
                 o.WriteUInt16(x.infoId);
@@ -64,26 +62,10 @@ namespace GameServer
             if (row == null || x.state != 1) { s.Tip(2); return; }
             if (Tables.Int(row, "nextLevelId") == 0) { s.Tip(7); return; }
             string[] ids = row["upLevelNeedCurrencyTypeIds"].Split('$'), nums = row["upLevelNeedCurrencyNums"].Split('$');
-            int dim = 0;
-            for (int i = 0; i < ids.Length; i++)
-            {
-                int lack = int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]));
-                if (lack > 0) dim += (lack + 99) / 100;
-            }
+            int dim = BuildingModule.LackInDiamonds(p, ids, nums);
             if (dim > 0 && pay == 0) { s.Tip(5); return; }
             if (dim > p.diamond) { s.Tip(3); return; }
-            byte[] changed = new byte[ids.Length + 1];
-            for (int i = 0; i < ids.Length; i++)
-            {
-                byte t = byte.Parse(ids[i]);
-                int have = BuildingModule.Amount(p, t);
-                x.paid[t] = Math.Min(have, int.Parse(nums[i]));
-                BuildingModule.SetAmount(p, t, have - x.paid[t]);
-                changed[i] = t;
-            }
-            p.diamond -= dim;
-            changed[ids.Length] = 1;
-            BuildingModule.SendCurrencies(s, changed);
+            BuildingModule.Pay(s, ids, nums, dim, x.paid);
             if (p.projects.Exists(o => o.state == 2)) x.state = 3;
             else Start(x);
             s.Send(7704, State(x));
@@ -111,21 +93,15 @@ namespace GameServer
             byte pay;
             r.ReadByte(out pay);
             if (x == null || x.state != 2) { s.Tip(2); return; }
-            int left = Math.Max(0, x.endTime - World.Now), dim = (left + 59) / 60;
+            int left = Math.Max(0, x.endTime - World.Now);
             ByteBuffer o = new ByteBuffer();
-            if (left > 1 && (pay == 0 || dim > s.player.diamond))
+            if (!BuildingModule.PayTime(s, left, pay))
             {
-                if (pay != 0) s.Tip(3);
                 o.WriteByte(1);
                 o.WriteUInt16(x.infoId);
                 o.WriteInt32(left);
                 s.Send(7706, o);
                 return;
-            }
-            if (left > 1)
-            {
-                s.player.diamond -= dim;
-                BuildingModule.SendCurrencies(s, 1);
             }
             o.WriteByte(0);
             o.WriteUInt16(x.infoId);

@@ -87,24 +87,11 @@ namespace GameServer
             if (Tables.Int(part, "nextLevelId") == 0 || Tables.Int(part, "lv") >= Tables.Int(ws, "maxLevel") || recipe == null) { s.Tip(7); return; }
             if (p.ships.Exists(x => x.units.Exists(u => u.upEnd != 0))) { s.Tip(1003); return; }
             string[] ids = recipe["upLevelNeedCurrencyTypeIds"].Split('$'), nums = recipe["upLevelNeedCurrencyNums"].Split('$');
-            int dim = 0;
-            for (int i = 0; i < ids.Length; i++)
-            {
-                int lack = int.Parse(nums[i]) - BuildingModule.Amount(p, byte.Parse(ids[i]));
-                if (lack > 0) dim += (lack + 99) / 100;
-            }
+            int dim = BuildingModule.LackInDiamonds(p, ids, nums);
             if (dim > 0 && pay == 0) { s.Tip(5); return; }
             if (dim > p.diamond) { s.Tip(3); return; }
-            byte[] changed = new byte[ids.Length + 1];
-            for (int i = 0; i < ids.Length; i++)
-            {
-                changed[i] = byte.Parse(ids[i]);
-                BuildingModule.SetAmount(p, changed[i], Math.Max(0, BuildingModule.Amount(p, changed[i]) - int.Parse(nums[i])));
-            }
-            p.diamond -= dim;
-            changed[ids.Length] = 1;
+            BuildingModule.Pay(s, ids, nums, dim);
             foreach (ShipUnit u in units) u.upEnd = World.Now + Tables.Int(recipe, "upLevelNeedTime");
-            BuildingModule.SendCurrencies(s, changed);
             ByteBuffer o = Head(ship, type);
             o.WriteByte(0);
             s.Send(1224, o);
@@ -119,23 +106,17 @@ namespace GameServer
             byte pay;
             r.ReadByte(out pay);
             if (units.Count == 0 || units[0].upEnd == 0) { s.Tip(2); return; }
-            int left = Math.Max(0, units[0].upEnd - World.Now), dim = (left + 59) / 60;
+            int left = Math.Max(0, units[0].upEnd - World.Now);
             ByteBuffer o = new ByteBuffer();
             o.WriteByte(0);
             o.WriteInt16((short)ship.id);
             o.WriteInt16(type);
-            if (left > 1 && (pay == 0 || dim > s.player.diamond))
+            if (!BuildingModule.PayTime(s, left, pay))
             {
-                if (pay != 0) s.Tip(3);
                 o.WriteByte(0);
                 o.WriteInt32(left);
                 s.Send(1228, o);
                 return;
-            }
-            if (left > 1)
-            {
-                s.player.diamond -= dim;
-                BuildingModule.SendCurrencies(s, 1);
             }
             foreach (ShipUnit u in units) Finish(u);
             o.WriteByte(1);
