@@ -175,4 +175,15 @@ public class BattleShipFactoryPanel : BasePanel
     {
         ReturnBack();
     }
+
+    public void OnDrawMap()
+    {
+        PanelManager.GetInstance().ShowPanel(Config.DrawBlueMapPanel, false, false);
+    }
+
+    public void OnShowMapConver()
+    {
+        shipFactoryController.ApplyPlayerBlueMapList();
+        PanelManager.GetInstance().ShowPanel(Config.ManagerBlueMapPanel, false, false);
+    }
 }

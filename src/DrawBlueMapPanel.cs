@@ -53,6 +53,7 @@ public class DrawBlueMapPanel : BasePanel
 
     public override IEnumerator Show()
     {
+        shipFactoryController.ApplyDrawBlueMapData();
         return base.Show();
     }
 

@@ -34,4 +34,39 @@ namespace Game.Tests
             }
         }
     }
+
+    public class FactoryDrawTests
+    {
+        [Fact]
+        public void DrawingOnceAndTenTimesTakesDiamondsAndGivesPagesAndEveryFifthABlueprint()
+        {
+            using (var game = new GameSession())
+            {
+                Factory.Open(game, "902");
+                game.Command("send BattleShipFactoryPanel OnDrawMap");
+                game.WaitFor("DrawBlueMapItem3", 10);
+                game.Command("send DrawBlueMapItem1 OnClick");
+                game.Command("send DrawBlueMapPanel OnDrawOnce");
+                string screen = game.WaitFor("labDrawResult: label \"You got Blueprint page!\"", 10);
+                Assert.Contains("labCurDiamond: label \"480\"", screen);
+                Assert.Contains("labDrawTenCost: label \"200\"", screen);
+
+                game.Command("send DrawBlueMapPanel OnCloseResult");
+                game.Command("send DrawBlueMapPanel OnDrawTen");
+                screen = game.WaitFor("DrawTen9", 10);
+                Assert.Contains("labCurDiamond: label \"280\"", screen);
+                Assert.Matches("DrawTen2\\s+icon\\s+icon: texture \"item2211\"\\s+labName: label \"Blueprint pagex1\"", screen);
+                Assert.Matches("DrawTen3\\s+icon\\s+icon: texture \"item2201\"\\s+labName: label \"Iowa\\\\nIowa blueprintx1\"", screen);
+                Assert.Matches("DrawTen8\\s+icon\\s+icon: texture \"item2201\"", screen);
+
+                // ten draws of the third level cost 1000 diamonds: the server's tip
+                game.Command("send DrawBlueMapPanel OnCloseDrawTen");
+                game.Command("send DrawBlueMapItem3 OnClick");
+                game.Command("send DrawBlueMapPanel OnDrawTen");
+                screen = game.WaitFor("Not enough diamonds.", 10);
+                Assert.Contains("labCurDiamond: label \"280\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
