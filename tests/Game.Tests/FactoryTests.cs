@@ -13,6 +13,26 @@ namespace Game.Tests
             game.Command("send PlayerPanel OnShowFactory");
             return game.WaitFor("labLevel: label \"Factory Lv.1\"", 15);
         }
+
+        /// <summary>Draws at the first level once and ten times (9 pages and two Iowa blueprints), then opens the blueprint list on the tab of a star; returns its screen.</summary>
+        public static string DrawAndOpenList(GameSession game, string id, int star)
+        {
+            Open(game, id);
+            game.Command("send BattleShipFactoryPanel OnDrawMap");
+            game.WaitFor("DrawBlueMapItem1", 10);
+            game.Command("send DrawBlueMapItem1 OnClick");
+            game.Command("send DrawBlueMapPanel OnDrawOnce");
+            game.WaitFor("labDrawResult: label \"You got", 10);
+            game.Command("send DrawBlueMapPanel OnCloseResult");
+            game.Command("send DrawBlueMapPanel OnDrawTen");
+            game.WaitFor("DrawTen9", 10);
+            game.Command("send DrawBlueMapPanel OnCloseDrawTen");
+            game.Command("send DrawBlueMapPanel OnShowMapConver");
+            game.WaitFor("ManagerBlueMapPanel", 10);
+            game.Command("click GameManager/uiRoot/PanelManager/baseWindow/ManagerBlueMapPanel/toggle" + star);
+            game.Command("send ManagerBlueMapPanel OnCheckList");
+            return game.WaitFor("FactoryBlueMapItem0000", 10);
+        }
     }
 
     public class FactoryTests
@@ -65,6 +85,56 @@ namespace Game.Tests
                 game.Command("send DrawBlueMapPanel OnDrawTen");
                 screen = game.WaitFor("Not enough diamonds.", 10);
                 Assert.Contains("labCurDiamond: label \"280\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class FactoryBlueprintListTests
+    {
+        [Fact]
+        public void PagesConvertIntoABlueprintOfTheList()
+        {
+            using (var game = new GameSession())
+            {
+                string screen = Factory.DrawAndOpenList(game, "903", 2);
+                Assert.Matches("labPageNum: label \"9\"\\s+labTotalFinish: label \"0/3\"", screen);
+                Assert.Matches("labShipName: label \"Bismarck\"\\s+labCostPage: label \"8\"\\s+spritePage: sprite \"P_lantutuzhi_xc3\"\\s+buttonConvert", screen);
+
+                game.Command("send FactoryBlueMapItem0000 OnConvert");
+                Assert.Contains("exchangeLabel: label \"Exchange for Bismarck\"", game.Command("screen"));
+                game.Command("send ManagerBlueMapPanel OnExchange");
+                screen = game.WaitFor("labTotalFinish: label \"1/3\"", 10);
+                Assert.Contains("labPageNum: label \"1\"", screen);
+                Assert.Matches("labShipName: label \"Bismarck\"[^\\n]*\\s+labCostPage[^\\n]*\\s+spritePage[^\\n]*\\s+buttonBuild", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class FactoryBuildTests
+    {
+        [Fact]
+        public void ADrawnBlueprintIsDevelopedAndItsShipBuiltIntoTheShipList()
+        {
+            using (var game = new GameSession())
+            {
+                string screen = Factory.DrawAndOpenList(game, "904", 1);
+                Assert.Matches("labShipName: label \"Iowa\"[^\\n]*\\s+labCostPage[^\\n]*\\s+spritePage[^\\n]*\\s+buttonDev", screen);
+
+                game.Command("send FactoryBlueMapItem0000 OnDev");
+                game.WaitFor("buttonBuild", 10);
+                game.Command("send FactoryBlueMapItem0000 OnBuild");
+                Assert.Matches("labName: label \"Gold\"\\s+labCount: label \"10K\"", game.Command("screen"));
+                game.Command("send ManagerBlueMapPanel OnBuildShip");
+                screen = game.WaitFor("haveObj", 10);
+                Assert.DoesNotContain("buttonBuild", screen);
+
+                game.Command("send ManagerBlueMapPanel ReturnBack");
+                game.WaitFor("labGold: label \"10K\"", 10);
+                game.Command("send PlayerPanel OnShowFleet");
+                screen = game.WaitFor("ShipItem002", 10);
+                Assert.Matches("ShipItem00\\d\\s+NameLabel: label \"Iowa\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
