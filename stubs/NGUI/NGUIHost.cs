@@ -47,11 +47,18 @@ public static class NGUIHost
 		finally { UICamera.currentTouch = null; }
 	}
 
-	/// <summary>Sets the text of the object's UIInput (onChange), then submits it (onSubmit, OnSubmit).</summary>
+	/// <summary>Sets the text of the object's UIInput (onChange), then submits it (onSubmit, OnSubmit); a UISlider is dragged to the value typed (0 to 1).</summary>
 	public static bool Type(GameObject go, string text)
 	{
 		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
-		if (input == null) return false;
+		if (input == null)
+		{
+			UISlider slider = go != null ? go.GetComponent<UISlider>() : null;
+			float v;
+			if (slider == null || !float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return false;
+			slider.value = v;
+			return true;
+		}
 		input.isSelected = true;
 		input.value = text;
 		input.Submit();

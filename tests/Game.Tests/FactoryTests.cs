@@ -139,4 +139,32 @@ namespace Game.Tests
             }
         }
     }
+
+    public class FactoryCarrierTests
+    {
+        [Fact]
+        public void PagesAreExchangedForCarrierPagesThatConvertIntoTheCarrierBlueprint()
+        {
+            using (var game = new GameSession())
+            {
+                string screen = Factory.DrawAndOpenList(game, "905", 6);
+                Assert.Matches("labShipName: label \"Enterprise\"\\s+labCostPage: label \"2\"\\s+spritePage: sprite \"P_lantutuzhi_xc7\"\\s+disConvertObj", screen);
+
+                game.Command("send ManagerBlueMapPanel ShowAircraftCarrier");
+                game.Command("type GameManager/uiRoot/PanelManager/baseWindow/ManagerBlueMapPanel/AircraftCarrier/silderNum 1");
+                game.Command("send AircraftCarrier OnSliderChange");
+                Assert.Matches("labCount: label \"2/2\"\\s+labNeed: label \"8\"", game.Command("screen"));
+                game.Command("send AircraftCarrier OnExchange");
+                screen = game.WaitFor("buttonConvert", 10);
+                Assert.Contains("labPageNum: label \"2\"", screen);
+                Assert.Contains("silderNum: slider 0.00", screen);
+
+                game.Command("send FactoryBlueMapItem0000 OnConvert");
+                game.Command("send ManagerBlueMapPanel OnExchange");
+                screen = game.WaitFor("labFinish: label \"1/1\"", 10);
+                Assert.Contains("labPageNum: label \"0\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
