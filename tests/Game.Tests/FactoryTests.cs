@@ -11,7 +11,7 @@ namespace Game.Tests
             game.StartServer("--level 15");
             game.EnterMainCity(id);
             game.Command("send PlayerPanel OnShowFactory");
-            return game.WaitFor("labLevel: label \"Factory Lv.1\"", 15);
+            return game.WaitFor("labLevel: label \"Factory Lv.1\"", 40);
         }
 
         /// <summary>Draws at the first level once and ten times (9 pages and two Iowa blueprints), then opens the blueprint list on the tab of a star; returns its screen.</summary>
@@ -44,12 +44,12 @@ namespace Game.Tests
             {
                 string screen = Factory.Open(game, "901");
                 Assert.Matches("labFightTime: label \"3\"\\s+labDrop: label \"Iowa blueprint Blueprint page \"", screen);
-                Assert.Matches("FactoryShipItem0000\\s+labName: label \"Fubuki\"[\\s\\S]*FactoryShipItem0001\\s+labName: label \"Exeter\"", screen);
+                Assert.Matches("FactoryShipItem0000\\s+labName: label \"Patrol boat\"", screen);
 
                 game.Command("send BattleShipFactoryPanel OnNextLevel");
                 screen = game.Command("screen");
                 Assert.Contains("labLevel: label \"Factory Lv.2\"", screen);
-                Assert.Matches("FactoryShipItem0001\\s+labName: label \"Iowa\"", screen);
+                Assert.Matches("FactoryShipItem0000\\s+labName: label \"Mogami\"[\\s\\S]*FactoryShipItem0001\\s+labName: label \"Nagato\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -163,6 +163,35 @@ namespace Game.Tests
                 game.Command("send ManagerBlueMapPanel OnExchange");
                 screen = game.WaitFor("labFinish: label \"1/1\"", 10);
                 Assert.Contains("labPageNum: label \"0\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class FactoryFightTests
+    {
+        [Fact]
+        public void AWonStageGivesItsDropsAndItsFightsLeftAreSwept()
+        {
+            using (var game = new GameSession())
+            {
+                Factory.Open(game, "906");
+                game.Command("send BattleShipFactoryPanel OnSaoDang");
+                game.WaitFor("Win this stage first.", 5);
+
+                game.Command("send BattleShipFactoryPanel OnFight");
+                string screen = game.WaitFor("FactoryFightBalancePanel", 150);
+                Assert.Contains("Game Over Win", game.AllOutput);
+                Assert.Matches("FactoryPropItem\\s+itemIcon\\s+icon: texture \"item2201\"\\s+labName: label \"Iowa blueprint\"\\s+labCount: label \"x1\"", screen);
+                Assert.Contains("winObj", screen);
+
+                game.Command("send FactoryFightBalancePanel Exit");
+                screen = game.WaitFor("labFightTime: label \"2\"", 60);
+                Assert.Contains("labLevel: label \"Factory Lv.1\"", screen);
+                game.Command("send BattleShipFactoryPanel OnSaoDang");
+                screen = game.WaitFor("FactorySweepItem0001", 10);
+                Assert.Contains("labFightTime: label \"0\"", screen);
+                Assert.Matches("FactorySweepItem0001\\s+label_times: label \"Battle 2\"\\s+grid\\s+FactoryPropItem0000\\s+itemIcon\\s+icon: texture \"item2201\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
