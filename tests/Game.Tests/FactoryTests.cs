@@ -93,7 +93,7 @@ namespace Game.Tests
     public class FactoryBlueprintListTests
     {
         [Fact]
-        public void PagesConvertIntoABlueprintOfTheList()
+        public void PagesConvertIntoABlueprintOfTheListWhoseShipLacksGoldCoveredByDiamonds()
         {
             using (var game = new GameSession())
             {
@@ -107,6 +107,15 @@ namespace Game.Tests
                 screen = game.WaitFor("labTotalFinish: label \"1/3\"", 10);
                 Assert.Contains("labPageNum: label \"1\"", screen);
                 Assert.Matches("labShipName: label \"Bismarck\"[^\\n]*\\s+labCostPage[^\\n]*\\s+spritePage[^\\n]*\\s+buttonBuild", screen);
+
+                // the Bismarck costs 30K gold and 50 diamonds, the player has 20K gold: the lack costs 100 diamonds
+                game.Command("send FactoryBlueMapItem0000 OnBuild");
+                game.Command("send ManagerBlueMapPanel OnBuildShip");
+                screen = game.WaitFor("CurrencyToDimTip", 5);
+                Assert.Contains("labCount: label \"10K\"", screen);
+                Assert.Contains("dimLabel: label \"100\"", screen);
+                game.Command("send CurrencyToDimTip PayDim");
+                Assert.DoesNotContain("buttonBuild", game.WaitFor("haveObj", 10));
                 Assert.Equal(0, game.Quit());
             }
         }
