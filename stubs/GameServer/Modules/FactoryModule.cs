@@ -128,12 +128,12 @@ namespace GameServer
             return p.factoryFights.TryGetValue(level, out left) ? left : (byte)Tables.Int(row, "maxFightTime");
         }
 
-        /// <summary>A request's stage: its row when open to the player with fights left, else null (tip 6 or 9 sent).</summary>
+        /// <summary>A request's stage: its row when open to the player with fights left, else null (tip 6 or 27008, no attempts left, sent).</summary>
         static Dictionary<string, string> OpenStage(Session s, byte level)
         {
             Dictionary<string, string> row = Tables.Find("warshipFactory", "level", level.ToString());
             if (row == null || s.player.level < Tables.Int(row, "needPlayerLevel")) { s.Tip(6); return null; }
-            if (FightsLeft(s.player, row) == 0) { s.Tip(9); return null; }
+            if (FightsLeft(s.player, row) == 0) { s.Tip(27008); return null; }
             return row;
         }
 
