@@ -44,8 +44,12 @@ namespace GameServer
             LogicServer.On(1401, (s, r) =>
             {
                 short id;
+                int target;
                 r.ReadInt16(out id);
+                r.ReadInt32(out target);
                 if (!Use(s, (ushort)id, 1)) return;
+                Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
+                if (Tables.Int(row, "typeId") == 1) OfficerModule.AddExp(s, target, Tables.Int(row, "effect"));   // an exp book, for the captain target
                 ByteBuffer o = new ByteBuffer();
                 o.WriteInt16(id);
                 s.Send(1401, o);
