@@ -66,7 +66,7 @@ public class CaptainExercisePanel : MonoBehaviour
         captainController.isSelectCaptainExercose = true;
         SchoolHandler school = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.School) as SchoolHandler;
         school.manageOfficer = OfficialPosition.Captain;
-        PanelManager.GetInstance().ShowPanel(Config.ManagCaptainSailorPanel);
+        PanelManager.GetInstance().ShowPanel(Config.ManagCaptainSailorPanel, true);
     }
 
     public void OnSouch1()
