@@ -16,6 +16,18 @@ namespace Game.Tests
             game.Command("click SailorItem0002");
             return game.WaitFor("labName: label \"炮手乙\"", 20);
         }
+
+        /// <summary>The ship house's first gunner place, once it holds text (at most 20 seconds).</summary>
+        public static string Gunner(GameSession game, string text)
+        {
+            string gunner = string.Empty;
+            for (int i = 0; i < 20 && !gunner.Contains(text); i++)
+            {
+                game.Command("wait 1");
+                gunner = GameSession.Part(game.Command("screen"), "gunner0", "seaman0");
+            }
+            return gunner;
+        }
     }
 
     public class SailorTests
@@ -65,6 +77,35 @@ namespace Game.Tests
                 game.WaitFor("labLv: label \"LV22\"", 20);
                 game.Command("send ManagCaptainSailorPanel OnReturnBack");
                 Assert.Contains("labDiamond: label \"490\"", game.WaitFor("labDiamond: label \"490\"", 20));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class ShipSailorTests
+    {
+        [Fact]
+        public void AnotherSailorTakesAShipsGunnerPlaceAndLeavesIt()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1107");
+                game.Command("send ShipItem000 ClickShip");
+                game.Command("click " + Ships.House + "/toggleCaptain");
+                game.Command("send " + Ships.House + " OnCheckToggle");
+                string screen = game.WaitFor("labSailorName: label \"炮手甲\"", 20);
+                Assert.Contains("labSailorName: label \"炮手甲\"", GameSession.Part(screen, "gunner0", "seaman0"));
+
+                game.Command("send gunner0 OnShowSailorList");
+                game.WaitFor("labCount: label \"1\"", 20);
+                game.Command("send " + Ships.House + "/allSailorsItemGroup/grid/SailorItem0000 OnChangeSailor");
+                Assert.Contains("labSailorName: label \"炮手乙\"", Sailors.Gunner(game, "icon: texture \"S_2\""));
+
+                game.Command("send gunner0 OnShowSailorList");
+                game.Command("send gunner0 OnShowSailorDitails");
+                game.Command("send " + Ships.House + " ShowSailorDetials");
+                game.Command("send " + Ships.House + "/allSailorsItemGroup/sailorDetailItem OnRemoveSailor");
+                Assert.DoesNotContain("icon: texture", Sailors.Gunner(game, "emptyObj"));
                 Assert.Equal(0, game.Quit());
             }
         }
