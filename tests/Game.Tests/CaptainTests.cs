@@ -136,4 +136,47 @@ namespace Game.Tests
             }
         }
     }
+
+    public class CaptainPromoteTests
+    {
+        [Fact]
+        public void APromotionWantsAMedalWhichAnExerciseGives()
+        {
+            using (var game = new GameSession())
+            {
+                Captains.OpenList(game, "1108");
+                game.Command("click ShiphouseCaptainItem0000");
+                game.WaitFor("capNameLabel: label \"哈尔西\"", 20);
+                game.Command("send " + Captains.Operate + " OnShowPrometionDetail");
+                Assert.Contains("labNeedCaptain: label \"0/0\"", game.WaitFor("labNeedItem: label \"0/1\"", 20));
+                game.Command("send CaptainPromotePanel OnPromote");
+                string screen = game.WaitFor("AllGoodsDetailTip", 20);
+                Assert.Contains("labName: label \"Promotion medal\"", GameSession.Part(screen, "AllGoodsDetailTip", "staticTipInstance"));
+
+                // the free exercise gives a promotion medal
+                game.Command("send CaptainPromotePanel OnClose");
+                game.Command("send ManagCaptainSailorPanel OnRecruitCaptain");
+                game.WaitFor("labCost: label \"2000\"", 20);
+                game.Command("send SchoolPanel OnShowExercise");
+                game.Command("send captainExercisePanel OnSelectOfficer");
+                game.WaitFor("ShiphouseCaptainItem0000", 20);
+                game.Command("click ShiphouseCaptainItem0000");
+                game.WaitFor("labOfficer: label \"哈尔西\"", 20);
+                game.Command("send captainExercisePanel OnSouch1");
+                game.WaitFor("labCost: label \"10\"", 20);
+                game.Command("send SchoolPanel OnClose");
+                game.Command("send PlayerPanel OnShowCaptains");
+                game.WaitFor("ShiphouseCaptainItem0000", 20);
+                game.Command("click ShiphouseCaptainItem0000");
+                game.WaitFor("capNameLabel: label \"哈尔西\"", 20);
+                game.Command("send " + Captains.Operate + " OnShowPrometionDetail");
+                game.WaitFor("labNeedItem: label \"1/1\"", 20);
+                game.Command("send CaptainPromotePanel OnPromote");
+                // the next star wants a same-named captain and two medals
+                screen = game.WaitFor("labNeedItem: label \"0/2\"", 20);
+                Assert.Contains("labNeedCaptain: label \"0/1\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
