@@ -110,4 +110,34 @@ namespace Game.Tests
             }
         }
     }
+
+    public class SailorAutoUpgradeTests
+    {
+        [Fact]
+        public void AShipsSailorsLevelUpToThePlayersLevelForGold()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 3");
+                game.EnterMainCity("1109");
+                game.Command("send " + Login.Window + "PlayerPanel OnShowFleet");
+                game.WaitFor("NameLabel: label \"Exeter\"", 20);
+                game.Command("send ShipItem000 ClickShip");
+                game.Command("click " + Ships.House + "/toggleCaptain");
+                game.Command("send " + Ships.House + " OnCheckToggle");
+                game.WaitFor("labSailorName: label \"炮手甲\"", 20);
+                game.Command("send " + Ships.House + " OnAutoUpgradeSailors");
+                string screen = game.WaitFor("labSailorName: label \"水手甲\"\n              labOldLv", 20);
+                string detail = GameSession.Part(screen, "sailorAutoUpgradeDetail", "noStar");
+                Assert.Contains("labSailorName: label \"炮手甲\"\n              labOldLv: label \"1\"\n              labCurrentLv: label \"3\"", detail);
+                Assert.Contains("labUpgradeCost: label \"2K\"", detail);
+                Assert.Contains("labGold: label \"16K\"", screen);
+
+                // at the player's level, none can rise
+                game.Command("send " + Ships.House + " OnAutoUpgradeSailors");
+                Assert.Contains("The sailors are at your level.", game.WaitFor("The sailors are at your level.", 20));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
