@@ -16,6 +16,8 @@ public class NoticeAction : IAction
     {
         switch (msgId)
         {
+            case 3302: OnApplyNoticeRoll(readBytes); break;
+            case 3304: OnApplyNoticeLogin(readBytes); break;
         }
     }
     public void ApplyNoticeRoll()
