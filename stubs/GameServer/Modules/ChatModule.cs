@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: chat (ChatAction 2101-2108): the players online, a world message relayed to each of them on the sender's server; `--level N` starts new players at level N (world chat opens at 9).
+// Stands in for the game's logic server: chat (ChatAction 2101-2108, 2151): the players online, a world message relayed to each of them on the sender's server, a private one to its receiver, a guild one to the guild's members, a team one to the players of the sender's team (school), a rolling message to everyone on the server; `--level N` starts new players at level N (world chat opens at 9).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -29,8 +29,59 @@ namespace GameServer
                 b.WriteStringByInt16(s.player.name);
                 b.WriteStringByInt16(text);
                 b.WriteByte(s.player.iconId);
-                foreach (Session o in online.ToArray())
-                    if (o != s && o.player.logicId == s.player.logicId) Send(o, (ushort)ChatOpCode.BackChatWorldMsg, b);
+                Relay(s, o => true, (ushort)ChatOpCode.BackChatWorldMsg, b);
+            });
+            // 2103 (receiver id, text) → 2104 to the receiver: to me 0, sender id, name, is leader, text, icon
+            LogicServer.On((ushort)ChatOpCode.SendChatPrivateMsg, (s, r) =>
+            {
+                int id;
+                string text;
+                r.ReadInt32(out id);
+                r.ReadStringByInt16(out text);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte(0);
+                b.WriteInt32((int)s.player.id);
+                b.WriteStringByInt16(s.player.name);
+                b.WriteByte(0);
+                b.WriteStringByInt16(text);
+                b.WriteByte(s.player.iconId);
+                Relay(s, o => o.player.id == (uint)id, (ushort)ChatOpCode.BackChatPrivateMsg, b);
+            });
+            // 2105 (text) → 2106 to the other members of the sender's guild: sender id, name, text, icon
+            LogicServer.On((ushort)ChatOpCode.SendChatGuildMsg, (s, r) =>
+            {
+                string text;
+                r.ReadStringByInt16(out text);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt32((int)s.player.id);
+                b.WriteStringByInt16(s.player.name);
+                b.WriteStringByInt16(text);
+                b.WriteByte(s.player.iconId);
+                if (s.player.guildId != 0) Relay(s, o => o.player.guildId == s.player.guildId, (ushort)ChatOpCode.BackChatGuildMsg, b);
+            });
+            // 2107 (text) → 2108 to the others of the sender's team: one line of team, sender id, name, text, icon
+            LogicServer.On((ushort)ChatOpCode.SendChatTeamMsg, (s, r) =>
+            {
+                string text;
+                r.ReadStringByInt16(out text);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte(1);
+                b.WriteByte(s.player.school);
+                b.WriteInt32((int)s.player.id);
+                b.WriteStringByInt16(s.player.name);
+                b.WriteStringByInt16(text);
+                b.WriteByte(s.player.iconId);
+                Relay(s, o => o.player.school == s.player.school, (ushort)ChatOpCode.BackChatTeamMsg, b);
+            });
+            // 2151 (text) → 2152 the rolling message to everyone on the server, the sender too
+            LogicServer.On((ushort)ManagerOpCode.ApplyRoll, (s, r) =>
+            {
+                string text;
+                r.ReadStringByInt16(out text);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteStringByInt16(text);
+                Send(s, (ushort)ManagerOpCode.NotifyRoll, b);
+                Relay(s, o => true, (ushort)ManagerOpCode.NotifyRoll, b);
             });
         }
 
@@ -38,6 +89,13 @@ namespace GameServer
         public static Session Online(PlayerState p)
         {
             return online.Find(o => o.player == p);
+        }
+
+        /// <summary>Sends to the other players online on the sender's server that match.</summary>
+        static void Relay(Session s, Predicate<Session> to, ushort id, ByteBuffer b)
+        {
+            foreach (Session o in online.ToArray())
+                if (o != s && o.player.logicId == s.player.logicId && to(o)) Send(o, id, b);
         }
 
         /// <summary>Sends to a session; a closed one leaves the list.</summary>
