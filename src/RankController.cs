@@ -104,6 +104,7 @@ public class RankController : IHandler
   /// </summary>
   public void OnApplySurpassFightPower(int ranking, int fightPower, UInt16 surpassPlayer)
   {
+    TipManager.GetInstance().ShowFightPowerRankingTip(ranking, fightPower, surpassPlayer);
   }
 }
 

@@ -288,14 +288,14 @@ namespace GameServer
         }
 
         /// <summary>A player's combat: the allCombat of its ships (Data/warship).</summary>
-        static int Combat(PlayerState p)
+        public static int Combat(PlayerState p)
         {
             int c = 0;
             foreach (Ship ship in p.ships) c += Tables.Int(Tables.Find("warship", "id", ship.id.ToString()), "allCombat");
             return c;
         }
 
-        static string Guild(PlayerState p)
+        public static string Guild(PlayerState p)
         {
             GuildRecord g;
             return GuildModule.Guilds.TryGetValue(p.guildId, out g) && g.members.ContainsKey(p.id) ? g.name : string.Empty;
