@@ -6,7 +6,7 @@ namespace Game.Tests
     public class FriendPointTests
     {
         /// <summary>The first player (the other only one on the server) asks the second, who agrees.</summary>
-        static void Befriend(GameSession game, string a, string b)
+        internal static void Befriend(GameSession game, string a, string b)
         {
             game.EnterMainCity(b);
             Assert.Equal(0, game.Quit());
@@ -36,10 +36,10 @@ namespace Game.Tests
                 Assert.Contains("label_point: label \"10\"", game.WaitFor("Btn_Has", 10));
                 game.Command("send FriendsPanel ShowFriendShop");
                 Assert.Contains("Label_Name: label \"Speed-up card\"", GameSession.Part(game.WaitFor("FriendGoodsItem0000", 10), "FriendGoodsItem0000", "FriendGoodsItem0001"));
-                game.Command("send FriendGoodsItem0001 Buy");
-                Assert.Contains("contentLabel: label \"Not enough resources.\"", game.WaitFor("Not enough resources.", 10));
                 game.Command("send FriendGoodsItem0000 Buy");
                 Assert.Contains("label_point: label \"0\"", game.WaitFor("label_point: label \"0\"", 10));
+                game.Command("send FriendGoodsItem0001 Buy");
+                Assert.Contains("contentLabel: label \"Not enough resources.\"", game.WaitFor("Not enough resources.", 10));
                 Assert.Equal(0, game.Quit());
 
                 FriendJob.OpenFriends(game, "1601");

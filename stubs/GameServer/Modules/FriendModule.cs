@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: friends (FriendAction 2401-2432): the friend list, players to add, search by id, friend requests agreed or refused, deleting a friend, energy gifts given (friend points earned) and taken (energy gained), the friend shop (goods of Data/item for friend points); kept for every player of the server.
+// Stands in for the game's logic server: friends (FriendAction 2401-2432): the friend list, players to add, search by id, friend requests agreed or refused, deleting a friend, energy gifts given (friend points earned) and taken (energy gained), the friend shop (cards of Data/item for friend points); kept for every player of the server.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -212,10 +212,10 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>The friend shop: the first two items of Data/item, one each (type 3), priced at their sellCurrencyNum in friend points.</summary>
+        /// <summary>The friend shop: the speed-up and rename cards of Data/item, one each (type 3), priced at their sellCurrencyNum in friend points.</summary>
         static List<int[]> Goods
         {
-            get { return Tables.Rows("item").GetRange(0, 2).ConvertAll(row => new[] { 3, Tables.Int(row, "id"), 1, Tables.Int(row, "sellCurrencyNum") }); }
+            get { return new List<string> { "2001", "2616" }.ConvertAll(id => new[] { 3, int.Parse(id), 1, Tables.Int(Tables.Find("item", "id", id), "sellCurrencyNum") }); }
         }
 
         /// <summary>Energy given to a friend not given yet today: the gift waits for the friend (told at once if online), the giver earns friend points.</summary>

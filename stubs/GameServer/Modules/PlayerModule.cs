@@ -6,17 +6,31 @@ namespace GameServer
 {
     public static class PlayerModule
     {
+        const ushort NameTaken = 10, RenameCard = 2616;
+
         public static void Register()
         {
             // a new player's energy is full (Data/playerLevel maxEnergy)
             World.OnNewPlayer.Add(p => { var row = Tables.Find("playerLevel", "level", p.level.ToString()); if (row != null) p.energy = (short)Tables.Int(row, "maxEnergy"); });
             LogicServer.On((ushort)ActionId.InitPlacer, InitPlacer);
             LogicServer.On((ushort)ActionId.RegistPlayer, RegistPlayer);
+            // 1005 (name) → 1006 the name: a name another player of the server has shows tip 10; a rename card (2616) is taken, dropped from the client's backpack (447)
             LogicServer.On((ushort)ActionId.SetPlayerName, (s, r) =>
             {
                 string name;
                 r.ReadStringByInt16(out name);
-                if (name.Length > 0) s.player.name = name;
+                foreach (PlayerState o in World.Players.Values)
+                    if (o != s.player && o.logicId == s.player.logicId && o.name == name) { s.Tip(NameTaken); return; }
+                if (name.Length > 0 && s.player.items.ContainsKey(RenameCard))
+                {
+                    s.player.name = name;
+                    s.player.AddItem(RenameCard, -1);
+                    ByteBuffer d = new ByteBuffer();
+                    d.WriteByte(1);
+                    d.WriteUInt16(RenameCard);
+                    d.WriteInt16(1);
+                    s.Send(CodeAction.DropGoodsCmd, d);
+                }
                 ByteBuffer b = new ByteBuffer();
                 b.WriteStringByInt16(s.player.name);
                 s.Send((ushort)ActionId.SetPlayerNameResult, b);
