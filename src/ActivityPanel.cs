@@ -76,8 +76,9 @@ public class ActivityPanel : BasePanel
             ActivityOpenItem openItem = items[i].GetComponent<ActivityOpenItem>();
             if (openItem == null)
                 continue;
-            if (items[i].GetComponent<UIButtonMessage>() == null)
-                items[i].AddComponent<UIButtonMessage>().functionName = "OnClickActivity";
+            UIButtonMessage message = items[i].GetComponent<UIButtonMessage>() ?? items[i].AddComponent<UIButtonMessage>();
+            message.target = gameObject;
+            message.functionName = "OnClickActivity";
             openItem.panelType = panelType == ActivityController.ActivityPanelType.GrowUp ? panelType : ActivityController.ActivityPanelType.BASE;
             openItem.SetItemType(types[i]);
         }

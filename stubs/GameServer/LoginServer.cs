@@ -17,9 +17,11 @@ namespace GameServer
         /// <summary>The logic servers of the list (logicid, name, status2); all are this program's logic server.</summary>
         static readonly object[][] logics = { new object[] { 1, "S1 Atlantic", 2 }, new object[] { 2, "S2 Pacific", 1 } };
         static string v1 = "1", v2 = "0", v3 = "0";
+        public static int Port;
 
         public static void Start(int port)
         {
+            Port = port;
             ReadVersion();
             HttpListener http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + port + "/");

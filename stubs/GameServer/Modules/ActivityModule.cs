@@ -18,7 +18,7 @@ namespace GameServer
     public static class ActivityModule
     {
         /// <summary>The activities open on this server (ActivityType ids).</summary>
-        static readonly byte[] open = { 1 };
+        static readonly byte[] open = { 1, 13, 14, 16, 17 };
         /// <summary>The seven-day login rewards, a day each: reward type (1 currency, 3 item), id, count.</summary>
         static readonly int[][] sevenDay =
         {
@@ -54,8 +54,8 @@ namespace GameServer
                 s.Send(5662, b);
             });
             // the VIP gifts (the page the open list adds, 3203) are pushed on entering too, so that the list's red points find them
-            LogicServer.OnEnter.Add(s => s.Send(3204, VipGifts()));
-            LogicServer.On(3203, (s, r) => s.Send(3204, VipGifts()));
+            LogicServer.OnEnter.Add(s => s.Send(3204, VipGifts(s.player)));
+            LogicServer.On(3203, (s, r) => s.Send(3204, VipGifts(s.player)));
             LogicServer.On(5621, (s, r) => s.Send(5622, SevenDayList(s.player)));
             // 5623 day: a day reached and not taken gives its rewards (445/446) and the list again (5622); else a tip (444)
             LogicServer.On(5623, (s, r) =>
@@ -78,8 +78,8 @@ namespace GameServer
             });
         }
 
-        /// <summary>3204: per VIP level of Data/vip its gift: the items of awardItemId (one each) for awardCredit diamonds, none bought.</summary>
-        static ByteBuffer VipGifts()
+        /// <summary>3204: per VIP level of Data/vip its gift: the items of awardItemId (one each) for awardCredit diamonds, and whether the player bought it.</summary>
+        static ByteBuffer VipGifts(PlayerState p)
         {
             List<Dictionary<string, string>> rows = Tables.Rows("vip").FindAll(v => Tables.Int(v, "level") > 0);
             ByteBuffer b = new ByteBuffer();
@@ -96,7 +96,7 @@ namespace GameServer
                     b.WriteByte(3);
                 }
                 b.WriteInt32(Tables.Int(v, "awardCredit"));
-                b.WriteByte(0);
+                b.WriteByte((byte)(p.vipGiftsBought.Contains(Tables.Int(v, "level")) ? 1 : 0));
             }
             return b;
         }

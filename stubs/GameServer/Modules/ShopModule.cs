@@ -19,11 +19,13 @@ namespace GameServer
         public int shopHour, shopRolls, shopDay;
         /// <summary>Today's buys: mall goods id → count; trade shop currency type → free and paid tries.</summary>
         public Dictionary<int, int> mallBought = new Dictionary<int, int>(), tradeFree = new Dictionary<int, int>(), tradePaid = new Dictionary<int, int>();
+        /// <summary>Today's energy buys.</summary>
+        public int energyBuys;
     }
 
     public static class ShopModule
     {
-        const int RefreshCost = 20, TradeFreeTries = 2, Unlimited = 99;
+        const int RefreshCost = 20, TradeFreeTries = 2, Unlimited = 99, EnergyPerBuy = 60;
         /// <summary>Trade shop: currency type and what one try gives a level.</summary>
         static readonly int[,] Trade = { { 2, 5000 }, { 3, 5000 }, { 4, 5000 }, { 5, 1000 }, { 6, 500 } };
 
@@ -67,6 +69,26 @@ namespace GameServer
                 b.WriteUInt16((ushort)num);
                 b.WriteByte((byte)(ok ? 1 : 0));
                 s.Send(ShopAction.ON_BUY_GOODS_IN_SHOP, b);
+            });
+            // 2009 → 2010 the energy a buy gives and its price in diamonds
+            LogicServer.On(ShopAction.APPLY_GEM_FOR_ENERGY, (s, r) =>
+            {
+                NewDay(s.player);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt32(EnergyPerBuy);
+                b.WriteInt32(EnergyPrice(s.player));
+                s.Send(ShopAction.ON_APPLY_GEM_FOR_ENERGY, b);
+            });
+            // 2007: buys the energy for that price (no reply to parse: the diamonds and the energy come as currencies, 445); too few diamonds is a tip
+            LogicServer.On(ShopAction.BUY_ENERGY, (s, r) =>
+            {
+                PlayerState p = s.player;
+                NewDay(p);
+                if (p.diamond < EnergyPrice(p)) { s.Tip(3); return; }
+                p.diamond -= EnergyPrice(p);
+                p.energy += EnergyPerBuy;
+                p.energyBuys++;
+                BuildingModule.SendCurrencies(s, 1, 11);
             });
             // 2301 (shop type) → 2302 the shop's goods
             LogicServer.On(ShopAction.APPLY_SHOPLIST, (s, r) =>
@@ -204,6 +226,7 @@ namespace GameServer
             p.mallBought.Clear();
             p.tradeFree.Clear();
             p.tradePaid.Clear();
+            p.energyBuys = 0;
         }
 
         /// <summary>Buys left today: the daily limit (buyLimits 4) less today's buys, else unlimited.</summary>
@@ -221,6 +244,9 @@ namespace GameServer
         static int TradeFreeLeft(PlayerState p, int type) { int n; p.tradeFree.TryGetValue(type, out n); return TradeFreeTries - n; }
 
         static int TradePrice(PlayerState p, int type) { int n; p.tradePaid.TryGetValue(type, out n); return 10 * (n + 1); }
+
+        /// <summary>Each energy buy of the day costs 50 diamonds more than the one before.</summary>
+        public static int EnergyPrice(PlayerState p) { return 50 * (p.energyBuys + 1); }
 
         /// <summary>Takes a price; with isDim what is lacking of a resource (gold to parts) is paid in diamonds, 100 a diamond, as the client's CurrencyController reckons it.</summary>
         static bool Pay(PlayerState p, byte type, int price, bool isDim, List<byte> paid)
