@@ -149,6 +149,24 @@ namespace Game.Tests
         }
     }
 
+    public class RechargeRankingTests
+    {
+        [Fact]
+        public void TheRechargeRankingShowsThePlayersRankAndRechargedDiamonds()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.EnterMainCity("1707");
+                game.Command("send PlayerPanel OnStoredValueRanking");
+                string screen = game.WaitFor("rankListLabel: label \"1 test1707 0\"", 10);
+                Assert.Contains("selfRankLabel: label \"1\"", screen);
+                Assert.Contains("selfValueLabel: label \"0\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class RechargeErrorTests
     {
         [Fact]
