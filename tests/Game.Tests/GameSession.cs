@@ -28,7 +28,7 @@ namespace Game.Tests
             Directory.CreateDirectory(dir);
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

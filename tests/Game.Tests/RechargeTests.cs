@@ -105,6 +105,65 @@ namespace Game.Tests
         }
     }
 
+    /// <summary>The server stand-in run in this test process (once), so that a test can mark a payment paid as the payment service would.</summary>
+    static class InProcessServer
+    {
+        static int http;
+
+        public static int Http
+        {
+            get
+            {
+                lock (typeof(InProcessServer))
+                {
+                    if (http != 0) return http;
+                    LogicServer.RegisterModules();
+                    LogicServer.Start(GameSession.FreePort());
+                    LoginServer.Start(http = GameSession.FreePort());
+                    return http;
+                }
+            }
+        }
+    }
+
+    public class VipGiftTests
+    {
+        [Fact]
+        public void AfterAPaidRechargeTheVipGiftIsBoughtForDiamondsOnce()
+        {
+            using (var game = new GameSession())
+            {
+                game.HttpPort = InProcessServer.Http;
+                game.EnterMainCity("1708");
+                lock (World.Lock)
+                {
+                    PlayerState p = World.Accounts[1708].players[1];
+                    RechargeModule.NewOrder(p, 2).paid = true;      // the payment service's word; only a test gives it
+                    RechargeModule.CreditPaid(p);
+                }
+                Assert.Equal(0, game.Quit());
+                game.EnterMainCity("1708");
+                game.Command("send PlayerPanel OnActivity");
+                game.WaitFor("ActivityOpenItem0002", 10);
+                game.Command("click ActivityOpenItem0002");
+                string screen = game.WaitFor("VipGiftItem0004", 10);
+                Assert.Contains("labDiamond: label \"830\"", screen);
+                Assert.Contains("buyEnableObj", GameSession.Part(screen, "VipGiftItem0000", "VipGiftItem0001"));
+                Assert.Contains("buyDisableObj", GameSession.Part(screen, "VipGiftItem0001", "VipGiftItem0002"));
+
+                game.Command("send VipGiftItem0000 OnBuy");
+                game.Command("send ActivityPanel OnBuyVipGift");
+                screen = game.WaitFor("labDiamond: label \"780\"", 10);
+                Assert.Contains("Gift bought.", screen);
+                Assert.Contains("boughtObj", GameSession.Part(screen, "VipGiftItem0000", "VipGiftItem0001"));
+                game.Command("send ActivityPanel OnBuyVipGift");
+                screen = game.WaitFor("Already bought.", 5);
+                Assert.Contains("labDiamond: label \"780\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class FundTests
     {
         [Fact]

@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the player's VIP level and exp (VipAction 3201→3202) and buying a VIP level's gift for diamonds (3205→3206); the gifts' list (3203) is the activity module's.
+// Stands in for the game's logic server: the player's VIP level and exp (VipAction 3201→3202, pushed on entering) and buying a VIP level's gift for diamonds (3205→3206); the gifts' list (3203) is the activity module's.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -15,6 +15,8 @@ namespace GameServer
     {
         public static void Register()
         {
+            // 3202 is pushed on entering too: nothing else tells the client its VIP level
+            LogicServer.OnEnter.Add(s => s.Send(3202, Exp(s.player)));
             LogicServer.On(3201, (s, r) => s.Send(3202, Exp(s.player)));
             // 3205 (VIP level): the gift of a level reached, once, for its awardCredit diamonds → currencies, items, then 3206 the level; a refusal is a tip (444)
             LogicServer.On(3205, (s, r) =>
