@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using GameServer;
 using Xunit;
 
@@ -117,6 +119,8 @@ namespace Game.Tests
                 lock (typeof(InProcessServer))
                 {
                     if (http != 0) return http;
+                    ThreadPool.GetMinThreads(out int workers, out int io);
+                    ThreadPool.SetMinThreads(Math.Max(workers, 64), io);     // the login server answers on pool threads, which the tests running side by side hold
                     LogicServer.RegisterModules();
                     LogicServer.Start(GameSession.FreePort());
                     LoginServer.Start(http = GameSession.FreePort());
