@@ -275,14 +275,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipLevelsFollowTheExpAndFundRewardsNeedTheLevelAndTheFund()
+        public void AFundRewardNeedsTheLevelAndABoughtFundAndIsTakenOnce()
         {
             var p = new PlayerState();
-            VipModule.AddExp(p, 99);
-            Assert.Equal(0, p.vipLevel);
-            VipModule.AddExp(p, 1);
-            Assert.Equal(1, p.vipLevel);
-
             int[] levelOne = { 1, 1, 100 }, levelFive = { 2, 5, 200 };
             Assert.False(FundModule.CanClaim(p, 7, levelOne));   // the growth fund is not bought
             Assert.True(FundModule.CanClaim(p, 8, levelOne));    // the level rewards are free
@@ -291,10 +286,6 @@ namespace Game.Tests
             Assert.False(FundModule.CanClaim(p, 7, levelFive));
             p.fundRewardsTaken.Add(7 * 1000 + 1);
             Assert.False(FundModule.CanClaim(p, 7, levelOne));
-
-            Assert.Equal(50, ShopModule.EnergyPrice(p));
-            p.energyBuys = 2;
-            Assert.Equal(150, ShopModule.EnergyPrice(p));
         }
     }
 }

@@ -246,7 +246,7 @@ namespace GameServer
         static int TradePrice(PlayerState p, int type) { int n; p.tradePaid.TryGetValue(type, out n); return 10 * (n + 1); }
 
         /// <summary>Each energy buy of the day costs 50 diamonds more than the one before.</summary>
-        public static int EnergyPrice(PlayerState p) { return 50 * (p.energyBuys + 1); }
+        static int EnergyPrice(PlayerState p) { return 50 * (p.energyBuys + 1); }
 
         /// <summary>Takes a price; with isDim what is lacking of a resource (gold to parts) is paid in diamonds, 100 a diamond, as the client's CurrencyController reckons it.</summary>
         static bool Pay(PlayerState p, byte type, int price, bool isDim, List<byte> paid)
