@@ -230,6 +230,45 @@ namespace Game.Tests
         }
     }
 
+    public class MonthlyCardPaidTests
+    {
+        [Fact]
+        public void APaidMonthlyCardShowsItsDaysAndGivesItsDiamondsOnceADay()
+        {
+            using (var game = new GameSession())
+            {
+                game.HttpPort = InProcessServer.Http;
+                game.EnterMainCity("1709");
+                lock (World.Lock)
+                {
+                    PlayerState p = World.Accounts[1709].players[1];
+                    RechargeModule.NewOrder(p, 6).paid = true;      // the payment service's word; only a test gives it
+                    RechargeModule.CreditPaid(p);
+                }
+                Assert.Equal(0, game.Quit());
+                game.EnterMainCity("1709");
+                game.Command("send PlayerPanel OnRecharge");                // the recharge panel asks the card's state
+                game.WaitFor("ChongZhiItem0004", 10);
+                game.Command("send ChongZhiPanel ReturnBack");
+                game.Command("send PlayerPanel OnActivity");
+                game.WaitFor("ActivityOpenItem0004", 10);
+                game.Command("click ActivityOpenItem0004");
+                string screen = game.WaitFor("dayLabel: label \"30\"", 10);
+                Assert.Contains("labDiamond: label \"800\"", screen);
+                Assert.Contains("GetBtn", screen);
+
+                game.Command("send YueKaItemGroup GetReward");
+                screen = game.WaitFor("labDiamond: label \"900\"", 10);
+                Assert.Contains("dayLabel: label \"29\"", screen);
+                Assert.Contains("EndBtn", screen);
+                game.Command("send YueKaItemGroup GetReward");
+                screen = game.WaitFor("Not claimable yet.", 5);
+                Assert.Contains("labDiamond: label \"900\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class RechargeErrorTests
     {
         [Fact]
