@@ -87,7 +87,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                string screen = RechargeJob.OpenActivity(game, "1703", "ActivityOpenItem0002", "VipGiftItem0004");
+                string screen = RechargeJob.OpenActivity(game, "1703", "ActivityOpenItem0003", "VipGiftItem0004");
                 Assert.Contains("nextVipNeedCurrencyLabel: label \"100\"", screen);
                 Assert.Contains("labTitle: label \"VIP2", GameSession.Part(screen, "VipGiftItem0001", "VipGiftItem0002"));
                 Assert.Contains("buyDisableObj", GameSession.Part(screen, "VipGiftItem0000", "VipGiftItem0001"));
@@ -148,8 +148,8 @@ namespace Game.Tests
                 Assert.Equal(0, game.Quit());
                 game.EnterMainCity("1708");
                 game.Command("send PlayerPanel OnActivity");
-                game.WaitFor("ActivityOpenItem0002", 10);
-                game.Command("click ActivityOpenItem0002");
+                game.WaitFor("ActivityOpenItem0003", 10);
+                game.Command("click ActivityOpenItem0003");
                 string screen = game.WaitFor("VipGiftItem0004", 10);
                 Assert.Contains("labDiamond: label \"830\"", screen);
                 Assert.Contains("buyEnableObj", GameSession.Part(screen, "VipGiftItem0000", "VipGiftItem0001"));
@@ -200,7 +200,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                string screen = RechargeJob.OpenActivity(game, "1705", "ActivityOpenItem0004", "YueKaItemGroup");
+                string screen = RechargeJob.OpenActivity(game, "1705", "ActivityOpenItem0002", "YueKaItemGroup");
                 Assert.Contains("dayLabel: label \"0\"", screen);
                 Assert.Contains("FristObj", screen);
                 Assert.DoesNotContain("GetBtn", screen);
@@ -251,8 +251,8 @@ namespace Game.Tests
                 game.WaitFor("ChongZhiItem0004", 10);
                 game.Command("send ChongZhiPanel ReturnBack");
                 game.Command("send PlayerPanel OnActivity");
-                game.WaitFor("ActivityOpenItem0004", 10);
-                game.Command("click ActivityOpenItem0004");
+                game.WaitFor("ActivityOpenItem0002", 10);
+                game.Command("click ActivityOpenItem0002");
                 string screen = game.WaitFor("dayLabel: label \"30\"", 10);
                 Assert.Contains("labDiamond: label \"800\"", screen);
                 Assert.Contains("GetBtn", screen);

@@ -17,8 +17,8 @@ namespace GameServer
 
     public static class ActivityModule
     {
-        /// <summary>The activities open on this server (ActivityType ids).</summary>
-        static readonly byte[] open = { 1, 13, 14, 16, 17 };
+        /// <summary>The activities open on this server (ActivityType ids; the client adds the VIP gifts itself).</summary>
+        static readonly byte[] open = { 1, 13, 16, 17 };
         /// <summary>The seven-day login rewards, a day each: reward type (1 currency, 3 item), id, count.</summary>
         static readonly int[][] sevenDay =
         {
