@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 任务: the main and daily missions of the chosen tab, finished ones first, each claimed from its MissionItem
+/// 任务: the main and daily missions of the chosen tab, finished ones first, each claimed from its MissionItem; the daily ones are refreshed for diamonds
 /// </summary>
 public class MissionPanel : BasePanel
 {
@@ -51,6 +51,11 @@ public class MissionPanel : BasePanel
     {
         missionController.mission_type = MissionController.MissionType.DAILY;
         Refresh();
+    }
+
+    public void OnRefresh()
+    {
+        MissionAction.GetInstance().RefreshMission();
     }
 
     public void OnClose()

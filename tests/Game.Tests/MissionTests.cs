@@ -45,3 +45,38 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>Daily missions: a refresh for diamonds puts new daily missions in the place of the unfinished ones.</summary>
+    public class DailyMissionRefreshTests
+    {
+        [Fact]
+        public void RefreshingTheDailyMissionsShowsTheNewListAndTakesItsPrice()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.EnterMainCity("2001");
+                game.Command("send PlayerPanel OnMissionMain");
+                game.WaitFor("MissionItem0000", 10);
+                game.Command("send MissionPanel OnDaily");
+                string screen = game.Command("screen");
+                Assert.Contains("titlle: label \"Daily battle\"", screen);
+                string diamonds = GameSession.Part(screen, "labDiamond", "\n");
+
+                game.Command("send MissionPanel OnRefresh");
+                screen = game.WaitFor("Daily hiring", 10);
+                Assert.Contains("titlle: label \"Daily recruit\"", screen);
+                Assert.Contains("titlle: label \"Daily climb\"", screen);
+                Assert.DoesNotContain("Daily battle", screen);
+                Assert.NotEqual(diamonds, GameSession.Part(screen, "labDiamond", "\n"));
+
+                game.Command("send MissionPanel OnRefresh");
+                screen = game.WaitFor("Daily battle", 10);
+                Assert.DoesNotContain("Daily hiring", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

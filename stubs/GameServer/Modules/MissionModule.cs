@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: main and daily missions (MissionAction 2900-2999) from Data/mission; both lists are pushed as 2902 on entering; claiming (2903) and finishing a daily one for diamonds (2907).
+// Stands in for the game's logic server: main and daily missions (MissionAction 2900-2999) from Data/mission; both lists are pushed as 2902 on entering; claiming (2903), refreshing the daily list for diamonds (2905) and finishing a daily one for diamonds (2907).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -66,6 +66,34 @@ namespace GameServer
                 b.WriteByte(m.type);
                 b.WriteUInt16(m.id);
                 s.Send(2904, b);
+            });
+            // 2905: the daily missions not finished give way to as many daily rows of Data/mission the player does not hold, for 10 diamonds more each refresh → 2906 ids, next price, count
+            LogicServer.On(2905, (s, r) =>
+            {
+                PlayerState p = s.player;
+                int price = 10 * (p.missionRefreshCount + 1);
+                if (p.diamond < price) { s.Tip(3); return; }
+                p.diamond -= price;
+                p.missionRefreshCount++;
+                BuildingModule.SendCurrencies(s, 1);
+                List<Mission> held = p.missions.FindAll(m => m.type == 2 && m.awarded == 0);
+                int n = p.missions.RemoveAll(m => m.type == 2 && m.finished == 0 && m.awarded == 0);
+                foreach (Dictionary<string, string> row in Tables.Rows("mission"))
+                {
+                    ushort id = (ushort)Tables.Int(row, "id");
+                    if (n > 0 && Tables.Int(row, "containerTypeId") == 2 && !held.Exists(m => m.id == id))
+                    {
+                        p.missions.Add(new Mission { id = id, type = 2 });
+                        n--;
+                    }
+                }
+                List<Mission> list = p.missions.FindAll(m => m.type == 2 && m.awarded == 0);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte((byte)list.Count);
+                foreach (Mission m in list) b.WriteUInt16(m.id);
+                b.WriteUInt16((ushort)(10 * (p.missionRefreshCount + 1)));
+                b.WriteUInt16(p.missionRefreshCount);
+                s.Send(2906, b);
             });
             // 2907 (id): a daily mission finished for 5/10/15 diamonds by quality → currencies, then 2908 type, id; too few diamonds is tip 3
             LogicServer.On(2907, (s, r) =>
