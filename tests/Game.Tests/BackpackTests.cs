@@ -30,3 +30,69 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>Composing: two radar parts and 1K gold make a radar, twice; the one part left is too few.</summary>
+    public class ComposeTests
+    {
+        [Fact]
+        public void TwoPartsMakeARadarUntilThePartsRunShort()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "2002");
+                game.Command("send PlayerPanel OnBackpack");
+                game.WaitFor("BackpackPanel", 10);
+                game.Command("click PartToggle");
+                string screen = game.WaitFor("Label_Name: label \"Radar part\"", 5);
+                Assert.Contains("Label_Count: label \"5\"", screen);
+                game.Command("send BackpackPanel OnCompose");
+                screen = game.WaitFor("Label_Count: label \"3\"", 10);
+                Assert.Contains("label_Gold: label \"19K\"", screen);
+                game.Command("send BackpackPanel OnCompose");
+                screen = game.WaitFor("Label_Count: label \"1\"", 10);
+                Assert.Contains("label_Gold: label \"18K\"", screen);
+                game.Command("send BackpackPanel OnCompose");
+                screen = game.WaitFor("Not enough items.", 10);
+                Assert.Contains("Label_Count: label \"1\"", screen);
+                Assert.Contains("label_Gold: label \"18K\"", screen);
+
+                game.Command("click ItemToggle");
+                screen = game.Command("screen");
+                int at = screen.IndexOf("name: label \"Radar\"");
+                Assert.Contains("num: label \"2\"", screen.Substring(screen.LastIndexOf("BackpackItem", at), at - screen.LastIndexOf("BackpackItem", at)));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
+
+namespace Game.Tests
+{
+    /// <summary>Equipment sale: each of the two pieces goes for its price in gold.</summary>
+    public class EquipmentSaleTests
+    {
+        [Fact]
+        public void SellingBothPiecesOfEquipmentGivesTheirGold()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "2003");
+                game.Command("send PlayerPanel OnBackpack");
+                game.WaitFor("BackpackPanel", 10);
+                game.Command("click EquipToggle");
+                string screen = game.WaitFor("Label_Name: label \"Fire control computer\"", 5);
+                Assert.Contains("nameLabel: label \"Armor plates\"", screen);
+                game.Command("send BackpackPanel OnSaleEquip");
+                screen = game.WaitFor("label_Gold: label \"21.5K\"", 10);
+                Assert.Contains("Label_Name: label \"Armor plates\"", screen);
+                Assert.DoesNotContain("Fire control computer", screen);
+                game.Command("send BackpackPanel OnSaleEquip");
+                screen = game.WaitFor("label_Gold: label \"23K\"", 10);
+                Assert.DoesNotContain("WarshipEquipItem0000", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

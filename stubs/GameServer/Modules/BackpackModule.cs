@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407 and sell 1403; items got are pushed as 446, used ones as 447.
+// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407, sell 1403, compose 1402 and sell equipment 1404; items got are pushed as 446, used ones as 447.
 using System.Collections.Generic;
 using Util;
 
@@ -31,15 +31,17 @@ namespace GameServer
     {
         public static void Register()
         {
-            // a new player starts with a few of the first items of Data/item and one piece of Data/warshipEquip
+            // a new player starts with a few of the first items of Data/item and two pieces of Data/warshipEquip
             World.OnNewPlayer.Add(p =>
             {
                 List<Dictionary<string, string>> rows = Tables.Rows("item");
                 for (int i = 0; i < rows.Count && i < 4; i++) p.AddItem((ushort)Tables.Int(rows[i], "id"), 5);
                 List<Dictionary<string, string>> equips = Tables.Rows("warshipEquip");
-                if (equips.Count > 0) p.equips.Add(new Equip { id = p.nextEquipId++, infoId = (ushort)Tables.Int(equips[0], "id") });
+                for (int i = 0; i < equips.Count && i < 2; i++) p.equips.Add(new Equip { id = p.nextEquipId++, infoId = (ushort)Tables.Int(equips[i], "id") });
                 Dictionary<string, string> pack = Tables.Find("item", "typeId", "4");     // and two of the first resource pack
                 if (pack != null) p.AddItem((ushort)Tables.Int(pack, "id"), 2);
+                Dictionary<string, string> part = Tables.Find("item", "clientTypeId", "3");     // and five of the first part
+                if (part != null) p.AddItem((ushort)Tables.Int(part, "id"), 5);
             });
             LogicServer.On(1401, (s, r) =>
             {
@@ -76,6 +78,56 @@ namespace GameServer
                 o.WriteInt16(id);
                 o.WriteInt16(num);
                 s.Send(1403, o);
+            });
+            // 1402 (id, pay): the item id of Data/item made of its composeGoodsIds (',' lists, composeGoodsNums each) for composeGoldNum gold (what is lacking from diamonds when pay is 1); parts and gold are taken (447, 445), the item given (446), then 1402 id
+            LogicServer.On(1402, (s, r) =>
+            {
+                short id;
+                byte pay;
+                r.ReadInt16(out id);
+                r.ReadByte(out pay);
+                Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
+                if (row == null || row["composeGoodsIds"].Length == 0) { s.Tip(2); return; }
+                string[] parts = row["composeGoodsIds"].Split(','), nums = row["composeGoodsNums"].Split(',');
+                for (int i = 0; i < parts.Length; i++)
+                    if (Count(s.player, ushort.Parse(parts[i])) < int.Parse(nums[i])) { s.Tip(8); return; }
+                string[] cost = { "2" }, gold = { row["composeGoldNum"] };
+                int dim = BuildingModule.LackInDiamonds(s.player, cost, gold);
+                if (dim > 0 && pay == 0) { s.Tip(5); return; }
+                if (dim > s.player.diamond) { s.Tip(3); return; }
+                BuildingModule.Pay(s, cost, gold, dim);
+                ByteBuffer d = new ByteBuffer();
+                d.WriteByte((byte)parts.Length);
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    s.player.AddItem(ushort.Parse(parts[i]), -int.Parse(nums[i]));
+                    d.WriteUInt16(ushort.Parse(parts[i]));
+                    d.WriteInt16(short.Parse(nums[i]));
+                }
+                s.Send(CodeAction.DropGoodsCmd, d);
+                s.player.AddItem((ushort)id, 1);
+                s.Send(CodeAction.TakeGoodsCmd, TakeGoods((ushort)id, 1));
+                ByteBuffer o = new ByteBuffer();
+                o.WriteInt16(id);
+                s.Send(1402, o);
+            });
+            // 1404 (id, count): a piece of equipment sold for its sellCurrencyNum of sellCurrencyTypeId (Data/warshipEquip); answered with the same id and count
+            LogicServer.On(1404, (s, r) =>
+            {
+                int id, num;
+                r.ReadInt32(out id);
+                r.ReadInt32(out num);
+                Equip e = s.player.equips.Find(x => x.id == id);
+                if (e == null || num != 1) { s.Tip(8); return; }
+                Dictionary<string, string> row = Tables.Find("warshipEquip", "id", e.infoId.ToString());
+                byte cur = (byte)Tables.Int(row, "sellCurrencyTypeId");
+                s.player.equips.Remove(e);
+                BuildingModule.SetAmount(s.player, cur, BuildingModule.Amount(s.player, cur) + Tables.Int(row, "sellCurrencyNum"));
+                BuildingModule.SendCurrencies(s, cur);
+                ByteBuffer o = new ByteBuffer();
+                o.WriteInt32(id);
+                o.WriteInt32(num);
+                s.Send(1404, o);
             });
             LogicServer.OnEnter.Add(s => s.Send((ushort)OpCodes.Backpack, Backpack(s.player)));
         }
