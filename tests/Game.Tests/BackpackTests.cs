@@ -96,3 +96,39 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>Speed-up cards: each takes 5 minutes off a part's 10-minute level-up; the second ends it.</summary>
+    public class SpeedUpCardTests
+    {
+        [Fact]
+        public void TwoCardsEndTheMainGunsLevelUp()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "2004");
+                game.Command("click " + Ships.House + "/toggleUnit");
+                game.Command("send " + Ships.House + " ShipRefitOnClick");
+                game.WaitFor("TitleLabel: label \"356mm gun\"", 10);
+                game.Command("click " + Ships.Refit + "/unit0/UnitItem");
+                game.WaitFor("Label_LV: label \"LV1\"", 10);
+                game.Command("send " + Ships.Refit + "/unitDetailedItemItem LevelUp");
+                game.WaitFor("labGold: label \"18K\"", 10);
+                game.Command("send " + Ships.Refit + "/unitDetailedItemItem Finish");
+                string screen = game.WaitFor("TimeToDimTip", 5);
+                Assert.Contains("labCardCount: label \"5\"", screen);
+                Assert.Contains("labTime: label \"00:09:", screen);
+                game.Command("send TimeToDimTip UseCard");
+                screen = game.WaitFor("labCardCount: label \"4\"", 10);
+                Assert.Contains("labTime: label \"00:04:", screen);
+                Assert.Contains("labDim: label \"5\"", screen);
+                game.Command("send TimeToDimTip UseCard");
+                screen = game.WaitFor("Label_LV: label \"LV2\"", 10);
+                Assert.Contains("TitleLabel: label \"406mm gun\"", screen);
+                Assert.DoesNotContain("TimeToDimTip", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

@@ -1,4 +1,5 @@
-// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407, sell 1403, compose 1402 and sell equipment 1404; items got are pushed as 446, used ones as 447.
+// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407, sell 1403, compose 1402, sell equipment 1404, speed-up cards 1406; items got are pushed as 446, used ones as 447.
+using System;
 using System.Collections.Generic;
 using Util;
 
@@ -128,6 +129,55 @@ namespace GameServer
                 o.WriteInt32(id);
                 o.WriteInt32(num);
                 s.Send(1404, o);
+            });
+            // 1406 (id, count, target): count speed-up cards (Data/item typeId 2) take effect seconds each off the running timer the target names
+            // (1$ a blueprint's development, 2$building id-infoId, 3$ship id-part type-part id, 4$research type-level); taken (447), then 1406 id, count, target, seconds left
+            LogicServer.On(1406, (s, r) =>
+            {
+                short id, num;
+                string target;
+                r.ReadInt16(out id);
+                r.ReadInt16(out num);
+                r.ReadStringByInt16(out target);
+                Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
+                if (row == null || Tables.Int(row, "typeId") != 2) { s.Tip(2); return; }
+                if (num <= 0 || Count(s.player, (ushort)id) < num) { s.Tip(8); return; }
+                string[] f = target.Split('$');
+                string[] ids = f.Length > 1 ? f[1].Split('-') : new string[0];
+                PlayerState p = s.player;
+                int cut = num * Tables.Int(row, "effect"), left = -1;
+                switch (f[0])
+                {
+                    case "1":
+                        if (p.developing != 0) left = p.developEnd = Math.Max(World.Now, p.developEnd - cut);
+                        break;
+                    case "2":
+                        Building b = p.buildings.Find(x => x.id.ToString() == ids[0] && x.state == 2);
+                        if (b != null) left = b.upEnd = Math.Max(World.Now, b.upEnd - cut);
+                        break;
+                    case "3":
+                        Ship ship = p.GetShip(int.Parse(ids[0]));
+                        List<ShipUnit> units = ship == null ? new List<ShipUnit>() : ship.units.FindAll(u => u.type.ToString() == ids[1] && u.upEnd != 0);
+                        foreach (ShipUnit u in units) left = u.upEnd = Math.Max(World.Now, u.upEnd - cut);
+                        break;
+                    case "4":
+                        Project x = p.projects.Find(o => o.state == 2 && Tables.Find("institutetech", "id", o.infoId.ToString())["type"] == ids[0]);
+                        if (x != null) left = x.endTime = Math.Max(World.Now, x.endTime - cut);
+                        break;
+                }
+                if (left < 0) { s.Tip(2); return; }
+                p.AddItem((ushort)id, -num);
+                ByteBuffer d = new ByteBuffer();
+                d.WriteByte(1);
+                d.WriteUInt16((ushort)id);
+                d.WriteInt16(num);
+                s.Send(CodeAction.DropGoodsCmd, d);
+                ByteBuffer o = new ByteBuffer();
+                o.WriteInt16(id);
+                o.WriteInt16(num);
+                o.WriteStringByInt16(target);
+                o.WriteInt32(left - World.Now);
+                s.Send(1406, o);
             });
             LogicServer.OnEnter.Add(s => s.Send((ushort)OpCodes.Backpack, Backpack(s.player)));
         }
