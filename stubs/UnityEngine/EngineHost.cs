@@ -82,6 +82,9 @@ namespace UnityEngine
             return g;
         }
 
+        /// <summary>Set by the host for an object whose line lists all of its components: asked for another, it has none.</summary>
+        public static void Complete(GameObject g) => g.placeholder = false;
+
         /// <summary>Set by the host: gives a new prefab placeholder what its prefab sets in the editor (children, list entries, values).</summary>
         public static Action<GameObject> PrefabMade;
 

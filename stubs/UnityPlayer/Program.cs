@@ -99,6 +99,7 @@ static class Program
             GameObject go = find(kv[0].Substring(0, dot));
             string field = kv[0].Substring(dot + 1);
             if (field == "active" && go != null) { go.SetActive(kv.Length > 1 && kv[1] == "true"); continue; }   // the object's own tick box
+            if (field == "complete" && go != null) { EngineHost.Complete(go); continue; }   // its components are all listed
             System.Reflection.FieldInfo f = null;
             Component owner = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (f = FieldOf(c.GetType(), field)) != null);
             if (owner == null) { Debug.LogError("scenes.txt: no field " + kv[0] + " in " + name); continue; }
@@ -205,6 +206,11 @@ static class Program
                         else if (rest.Length == 0) go.SendMessage(method);
                         else go.SendMessage(method, rest);
                     }
+                    break;
+                case "drag":
+                    GameObject item = EngineHost.Find(Next(ref rest)), onto = EngineHost.Find(rest);
+                    if (item == null || onto == null) Console.WriteLine("error: no object to drag or to drop on");
+                    else NGUIHost.DragDrop(item, onto);
                     break;
                 default:
                     Console.WriteLine("error: unknown command " + cmd);
