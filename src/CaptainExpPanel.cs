@@ -135,6 +135,12 @@ public class CaptainExpPanel : BasePanel
         }
     }
 
+    /// <summary>再买一本所示的经验书</summary>
+    public void OnBuyExpItem()
+    {
+        BackpackAction.GetInstance().ApplyBuyLevelUpExpItem(backpackController.CurData.id, 1);
+    }
+
     public void OnClose()
     {
         while (parent.transform.childCount > 0)

@@ -132,3 +132,33 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>Exp items: the captains' exp panel, opened from an exp book, buys more of them for gold.</summary>
+    public class ExpItemTests
+    {
+        [Fact]
+        public void TwoExpBooksAreBoughtForGold()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "2006");
+                game.Command("send PlayerPanel OnBackpack");
+                string screen = game.WaitFor("Exp book", 10);
+                int at = screen.IndexOf("name: label \"Exp book\"");
+                int from = screen.LastIndexOf("BackpackItem", at);
+                game.Command("send " + screen.Substring(from, screen.IndexOf('\n', from) - from).Trim() + " ClickOnItem");
+                game.Command("send BackpackPanel OnUse");
+                Assert.Contains("labItemCount: label \"x5\"", game.WaitFor("CaptainExpPanel", 10));
+                game.Command("send CaptainExpPanel OnBuyExpItem");
+                game.Command("send CaptainExpPanel OnBuyExpItem");
+                game.WaitFor("labItemCount: label \"x7\"", 10);
+                game.Command("send CaptainExpPanel OnClose");
+                screen = game.WaitFor("label_Gold: label \"19.8K\"", 10);   // 100 gold a book
+                Assert.Contains("Label_Count: label \"7\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
