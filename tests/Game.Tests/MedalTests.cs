@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -47,6 +48,36 @@ namespace Game.Tests
                 Assert.Contains("unlockObj", GameSession.Part(screen, "Wear1", "Wear2"));
                 Assert.Equal(0, game.Quit());
             }
+        }
+    }
+}
+
+namespace Game.Tests
+{
+    /// <summary>The suit rules the medal panel's bonus rests on (in-process).</summary>
+    public class MedalSuitRuleTests
+    {
+        [Fact]
+        public void ASuitLightsItsBonusesByTheMedalsWornAndAddsOnlyTheLitOnes()
+        {
+            var pair = new MedalSuitInfo { conventionType = 2 };
+            Assert.Equal(new[] { 0, 1 }, new[] { pair.GetSuitPropLightCount(1), pair.GetSuitPropLightCount(2) });
+
+            var four = new MedalSuitInfo { conventionType = 4 };
+            Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { 1, 2, 3, 4 }.Select(four.GetSuitPropLightCount));
+            Assert.Equal(new[] { 2, 3, 4 }, new[] { 0, 1, 2 }.Select(four.GetSuitLightNeedCount));
+
+            four.AddSuitPropertyId((byte)FightPropertyType.atk);
+            four.AddSuitPropertyValue(100);
+            four.AddSuitPropertyId((byte)FightPropertyType.healthVolume);
+            four.AddSuitPropertyValue(500);
+            four.AddSuitPropertyId((byte)FightPropertyType.atk);
+            four.AddSuitPropertyValue(200);
+            FightProperty two = four.GetFightProperty(four.GetSuitPropLightCount(2)), all = four.GetFightProperty(four.GetSuitPropLightCount(4));
+            Assert.Equal(100f, two.atk);
+            Assert.Equal(0f, two.hpVolume);
+            Assert.Equal(300f, all.atk);
+            Assert.Equal(500f, all.hpVolume);
         }
     }
 }
