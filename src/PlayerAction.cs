@@ -148,7 +148,8 @@ public class PlayerAction : IAction
     }
 
     /// <summary>
-    /// A positive id goes on to ApplyPlayer; an id of zero is ignored.
+    /// A positive id goes on to ApplyPlayer; an id of zero (no role on that server yet) starts the
+    /// opening demo fight, whose end shows CreatePlayerPanel.
     /// </summary>
     public void OnInitPlayer(ByteBuffer buffer)
     {
@@ -156,6 +157,8 @@ public class PlayerAction : IAction
         buffer.ReadUInt32(out playerId);
         if (playerId > 0)
             ApplyPlayer();
+        else
+            FightDemoManger.GetInstance().GreatPlayer();
     }
 
     public void ApplyPlayer()

@@ -14,6 +14,7 @@ namespace GameServer
                 if (args[i] == "--http") http = int.Parse(args[i + 1]);
                 else if (args[i] == "--tcp") tcp = int.Parse(args[i + 1]);
             }
+            PlayerModule.RolesOnEntry = Array.IndexOf(args, "--roles-on-entry") >= 0;
             LogicServer.RegisterModules();
             LogicServer.Start(tcp);
             LoginServer.Start(http);

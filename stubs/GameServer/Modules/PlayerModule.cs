@@ -1,11 +1,15 @@
 // Stands in for the game's logic server: PlayerAction's messages (ActionId 1000-1099): entering the game, the player's data, name, icon, server time.
 using System;
+using System.Linq;
 using Util;
 
 namespace GameServer
 {
     public static class PlayerModule
     {
+        /// <summary>The `--roles-on-entry` setting: InitPlacer makes a missing role under the account's name instead of answering 0 (the client's role creation).</summary>
+        public static bool RolesOnEntry;
+
         public static void Register()
         {
             // a new player's energy is full (Data/playerLevel maxEnergy)
@@ -64,7 +68,7 @@ namespace GameServer
             });
         }
 
-        /// <summary>InitPlacer(account id, mess, channel, server id, isGM): the role on that server (made from the account's name on first entry), then its data.</summary>
+        /// <summary>InitPlacer(account id, mess, channel, server id, isGM): the role on that server, then its data; 0 when the account has none there (made from the account's name under RolesOnEntry).</summary>
         static void InitPlacer(Session s, ByteBuffer r)
         {
             uint accountId;
@@ -84,15 +88,21 @@ namespace GameServer
                 return;
             }
             PlayerState p;
-            if (!a.players.TryGetValue(logicId, out p)) p = World.NewPlayer(a, logicId, a.name);
+            if (!a.players.TryGetValue(logicId, out p) && RolesOnEntry) p = World.NewPlayer(a, logicId, a.name);
             s.account = a;
+            if (p == null)
+            {
+                b.WriteUInt32(0);
+                s.Send((ushort)ActionId.InitPlacerResult, b);
+                return;
+            }
             s.player = p;
             b.WriteUInt32(p.id);
             s.Send((ushort)ActionId.InitPlacerResult, b);
             Enter(s, channel);
         }
 
-        /// <summary>RegistPlayer(account id, mess, name, channel, server id): makes the role, then the client sends InitPlacer.</summary>
+        /// <summary>RegistPlayer(account id, mess, name, channel, server id): makes the role, then the client sends InitPlacer; an empty or taken name is refused with its tip and 0.</summary>
         static void RegistPlayer(Session s, ByteBuffer r)
         {
             uint accountId;
@@ -105,9 +115,14 @@ namespace GameServer
             r.ReadInt32(out logicId);
             Account a = World.GetAccount(accountId);
             PlayerState p;
-            if (!a.players.TryGetValue(logicId, out p)) p = World.NewPlayer(a, logicId, name.Length > 0 ? name : a.name);
+            if (!a.players.TryGetValue(logicId, out p))
+            {
+                if (name.Length == 0) s.Tip(50016);                                             // "Please enter a name."
+                else if (World.Players.Values.Any(o => o.name == name)) s.Tip(10);             // "This name is already taken."
+                else p = World.NewPlayer(a, logicId, name);
+            }
             ByteBuffer b = new ByteBuffer();
-            b.WriteUInt32(p.id);
+            b.WriteUInt32(p == null ? 0 : p.id);
             s.Send((ushort)ActionId.RegistPlayerResult, b);
         }
 
