@@ -163,7 +163,7 @@ namespace Game.Tests
         public string EnterMainCity(string id)
         {
             StartPlayer("--scene Picker");
-            WaitFor("LoginServerInfoItem", 30);   // the server list, which the login looks its server up in
+            WaitFor("LoginServerInfoItem", 90);   // the server list, which the login looks its server up in (the start reads every table first: slow while other tests start)
             Command("type LoginTest/idInput " + id);
             Command("send LoginTest Login");
             string screen = WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made
