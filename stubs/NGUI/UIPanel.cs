@@ -153,6 +153,10 @@ public class UIProgressBar : MonoBehaviour
 	}
 }
 
-public class UISlider : UIProgressBar { }
+public class UISlider : UIProgressBar
+{
+	/// <summary>A press lands on the point touched; a headless click has none, so a two-step slider (a switch) goes to its other step.</summary>
+	void OnClick() { if (numberOfSteps == 2) value = 1f - value; }
+}
 
 public class UIScrollBar : UIProgressBar { }

@@ -122,7 +122,7 @@ static class Program
         return null;
     }
 
-    // A value of scenes.txt: an object path for an object type, x:y:z for a vector, else a number, enum or string.
+    // A value of scenes.txt: an object path for an object type, path:Method for an EventDelegate, x:y:z for a vector, else a number, enum or string.
     static object Value(string v, Type t, Func<string, GameObject> find)
     {
         if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
@@ -130,6 +130,13 @@ static class Program
             GameObject g = find(v);
             if (g == null) Debug.LogError("scenes.txt: no object " + v);
             return g == null || t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : (object)g.GetComponent(t);
+        }
+        if (t == typeof(EventDelegate))   // path:Method, the object's component that has the method
+        {
+            string[] pm = v.Split(':');
+            MonoBehaviour m = find(pm[0])?.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(pm[1], Type.EmptyTypes) != null);
+            if (m == null) Debug.LogError("scenes.txt: no method " + v);
+            return new EventDelegate(m, pm[1]);
         }
         if (t.IsEnum) return Enum.Parse(t, v);
         if (t.IsPrimitive || t == typeof(string)) return Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
