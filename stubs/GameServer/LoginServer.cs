@@ -17,6 +17,9 @@ namespace GameServer
         /// <summary>The logic servers of the list (logicid, name, status2); all are this program's logic server.</summary>
         static readonly object[][] logics = { new object[] { 1, "S1 Atlantic", 2 }, new object[] { 2, "S2 Pacific", 1 } };
         static string v1 = "1", v2 = "0", v3 = "0";
+        /// <summary>`--res N` announces resource version N (the version's third part) with its update under down/ (UpdateKB KB, sent at PaceKB KB a second).</summary>
+        static string update = string.Empty;
+        const int UpdateKB = 256, PaceKB = 128;
 
         public static void Start(int port)
         {
@@ -45,6 +48,11 @@ namespace GameServer
             v1 = x.SelectSingleNode("root/Configration/Connnection/Version1").InnerText;
             v2 = x.SelectSingleNode("root/Configration/Connnection/Version2").InnerText;
             v3 = x.SelectSingleNode("root/Configration/Connnection/Version3").InnerText;
+            string[] args = Environment.GetCommandLineArgs();
+            int i = Array.IndexOf(args, "--res");
+            if (i < 0 || i + 1 >= args.Length) return;
+            v3 = args[i + 1];
+            update = "res" + v3 + ".zip";
         }
 
         static void Serve(HttpListenerContext c)
@@ -56,6 +64,7 @@ namespace GameServer
                 if (c.Request.HasEntityBody)
                     using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) f.Add(HttpUtility.ParseQueryString(r.ReadToEnd()));
                 string path = c.Request.Url.AbsolutePath.Trim('/');
+                if (update.Length > 0 && path == "down/" + update) { SendUpdate(c); return; }
                 lock (World.Lock) reply = Answer(path, f);
                 Console.WriteLine("login: " + path + " " + string.Join("&", Array.ConvertAll(f.AllKeys, k => k + "=" + f[k])) + " -> " + reply);
             }
@@ -70,12 +79,27 @@ namespace GameServer
             c.Response.Close();
         }
 
+        /// <summary>The file server: the resource update, a KB at a time at the pace of a slow line.</summary>
+        static void SendUpdate(HttpListenerContext c)
+        {
+            Console.WriteLine("files: down/" + update);
+            byte[] kb = new byte[1024];
+            c.Response.ContentLength64 = UpdateKB * 1024;
+            for (int i = 0; i < UpdateKB; i++)
+            {
+                kb[0] = (byte)i;
+                c.Response.OutputStream.Write(kb, 0, kb.Length);
+                Thread.Sleep(1000 / PaceKB);
+            }
+            c.Response.Close();
+        }
+
         static string Answer(string path, NameValueCollection f)
         {
             switch (path)
             {
                 case "account/version":
-                    return JsonSerializer.Serialize(new { v1, v2, v3, fileSize = 0, url = string.Empty });
+                    return JsonSerializer.Serialize(new { v1, v2, v3, fileSize = update.Length > 0 ? UpdateKB : 0, url = update });
                 case "getLogic":
                     {
                         List<object> list = new List<object>();

@@ -258,6 +258,7 @@ namespace UnityEngine
     {
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
+        long total, received;   // the body's length (0 if not sent) and the bytes read so far
         byte[] data = new byte[0];
         string err;
         public string url { get; }
@@ -276,8 +277,15 @@ namespace UnityEngine
                         req.Content = new ByteArrayContent(postData);
                         req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
                     }
-                    using var resp = await http.SendAsync(req);
-                    data = await resp.Content.ReadAsByteArrayAsync();
+                    using var resp = await http.SendAsync(req, HttpCompletionOption.ResponseHeadersRead);
+                    total = resp.Content.Headers.ContentLength ?? 0;
+                    var ms = new MemoryStream();
+                    using (var body = await resp.Content.ReadAsStreamAsync())
+                    {
+                        var buf = new byte[16384];
+                        for (int n; (n = await body.ReadAsync(buf, 0, buf.Length)) > 0; received = ms.Length) ms.Write(buf, 0, n);
+                    }
+                    data = ms.ToArray();
                     if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
                 catch (Exception e) { err = e.InnerException?.Message ?? e.Message; }
@@ -285,7 +293,7 @@ namespace UnityEngine
             });
         }
         public bool isDone => done;
-        public float progress => done ? 1 : 0;
+        public float progress => done ? 1 : total > 0 ? (float)System.Threading.Interlocked.Read(ref received) / total : 0;
         public string error => done ? err : null;
         public byte[] bytes => done ? data : new byte[0];
         public string text => done ? Encoding.UTF8.GetString(data).TrimStart('\uFEFF') : "";
