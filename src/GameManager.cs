@@ -58,6 +58,7 @@ public class GameManager : MonoBehaviour
         yield return StartCoroutine(ResManager.GetInstance().JudgeVersion());
         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
         yield return StartCoroutine(AccountControl.GetInstance().GetServerList());
+        ((StartPanel)PanelManager.GetInstance().GetPanel(Config.StartPanel)).ShowLogin();   // loaded: the StartPanel's first Show leaves its login part to the start
     }
 
     /// <summary>Reads (or re-reads) every data pool: the IDatabase classes of the game.</summary>
