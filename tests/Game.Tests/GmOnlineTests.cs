@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     public class GmOnlineTests
     {
-        const string Panel = Login.Window + "GmOnlinePanel/";
+        public const string Panel = Login.Window + "GmOnlinePanel/";
 
         [Fact]
         public void AQuestionSentToTheGmIsListedWithItsNewAnswerAndAnEmptyOneShowsTheTip()
@@ -32,6 +32,37 @@ namespace Game.Tests
                 Assert.Contains("myAskDesc: label \"My cruiser does not leave the harbour.\"", screen);
                 Assert.Contains("gmReplyDesc: label \"Thank you for your bug report \"Ship stuck\", admiral: the GM has read it.\"", screen);
                 Assert.DoesNotContain("uiCornerMark", GameSession.Part(screen, "GmReplyItems0000", "sendnums"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class GmQuestionLimitTests
+    {
+        [Fact]
+        public void AfterTenQuestionsNoneIsLeftAndTheNextShowsTheTip()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "2205");
+                game.Command("send PlayerPanel OnShowOption");
+                game.Command("send SystemOptionPanel openGmOnline");
+                game.WaitFor("Questions left: 10", 10);
+                for (int i = 1; i <= 10; i++)
+                {
+                    game.Command("type " + GmOnlineTests.Panel + "myTitle0 Question " + i);
+                    game.Command("type " + GmOnlineTests.Panel + "questionsInfo0 Text " + i);
+                    game.Command("send GmOnlinePanel send");
+                    game.WaitFor("Questions left: " + (10 - i) + "\"", 10);
+                }
+                game.Command("type " + GmOnlineTests.Panel + "myTitle0 One more");
+                game.Command("type " + GmOnlineTests.Panel + "questionsInfo0 Text");
+                game.Command("send GmOnlinePanel send");
+                string screen = game.Command("screen");
+                Assert.Contains("No questions left.", screen);
+                Assert.Contains("sendnums: label \"Questions left: 0\"", screen);
+                game.Command("send GmOnlinePanel questionAnswer");
+                Assert.Contains("asknums: label \"10/10\"", game.WaitFor("10/10", 10));
                 Assert.Equal(0, game.Quit());
             }
         }
