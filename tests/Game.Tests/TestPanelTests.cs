@@ -4,7 +4,7 @@ namespace Game.Tests
 {
     public class TestPanelTests
     {
-        const string Panel = "GameManager/uiRoot/TestBtn/";
+        public const string Panel = "GameManager/uiRoot/TestBtn/";
 
         static string Item(string screen, string name)
         {
@@ -33,6 +33,32 @@ namespace Game.Tests
                 Assert.Contains("num: label \"5\"", Item(screen, "Gold pack"));
                 Assert.Contains("num: label \"1\"", Item(screen, "Gold key"));
                 Assert.Contains("labDiamond: label \"500\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class TestPanelGuideTests
+    {
+        [Fact]
+        public void AGuideStepTheTestPanelClearsRunsAtTheNextLoginAndFinishingAllEndsIt()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                string screen = game.EnterMainCity("2206");
+                Assert.DoesNotContain("GuidePanel", screen);
+                game.Command("type " + TestPanelTests.Panel + "GuideText 0");
+                game.Command("send TestBtn ChangeGuide");
+                game.Command("wait 1");
+                Assert.Equal(0, game.Quit());
+
+                game.EnterMainCity("2206");
+                screen = game.WaitFor("Follow the arrow, captain.", 10);
+                Assert.Contains("GuidePanel", screen);
+                game.Command("send TestBtn Btn1");
+                game.Command("wait 1");
+                Assert.DoesNotContain("GuidePanel", game.Command("screen"));
                 Assert.Equal(0, game.Quit());
             }
         }
