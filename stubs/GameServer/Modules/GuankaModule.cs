@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the campaign's chapters and stages (GuankaAction 1600-1699), pushed as 1602 on entering; a stage's info, start and end of its battle.
+// Stands in for the game's logic server: the campaign's chapters and stages (GuankaAction 1600-1699), pushed as 1602 on entering; a stage's info, start and end of its battle, sweeping, buying more tries, a chapter's star boxes.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -7,13 +7,16 @@ namespace GameServer
 {
     public class Stage
     {
-        public byte state, stars, resets;     // GuankaState: 0 closed, 1 open, 2 passed
+        public byte state, stars, resets = 3;     // GuankaState: 0 closed, 1 open, 2 passed; resets: the times more tries may be bought
         public ushort challenges;
+
+        /// <summary>The diamonds the next reset of the tries costs: 20 more for each one bought.</summary>
+        public short ResetPrice { get { return (short)(20 * (4 - resets)); } }
     }
 
     public partial class PlayerState
     {
-        /// <summary>Chapter (Data/openScene id) → state and its three boxes; stage (Data/guanka id) → progress.</summary>
+        /// <summary>Chapter (Data/openScene id) → state and its three boxes (SceneBoxState: 1 not taken, 2 taken).</summary>
         public SortedDictionary<short, byte[]> chapters = new SortedDictionary<short, byte[]>();
         public SortedDictionary<short, Stage> stages = new SortedDictionary<short, Stage>();
         public short sweepCount;
@@ -29,7 +32,7 @@ namespace GameServer
             World.OnNewPlayer.Add(p =>
             {
                 foreach (Dictionary<string, string> row in Tables.Rows("openScene"))
-                    p.chapters[(short)Tables.Int(row, "id")] = new byte[] { (byte)(p.chapters.Count == 0 ? 1 : 0), 0, 0, 0 };
+                    p.chapters[(short)Tables.Int(row, "id")] = new byte[] { (byte)(p.chapters.Count == 0 ? 1 : 0), 1, 1, 1 };
                 foreach (Dictionary<string, string> row in Tables.Rows("guanka"))
                     p.stages[(short)Tables.Int(row, "id")] = new Stage { state = (byte)(Tables.Int(row, "preGuankas") == 0 ? 1 : 0), challenges = (ushort)Tables.Int(row, "challengeMaxNum") };
             });
@@ -47,7 +50,7 @@ namespace GameServer
                 b.WriteByte(st.state);
                 b.WriteByte(st.stars);
                 b.WriteByte(st.resets);
-                b.WriteInt16((short)(20 * (st.resets + 1)));
+                b.WriteInt16(st.ResetPrice);
                 s.Send(1612, b);
             });
             // 1607 start a stage's battle (uint16 id) → 1608 the id; a closed stage, no challenge left or too little energy → 444 with the tip
@@ -93,16 +96,10 @@ namespace GameServer
                 st.state = 2;
                 st.stars = Math.Max(st.stars, Math.Min(stars, (byte)3));
                 if (st.challenges > 0) st.challenges--;
-                int exp = Tables.Int(row, "winExperience");
-                p.exp += exp;
-                Dictionary<byte, int> gains = new Dictionary<byte, int>();
-                string[] ids = row["winCurrencyIds"].Split('$'), nums = row["winCurrencyNums"].Split('$');
-                for (int i = 0; i < ids.Length && i < nums.Length; i++) gains[byte.Parse(ids[i])] = int.Parse(nums[i]);
-                foreach (KeyValuePair<byte, int> g in gains) BuildingModule.Money(p, g.Key) += g.Value;
-                List<ushort> drops = new List<ushort>();
-                string dropshow;
-                if (row.TryGetValue("dropshow", out dropshow))
-                    foreach (string d in dropshow.Split('$')) { drops.Add(ushort.Parse(d)); p.AddItem(ushort.Parse(d), 1); }
+                int exp;
+                Dictionary<byte, int> gains;
+                List<ushort> drops;
+                Win(p, row, out exp, out gains, out drops);
 
                 ByteBuffer b = new ByteBuffer();
                 b.WriteInt16(id);
@@ -128,26 +125,149 @@ namespace GameServer
                         s.Send(1606, n);
                     }
                 }
-                byte level = p.level;
-                for (Dictionary<string, string> lv; (lv = Tables.Find("playerLevel", "level", p.level.ToString())) != null && p.exp >= Tables.Int(lv, "exp") && Tables.Find("playerLevel", "level", (p.level + 1).ToString()) != null;)
-                {
-                    p.exp -= Tables.Int(lv, "exp");
-                    p.level++;
-                }
-                List<byte> changed = new List<byte> { 7 };
-                foreach (byte type in gains.Keys) if (type != 7) changed.Add(type);
-                BuildingModule.SendCurrencies(s, changed.ToArray());
-                ByteBuffer items = new ByteBuffer();
-                items.WriteInt16((short)drops.Count);
-                foreach (ushort d in drops) { items.WriteUInt16(d); items.WriteInt16(1); }
-                if (drops.Count > 0) s.Send(446, items);
-                if (p.level != level)
-                {
-                    ByteBuffer l = new ByteBuffer();
-                    l.WriteByte(p.level);
-                    s.Send(251, l);
-                }
+                SendWin(s, gains, drops);
             });
+            // 1613 sweep a stage (int16 id, byte times) → 1614 id, tries left, sweeps done (uint16 each), times and each one's exp, currencies, drops; too few tries or energy → 444 with the tip
+            LogicServer.On(1613, (s, r) =>
+            {
+                short id;
+                byte times;
+                r.ReadInt16(out id);
+                r.ReadByte(out times);
+                PlayerState p = s.player;
+                Stage st;
+                if (!p.stages.TryGetValue(id, out st) || st.state != 2) return;
+                Dictionary<string, string> row = Tables.Find("guanka", "id", id.ToString());
+                int cost = Tables.Int(row, "costEnergy") * times;
+                ushort code = st.challenges < times ? (ushort)24003 : p.energy < cost ? (ushort)24001 : (ushort)0;
+                if (code != 0)
+                {
+                    s.Tip(code);
+                    return;
+                }
+                p.energy -= (short)cost;
+                st.challenges -= times;
+                p.sweepCount += times;
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt16(id);
+                b.WriteUInt16(st.challenges);
+                b.WriteUInt16((ushort)p.sweepCount);
+                b.WriteByte(times);
+                Dictionary<byte, int> all = new Dictionary<byte, int>();
+                List<ushort> allDrops = new List<ushort>();
+                for (int t = 0; t < times; t++)
+                {
+                    int exp;
+                    Dictionary<byte, int> gains;
+                    List<ushort> drops;
+                    Win(p, row, out exp, out gains, out drops);
+                    b.WriteInt32(exp);
+                    b.WriteByte((byte)gains.Count);
+                    foreach (KeyValuePair<byte, int> g in gains) { b.WriteByte(g.Key); b.WriteInt32(g.Value); all[g.Key] = g.Value; }
+                    b.WriteByte((byte)drops.Count);
+                    foreach (ushort d in drops) { b.WriteUInt16(d); b.WriteUInt16(1); }
+                    allDrops.AddRange(drops);
+                }
+                BuildingModule.SendCurrencies(s, 11);
+                s.Send(1614, b);
+                SendWin(s, all, allDrops);
+            });
+            // 1615 buy a stage's tries again (int16 id) → 1616 id, resets left, the next reset's diamonds; too few diamonds → tip 3, none left → tip 24003
+            LogicServer.On(1615, (s, r) =>
+            {
+                short id;
+                r.ReadInt16(out id);
+                PlayerState p = s.player;
+                Stage st;
+                if (!p.stages.TryGetValue(id, out st)) return;
+                ushort code = st.resets == 0 ? (ushort)24003 : p.diamond < st.ResetPrice ? (ushort)3 : (ushort)0;
+                if (code != 0)
+                {
+                    s.Tip(code);
+                    return;
+                }
+                p.diamond -= st.ResetPrice;
+                st.resets--;
+                st.challenges = (ushort)Tables.Int(Tables.Find("guanka", "id", id.ToString()), "challengeMaxNum");
+                BuildingModule.SendCurrencies(s, 1);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt16(id);
+                b.WriteByte(st.resets);
+                b.WriteInt16(st.ResetPrice);
+                s.Send(1616, b);
+            });
+            // 1619 open a chapter's star box (int16 chapter, byte box 1-3, each 6 stars more) → 1620 chapter, box; its rewards (Data/sceneReward, id$count: a currency below 100, else an item) are given; too few stars → tip 32006, taken → tip 30301
+            LogicServer.On(1619, (s, r) =>
+            {
+                short id;
+                byte box;
+                r.ReadInt16(out id);
+                r.ReadByte(out box);
+                PlayerState p = s.player;
+                byte[] chapter;
+                if (!p.chapters.TryGetValue(id, out chapter) || box < 1 || box > 3) return;
+                int stars = 0;
+                foreach (Dictionary<string, string> row in Tables.Rows("guanka"))
+                    if (Tables.Int(row, "sceneId") == id) stars += p.stages[(short)Tables.Int(row, "id")].stars;
+                ushort code = stars < box * 6 ? (ushort)32006 : chapter[box] == 2 ? (ushort)30301 : (ushort)0;
+                if (code != 0)
+                {
+                    s.Tip(code);
+                    return;
+                }
+                chapter[box] = 2;
+                ByteBuffer b = new ByteBuffer();
+                b.WriteUInt16((ushort)id);
+                b.WriteByte(box);
+                s.Send(1620, b);
+                List<int> rewards = new List<int>();
+                foreach (string piece in Tables.Find("sceneReward", "sceneId", id.ToString())[box == 1 ? "firstBin" : box == 2 ? "secondBin" : "thirdBin"].Split(';'))
+                {
+                    string[] pair = piece.Split('$');
+                    rewards.AddRange(new[] { int.Parse(pair[0]) < 100 ? 1 : 3, int.Parse(pair[0]), int.Parse(pair[1]) });
+                }
+                ActivityModule.Give(s, rewards.ToArray());
+            });
+        }
+
+        /// <summary>A won stage's rewards given to the player: its exp, currencies (Data/guanka winCurrencyIds/Nums) and drops (dropshow), one of each.</summary>
+        static void Win(PlayerState p, Dictionary<string, string> row, out int exp, out Dictionary<byte, int> gains, out List<ushort> drops)
+        {
+            exp = Tables.Int(row, "winExperience");
+            p.exp += exp;
+            gains = new Dictionary<byte, int>();
+            string[] ids = row["winCurrencyIds"].Split('$'), nums = row["winCurrencyNums"].Split('$');
+            for (int i = 0; i < ids.Length && i < nums.Length; i++) gains[byte.Parse(ids[i])] = int.Parse(nums[i]);
+            foreach (KeyValuePair<byte, int> g in gains) BuildingModule.Money(p, g.Key) += g.Value;
+            drops = new List<ushort>();
+            string dropshow;
+            if (row.TryGetValue("dropshow", out dropshow))
+                foreach (string d in dropshow.Split('$')) { drops.Add(ushort.Parse(d)); p.AddItem(ushort.Parse(d), 1); }
+        }
+
+        /// <summary>What won stages changed: the player's level (Data/playerLevel exp) and 251, the currencies and exp (445), the items (446, one of each drop).</summary>
+        static void SendWin(Session s, Dictionary<byte, int> gains, List<ushort> drops)
+        {
+            PlayerState p = s.player;
+            byte level = p.level;
+            for (Dictionary<string, string> lv; (lv = Tables.Find("playerLevel", "level", p.level.ToString())) != null && p.exp >= Tables.Int(lv, "exp") && Tables.Find("playerLevel", "level", (p.level + 1).ToString()) != null;)
+            {
+                p.exp -= Tables.Int(lv, "exp");
+                p.level++;
+            }
+            List<byte> changed = new List<byte> { 7 };
+            foreach (byte type in gains.Keys) if (type != 7) changed.Add(type);
+            BuildingModule.SendCurrencies(s, changed.ToArray());
+            ByteBuffer items = new ByteBuffer();
+            items.WriteInt16((short)drops.Count);
+            foreach (ushort d in drops) { items.WriteUInt16(d); items.WriteInt16(1); }
+            if (drops.Count > 0) s.Send(446, items);
+            if (p.level != level)
+            {
+                ByteBuffer l = new ByteBuffer();
+                l.WriteByte(p.level);
+                s.Send(251, l);
+            }
         }
 
         /// <summary>1602: chapter count (int16), sweeps, chapter count (byte) and per chapter id, state, 3 boxes; the open stages' count, per stage id, challenges, state, stars, resets.</summary>

@@ -1,0 +1,90 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The campaign around a stage's battle: sweeping, buying more tries, the star boxes, a lost stage, pause and exit. One class a test.</summary>
+    static class Campaign
+    {
+        /// <summary>Fights the first stage from the stage map to its report (the story panel goes on with ClickOn) and returns the report's screen.</summary>
+        public static string FightFirstStage(GameSession game)
+        {
+            game.Command("click " + Battle.Map + "Map1/MapItem");
+            game.Command("send MapCheckItem EnterIn");
+            game.WaitFor("labWords", 60);
+            for (int i = 0; i < 4; i++)
+            {
+                game.Command("send PlotPanel ClickOn");
+                game.Command("wait 1");
+            }
+            return game.WaitFor("BattleReportPanel", 120);
+        }
+
+        /// <summary>Wins the first stage with three stars and selects it again on the map.</summary>
+        public static void WinFirstStage(GameSession game, string id)
+        {
+            Battle.OpenStageMap(game, id);
+            FightFirstStage(game);
+            game.Command("send BattleReportPanel Exit");
+            game.WaitFor("Label_StarNum: label \"3/18\"", 60);
+            game.Command("click " + Battle.Map + "Map1/MapItem");
+        }
+    }
+
+    public class SweepTests
+    {
+        [Fact]
+        public void AClearedStageIsSweptOnceAndTenTimesThenItsTriesAreBoughtForDiamonds()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 20");
+                Campaign.WinFirstStage(game, "1201");
+                game.Command("send MapCheckItem CleanOut");
+                game.Command("send MapCheckItem CleanOutForMany");
+                string screen = game.WaitFor("labFightNum: label \"Battle 10\"", 20);
+                Assert.Contains("labEnergy: label \"28/100\"", screen);   // 100, the fight 6, eleven sweeps 66
+                Assert.Contains("labGold: label \"32K\"", screen);        // 20K, 1K a win
+                Assert.Matches("labExp: label \"50\"\\s+currencyGrid\\s+CurrencyOrItem0000\\s+currencySprite: sprite \"z_jinbi0\"\\s+labName: label \"Gold\"\\s+labCount: label \"1K\"\\s+good0\\s+icon: texture \"item2002\"", screen);
+                Assert.Contains("labChallengeNum: label \"0\"", screen);
+                Assert.Matches("reSetObj\\s+reSetDimLabel: label \"20\"\\s+reSetCountLabel: label \"3\"", screen);
+
+                game.Command("send MapCheckItem ReSetGuankaCount");
+                screen = game.WaitFor("labChallengeNum: label \"12\"", 10);
+                Assert.Contains("labDiamond: label \"480\"", screen);
+
+                game.Command("click " + Battle.Map + "Map2/MapItem");
+                game.Command("send MapCheckItem CleanOut");
+                Assert.Contains("contentLabel: label \"Sweeping needs three stars.\"", game.Command("screen"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class StarBoxTests
+    {
+        [Fact]
+        public void TheFirstBoxOpensAtSixStarsAndTheSecondShowsItsTip()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                Campaign.WinFirstStage(game, "1202");
+                game.Command("click " + Battle.Map + "Map2/MapItem");
+                game.Command("send MapCheckItem EnterIn");
+                game.WaitFor("BattleReportPanel", 120);
+                game.Command("send BattleReportPanel Exit");
+                game.WaitFor("Label_StarNum: label \"6/18\"", 60);
+
+                game.Command("send GuankaMapPanel OpenBox");
+                game.Command("send Box1 OpenBox");
+                string screen = game.WaitFor("Gold x1000", 10);
+                Assert.Contains("labGold: label \"23.2K\"", screen);   // 20K, the two stages 2.2K, the box 1K
+                Assert.Matches("Box1\\s+grid\\s+GoodsOrCurrencyItem\\s+icon\\s+icon: texture \"z_jinbi0\"\\s+border: sprite \"[^\"]*\"\\s+labName: label \"Gold\"\\s+labCount: label \"x1000\"\\s+State\\s+Box2", screen);
+
+                game.Command("send Box2 OpenBox");
+                Assert.Contains("contentLabel: label \"Not enough stars.\"", game.WaitFor("Not enough stars.", 5));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
