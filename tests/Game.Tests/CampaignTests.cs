@@ -87,4 +87,81 @@ namespace Game.Tests
             }
         }
     }
+
+    public class LostStageTests
+    {
+        [Fact]
+        public void TheFlagshipStageIsLostAndGivesNoStars()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                Campaign.WinFirstStage(game, "1203");
+                game.Command("click " + Battle.Map + "Map2/MapItem");
+                game.Command("send MapCheckItem EnterIn");
+                game.WaitFor("BattleReportPanel", 120);
+                game.Command("send BattleReportPanel Exit");
+                game.WaitFor("Label_StarNum: label \"6/18\"", 60);
+
+                game.Command("click " + Battle.Map + "Map3/MapItem");
+                Assert.Contains("label_CostEnery", game.WaitFor("The enemy flagship bars the way.", 10));
+                game.Command("send MapCheckItem EnterIn");
+                game.WaitFor("Windows_Lose", 120);
+                game.Command("wait 4");
+                string report = game.Command("screen");
+                Assert.Contains("Game Over Lose", game.AllOutput);
+                Assert.Contains("Windows_Lose", report);
+                Assert.DoesNotContain("Windows_Win", report);
+                Assert.DoesNotContain("ReconnectionTip", report);
+
+                game.Command("send BattleReportPanel Exit");
+                string map = game.WaitFor("Label_StarNum: label \"6/18\"", 60);
+                Assert.Contains("labGold: label \"22.2K\"", map);   // 20K and the two won stages' 2.2K
+                Assert.Matches("labAllClearReward: label \"\"\\s+Star1: sprite \"TY_XX_1\"\\s+Star2: sprite \"TY_XX_1\"\\s+Star3: sprite \"TY_XX_1\"\\s+Map4", map);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class PauseAndExitTests
+    {
+        [Fact]
+        public void APausedFightGoesOnAndAnExitedOneWinsNothing()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                Battle.OpenStageMap(game, "1204");
+                game.Command("click " + Battle.Map + "Map1/MapItem");
+                game.Command("send MapCheckItem EnterIn");
+                game.WaitFor("labWords", 60);
+                for (int i = 0; i < 4; i++)
+                {
+                    game.Command("send PlotPanel ClickOn");
+                    game.Command("wait 1");
+                }
+                game.Command("send FightPanel ShowPauseFight");
+                string paused = GameSession.Part(game.Command("screen"), "timeNum", "selfUseSpellTips");
+                Assert.Contains("PauseFightTips", game.Command("screen"));
+                game.Command("wait 3");
+                Assert.Equal(paused, GameSession.Part(game.Command("screen"), "timeNum", "selfUseSpellTips"));   // the clock stands
+                game.Command("send PauseFightTips Back");
+                game.Command("wait 3");
+                string going = game.Command("screen");
+                Assert.DoesNotContain("PauseFightTips", going);
+                Assert.NotEqual(paused, GameSession.Part(going, "timeNum", "selfUseSpellTips"));
+
+                game.Command("send FightPanel ExitFight");
+                game.WaitFor("ExitFightTips", 5);
+                game.Command("send ExitFightTips Exit");
+                Assert.Contains("Windows_Lose", game.WaitFor("Windows_Lose", 30));
+                game.Command("send BattleReportPanel Exit");
+                string map = game.WaitFor("Label_StarNum", 60);
+                Assert.Contains("Label_StarNum: label \"0/18\"", map);
+                Assert.Contains("labGold: label \"20K\"", map);
+                Assert.Contains("labEnergy: label \"56/62\"", map);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
