@@ -5,7 +5,7 @@ namespace Game.Tests
     /// <summary>The campaign around a stage's battle: sweeping, buying more tries, the star boxes, a lost stage, pause and exit. One class a test.</summary>
     static class Campaign
     {
-        /// <summary>Fights the first stage from the stage map to its report (the story panel goes on with ClickOn) and returns the report's screen.</summary>
+        /// <summary>Fights the first stage from the stage map to its report's exp (the story panel goes on with ClickOn; the report takes Exit once shown in full) and returns the report's screen.</summary>
         public static string FightFirstStage(GameSession game)
         {
             game.Command("click " + Battle.Map + "Map1/MapItem");
@@ -16,7 +16,7 @@ namespace Game.Tests
                 game.Command("send PlotPanel ClickOn");
                 game.Command("wait 1");
             }
-            return game.WaitFor("BattleReportPanel", 120);
+            return game.WaitFor("label_exp: label \"+50\"", 120);
         }
 
         /// <summary>Wins the first stage with three stars and selects it again on the map.</summary>
@@ -71,7 +71,7 @@ namespace Game.Tests
                 Campaign.WinFirstStage(game, "1202");
                 game.Command("click " + Battle.Map + "Map2/MapItem");
                 game.Command("send MapCheckItem EnterIn");
-                game.WaitFor("BattleReportPanel", 120);
+                game.WaitFor("label_exp: label \"+60\"", 120);
                 game.Command("send BattleReportPanel Exit");
                 game.WaitFor("Label_StarNum: label \"6/18\"", 60);
 
@@ -99,7 +99,7 @@ namespace Game.Tests
                 Campaign.WinFirstStage(game, "1203");
                 game.Command("click " + Battle.Map + "Map2/MapItem");
                 game.Command("send MapCheckItem EnterIn");
-                game.WaitFor("BattleReportPanel", 120);
+                game.WaitFor("label_exp: label \"+60\"", 120);
                 game.Command("send BattleReportPanel Exit");
                 game.WaitFor("Label_StarNum: label \"6/18\"", 60);
 
