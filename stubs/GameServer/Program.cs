@@ -15,6 +15,7 @@ namespace GameServer
                 else if (args[i] == "--tcp") tcp = int.Parse(args[i + 1]);
             }
             PlayerModule.RolesOnEntry = Array.IndexOf(args, "--roles-on-entry") >= 0;
+            GuideModule.GuidesDone = Array.IndexOf(args, "--guides-done") >= 0;
             LogicServer.RegisterModules();
             LogicServer.Start(tcp);
             LoginServer.Start(http);

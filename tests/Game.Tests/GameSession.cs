@@ -43,12 +43,12 @@ namespace Game.Tests
             HttpPort = FreePort();
         }
 
-        /// <summary>Starts the server stand-in on free loopback ports and waits until it listens; it makes a new account's role on entry unless rolesOnEntry is false (then the client creates it: demo fight, CreatePlayerPanel).</summary>
-        public void StartServer(string args = "", bool rolesOnEntry = true)
+        /// <summary>Starts the server stand-in on free loopback ports and waits until it listens; it makes a new account's role on entry unless rolesOnEntry is false (then the client creates it: demo fight, CreatePlayerPanel), and starts new players with the guides finished unless guidesDone is false (then the guide leads them).</summary>
+        public void StartServer(string args = "", bool rolesOnEntry = true, bool guidesDone = true)
         {
             HttpPort = FreePort();
             int tcp = FreePort();
-            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp + " " + args + (rolesOnEntry ? " --roles-on-entry" : ""), dir, null);
+            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp + " " + args + (rolesOnEntry ? " --roles-on-entry" : "") + (guidesDone ? " --guides-done" : ""), dir, null);
             for (int i = 0; i < 100; i++)
             {
                 try { using (new TcpClient("127.0.0.1", HttpPort)) return; }

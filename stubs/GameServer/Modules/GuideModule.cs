@@ -5,12 +5,15 @@ namespace GameServer
 {
     public partial class PlayerState
     {
-        /// <summary>Finished guides, one bit per GuideType; -1: all finished.</summary>
-        public int guideData = -1;
+        /// <summary>Finished guides, one bit per GuideType; -1: all finished (a new player's under GuidesDone).</summary>
+        public int guideData = GuideModule.GuidesDone ? -1 : 0;
     }
 
     public static class GuideModule
     {
+        /// <summary>Set by --guides-done: new players start with every guide finished.</summary>
+        public static bool GuidesDone;
+
         public static void Register()
         {
             LogicServer.OnEnter.Add(s =>
