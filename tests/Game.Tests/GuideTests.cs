@@ -75,4 +75,38 @@ namespace Game.Tests
             }
         }
     }
+
+    public class LevelGuideTests
+    {
+        [Fact]
+        public void TheGuideOfTheLevelReachedStartsBackInTheMainCity()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer(guidesDone: false);
+                Guide.First(game, "2104");
+                for (int fight = 1; fight <= 2; fight++)   // 50 exp a win; level 2 at 100
+                {
+                    if (fight == 2) game.Command("click " + Battle.Map + "Map1/MapItem");
+                    game.Command("send MapCheckItem EnterIn");
+                    game.WaitFor("labWords", 60);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        game.Command("send PlotPanel ClickOn");
+                        game.Command("wait 1");
+                    }
+                    game.WaitFor("label_exp: label \"+50\"", 120);
+                    Assert.DoesNotContain("A new rank", game.Command("screen"));
+                    game.Command("send BattleReportPanel Exit");
+                    game.WaitFor("GuankaMapPanel", 60);
+                }
+                game.Command("send GuankaMapPanel ReturnBack");
+                string guide = game.WaitFor("A new rank, captain: fight again on the sea map.", 30);
+                Assert.Contains("labLevel: label \"2\"", guide);
+                Guide.Follow(game, "A new rank, captain: fight again on the sea map.", Login.Window + "PlayerPanel/seaMapBtn");
+                Assert.DoesNotContain("GuidePanel", game.WaitFor("GuankaMapPanel", 20));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
