@@ -121,7 +121,7 @@ namespace Game.Tests
                     if (http != 0) return http;
                     ThreadPool.GetMinThreads(out int workers, out int io);
                     ThreadPool.SetMinThreads(Math.Max(workers, 64), io);     // the login server answers on pool threads, which the tests running side by side hold
-                    PlayerModule.RolesOnEntry = true;                           // as GameSession.StartServer starts it
+                    PlayerModule.RolesOnEntry = GuideModule.GuidesDone = true;   // as GameSession.StartServer starts it
                     LogicServer.RegisterModules();
                     LogicServer.Start(GameSession.FreePort());
                     LoginServer.Start(http = GameSession.FreePort());
