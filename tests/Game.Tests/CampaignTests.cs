@@ -19,6 +19,20 @@ namespace Game.Tests
             return game.WaitFor("label_exp: label \"+50\"", 120);
         }
 
+        /// <summary>Fights the second stage from the stage map to its report's exp, going on through its story lines (Data/plot: as it opens and at 40 seconds left).</summary>
+        public static void FightSecondStage(GameSession game)
+        {
+            game.Command("click " + Battle.Map + "Map2/MapItem");
+            game.Command("send MapCheckItem EnterIn");
+            string screen = string.Empty;
+            for (int i = 0; i < 150 && !screen.Contains("label_exp: label \"+60\""); i++)
+            {
+                if (screen.Contains("labWords")) game.Command("send PlotPanel ClickOn");
+                game.Command("wait 1");
+                screen = game.Command("screen");
+            }
+        }
+
         /// <summary>Wins the first stage with three stars and selects it again on the map.</summary>
         public static void WinFirstStage(GameSession game, string id)
         {
@@ -69,9 +83,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 Campaign.WinFirstStage(game, "1202");
-                game.Command("click " + Battle.Map + "Map2/MapItem");
-                game.Command("send MapCheckItem EnterIn");
-                game.WaitFor("label_exp: label \"+60\"", 120);
+                Campaign.FightSecondStage(game);
                 game.Command("send BattleReportPanel Exit");
                 game.WaitFor("Label_StarNum: label \"6/18\"", 60);
 
@@ -97,9 +109,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 Campaign.WinFirstStage(game, "1203");
-                game.Command("click " + Battle.Map + "Map2/MapItem");
-                game.Command("send MapCheckItem EnterIn");
-                game.WaitFor("label_exp: label \"+60\"", 120);
+                Campaign.FightSecondStage(game);
                 game.Command("send BattleReportPanel Exit");
                 game.WaitFor("Label_StarNum: label \"6/18\"", 60);
 
