@@ -40,6 +40,7 @@ public class VipAction : IAction
         readBytes.ReadInt32(out vipExp);
         GameManager.GetInstance().GetPlayer().vipLevel = vipLv;
         GameManager.GetInstance().GetPlayer().vipExp = vipExp;
+        ((ShipHouseController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShipHouse)).WaitingCount = VipPool.GetVipInfoBytLevel(vipLv).addUplevelUnitTimeWaitqueue;
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
     #endregion

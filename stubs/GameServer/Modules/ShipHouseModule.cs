@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a part's level-up 1223 and its finish 1227.
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -11,7 +11,9 @@ namespace GameServer
         {
             LogicServer.On(1203, OnTeam);
             LogicServer.On(1205, UnLoad);
+            LogicServer.On(1221, Sell);
             LogicServer.On(1223, LevelUp);
+            LogicServer.On(1225, CancelLevelUp);
             LogicServer.On(1227, FinishLevelUp);
         }
 
@@ -90,11 +92,41 @@ namespace GameServer
             int dim = BuildingModule.LackInDiamonds(p, ids, nums);
             if (dim > 0 && pay == 0) { s.Tip(5); return; }
             if (dim > p.diamond) { s.Tip(3); return; }
-            BuildingModule.Pay(s, ids, nums, dim);
+            BuildingModule.Pay(s, ids, nums, dim, p.unitPaid);
             foreach (ShipUnit u in units) u.upEnd = World.Now + Tables.Int(recipe, "upLevelNeedTime");
             ByteBuffer o = Head(ship, type);
             o.WriteByte(0);
             s.Send(1224, o);
+        }
+
+        /// <summary>1225 (ship, type): stops the part's running level-up and gives back what it took; 1226 (ship, type).</summary>
+        static void CancelLevelUp(Session s, ByteBuffer r)
+        {
+            Ship ship;
+            short type;
+            List<ShipUnit> units = Read(s, r, out ship, out type);
+            if (units.Count == 0 || units[0].upEnd == 0) { s.Tip(2); return; }
+            foreach (ShipUnit u in units) u.upEnd = 0;
+            BuildingModule.Refund(s, s.player.unitPaid);
+            s.Send(1226, Head(ship, type));
+        }
+
+        /// <summary>1221 (ship): a ship out of every fleet is sold for its Data/warship sellReceiveGold; 1222 (ship, 1). One in a fleet or not to be sold: tip 2.</summary>
+        static void Sell(Session s, ByteBuffer r)
+        {
+            short id;
+            r.ReadInt16(out id);
+            PlayerState p = s.player;
+            Ship ship = p.GetShip(id);
+            Dictionary<string, string> ws = Tables.Find("warship", "id", id.ToString());
+            if (ship == null || Tables.Int(ws, "isCanBeSold") == 0 || new List<ushort[]>(p.teams.Values).Exists(t => Array.IndexOf(t, (ushort)id) >= 0)) { s.Tip(2); return; }
+            p.ships.Remove(ship);
+            p.gold += Tables.Int(ws, "sellReceiveGold");
+            BuildingModule.SendCurrencies(s, 2);
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16((ushort)id);
+            o.WriteByte(1);
+            s.Send(1222, o);
         }
 
         /// <summary>1227 (ship, type, pay): done when the time is up, or now for a diamond a minute left when pay is 1; 1228 (0, ship, type, 1, 0, new part id, number, 0). Too early: 1228 (0, ship, type, 0, seconds left).</summary>
@@ -138,5 +170,14 @@ namespace GameServer
             u.infoId = (ushort)Tables.Int(Part(u.infoId), "nextLevelId");
             u.upEnd = 0;
         }
+    }
+}
+
+namespace GameServer
+{
+    public partial class PlayerState
+    {
+        /// <summary>What the running part level-up took, given back when it is cancelled.</summary>
+        public Dictionary<byte, int> unitPaid = new Dictionary<byte, int>();
     }
 }

@@ -1,0 +1,35 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The ship house's jobs beyond the fleet (one class a test, so that they run side by side).</summary>
+    public class ShipUnitLevelUpTests
+    {
+        [Fact]
+        public void APartLevelsUpFromItsItemASecondShowsTheFullQueueAndCancelGivesBack()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1001");
+                game.Command("click " + Ships.House + "/toggleUnit");
+                game.Command("send " + Ships.House + " ShipRefitOnClick");
+                Assert.Contains("labGold: label \"20K\"", game.WaitFor("TitleLabel: label \"356mm gun\"", 10));
+                game.Command("click " + Ships.Refit + "/unit0/UnitItem");
+                game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");   // the queue's size, from the VIP level, lets it go
+                string screen = game.WaitFor("labGold: label \"18K\"", 10);
+                Assert.Contains("Label_Time: label \"00:09:", screen);
+
+                game.Command("send " + Ships.Refit + " NextShip");
+                game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");   // the other ship's gun: one part at a time
+                Assert.Contains("labGold: label \"18K\"", game.WaitFor("contentLabel: label \"The upgrade queue is full.\"", 10));
+
+                game.Command("send " + Ships.Refit + " PreShip");
+                game.Command("send " + Ships.Refit + "/unit0/UnitItem Cancel");
+                screen = game.WaitFor("labGold: label \"20K\"", 10);
+                Assert.Contains("labIron: label \"20K\"", screen);
+                Assert.Contains("Label_Time: label \"00:10:00\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
