@@ -33,3 +33,29 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class ShipSaleTests
+    {
+        [Fact]
+        public void AShipOutOfTheFleetIsSoldForGoldOneInItShowsItsTip()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1002");
+                game.Command("send ShipItem000 ClickShip");
+                game.Command("send " + Ships.House + " SellShip");
+                string screen = game.WaitFor("contentLabel: label \"Remove the ship from the fleet first.\"", 10);
+                Assert.Contains("labGold: label \"20K\"", screen);
+
+                game.Command("send ShipItem001 ClickShip");
+                game.Command("send " + Ships.House + " SellShip");
+                screen = game.WaitFor("labGold: label \"21K\"", 10);   // Exeter's sellReceiveGold
+                Assert.DoesNotContain("NameLabel: label \"Exeter\"", screen);
+                Assert.Contains("ShipItem000", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
