@@ -59,3 +59,32 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class ShipCaptainTests
+    {
+        [Fact]
+        public void TheFlagshipsCaptainGoesOffAndOneOfItsNationOn()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1003");
+                game.Command("click " + Ships.House + "/toggleCaptain");
+                game.Command("send " + Ships.House + " ClickOnCaptain");   // the captain's detail
+                game.WaitFor("capNameLabel: label \"哈尔西\"", 10);
+                game.Command("send " + Ships.House + "/currentCaptainDetail XieRenBtnMethod");
+                game.Command("wait 1");
+                game.Command("send " + Ships.House + " ClickOnCaptain");   // no captain now: the list of the ship's nation
+                string screen = game.WaitFor("labName: label \"山本\"", 10);
+                Assert.Contains("ShiphouseCaptainItem0000", screen);
+
+                game.Command("send ShiphouseCaptainItem0000 ShangRen");
+                screen = game.WaitFor("Label_CaptainLv: label \"1\"", 10);
+                Assert.Contains("captainCountryId: texture \"GQ_riben\"", screen);
+                Assert.Contains("capNameLabel: label \"山本\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

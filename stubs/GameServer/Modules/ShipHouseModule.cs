@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227.
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -11,6 +11,8 @@ namespace GameServer
         {
             LogicServer.On(1203, OnTeam);
             LogicServer.On(1205, UnLoad);
+            LogicServer.On(1217, (s, r) => Captain(s, r, true));
+            LogicServer.On(1219, (s, r) => Captain(s, r, false));
             LogicServer.On(1221, Sell);
             LogicServer.On(1223, LevelUp);
             LogicServer.On(1225, CancelLevelUp);
@@ -109,6 +111,25 @@ namespace GameServer
             foreach (ShipUnit u in units) u.upEnd = 0;
             BuildingModule.Refund(s, s.player.unitPaid);
             s.Send(1226, Head(ship, type));
+        }
+
+        /// <summary>1217/1219 (ship, captain): puts the captain on the ship (off the ship it was on, the ship's own one off) or takes it off; 1218/1220 (ship, captain, 1).</summary>
+        static void Captain(Session s, ByteBuffer r, bool on)
+        {
+            short id;
+            int captain;
+            r.ReadInt16(out id);
+            r.ReadInt32(out captain);
+            PlayerState p = s.player;
+            Ship ship = p.GetShip(id);
+            if (ship == null || !p.captains.Exists(c => c.id == captain) || !on && ship.captainId != captain) { s.Tip(2); return; }
+            foreach (Ship x in p.ships) if (x.captainId == captain) x.captainId = 0;
+            if (on) ship.captainId = captain;
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16((ushort)id);
+            o.WriteInt32(captain);
+            o.WriteByte(1);
+            s.Send((ushort)(on ? 1218 : 1220), o);
         }
 
         /// <summary>1221 (ship): a ship out of every fleet is sold for its Data/warship sellReceiveGold; 1222 (ship, 1). One in a fleet or not to be sold: tip 2.</summary>
