@@ -88,3 +88,32 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class ShipDestroyTests
+    {
+        [Fact]
+        public void AShipsDestructionShowsWhatItGivesAndGivesItTheLastShipStays()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1004");
+                game.Command("send ShipItem001 ClickShip");
+                game.Command("send " + Ships.House + " ShowDestroy");
+                string screen = game.WaitFor("label_dGold: label \"x2.5K\"", 10);   // half of Exeter's 5000 gold
+                Assert.Contains("labGold: label \"20K\"", screen);
+                game.Command("send " + Ships.House + " SureToDestroy");
+                screen = game.WaitFor("labGold: label \"22.5K\"", 10);
+                Assert.DoesNotContain("NameLabel: label \"Exeter\"", screen);
+
+                game.Command("send ShipItem000 ClickShip");
+                game.Command("send " + Ships.House + " ShowDestroy");
+                game.Command("send " + Ships.House + " SureToDestroy");
+                screen = game.WaitFor("contentLabel: label \"This ship cannot be scrapped.\"", 10);
+                Assert.Contains("NameLabel: label \"Fubuki\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

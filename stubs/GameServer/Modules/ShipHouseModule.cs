@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227.
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227, a ship's destruction: what it gives 1237, done 1239.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -17,6 +17,8 @@ namespace GameServer
             LogicServer.On(1223, LevelUp);
             LogicServer.On(1225, CancelLevelUp);
             LogicServer.On(1227, FinishLevelUp);
+            LogicServer.On(1237, (s, r) => Destroy(s, r, false));
+            LogicServer.On(1239, (s, r) => Destroy(s, r, true));
         }
 
         /// <summary>1203 (fleet, ship, position): puts the ship there (a ship of the fleet moving there swaps with the one there); 1204 (fleet, ship, position).</summary>
@@ -178,6 +180,37 @@ namespace GameServer
             o.WriteUInt16(units[0].id);
             o.WriteInt32(0);
             s.Send(1228, o);
+        }
+
+        /// <summary>1237 (ship): what destroying it gives, half of its Data/warship buy cost; 1238 (ship, gold, oil, iron, color metal, parts, sailor soul, 0 items). 1239 (ship): destroys it (out of every fleet) and gives that; 1240 (ship).</summary>
+        static void Destroy(Session s, ByteBuffer r, bool done)
+        {
+            short id;
+            r.ReadInt16(out id);
+            PlayerState p = s.player;
+            Ship ship = p.GetShip(id);
+            if (ship == null || done && p.ships.Count == 1) { s.Tip(2); return; }
+            Dictionary<string, string> ws = Tables.Find("warship", "id", id.ToString());
+            string[] ids = ws["buyNeedCurrencyTypeIds"].Split('$'), nums = ws["buyNeedCurrencyNums"].Split('$');
+            byte[] types = { 2, 4, 3, 5, 6, 18 };
+            ByteBuffer o = new ByteBuffer();
+            o.WriteUInt16((ushort)id);
+            foreach (byte t in types)
+            {
+                int i = Array.IndexOf(ids, t.ToString()), give = i < 0 ? 0 : int.Parse(nums[i]) / 2;
+                if (done) BuildingModule.SetAmount(p, t, BuildingModule.Amount(p, t) + give);
+                else o.WriteInt32(give);
+            }
+            if (!done)
+            {
+                o.WriteByte(0);
+                s.Send(1238, o);
+                return;
+            }
+            p.ships.Remove(ship);
+            foreach (ushort[] t in p.teams.Values) { int at = Array.IndexOf(t, (ushort)id); if (at >= 0) t[at] = 0; }
+            BuildingModule.SendCurrencies(s, types);
+            s.Send(1240, o);
         }
 
         /// <summary>A part's row: Data/part, or Data/cannon for guns.</summary>
