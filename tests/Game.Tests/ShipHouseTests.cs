@@ -117,3 +117,28 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class ArtBookTests
+    {
+        [Fact]
+        public void TheArtBookLightsTheShipsHad()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "1005");
+                game.Command("send PlayerPanel OnArtBook");
+                game.WaitFor("labFinish: label \"2/5\"", 10);           // Fubuki and Exeter of the five
+                game.Command("click " + Login.Window + "ShipBookPanel/toggle1");
+                game.Command("send ShipBookPanel OnCheckToggle");
+                string screen = game.WaitFor("ShipBookItem0003", 10);     // the level 1 ships
+                Assert.Contains("newShipSign", GameSession.Part(screen, "ShipBookItem0001", "ShipBookItem0002"));
+                string iowa = GameSession.Part(screen, "ShipBookItem0002", "ShipBookItem0003");
+                Assert.Contains("labName: label \"Iowa\"", iowa);
+                Assert.DoesNotContain("newShipSign", iowa);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227, a ship's destruction: what it gives 1237, done 1239.
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227, a ship's destruction: what it gives 1237, done 1239; the art book's lit entries (ArtBookAction 7801).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -19,6 +19,7 @@ namespace GameServer
             LogicServer.On(1227, FinishLevelUp);
             LogicServer.On(1237, (s, r) => Destroy(s, r, false));
             LogicServer.On(1239, (s, r) => Destroy(s, r, true));
+            LogicServer.On(7801, ArtBook);
         }
 
         /// <summary>1203 (fleet, ship, position): puts the ship there (a ship of the fleet moving there swaps with the one there); 1204 (fleet, ship, position).</summary>
@@ -213,6 +214,27 @@ namespace GameServer
             s.Send(1240, o);
         }
 
+        /// <summary>7801 (type): the Data/atlas entries of every ship the player has had are lit; 7802 (type, lit ids, ids lit since the last ask).</summary>
+        static void ArtBook(Session s, ByteBuffer r)
+        {
+            byte type;
+            r.ReadByte(out type);
+            PlayerState p = s.player;
+            List<ushort> lit = new List<ushort>();
+            foreach (Dictionary<string, string> row in Tables.Rows("atlas"))
+                if (p.GetShip(Tables.Int(row, "warShipId")) != null || p.artBookLit.Contains((ushort)Tables.Int(row, "id"))) lit.Add((ushort)Tables.Int(row, "id"));
+            List<ushort> fresh = lit.FindAll(id => !p.artBookLit.Contains(id));
+            p.artBookLit.AddRange(fresh);
+            ByteBuffer o = new ByteBuffer();
+            o.WriteByte(type);
+            foreach (List<ushort> ids in new[] { lit, fresh })
+            {
+                o.WriteUInt16((ushort)ids.Count);
+                foreach (ushort id in ids) o.WriteUInt16(id);
+            }
+            s.Send(7802, o);
+        }
+
         /// <summary>A part's row: Data/part, or Data/cannon for guns.</summary>
         static Dictionary<string, string> Part(int infoId)
         {
@@ -233,5 +255,7 @@ namespace GameServer
     {
         /// <summary>What the running part level-up took, given back when it is cancelled.</summary>
         public Dictionary<byte, int> unitPaid = new Dictionary<byte, int>();
+        /// <summary>The art book's entries lit so far (they stay lit when the ship goes).</summary>
+        public List<ushort> artBookLit = new List<ushort>();
     }
 }
