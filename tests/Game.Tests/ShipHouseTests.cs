@@ -142,3 +142,38 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class ArtBookBuildTests
+    {
+        [Fact]
+        public void ASoldShipIsBuiltAgainFromTheArtBook()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1006");
+                game.Command("send ShipItem001 ClickShip");
+                game.Command("send " + Ships.House + " SellShip");
+                game.WaitFor("labGold: label \"21K\"", 10);
+                game.Command("send " + Ships.House + " ReturnBack");
+                game.Command("wait 1");
+                game.Command("send PlayerPanel OnArtBook");
+                game.WaitFor("labFinish: label \"2/5\"", 10);        // Exeter, sold, stays lit
+                game.Command("click " + Login.Window + "ShipBookPanel/toggle1");
+                game.Command("send ShipBookPanel OnCheckToggle");
+                game.Command("send ShipBookItem0001 OnShowDetail");
+                string screen = game.WaitFor("labShipName: label \"Exeter\"", 10);
+                Assert.Contains("Btn_Build", screen);
+                Assert.DoesNotContain("labelHave", screen);
+
+                game.Command("send shipBookDetailItem BuildShip");
+                screen = game.WaitFor("labGold: label \"16K\"", 10);     // its 5000 gold
+                Assert.Contains("contentLabel: label \"Exeter\"", screen);
+                Assert.Contains("labelHave", screen);
+                Assert.DoesNotContain("Btn_Build", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

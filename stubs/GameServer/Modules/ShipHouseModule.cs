@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227, a ship's destruction: what it gives 1237, done 1239; the art book's lit entries (ArtBookAction 7801).
+// Stands in for the game's logic server: the ship house (ShipHouseAction 1200-1299): a ship into a fleet 1203, out of it 1205, a captain on a ship 1217 and off it 1219, a ship sold 1221, a part's level-up 1223, its cancel 1225 and its finish 1227, a ship's destruction: what it gives 1237, done 1239; the art book's lit entries and a lit ship built again (ArtBookAction 7801, 7803).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -20,6 +20,7 @@ namespace GameServer
             LogicServer.On(1237, (s, r) => Destroy(s, r, false));
             LogicServer.On(1239, (s, r) => Destroy(s, r, true));
             LogicServer.On(7801, ArtBook);
+            LogicServer.On(7803, BuildFromArtBook);
         }
 
         /// <summary>1203 (fleet, ship, position): puts the ship there (a ship of the fleet moving there swaps with the one there); 1204 (fleet, ship, position).</summary>
@@ -144,6 +145,7 @@ namespace GameServer
             Ship ship = p.GetShip(id);
             Dictionary<string, string> ws = Tables.Find("warship", "id", id.ToString());
             if (ship == null || Tables.Int(ws, "isCanBeSold") == 0 || new List<ushort[]>(p.teams.Values).Exists(t => Array.IndexOf(t, (ushort)id) >= 0)) { s.Tip(2); return; }
+            KeepLit(p, id);
             p.ships.Remove(ship);
             p.gold += Tables.Int(ws, "sellReceiveGold");
             BuildingModule.SendCurrencies(s, 2);
@@ -208,6 +210,7 @@ namespace GameServer
                 s.Send(1238, o);
                 return;
             }
+            KeepLit(p, id);
             p.ships.Remove(ship);
             foreach (ushort[] t in p.teams.Values) { int at = Array.IndexOf(t, (ushort)id); if (at >= 0) t[at] = 0; }
             BuildingModule.SendCurrencies(s, types);
@@ -233,6 +236,43 @@ namespace GameServer
                 foreach (ushort id in ids) o.WriteUInt16(id);
             }
             s.Send(7802, o);
+        }
+
+        /// <summary>A ship that goes keeps its art book entry lit.</summary>
+        static void KeepLit(PlayerState p, int id)
+        {
+            Dictionary<string, string> book = Tables.Find("atlas", "warShipId", id.ToString());
+            if (book != null && !p.artBookLit.Contains((ushort)Tables.Int(book, "id"))) p.artBookLit.Add((ushort)Tables.Int(book, "id"));
+        }
+
+        /// <summary>7803 (ship, pay): a ship of a lit entry that the player has no more is built again for its Data/warship buy cost (the lack from diamonds, 100 a diamond, when pay is 1); the ships, the fleets, then 7804 (0, ship). Otherwise 7804 (1, ship).</summary>
+        static void BuildFromArtBook(Session s, ByteBuffer r)
+        {
+            short id;
+            byte pay;
+            r.ReadInt16(out id);
+            r.ReadByte(out pay);
+            PlayerState p = s.player;
+            Dictionary<string, string> ws = Tables.Find("warship", "id", id.ToString()), book = Tables.Find("atlas", "warShipId", id.ToString());
+            ByteBuffer o = new ByteBuffer();
+            if (ws == null || book == null || !p.artBookLit.Contains((ushort)Tables.Int(book, "id")) || p.GetShip(id) != null)
+            {
+                o.WriteByte(1);
+                o.WriteInt16(id);
+                s.Send(7804, o);
+                return;
+            }
+            string[] ids = ws["buyNeedCurrencyTypeIds"].Split('$'), nums = ws["buyNeedCurrencyNums"].Split('$');
+            int dim = BuildingModule.LackInDiamonds(p, ids, nums);
+            if (dim > 0 && pay == 0) { s.Tip(5); return; }
+            if (dim > p.diamond) { s.Tip(3); return; }
+            BuildingModule.Pay(s, ids, nums, dim);
+            p.ships.Add(ShipModule.NewShip(ws));
+            s.Send(WarshipAction.OnApplyWarshipsId, ShipModule.Warships(p));
+            s.Send(1202, ShipModule.Teams(p));
+            o.WriteByte(0);
+            o.WriteInt16(id);
+            s.Send(7804, o);
         }
 
         /// <summary>A part's row: Data/part, or Data/cannon for guns.</summary>
