@@ -194,6 +194,8 @@ public class ChosePlatformController : MonoBehaviour
 		{
 			short tValue = short.Parse(channleInput.value);
 			channel = (ChannelType)tValue;
+			// The StartPanel of the picker scene logs in through this channel's SDK.
+			AccountControl.Channel = channel;
 		}
 		catch(Exception) {}
 	}

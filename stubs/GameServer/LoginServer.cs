@@ -109,6 +109,10 @@ namespace GameServer
                         int.TryParse(f["logicid"], out logicId);
                         return LoginReply(a.players.ContainsKey(logicId) ? "1" : "0", a);
                     }
+                case "mzw/handleLogin":
+                    return ChannelLogin("mzw", f["token"], f);
+                case "oppo/handleLogin2":
+                    return ChannelLogin("oppo", f["ssoid"], f);
                 case "handleDelete":
                     {
                         Account a;
@@ -141,6 +145,17 @@ namespace GameServer
                     return "0";
             }
             return null;
+        }
+
+        /// <summary>A channel SDK's login: the SDK vouched for its user, whose account ("channel:user") is made on its first login.</summary>
+        static string ChannelLogin(string channel, string user, NameValueCollection f)
+        {
+            string name = channel + ":" + user;
+            Account a = World.FindAccount(name) ?? World.NewAccount(name, string.Empty);
+            if (Older(f["v1"], v1) || Older(f["v2"], v2)) return "7";
+            int logicId;
+            int.TryParse(f["logicid"], out logicId);
+            return LoginReply(a.players.ContainsKey(logicId) ? "1" : "0", a);
         }
 
         static class Regist
