@@ -1,0 +1,141 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Channel SDKs: a login through the channel chosen in the picker, a pay and a share; the native side answers through `send` to its callback object (one class a test, so that they run side by side).</summary>
+    static class ChannelJob
+    {
+        /// <summary>Chooses the channel in the picker and starts the StartPanel's login; the channel's wrapper calls its native side.</summary>
+        public static void StartLogin(GameSession game, string channel)
+        {
+            game.StartServer();
+            game.StartPlayer("--scene Picker");
+            game.WaitFor("LoginServerInfoItem", 30);
+            game.Command("type ChosePlatform/channleInput " + channel);
+            game.Command("send ChosePlatform ChangeChannel");
+            game.Command("send StartPanel ToLogin");
+            Assert.Contains("Unity3D login calling...", game.AllOutput);
+        }
+
+        /// <summary>The Oppo SDK reports a login, then the user's ssoid and token; StartGame logs in with them; returns the main city's screen.</summary>
+        public static string EnterAsOppoUser(GameSession game, string ssoid)
+        {
+            game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Login\",\"code\":1}");
+            Assert.Contains("Unity3D getUserInfo calling...", game.AllOutput);
+            game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"GetUserInfo\",\"code\":1,\"ssoid\":\"" + ssoid + "\",\"token\":\"t" + ssoid + "\"}");
+            game.Command("send StartPanel StartGame");
+            return game.WaitFor("PlayerTitle", 40);
+        }
+    }
+
+    public class MzwLoginTests
+    {
+        [Fact]
+        public void TheMzwSdksTokenLogsInAndEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "110");
+                game.Command("send MzwGameSdkManager OnMzwGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":\"2301\"}");
+                game.Command("send StartPanel StartGame");
+                string screen = game.WaitFor("PlayerTitle", 40);
+                Assert.Contains("customChannel : Android_Mzw", game.AllOutput);
+                Assert.Contains("labName: label \"mzw:2301\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class OppoLoginTests
+    {
+        [Fact]
+        public void AFailedOppoLoginShowsItsTipAndTheUsersTokenThenEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "104");
+                game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Login\",\"code\":0}");
+                Assert.Contains("contentLabel: label \"Login failed.\"", game.Command("screen"));
+                game.Command("send StartPanel StartGame");     // no user yet: the login starts again
+                Assert.Equal(2, game.AllOutput.Split("Unity3D login calling...").Length - 1);
+                string screen = ChannelJob.EnterAsOppoUser(game, "2302");
+                Assert.Contains("labName: label \"oppo:2302\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class ChannelPayTests
+    {
+        [Fact]
+        public void AnOppoPayEndsUnpaidWithItsTipAndCreditsNothing()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "104");
+                ChannelJob.EnterAsOppoUser(game, "2303");
+                game.Command("send PlayerPanel OnRecharge");
+                game.WaitFor("ChongZhiItem0004", 10);
+                game.Command("send ChongZhiItem0002 ChongZhi");
+                Assert.Contains("Unity3D pay calling...", game.AllOutput);
+                game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-6}");     // the user cancelled
+                string screen = game.WaitFor("Payment failed.", 5);
+                Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
+                Assert.Contains("labDiamond: label \"500\"", screen);
+                Assert.Contains("nextVipNeedCurrencyLabel: label \"100\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class ChannelShareTests
+    {
+        [Fact]
+        public void AShareThroughFacebookAndOneWithoutASocialSdkBothReportFailure()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.WaitFor("LoginServerInfoItem", 30);
+                game.Command("type LoginTest/idInput 2305");     // the default channel has no social SDK: the share tip says so
+                game.Command("send LoginTest Login");
+                game.WaitFor("PlayerTitle", 40);
+                game.Command("send PlayerPanel OnShowOption");
+                game.Command("send SystemOptionPanel ShareApp");
+                string screen = game.WaitFor("TipShare", 5);
+                Assert.Contains("TipShare\n          titleLabel: label \"battleship\"\n          desLabel: label \"Let's Fight together!\"", screen.Replace("\r", ""));
+                game.Command("send TipShare OnShare");
+                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 5));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class FacebookShareTests
+    {
+        [Fact]
+        public void TheFacebookShareOfTheDraviTraChannelReportsNoSuccess()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.WaitFor("LoginServerInfoItem", 30);
+                game.Command("type ChosePlatform/channleInput 202");
+                game.Command("send ChosePlatform ChangeChannel");
+                game.Command("type LoginTest/idInput 2306");
+                game.Command("send LoginTest Login");
+                game.WaitFor("PlayerTitle", 40);
+                game.Command("send PlayerPanel OnShowOption");
+                game.Command("send SystemOptionPanel ShareApp");
+                game.Command("wait 1");     // the share starts at the end of the frame
+                Assert.Contains("Unity3D ShareApp calling...", game.AllOutput);
+                game.Command("send DraviTraCallbackMessage OnGameSdkCallback {\"DraviTraChannel\":1,\"callbackType\":\"SharePicture\",\"code\":1,\"data\":\"\"}");
+                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 5));
+                Assert.DoesNotContain("TipShare", game.Command("screen"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
