@@ -113,6 +113,10 @@ namespace GameServer
                     return ChannelLogin("mzw", f["token"], f);
                 case "oppo/handleLogin2":
                     return ChannelLogin("oppo", f["ssoid"], f);
+                case "vivo/handleLogin":
+                    return ChannelLogin("vivo", f["openId"], f);
+                case "huawei/handleLogin":
+                    return ChannelLogin("huawei", f["accessToken"], f);
                 case "handleDelete":
                     {
                         Account a;

@@ -46,6 +46,39 @@ namespace Game.Tests
         }
     }
 
+    public class VivoLoginTests
+    {
+        [Fact]
+        public void TheVivoSdksOpenIdLogsInAndEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "109");
+                game.Command("send VivoGameSdkManager OnVivoGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"name\":\"v\",\"openid\":\"2307\",\"authtoken\":\"a2307\"}");
+                Assert.Contains("Unity3D showFloatView calling...", game.AllOutput);
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"vivo:2307\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class HuaweiLoginTests
+    {
+        [Fact]
+        public void TheHuaweiSdksTokenLogsInAndEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "114");
+                game.Command("send HuaweiGameSdkManager OnHuaweiGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":{\"accesstoken\":\"2308\",\"username\":\"hw\"}}");
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"huawei:2308\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class OppoLoginTests
     {
         [Fact]
