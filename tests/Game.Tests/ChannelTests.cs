@@ -171,4 +171,34 @@ namespace Game.Tests
             }
         }
     }
+
+    /// <summary>The rules the channel jobs rest on, in-process: the picker's channel is the game's channel, and the channel decides whether a share has a social SDK.</summary>
+    public class ChannelRuleTests
+    {
+        [Fact]
+        public void ThePickersChannelBecomesTheGamesAndUnreadableTextKeepsIt()
+        {
+            ChannelType kept = AccountControl.Channel;
+            try
+            {
+                var picker = new UnityEngine.GameObject("picker").AddComponent<ChosePlatformController>();
+                picker.channleInput = new UnityEngine.GameObject("channleInput").AddComponent<UIInput>();
+                picker.channleInput.value = "202";
+                picker.ChangeChannel();
+                Assert.Equal(ChannelType.Android_DraviTraFB, AccountControl.Channel);
+                Assert.True(ShareManager.GetInstance().CanShare());
+                picker.channleInput.value = "104";
+                picker.ChangeChannel();
+                Assert.Equal(ChannelType.Android_Oppo, AccountControl.Channel);
+                Assert.False(ShareManager.GetInstance().CanShare());
+                picker.channleInput.value = "oppo";
+                picker.ChangeChannel();
+                Assert.Equal(ChannelType.Android_Oppo, AccountControl.Channel);
+            }
+            finally
+            {
+                AccountControl.Channel = kept;
+            }
+        }
+    }
 }
