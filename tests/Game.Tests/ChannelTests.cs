@@ -110,8 +110,11 @@ namespace Game.Tests
                 game.Command("send PlayerPanel OnRecharge");
                 game.WaitFor("ChongZhiItem0004", 10);
                 game.Command("send ChongZhiItem0002 ChongZhi");
-                Assert.Contains("Unity3D pay calling...", game.AllOutput);
                 game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-6}");     // the user cancelled
+                Assert.Contains("contentLabel: label \"Payment failed.\"", game.WaitFor("Payment failed.", 5));
+                game.Command("send ChongZhiItem0003 ChongZhi");
+                game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-2}");     // the product was not found
+                Assert.Equal(2, game.AllOutput.Split("Unity3D pay calling...").Length - 1);
                 string screen = game.WaitFor("Payment failed.", 5);
                 Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
                 Assert.Contains("labDiamond: label \"500\"", screen);
