@@ -117,6 +117,8 @@ namespace GameServer
                     return ChannelLogin("vivo", f["openId"], f);
                 case "huawei/handleLogin":
                     return ChannelLogin("huawei", f["accessToken"], f);
+                case "kugou/handleLogin":
+                    return ChannelLogin("kugou", f["openId"], f);
                 case "handleDelete":
                     {
                         Account a;

@@ -79,6 +79,23 @@ namespace Game.Tests
         }
     }
 
+    public class KugouLoginTests
+    {
+        [Fact]
+        public void TheKugouSdksUserLogsInAndEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "112");
+                game.Command("send KugouGameSdkManager OnKugouGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":{\"username\":\"2309\",\"nickname\":\"kg\",\"token\":\"k2309\"}}");
+                Assert.Contains("Unity3D createFloatButton calling...", game.AllOutput);
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"kugou:2309\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class OppoLoginTests
     {
         [Fact]
