@@ -104,10 +104,7 @@ namespace GameServer
                         Account a = World.FindAccount(f["username"] ?? string.Empty);
                         if (a == null) return "2";
                         if (a.password != (f["password"] ?? string.Empty)) return "4";
-                        if (Older(f["v1"], v1) || Older(f["v2"], v2)) return "7";
-                        int logicId;
-                        int.TryParse(f["logicid"], out logicId);
-                        return LoginReply(a.players.ContainsKey(logicId) ? "1" : "0", a);
+                        return Enter(a, f);
                     }
                 case "mzw/handleLogin":
                     return ChannelLogin("mzw", f["token"], f);
@@ -157,7 +154,12 @@ namespace GameServer
         static string ChannelLogin(string channel, string user, NameValueCollection f)
         {
             string name = channel + ":" + user;
-            Account a = World.FindAccount(name) ?? World.NewAccount(name, string.Empty);
+            return Enter(World.FindAccount(name) ?? World.NewAccount(name, string.Empty), f);
+        }
+
+        /// <summary>A known account's login: an older client is refused ("7"); "1" when it has a role on the asked logic server, else "0".</summary>
+        static string Enter(Account a, NameValueCollection f)
+        {
             if (Older(f["v1"], v1) || Older(f["v2"], v2)) return "7";
             int logicId;
             int.TryParse(f["logicid"], out logicId);

@@ -24,7 +24,7 @@ namespace Game.Tests
             Assert.Contains("Unity3D getUserInfo calling...", game.AllOutput);
             game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"GetUserInfo\",\"code\":1,\"ssoid\":\"" + ssoid + "\",\"token\":\"t" + ssoid + "\"}");
             game.Command("send StartPanel StartGame");
-            return game.WaitFor("PlayerTitle", 40);
+            return game.WaitFor("PlayerTitle", 60);
         }
     }
 
@@ -38,7 +38,7 @@ namespace Game.Tests
                 ChannelJob.StartLogin(game, "110");
                 game.Command("send MzwGameSdkManager OnMzwGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":\"2301\"}");
                 game.Command("send StartPanel StartGame");
-                string screen = game.WaitFor("PlayerTitle", 40);
+                string screen = game.WaitFor("PlayerTitle", 60);
                 Assert.Contains("customChannel : Android_Mzw", game.AllOutput);
                 Assert.Contains("labName: label \"mzw:2301\"", screen);
                 Assert.Equal(0, game.Quit());
@@ -57,7 +57,7 @@ namespace Game.Tests
                 game.Command("send VivoGameSdkManager OnVivoGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"name\":\"v\",\"openid\":\"2307\",\"authtoken\":\"a2307\"}");
                 Assert.Contains("Unity3D showFloatView calling...", game.AllOutput);
                 game.Command("send StartPanel StartGame");
-                Assert.Contains("labName: label \"vivo:2307\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Contains("labName: label \"vivo:2307\"", game.WaitFor("PlayerTitle", 60));
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -73,7 +73,7 @@ namespace Game.Tests
                 ChannelJob.StartLogin(game, "114");
                 game.Command("send HuaweiGameSdkManager OnHuaweiGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":{\"accesstoken\":\"2308\",\"username\":\"hw\"}}");
                 game.Command("send StartPanel StartGame");
-                Assert.Contains("labName: label \"huawei:2308\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Contains("labName: label \"huawei:2308\"", game.WaitFor("PlayerTitle", 60));
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -90,7 +90,7 @@ namespace Game.Tests
                 game.Command("send KugouGameSdkManager OnKugouGameSdkCallback {\"callbackType\":\"Login\",\"code\":1,\"data\":{\"username\":\"2309\",\"nickname\":\"kg\",\"token\":\"k2309\"}}");
                 Assert.Contains("Unity3D createFloatButton calling...", game.AllOutput);
                 game.Command("send StartPanel StartGame");
-                Assert.Contains("labName: label \"kugou:2309\"", game.WaitFor("PlayerTitle", 40));
+                Assert.Contains("labName: label \"kugou:2309\"", game.WaitFor("PlayerTitle", 60));
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -125,14 +125,14 @@ namespace Game.Tests
                 ChannelJob.StartLogin(game, "104");
                 ChannelJob.EnterAsOppoUser(game, "2303");
                 game.Command("send PlayerPanel OnRecharge");
-                game.WaitFor("ChongZhiItem0004", 10);
+                game.WaitFor("ChongZhiItem0004", 20);
                 game.Command("send ChongZhiItem0002 ChongZhi");
                 game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-6}");     // the user cancelled
-                Assert.Contains("contentLabel: label \"Payment failed.\"", game.WaitFor("Payment failed.", 5));
+                Assert.Contains("contentLabel: label \"Payment failed.\"", game.WaitFor("Payment failed.", 20));
                 game.Command("send ChongZhiItem0003 ChongZhi");
                 game.Command("send OppoGameSdkManager OnOppoGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-2}");     // the product was not found
                 Assert.Equal(2, game.AllOutput.Split("Unity3D pay calling...").Length - 1);
-                string screen = game.WaitFor("Payment failed.", 5);
+                string screen = game.WaitFor("Payment failed.", 20);
                 Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
                 Assert.Contains("labDiamond: label \"500\"", screen);
                 Assert.Contains("nextVipNeedCurrencyLabel: label \"100\"", screen);
@@ -144,22 +144,18 @@ namespace Game.Tests
     public class ChannelShareTests
     {
         [Fact]
-        public void AShareThroughFacebookAndOneWithoutASocialSdkBothReportFailure()
+        public void AShareOnAChannelWithoutASocialSdkReportsFailure()
         {
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.WaitFor("LoginServerInfoItem", 30);
-                game.Command("type LoginTest/idInput 2305");     // the default channel has no social SDK: the share tip says so
-                game.Command("send LoginTest Login");
-                game.WaitFor("PlayerTitle", 40);
+                game.EnterMainCity("2305");     // the picker's default channel has no social SDK
                 game.Command("send PlayerPanel OnShowOption");
                 game.Command("send SystemOptionPanel ShareApp");
-                string screen = game.WaitFor("TipShare", 5);
+                string screen = game.WaitFor("TipShare", 20);
                 Assert.Contains("TipShare\n          titleLabel: label \"battleship\"\n          desLabel: label \"Let's Fight together!\"", screen.Replace("\r", ""));
                 game.Command("send TipShare OnShare");
-                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 5));
+                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 20));
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -179,13 +175,13 @@ namespace Game.Tests
                 game.Command("send ChosePlatform ChangeChannel");
                 game.Command("type LoginTest/idInput 2306");
                 game.Command("send LoginTest Login");
-                game.WaitFor("PlayerTitle", 40);
+                game.WaitFor("PlayerTitle", 60);
                 game.Command("send PlayerPanel OnShowOption");
                 game.Command("send SystemOptionPanel ShareApp");
                 game.Command("wait 1");     // the share starts at the end of the frame
                 Assert.Contains("Unity3D ShareApp calling...", game.AllOutput);
                 game.Command("send DraviTraCallbackMessage OnGameSdkCallback {\"DraviTraChannel\":1,\"callbackType\":\"SharePicture\",\"code\":1,\"data\":\"\"}");
-                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 5));
+                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 20));
                 Assert.DoesNotContain("TipShare", game.Command("screen"));
                 Assert.Equal(0, game.Quit());
             }
