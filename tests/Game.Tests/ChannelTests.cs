@@ -149,7 +149,11 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.EnterMainCity("2305");     // the picker's default channel has no social SDK
+                game.StartPlayer("--scene Picker");
+                game.WaitFor("LoginServerInfoItem", 30);
+                game.Command("type LoginTest/idInput 2305");     // the picker's default channel has no social SDK
+                game.Command("send LoginTest Login");
+                game.WaitFor("PlayerTitle", 60);
                 game.Command("send PlayerPanel OnShowOption");
                 game.Command("send SystemOptionPanel ShareApp");
                 string screen = game.WaitFor("TipShare", 20);
