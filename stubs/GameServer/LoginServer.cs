@@ -128,11 +128,18 @@ namespace GameServer
                         Account a = World.FindAccount(f["username"] ?? string.Empty);
                         if (a == null) return "2";
                         if (a.password != (f["password"] ?? string.Empty)) return "4";
-                        if (Older(f["v1"], v1) || Older(f["v2"], v2)) return "7";
-                        int logicId;
-                        int.TryParse(f["logicid"], out logicId);
-                        return LoginReply(a.players.ContainsKey(logicId) ? "1" : "0", a);
+                        return Enter(a, f);
                     }
+                case "mzw/handleLogin":
+                    return ChannelLogin("mzw", f["token"], f);
+                case "oppo/handleLogin2":
+                    return ChannelLogin("oppo", f["ssoid"], f);
+                case "vivo/handleLogin":
+                    return ChannelLogin("vivo", f["openId"], f);
+                case "huawei/handleLogin":
+                    return ChannelLogin("huawei", f["accessToken"], f);
+                case "kugou/handleLogin":
+                    return ChannelLogin("kugou", f["openId"], f);
                 case "handleDelete":
                     {
                         Account a;
@@ -165,6 +172,22 @@ namespace GameServer
                     return "0";
             }
             return null;
+        }
+
+        /// <summary>A channel SDK's login: the SDK vouched for its user, whose account ("channel:user") is made on its first login.</summary>
+        static string ChannelLogin(string channel, string user, NameValueCollection f)
+        {
+            string name = channel + ":" + user;
+            return Enter(World.FindAccount(name) ?? World.NewAccount(name, string.Empty), f);
+        }
+
+        /// <summary>A known account's login: an older client is refused ("7"); "1" when it has a role on the asked logic server, else "0".</summary>
+        static string Enter(Account a, NameValueCollection f)
+        {
+            if (Older(f["v1"], v1) || Older(f["v2"], v2)) return "7";
+            int logicId;
+            int.TryParse(f["logicid"], out logicId);
+            return LoginReply(a.players.ContainsKey(logicId) ? "1" : "0", a);
         }
 
         static class Regist
