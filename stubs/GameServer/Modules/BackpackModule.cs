@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407, sell 1403, compose 1402, sell equipment 1404, speed-up cards 1406, a GM's items 1405, buying exp items 1408; items got are pushed as 446, used ones as 447.
+// Stands in for the game's logic server: the backpack's items and warship equipment (BackpackAction 1400-1499), pushed as 1410 on entering; use 1401/1407, sell 1403, compose 1402, sell equipment 1404, speed-up cards 1406, buying exp items 1408 (the test button's items, 1405, are TestPanelModule's); items got are pushed as 446, used ones as 447.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -182,17 +182,6 @@ namespace GameServer
                 o.WriteStringByInt16(target);
                 o.WriteInt32(left - World.Now);
                 s.Send(1406, o);
-            });
-            // 1405 (id, count): the test button's items, given to a GM account only (446); no reply
-            LogicServer.On(1405, (s, r) =>
-            {
-                short id;
-                byte num;
-                r.ReadInt16(out id);
-                r.ReadByte(out num);
-                if (s.account == null || s.account.isGM == 0 || Tables.Find("item", "id", id.ToString()) == null) { s.Tip(2); return; }
-                s.player.AddItem((ushort)id, num);
-                s.Send(CodeAction.TakeGoodsCmd, TakeGoods((ushort)id, num));
             });
             // 1408 (id, count): count exp items bought at the price of their Data/mallGoods row (normalBuyPrice of currencyTypeId for goodNums) → 445, 446; no reply
             LogicServer.On(1408, (s, r) =>
