@@ -10,7 +10,7 @@ namespace Game.Tests
         {
             game.StartServer();
             game.StartPlayer("--scene Picker");
-            game.WaitFor("LoginServerInfoItem", 30);
+            game.WaitForServerList();
             game.Command("type ChosePlatform/channleInput " + channel);
             game.Command("send ChosePlatform ChangeChannel");
             game.Command("send StartPanel ToLogin");
@@ -150,7 +150,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 game.StartPlayer("--scene Picker");
-                game.WaitFor("LoginServerInfoItem", 30);
+                game.WaitForServerList();
                 game.Command("type LoginTest/idInput 2305");     // the picker's default channel has no social SDK
                 game.Command("send LoginTest Login");
                 game.WaitFor("PlayerTitle", 60);
@@ -174,7 +174,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 game.StartPlayer("--scene Picker");
-                game.WaitFor("LoginServerInfoItem", 30);
+                game.WaitForServerList();
                 game.Command("type ChosePlatform/channleInput 202");
                 game.Command("send ChosePlatform ChangeChannel");
                 game.Command("type LoginTest/idInput 2306");

@@ -159,15 +159,22 @@ namespace Game.Tests
 
         public string AllOutput { get { lock (output) return output.ToString(); } }
 
+        /// <summary>Runs frames until the StartPanel shows the login server's first server (at most 90 s: the start reads every table first, slow while other tests start); the picker's login looks its server up in that list.</summary>
+        public string WaitForServerList()
+        {
+            return WaitFor("labChannelServer: label \"S1 Atlantic\"", 90);
+        }
+
         /// <summary>Starts the player with the picker and logs in as account id; returns the screen once the main city shows.</summary>
         public string EnterMainCity(string id)
         {
             StartPlayer("--scene Picker");
-            WaitFor("LoginServerInfoItem", 90);   // the server list, which the login looks its server up in (the start reads every table first: slow while other tests start)
+            WaitForServerList();
             Command("type LoginTest/idInput " + id);
             Command("send LoginTest Login");
             string screen = WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made
-            Xunit.Assert.Contains("PlayerPanel", screen);
+            string output = AllOutput;
+            Xunit.Assert.True(screen.Contains("PlayerPanel"), "no main city; the player's last lines:\n" + output.Substring(Math.Max(0, output.Length - 6000)));
             return screen;
         }
 

@@ -12,7 +12,7 @@ namespace Game.Tests
         {
             if (startServer) game.StartServer(rolesOnEntry: false);
             game.StartPlayer("--scene Picker");
-            game.WaitFor("LoginServerInfoItem", 90);
+            game.WaitForServerList();
             game.Command("type LoginTest/idInput " + id);
             game.Command("send LoginTest Login");
             string opening = game.WaitFor("Enemy fleet ahead", 60);

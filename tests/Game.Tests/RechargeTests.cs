@@ -39,7 +39,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 game.StartPlayer("--scene Picker");
-                game.WaitFor("LoginServerInfoItem", 90);
+                game.WaitForServerList();
                 game.Command("type ChosePlatform/channleInput 102");     // a channel whose SDK takes the pay (UC)
                 game.Command("send ChosePlatform ChangeChannel");
                 game.Command("type LoginTest/idInput 1701");

@@ -170,12 +170,7 @@ namespace GameServer
                         break;
                 }
                 if (left < 0) { s.Tip(2); return; }
-                p.AddItem((ushort)id, -num);
-                ByteBuffer d = new ByteBuffer();
-                d.WriteByte(1);
-                d.WriteUInt16((ushort)id);
-                d.WriteInt16(num);
-                s.Send(CodeAction.DropGoodsCmd, d);
+                Take(s, (ushort)id, num);
                 ByteBuffer o = new ByteBuffer();
                 o.WriteInt16(id);
                 o.WriteInt16(num);
@@ -240,14 +235,20 @@ namespace GameServer
             Dictionary<string, string> row = Tables.Find("item", "id", id.ToString());
             if (row == null || Tables.Int(row, "use") != 1) { s.Tip(2); return false; }
             if (num <= 0 || Count(s.player, id) < num) { s.Tip(8); return false; }
+            Take(s, id, num);
+            if (Tables.Int(row, "typeId") == 4) ActivityModule.Give(s, new[] { 1, 2, num * Tables.Int(row, "effect") });
+            return true;
+        }
+
+        /// <summary>Takes num of an item from the player and pushes 447 (CodeAction.DropGoodsCmd: count, per item id and count).</summary>
+        public static void Take(Session s, ushort id, int num)
+        {
             s.player.AddItem(id, -num);
             ByteBuffer d = new ByteBuffer();
             d.WriteByte(1);
             d.WriteUInt16(id);
             d.WriteInt16((short)num);
             s.Send(CodeAction.DropGoodsCmd, d);
-            if (Tables.Int(row, "typeId") == 4) ActivityModule.Give(s, new[] { 1, 2, num * Tables.Int(row, "effect") });
-            return true;
         }
 
         /// <summary>446 (CodeAction.OnAddItem), pushed when items are got: count, per item id and count.</summary>

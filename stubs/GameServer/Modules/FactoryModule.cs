@@ -203,12 +203,7 @@ namespace GameServer
             int have;
             s.player.items.TryGetValue(id, out have);
             if (have < num) { s.Tip(8); return false; }
-            s.player.AddItem(id, -num);
-            ByteBuffer d = new ByteBuffer();
-            d.WriteByte(1);
-            d.WriteUInt16(id);
-            d.WriteInt16((short)num);
-            s.Send(CodeAction.DropGoodsCmd, d);
+            BackpackModule.Take(s, id, num);
             return true;
         }
 

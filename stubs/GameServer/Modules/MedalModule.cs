@@ -78,12 +78,7 @@ namespace GameServer
                 int take = Math.Min(have, need), dim = (need - take) * 10;
                 if (dim > 0 && pay == 0) { s.Tip(8); return; }
                 if (dim > s.player.diamond) { s.Tip(3); return; }
-                s.player.AddItem(MedalItem, -take);
-                ByteBuffer d = new ByteBuffer();
-                d.WriteByte(1);
-                d.WriteUInt16(MedalItem);
-                d.WriteInt16((short)take);
-                s.Send(CodeAction.DropGoodsCmd, d);
+                BackpackModule.Take(s, MedalItem, take);
                 s.player.diamond -= dim;
                 BuildingModule.SendCurrencies(s, 1);
                 s.player.medals[id] = ++level;

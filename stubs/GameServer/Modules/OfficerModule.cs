@@ -115,17 +115,6 @@ namespace GameServer
             return n;
         }
 
-        /// <summary>Takes items (447, as CodeAction.DropGoodsCmd reads: count, per item id and count).</summary>
-        static void Take(Session s, int item, int num)
-        {
-            s.player.AddItem((ushort)item, -num);
-            ByteBuffer d = new ByteBuffer();
-            d.WriteByte(1);
-            d.WriteUInt16((ushort)item);
-            d.WriteInt16((short)num);
-            s.Send(CodeAction.DropGoodsCmd, d);
-        }
-
         /// <summary>1513 (captain, skill index): the skill becomes the next spell of Data/spell the captain lacks; 1514 captain, index, the new skill.</summary>
         static void RefreshSkill(Session s, ByteBuffer r)
         {
@@ -165,7 +154,7 @@ namespace GameServer
             ushort tip = Count(s.player, int.Parse(item[0])) < int.Parse(item[1]) ? (ushort)13002 : lack > 0 && dim == 0 ? (ushort)4 : lack > s.player.diamond ? (ushort)3 : (ushort)0;
             if (tip != 0) { s.Tip(tip); return; }
             BuildingModule.Pay(s, ids, nums, lack);
-            Take(s, int.Parse(item[0]), int.Parse(item[1]));
+            BackpackModule.Take(s, ushort.Parse(item[0]), int.Parse(item[1]));
             c.skills[index][2]++;
             ByteBuffer b = new ByteBuffer();
             b.WriteInt32(c.id);
@@ -182,7 +171,7 @@ namespace GameServer
             if (index < 0) { s.Tip(22016); return; }
             string[] need = OpenSpellNeedItems[Math.Max(0, index - 1)].Split('$');
             if (Count(s.player, int.Parse(need[0])) < int.Parse(need[1])) { s.Tip(13002); return; }
-            Take(s, int.Parse(need[0]), int.Parse(need[1]));
+            BackpackModule.Take(s, ushort.Parse(need[0]), int.Parse(need[1]));
             c.skills[index][1] = 1;
             c.star++;
             ByteBuffer b = new ByteBuffer();
@@ -265,7 +254,7 @@ namespace GameServer
             if (c.promotionStar >= items.Length) { s.Tip(22042); return; }
             int needItems = int.Parse(items[c.promotionStar]);
             if (consumed.Count < int.Parse(captains[c.promotionStar]) || Count(s.player, 2315) < needItems) { s.Tip(13002); return; }
-            Take(s, 2315, needItems);
+            BackpackModule.Take(s, 2315, needItems);
             foreach (Captain x in consumed) s.player.captains.Remove(x);
             c.promotionStar++;
             ByteBuffer b = new ByteBuffer();

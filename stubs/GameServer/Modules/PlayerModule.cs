@@ -27,12 +27,7 @@ namespace GameServer
                 if (name.Length > 0 && s.player.items.ContainsKey(RenameCard))
                 {
                     s.player.name = name;
-                    s.player.AddItem(RenameCard, -1);
-                    ByteBuffer d = new ByteBuffer();
-                    d.WriteByte(1);
-                    d.WriteUInt16(RenameCard);
-                    d.WriteInt16(1);
-                    s.Send(CodeAction.DropGoodsCmd, d);
+                    BackpackModule.Take(s, RenameCard, 1);
                 }
                 ByteBuffer b = new ByteBuffer();
                 b.WriteStringByInt16(s.player.name);
