@@ -189,7 +189,7 @@ namespace Game.Tests
                 game.WaitFor("Win this stage first.", 5);
 
                 game.Command("send BattleShipFactoryPanel OnFight");
-                string screen = game.WaitFor("FactoryFightBalancePanel", 150);
+                string screen = game.WaitFor("FactoryPropItem\n", 150);   // the result panel's drop (the factory panel's drops are numbered items)
                 Assert.Contains("Game Over Win", game.AllOutput);
                 Assert.Matches("FactoryPropItem\\s+itemIcon\\s+icon: texture \"item2201\"\\s+labName: label \"Iowa blueprint\"\\s+labCount: label \"x1\"", screen);
                 Assert.Contains("winObj", screen);
