@@ -19,8 +19,8 @@ namespace Game.Tests
             return game.WaitFor("label_exp: label \"+50\"", 120);
         }
 
-        /// <summary>Fights the second stage from the stage map to its report's exp, going on through its story lines (Data/plot: as it opens and at 40 seconds left).</summary>
-        public static void FightSecondStage(GameSession game)
+        /// <summary>Wins the second stage from the stage map, going on through its story lines (Data/plot: as it opens and at 40 seconds left), and leaves its report once its exp shows: the map has six stars.</summary>
+        public static void WinSecondStage(GameSession game)
         {
             game.Command("click " + Battle.Map + "Map2/MapItem");
             game.Command("send MapCheckItem EnterIn");
@@ -31,6 +31,8 @@ namespace Game.Tests
                 game.Command("wait 1");
                 screen = game.Command("screen");
             }
+            game.Command("send BattleReportPanel Exit");
+            game.WaitFor("Label_StarNum: label \"6/18\"", 60);
         }
 
         /// <summary>Wins the first stage with three stars and selects it again on the map.</summary>
@@ -83,9 +85,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 Campaign.WinFirstStage(game, "1202");
-                Campaign.FightSecondStage(game);
-                game.Command("send BattleReportPanel Exit");
-                game.WaitFor("Label_StarNum: label \"6/18\"", 60);
+                Campaign.WinSecondStage(game);
 
                 game.Command("send GuankaMapPanel OpenBox");
                 game.Command("send Box1 OpenBox");
@@ -109,9 +109,7 @@ namespace Game.Tests
             {
                 game.StartServer();
                 Campaign.WinFirstStage(game, "1203");
-                Campaign.FightSecondStage(game);
-                game.Command("send BattleReportPanel Exit");
-                game.WaitFor("Label_StarNum: label \"6/18\"", 60);
+                Campaign.WinSecondStage(game);
 
                 game.Command("click " + Battle.Map + "Map3/MapItem");
                 Assert.Contains("label_CostEnery", game.WaitFor("The enemy flagship bars the way.", 10));
