@@ -507,7 +507,7 @@ public static partial class Config
     public static string GuildGuankaMemberRewardItem = "GuildGuankaMemberRewardItem";
 
     public static string ResourceGuankaPanel = "ResourceGuankaPanel";
-    public static string ResourceGuanakEndPanel = "ResourceGuanakEndPanel";
+    public static string ResourceGuanakEndPanel = "ResourceGuankaEndPanel";
 
     public static string BuildingQueueItem = "BuildingQueueItem";
 

@@ -233,7 +233,7 @@ namespace GameServer
         }
 
         /// <summary>A won stage's rewards given to the player: its exp, currencies (Data/guanka winCurrencyIds/Nums) and drops (dropshow), one of each.</summary>
-        static void Win(PlayerState p, Dictionary<string, string> row, out int exp, out Dictionary<byte, int> gains, out List<ushort> drops)
+        internal static void Win(PlayerState p, Dictionary<string, string> row, out int exp, out Dictionary<byte, int> gains, out List<ushort> drops)
         {
             exp = Tables.Int(row, "winExperience");
             p.exp += exp;
@@ -248,7 +248,7 @@ namespace GameServer
         }
 
         /// <summary>What won stages changed: the player's level (Data/playerLevel exp) and 251, the currencies and exp (445), the items (446, one of each drop).</summary>
-        static void SendWin(Session s, Dictionary<byte, int> gains, List<ushort> drops)
+        internal static void SendWin(Session s, Dictionary<byte, int> gains, List<ushort> drops)
         {
             PlayerState p = s.player;
             byte level = p.level;
