@@ -329,6 +329,7 @@ public class SystemOptionPanel : BasePanel
             btngrid.Reposition();
         }
         languageObj.SetActive(false);
+        languagePool.Refresh(LanguagePool.GetLanguageList(), "SetItem", string.Empty);
     }
     #endregion
 

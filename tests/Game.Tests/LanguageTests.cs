@@ -28,4 +28,24 @@ namespace Game.Tests
             }
         }
     }
+
+    public class LanguageOptionTests
+    {
+        [Fact]
+        public void TheOptionsLanguageListChangesTheLanguageOnceConfirmed()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.EnterMainCity("7711");
+                game.Command("send PlayerPanel OnShowOption");
+                string screen = game.WaitFor("switchAccountLabel: label \"Log out\"", 10);
+                Assert.Matches("LanguageItem0001\\s+nameLabel: label \"简体中文\"", screen);
+                game.Command("click LanguageItem0001");
+                game.Command("send SystemOptionPanel ChangeLanguage");
+                Assert.Contains("switchAccountLabel: label \"注销\"", game.WaitFor("注销", 10));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
