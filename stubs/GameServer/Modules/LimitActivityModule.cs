@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102, claim 6103→6104, red points 6827/6829): a level gift whose tiers open with the player's level.
+// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102, claim 6103→6104, red points 6827/6829): a level gift whose tiers open with the player's level, and from level 10 the pages of LimitPagesModule.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -44,7 +44,23 @@ namespace GameServer
         static ByteBuffer List(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
-            b.WriteByte((byte)tiers.Length);
+            bool pages = p.level >= LimitPagesModule.Level;
+            b.WriteByte((byte)(tiers.Length + (pages ? LimitPagesModule.Pages.Length : 0)));
+            if (pages)
+                foreach (byte type in LimitPagesModule.Pages)
+                {
+                    b.WriteByte(type);
+                    b.WriteUInt16((ushort)(500 + type));
+                    b.WriteStringByInt16(from.ToString("yyyy-MM-dd"));
+                    b.WriteStringByInt16(from.AddDays(7).ToString("yyyy-MM-dd"));
+                    b.WriteByte((byte)((DateTime.UtcNow - from).Days + 1));
+                    b.WriteInt32(0);
+                    b.WriteInt32(0);
+                    b.WriteByte(0);
+                    b.WriteByte(0);
+                    b.WriteByte(0);
+                    b.WriteInt32((int)(from.AddDays(7) - DateTime.UtcNow).TotalSeconds);
+                }
             foreach (int[] t in tiers)
             {
                 bool claimed = p.limitClaimed.Contains((ushort)t[0]);
