@@ -82,7 +82,7 @@ public class LimitActivityButtonItem : MonoBehaviour, IItemValue {
             {
                 LimitActivityPanel.GetInstance().ReSetPos();
             }
-            if (limitActivityData.activityType == (byte)ActivityType.LIMIT_SHIP_GIFT)
+            if (limitActivityData.activityType == (byte)ActivityType.LIMIT_SHIP_GIFT || limitActivityData.activityType == (byte)ActivityType.LIMIT_SHOP_DISCOUNT)
             {
                 LimitActivityAction.GetInstance().ApplyLimitShip();
             }

@@ -25,7 +25,7 @@ namespace GameServer
                 WriteShip(b, ship, Of(s.player, ship));
                 s.Send(9702, b);
             });
-            // 9703 ship, type (1 wish points, 2 diamonds), at once: a ship the player lacks is tip 2, too few wish points tip 8, too few diamonds tip 3;
+            // 9703 ship, type (1 wish points, 2 diamonds), at once: a ship the player lacks is tip 2, too few wish points tip 5, too few diamonds tip 3;
             // else the cost taken and the ship's stats raised by the bless's step (1, 2, 3 in turn) times 10/8/2/2; 9704 the rises, the wish points got back, the ship's data
             LogicServer.On(9703, (s, r) =>
             {
@@ -37,7 +37,7 @@ namespace GameServer
                 PlayerState p = s.player;
                 if (p.GetShip(ship) == null || (type != 1 && type != 2)) { s.Tip(2); return; }
                 int[] d = Of(p, ship);
-                if (type == 1 && d[4] < PointCost) { s.Tip(8); return; }
+                if (type == 1 && d[4] < PointCost) { s.Tip(5); return; }
                 if (type == 2 && p.diamond < DiamondCost) { s.Tip(3); return; }
                 int back = 0;
                 if (type == 1) d[4] -= PointCost;

@@ -13,6 +13,8 @@ namespace GameServer
         public Dictionary<ushort, int> limitShopBought = new Dictionary<ushort, int>(), scoreShopBought = new Dictionary<ushort, int>();
         /// <summary>The tiro diamonds taken.</summary>
         public int tiroTaken;
+        /// <summary>The day the score shop's login score was given.</summary>
+        public DateTime scoreLoginDay;
         /// <summary>The VIP day and week gifts bought (VIP level; the week's as 100 + level).</summary>
         public HashSet<int> vipDateGiftBought = new HashSet<int>();
         /// <summary>The spring festival rows exchanged (row id → count).</summary>
@@ -39,6 +41,10 @@ namespace GameServer
         static readonly int[][] spring = { new[] { 1, 2002, 2, 2001, 1, 3 }, new[] { 2, 2001, 3, 2002, 5, 1 } };
         /// <summary>The tiro: diamonds a take (the first; each later one 50 more), times.</summary>
         const int TiroDim = 100, TiroTimes = 3;
+        /// <summary>The score a day's login gives while the score shop runs.</summary>
+        const int LoginScore = 30;
+        /// <summary>The draws a lottery tier gives at most.</summary>
+        const int LotteryDraws = 3;
 
         static readonly DateTime from = DateTime.UtcNow.Date;
 
@@ -60,7 +66,7 @@ namespace GameServer
                 }
                 s.Send(6602, b);
             });
-            // 6603 goods id: past its limit tip 7008, too few diamonds tip 3; else the price taken, the goods given (445/446), 6604 id and the limit left
+            // 6603 goods id: past its limit tip 7002, too few diamonds tip 3; else the price taken, the goods given (445/446), 6604 id and the limit left
             LogicServer.On(6603, (s, r) =>
             {
                 ushort id;
@@ -79,7 +85,7 @@ namespace GameServer
                 p.tiroTaken++;
                 s.Send(6704, Tiro(p, false));
             });
-            // 6802: per tier its money, prizes (pos, type, id, count), draws left (a draw a recharge of its money: none, payment never succeeds), money still to recharge
+            // 6802: per tier its money, prizes (pos, type, id, count), draws left (a draw a recharge of its money: none, payment never succeeds), draws still to earn (LotteryDraws a tier)
             LogicServer.On(6801, (s, r) =>
             {
                 ByteBuffer b = new ByteBuffer();
@@ -96,7 +102,7 @@ namespace GameServer
                         b.WriteInt32(t[i + 2]);
                     }
                     b.WriteByte((byte)(Recharged(s.player) / t[0]));
-                    b.WriteByte((byte)Math.Min(255, t[0] - Recharged(s.player) % t[0]));
+                    b.WriteByte((byte)Math.Max(0, LotteryDraws - Recharged(s.player) / t[0]));
                 }
                 s.Send(6802, b);
             });
@@ -112,23 +118,31 @@ namespace GameServer
             LogicServer.On(6807, (s, r) => s.Send(6808, VipGifts(s.player, true)));
             LogicServer.On(6809, (s, r) => BuyVipGift(s, r, false));
             LogicServer.On(6811, (s, r) => BuyVipGift(s, r, true));
-            // 6813 activity type → 6814 the type and its discount (percent off) while it runs
+            // 6813 activity type → 6814 the type and the share of the price paid in 1/10000 (half while its activity runs)
             LogicServer.On(6813, (s, r) =>
             {
                 byte type;
                 r.ReadByte(out type);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(type);
-                b.WriteInt32(Runs(s.player, type) ? 50 : 0);
+                b.WriteInt32(Runs(s.player, type) ? 5000 : 10000);
                 s.Send(6814, b);
             });
-            // 6816: the ways to earn score (way, count), then the goods (type, id, count, original score, score, limit left)
+            // 6815: the day's login score (LoginScore, once a day while the shop runs) given (445);
+            // 6816: the ways to earn score (way: 1 arena wins, 4 login days; count), then the goods (type, id, count, original score, score, limit left)
             LogicServer.On(6815, (s, r) =>
             {
+                PlayerState p = s.player;
+                if (Runs(p, 40) && p.scoreLoginDay != DateTime.UtcNow.Date)
+                {
+                    p.scoreLoginDay = DateTime.UtcNow.Date;
+                    p.score += LoginScore;
+                    BuildingModule.SendCurrencies(s, 10);
+                }
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(2);
-                b.WriteByte(0); b.WriteByte(10);
-                b.WriteByte(1); b.WriteByte(5);
+                b.WriteByte(1); b.WriteByte(10);
+                b.WriteByte(4); b.WriteByte(1);
                 b.WriteByte((byte)scoreShop.Length);
                 foreach (int[] g in scoreShop)
                 {
@@ -141,7 +155,7 @@ namespace GameServer
                 }
                 s.Send(6816, b);
             });
-            // 6817 goods id: past its limit tip 7008, too little score tip 8; else the score taken (currency 10), the goods given, 6818 id and the limit left
+            // 6817 goods id: past its limit tip 7002, too little score tip 5; else the score taken (currency 10), the goods given, 6818 id and the limit left
             LogicServer.On(6817, (s, r) =>
             {
                 ushort id;
@@ -226,8 +240,8 @@ namespace GameServer
         static void Buy(Session s, Dictionary<ushort, int> bought, ushort id, int limit, byte currency, int price, int count, ushort reply)
         {
             PlayerState p = s.player;
-            if (Bought(bought, id) >= limit) { s.Tip(7008); return; }
-            if (BuildingModule.Amount(p, currency) < price) { s.Tip((ushort)(currency == 1 ? 3 : 8)); return; }
+            if (Bought(bought, id) >= limit) { s.Tip(7002); return; }
+            if (BuildingModule.Amount(p, currency) < price) { s.Tip((ushort)(currency == 1 ? 3 : 5)); return; }
             BuildingModule.SetAmount(p, currency, BuildingModule.Amount(p, currency) - price);
             BuildingModule.SendCurrencies(s, currency);
             bought[id] = Bought(bought, id) + 1;

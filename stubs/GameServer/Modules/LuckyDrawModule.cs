@@ -88,14 +88,14 @@ namespace GameServer
                 for (int i = 0; i < times; i++) WriteReward(b, pool[(first + i) % pool.Length], 0);
                 s.Send(LuckyDrawAction.ON_DRAW, b);
             });
-            // 9717 credit cost (names the exchange): too little credit tip 8; else the credit taken, the reward given, 9718 credit and the reward
+            // 9717 credit cost (names the exchange): too little credit tip 5; else the credit taken, the reward given, 9718 credit and the reward
             LogicServer.On(LuckyDrawAction.APPLY_EXCHANGE, (s, r) =>
             {
                 int cost;
                 r.ReadInt32(out cost);
                 int[] e = Array.Find(exchanges, x => x[0] == cost);
                 if (e == null) { s.Tip(2); return; }
-                if (s.player.drawCredit < cost) { s.Tip(8); return; }
+                if (s.player.drawCredit < cost) { s.Tip(5); return; }
                 s.player.drawCredit -= cost;
                 ActivityModule.Give(s, e[1..]);
                 ByteBuffer b = new ByteBuffer();
@@ -143,7 +143,7 @@ namespace GameServer
                 }
                 s.Send(9192, b);
             });
-            // 9193 key, count, stage id: tickets past those left tip 9, too few diamonds tip 3; else the price taken (445), the tickets the player's, 9194
+            // 9193 key, count, stage id: tickets past those left tip 7002, too few diamonds tip 3; else the price taken (445), the tickets the player's, 9194
             LogicServer.On(9193, (s, r) =>
             {
                 string key;
@@ -154,7 +154,7 @@ namespace GameServer
                 PlayerState p = s.player;
                 int[] t = Array.Find(treasures, x => x[1] == id && Key(x) == key);
                 if (t == null || count <= 0) { s.Tip(2); return; }
-                if (OthersTickets + Tickets(p, id) + count > t[5]) { s.Tip(9); return; }
+                if (OthersTickets + Tickets(p, id) + count > t[5]) { s.Tip(7002); return; }
                 if (p.diamond < count * t[6]) { s.Tip(3); return; }
                 p.diamond -= count * t[6];
                 BuildingModule.SendCurrencies(s, 1);
