@@ -52,8 +52,12 @@ public class LuckyTreasurePanel : BasePanel
         }
         GetItemPool(type).Refresh(list, "SetItemValue");
         itemGrid.Reposition();
-        if (progressItem.gameObject.activeSelf && luckTreasureController.CurrentLuckyTreasureInfo != null)
-            progressItem.InitData(luckTreasureController.CurrentLuckyTreasureInfo);
+        LuckyTreasureInfo current = luckTreasureController.CurrentLuckyTreasureInfo;
+        // a new list (after a purchase) holds the current entry anew at its index: the view shows its new counts
+        if (current != null && current.Index < list.Count && list[current.Index].key == current.key)
+            luckTreasureController.CurrentLuckyTreasureInfo = current = list[current.Index];
+        if (progressItem.gameObject.activeSelf && current != null)
+            progressItem.InitData(current);
     }
 
     UIItemListPool GetItemPool(LuckyTreasureType type)

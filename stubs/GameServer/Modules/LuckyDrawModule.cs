@@ -24,9 +24,9 @@ namespace GameServer
         static readonly int[][] exchanges = { new[] { 30, 3, 2001, 1 }, new[] { 100, 3, 2002, 5 } };
         const int OneCost = 50, TenCost = 450, FiftyCost = 2000, Free = 1, CreditADraw = 10;
 
-        /// <summary>The lucky treasure's categories (LuckyTreasureType) and their stage; each category's treasures: stage id, key, item type, item id, count, tickets, price (diamonds a ticket).</summary>
+        /// <summary>The lucky treasure's categories (LuckyTreasureType) and their stage; each category's treasures: category, stage id, item type, item id, count, tickets a stage, price (diamonds a ticket), the stage's number.</summary>
         static readonly int[] categories = { 3 };
-        static readonly int[][] treasures = { new[] { 3, 7, 3, 2002, 10, 20, 5 }, new[] { 3, 8, 3, 2001, 5, 10, 10 } };
+        static readonly int[][] treasures = { new[] { 3, 7, 3, 2002, 10, 20, 5, 3 }, new[] { 3, 8, 3, 2001, 5, 10, 10, 2 } };
         /// <summary>Tickets bought by the other players of a stage.</summary>
         const int OthersTickets = 4;
 
@@ -116,7 +116,7 @@ namespace GameServer
                 }
                 s.Send(9198, b);
             });
-            // 9191 category → 9192 its treasures: stage id, key, item type, id, count, tickets, tickets sold, the player's, winning number, winner id and name, stages, price
+            // 9191 category → 9192 its treasures: stage id, key, item type, id, count, the stages' tickets (a stage's times the stages), tickets sold, the player's, winning number, winner id and name, stages, price
             LogicServer.On(9191, (s, r) =>
             {
                 byte type;
@@ -132,13 +132,13 @@ namespace GameServer
                     b.WriteByte((byte)t[2]);
                     b.WriteInt32(t[3]);
                     b.WriteInt32(t[4]);
-                    b.WriteInt32(t[5]);
+                    b.WriteInt32(t[5] * t[7]);
                     b.WriteInt32(OthersTickets + mine);
                     b.WriteInt32(mine);
                     b.WriteStringByInt16(string.Empty);
                     b.WriteInt32(0);
                     b.WriteStringByInt16(string.Empty);
-                    b.WriteInt32(t[1]);
+                    b.WriteInt32(t[7]);
                     b.WriteInt16((short)t[6]);
                 }
                 s.Send(9192, b);
@@ -161,14 +161,15 @@ namespace GameServer
                 p.treasureTickets[id] = Tickets(p, id) + count;
                 s.Send(9194, new ByteBuffer());
             });
-            // 9195 stage id, item id → 9196 the past stages (number, winner, winning number)
+            // 9195 stage id, item id → 9196 the stages before this one (number, winner, winning number), newest first
             LogicServer.On(9195, (s, r) =>
             {
                 int id, item;
                 r.ReadInt32(out id);
                 r.ReadInt32(out item);
                 ByteBuffer b = new ByteBuffer();
-                int past = Math.Max(0, id - 1);
+                int[] t = Array.Find(treasures, x => x[1] == id);
+                int past = t == null ? 0 : t[7] - 1;
                 b.WriteInt32(past);
                 for (int i = past; i >= 1; i--)
                 {
