@@ -1,0 +1,113 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The limited activities' pages, run from level 10: the list opened from the main city, each page chosen by its button.</summary>
+    static class LimitJob
+    {
+        /// <summary>Buttons in the list's order (by the activities' sequence).</summary>
+        public const string Spring = "LimitActivityButtonItem0000", Rebate = "LimitActivityButtonItem0001", ScoreShop = "LimitActivityButtonItem0002",
+            EnergyHalved = "LimitActivityButtonItem0004", VipDay = "LimitActivityButtonItem0005", Lottery = "LimitActivityButtonItem0006", Shop = "LimitActivityButtonItem0007";
+
+        /// <summary>Enters the main city as a level 30 player and opens the limited activities; returns the screen once the list and the first page show.</summary>
+        public static string Open(GameSession game, string id)
+        {
+            game.StartServer("--level 30");
+            game.EnterMainCity(id);
+            game.Command("send PlayerPanel OnLimitActivity");
+            return game.WaitFor("SpringFestivalItem0001", 15);
+        }
+
+        /// <summary>Chooses a page by its button; returns the screen once it shows text.</summary>
+        public static string Page(GameSession game, string button, string text)
+        {
+            game.Command("send " + button + " OnCheckToggle");
+            return game.WaitFor(text, 10);
+        }
+    }
+
+    public class LimitShopTests
+    {
+        [Fact]
+        public void TheLimitedShopTheScoreShopAndTheVipGiftSellUpToTheirLimits()
+        {
+            using (var game = new GameSession())
+            {
+                LimitJob.Open(game, "1904");
+                string screen = LimitJob.Page(game, LimitJob.Shop, "LimitShopGoodsItem0001");
+                string books = GameSession.Part(screen, "LimitShopGoodsItem0000", "LimitShopGoodsItem0001");
+                Assert.Contains("priceLabel: label \"60\"", books);
+                Assert.Contains("discountLabel: label \"-40%\"", books);
+                Assert.Contains("limitCountLabel: label \"2\"", books);
+
+                game.Command("send LimitShopGoodsItem0000 Buy");
+                game.WaitFor("labDiamond: label \"440\"", 10);
+                game.Command("send LimitShopGoodsItem0000 Buy");
+                screen = game.WaitFor("labDiamond: label \"380\"", 10);
+                Assert.Contains("limitCountLabel: label \"0\"", GameSession.Part(screen, "LimitShopGoodsItem0000", "LimitShopGoodsItem0001"));
+                game.Command("send LimitShopGoodsItem0000 Buy");     // past its limit
+                Assert.Contains("labDiamond: label \"380\"", game.WaitFor("Sold out.", 10));
+
+                screen = LimitJob.Page(game, LimitJob.ScoreShop, "ScoreShopGoodsItem0001");   // the day's login gives 30 score
+                Assert.Contains("wayLabel: label \"Win 10 arena battles\\nLog in 1 days\"", screen);
+                Assert.Contains("voucherLabel: label \"30\"", screen);
+                game.Command("send ScoreShopGoodsItem0000 Buy");
+                screen = game.WaitFor("voucherLabel: label \"10\"", 10);
+                Assert.Contains("limitCountLabel: label \"2\"", GameSession.Part(screen, "ScoreShopGoodsItem0000", "ScoreShopGoodsItem0001"));
+                game.Command("send ScoreShopGoodsItem0001 Buy");      // 50 score asked
+                Assert.Contains("voucherLabel: label \"10\"", game.WaitFor("Not enough resources.", 10));
+
+                screen = LimitJob.Page(game, LimitJob.VipDay, "LimitVipDayGiftItem0001");
+                Assert.Contains("buyEnable", GameSession.Part(screen, "LimitVipDayGiftItem0000", "LimitVipDayGiftItem0001"));
+                Assert.Contains("labVip: label \"VIP1\"", screen);
+                game.Command("send LimitVipDayGiftItem0000 OnBuyVipGift");
+                screen = game.WaitFor("labDiamond: label \"330\"", 10);
+                Assert.Contains("buyDisable", GameSession.Part(screen, "LimitVipDayGiftItem0000", "LimitVipDayGiftItem0001"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class LimitExchangeTests
+    {
+        [Fact]
+        public void TheSpringExchangeTakesItsItemsAndTheTiroGivesItsDiamondsThreeTimes()
+        {
+            using (var game = new GameSession())
+            {
+                string screen = LimitJob.Open(game, "1905");      // the spring festival first: two exp books for a speed-up card, three times
+                string row = GameSession.Part(screen, "SpringFestivalItem0000", "SpringFestivalItem0001");
+                Assert.Contains("count: label \"3\"", row);
+                Assert.Contains("labCount: label \"5/2\"", row);
+                game.Command("send SpringFestivalItem0000 SpringExchange");
+                game.WaitFor("labCount: label \"3/2\"", 10);
+                game.Command("send SpringFestivalItem0000 SpringExchange");
+                screen = game.WaitFor("labCount: label \"1/2\"", 10);
+                Assert.Contains("count: label \"1\"", GameSession.Part(screen, "SpringFestivalItem0000", "SpringFestivalItem0001"));
+                game.Command("send SpringFestivalItem0000 SpringExchange");   // one exp book left
+                Assert.Contains("count: label \"1\"", GameSession.Part(game.WaitFor("Exchange failed.", 10), "SpringFestivalItem0000", "SpringFestivalItem0001"));
+
+                screen = LimitJob.Page(game, LimitJob.Lottery, "PurchaseLotteryDataItem0001");   // no recharge: no draw
+                Assert.Contains("infoLabel: label \"Recharge 60 to draw\"", screen);
+                Assert.Contains("noObj", screen);
+                Assert.Contains("labRechageDay: label \"Recharged 0 days\"", LimitJob.Page(game, LimitJob.Rebate, "labTip: label \"Recharge rebate 10%\""));
+                Assert.Contains("discountLabel: label \"-50%\"", LimitJob.Page(game, LimitJob.EnergyHalved, "discountLabel"));
+
+                game.Command("send LimitActivityPanel OnClose");
+                game.Command("send PlayerPanel OnShowSlotMachine");            // the tiro: 100, 150, 200 diamonds
+                screen = game.WaitFor("dimLabel: label \"100\"", 10);
+                Assert.Contains("countInfoLabel: label \"Limit: 3\"", screen);
+                game.Command("send 22Activity GetDim");
+                game.WaitFor("labDiamond: label \"600\"", 10);
+                game.Command("send 22Activity GetDim");
+                game.WaitFor("labDiamond: label \"750\"", 10);
+                game.Command("send 22Activity GetDim");
+                screen = game.WaitFor("labDiamond: label \"950\"", 10);
+                Assert.Contains("isGetObj", screen);
+                game.Command("send 22Activity GetDim");
+                Assert.Contains("labDiamond: label \"950\"", game.WaitFor("Not claimable yet.", 10));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
