@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102, claim 6103→6104, red points 6827/6829): a level gift whose tiers open with the player's level, and from level 10 the pages of LimitPagesModule.
+// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102, claim 6103→6104, red points 6827, 6829 the tiro's): a level gift whose tiers open with the player's level, and from level 10 the pages of LimitPagesModule.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -37,7 +37,7 @@ namespace GameServer
                 s.Send(6104, b);
             });
             LogicServer.On(6827, (s, r) => s.Send(6828, Flag(Array.Exists(tiers, t => s.player.level >= t[1] && !s.player.limitClaimed.Contains((ushort)t[0])))));
-            LogicServer.On(6829, (s, r) => s.Send(6830, Flag(false)));     // no newcomer reward on this server
+            LogicServer.On(6829, (s, r) => s.Send(6830, Flag(LimitPagesModule.TiroCanGet(s.player))));     // the tiro's diamonds to take
         }
 
         /// <summary>6102: tiers, each type, id, start, end, day, price, finishNum (level needed), can claim, claimed, rewards (type, id, count, name), seconds left; then no recharge days.</summary>

@@ -231,6 +231,9 @@ namespace GameServer
         /// <summary>Whether an activity type's page runs for the player.</summary>
         public static bool Runs(PlayerState p, byte type) => p.level >= Level && Array.IndexOf(Pages, type) >= 0;
 
+        /// <summary>Whether the tiro has diamonds to take.</summary>
+        public static bool TiroCanGet(PlayerState p) => Runs(p, 22) && p.tiroTaken < TiroTimes;
+
         /// <summary>The money the player recharged: a recharge never succeeds on this server.</summary>
         static int Recharged(PlayerState p) => 0;
 
@@ -256,7 +259,7 @@ namespace GameServer
         static ByteBuffer Tiro(PlayerState p, bool whole)
         {
             ByteBuffer b = new ByteBuffer();
-            bool open = Runs(p, 22), can = open && p.tiroTaken < TiroTimes;
+            bool open = Runs(p, 22), can = TiroCanGet(p);
             int taken = 0;
             for (int i = 0; i < p.tiroTaken; i++) taken += TiroDim + 50 * i;
             if (whole) b.WriteByte((byte)(open ? 1 : 0));
