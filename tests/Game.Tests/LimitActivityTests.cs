@@ -6,7 +6,7 @@ namespace Game.Tests
     static class LimitJob
     {
         /// <summary>Buttons in the list's order (by the activities' sequence).</summary>
-        public const string Spring = "LimitActivityButtonItem0000", Rebate = "LimitActivityButtonItem0001", ScoreShop = "LimitActivityButtonItem0002",
+        public const string Spring = "LimitActivityButtonItem0000", Rebate = "LimitActivityButtonItem0001", ScoreShop = "LimitActivityButtonItem0002", VipWeek = "LimitActivityButtonItem0003",
             EnergyHalved = "LimitActivityButtonItem0004", VipDay = "LimitActivityButtonItem0005", Lottery = "LimitActivityButtonItem0006", Shop = "LimitActivityButtonItem0007";
 
         /// <summary>Enters the main city as a level 30 player and opens the limited activities; returns the screen once the list and the first page show.</summary>
@@ -29,7 +29,7 @@ namespace Game.Tests
     public class LimitShopTests
     {
         [Fact]
-        public void TheLimitedShopTheScoreShopAndTheVipGiftSellUpToTheirLimits()
+        public void TheLimitedShopTheScoreShopAndTheVipGiftsSellUpToTheirLimits()
         {
             using (var game = new GameSession())
             {
@@ -63,6 +63,12 @@ namespace Game.Tests
                 game.Command("send LimitVipDayGiftItem0000 OnBuyVipGift");
                 screen = game.WaitFor("labDiamond: label \"330\"", 10);
                 Assert.Contains("buyDisable", GameSession.Part(screen, "LimitVipDayGiftItem0000", "LimitVipDayGiftItem0001"));
+
+                screen = LimitJob.Page(game, LimitJob.VipWeek, "LimitVipWeekGiftItem0001");   // the week's gift: three times the day's
+                Assert.Contains("labVipPrice: label \"150\"", GameSession.Part(screen, "LimitVipWeekGiftItem0000", "LimitVipWeekGiftItem0001"));
+                game.Command("send LimitVipWeekGiftItem0000 OnBuyVipGift");
+                screen = game.WaitFor("labDiamond: label \"180\"", 10);
+                Assert.Contains("buyDisable", GameSession.Part(screen, "LimitVipWeekGiftItem0000", "LimitVipWeekGiftItem0001"));
                 Assert.Equal(0, game.Quit());
             }
         }
