@@ -136,17 +136,27 @@ public class ActivityPanel : BasePanel
     void RefreshRewardView(List<ActivityRewardData> tiers)
     {
         ActivityRewardData data = GetShowTier(tiers);
-        labTier.text = data == null ? string.Empty : data.price.ToString();
+        labTier.text = data == null ? string.Empty : GetNeed(data).ToString();
         rewardPool.Refresh(data == null ? new List<RewardData>() : data.rewardList, "SetItemValue");
         rewardGrid.Reposition();
         claimButton.SetActive(data != null && data.IsNewClaim);
     }
 
-    /// <summary>领取奖励档位</summary>
+    /// <summary>档位的条件: 等级, 星数, 排名</summary>
+    static int GetNeed(ActivityRewardData data)
+    {
+        if (data is PlayerLvData) return ((PlayerLvData)data).rewardLv;
+        if (data is BuildLvData) return ((BuildLvData)data).rewardLv;
+        if (data is GuanQiaStarsData) return ((GuanQiaStarsData)data).rewardStar;
+        if (data is ArenaRankData) return ((ArenaRankData)data).rewardRank;
+        return data.price;
+    }
+
+    /// <summary>领取奖励档位 (the tier shown: one not reached yet is refused by the server)</summary>
     public void OnClaim()
     {
         List<ActivityRewardData> tiers = activityController.GetActivityRewardData((byte)viewType);
-        ActivityRewardData data = tiers == null ? null : tiers.Find(d => d.IsNewClaim);
+        ActivityRewardData data = tiers == null ? null : GetShowTier(tiers);
         if (data == null)
             return;
         switch (viewType)

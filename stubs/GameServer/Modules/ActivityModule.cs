@@ -17,8 +17,8 @@ namespace GameServer
 
     public static class ActivityModule
     {
-        /// <summary>The activities open on this server (ActivityType ids; the client adds the VIP gifts itself).</summary>
-        static readonly byte[] open = { 1, 13, 16, 17 };
+        /// <summary>The activities open on this server (ActivityType ids; the client adds the VIP gifts and the supply card (17, before the drinking, 2) itself).</summary>
+        static readonly byte[] open = { 1, 13, 16, 2, 4, 5, 3, 6, 8, 7, 12, 11, 15, 20, 21, 9, 27 };
         /// <summary>The seven-day login rewards, a day each: reward type (1 currency, 3 item), id, count.</summary>
         static readonly int[][] sevenDay =
         {
