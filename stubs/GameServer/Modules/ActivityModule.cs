@@ -116,14 +116,19 @@ namespace GameServer
         }
 
         /// <summary>0 not reached yet, 1 to take, 2 taken.</summary>
-        static byte SevenDayState(PlayerState p, int day)
+        public static byte SevenDayState(PlayerState p, int day)
         {
             if ((p.sevenDayTaken & (1 << (day - 1))) != 0) return 2;
-            return (byte)((World.Now - p.sevenDayFrom) / 86400 + 1 >= day ? 1 : 0);
+            return (byte)(SevenDayReached(p, day) ? 1 : 0);
         }
 
-        /// <summary>5622: days, per day its state, rewards (id, count, type), then the discount reward (none here: state 0, an empty reward, price 0).</summary>
-        static ByteBuffer SevenDayList(PlayerState p)
+        public static bool SevenDayReached(PlayerState p, int day)
+        {
+            return (World.Now - p.sevenDayFrom) / 86400 + 1 >= day;
+        }
+
+        /// <summary>5622: days, per day its state, rewards (id, count, type), then the day's discount (DailyActivityModule: state, reward, price).</summary>
+        public static ByteBuffer SevenDayList(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
             b.WriteByte((byte)sevenDay.Length);
@@ -138,11 +143,7 @@ namespace GameServer
                     b.WriteInt32(rewards[i + 2]);
                     b.WriteByte((byte)rewards[i]);
                 }
-                b.WriteByte(0);
-                b.WriteUInt16(0);
-                b.WriteInt32(0);
-                b.WriteByte(0);
-                b.WriteInt16(0);
+                DailyActivityModule.WriteSevenDayDiscount(b, p, d);
             }
             return b;
         }
