@@ -17,7 +17,8 @@ public class ActivityPanel : BasePanel
         { ActivityType.VIP_GIFT, "VipGiftItemGroup" }, { ActivityType.VIP_EXP, "VipExpItem" },
         { ActivityType.MONTH_CARD, "YueKaItemGroup" }, { ActivityType.MONTH_ITEM_CARD, "DaojuYuekaItemGroup" },
         { ActivityType.Diamond_Weekly_Cared, "WeelyCaredItemGroup" }, { ActivityType.MONTH_CHECK, "MonthCheckGroup" },
-        { ActivityType.TIRO, "TiroActivityItemGroup" },
+        { ActivityType.TIRO, "TiroActivityItemGroup" }, { ActivityType.CLAIM_ENERGY, "DrinkItemGroup" },
+        { ActivityType.CLAIM_PRESTIGE, "AwardMedalItemGroup" }, { ActivityType.OPEN_BOXES, "OpenBoxItemGroup" },
     };
 
     public ActivityController.ActivityPanelType panelType = ActivityController.ActivityPanelType.Activity;

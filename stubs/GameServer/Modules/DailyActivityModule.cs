@@ -16,7 +16,7 @@ namespace GameServer
         /// <summary>Slot machine: the day its tries count in, tries used that day.</summary>
         public int slotsDay = -1, slotsUsed;
         /// <summary>Turntable: the day its free turn counts in, free turns used, the jackpot (pos 13).</summary>
-        public int turnDay = -1, turnFreeUsed, turnJackpot = 1000;
+        public int turnDay = -1, turnFreeUsed, turnJackpot = 1000, turnsPaid;
         /// <summary>VIP exp bonus: the day it was last claimed, -1 never.</summary>
         public int vipBonusDay = -1;
         /// <summary>Regression seven days: the first day (days since 1970), the days taken (bit day-1).</summary>
@@ -38,7 +38,7 @@ namespace GameServer
         /// <summary>The seven-day discounts: per day the item (id, count, type 3) and its diamonds.</summary>
         static readonly int[][] sevenDayDiscount =
         {
-            new[] { 2001, 5, 3, 20 }, new[] { 2002, 3, 3, 30 }, new[] { 2001, 10, 3, 40 }, new[] { 2002, 5, 3, 50 },
+            new[] { 2103, 1, 3, 20 }, new[] { 2002, 3, 3, 30 }, new[] { 2001, 10, 3, 40 }, new[] { 2002, 5, 3, 50 },
             new[] { 2111, 1, 3, 60 }, new[] { 2002, 8, 3, 70 }, new[] { 2112, 2, 3, 80 },
         };
         /// <summary>The turntable's 14 places: reward type (1 currency, 3 item), id, count; place 13 the jackpot of diamonds.</summary>
@@ -180,7 +180,14 @@ namespace GameServer
                 Turntable(p);
                 bool free = p.turnFreeUsed < TurnFree;
                 if (!free && p.diamond < TurnCost) { s.Tip(3); return; }
-                if (free) p.turnFreeUsed++; else { p.diamond -= TurnCost; p.turnJackpot += 10; }
+                if (free) p.turnFreeUsed++;
+                else
+                {
+                    p.diamond -= TurnCost;
+                    p.turnJackpot += 10;
+                    p.turnsPaid++;
+                    BuildingModule.SendCurrencies(s, 1);      // the price; the client adds the reward itself
+                }
                 int pos = Spin(p);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteInt32(1);
@@ -194,6 +201,8 @@ namespace GameServer
                 if (p.diamond < TurnCost * 10) { s.Tip(3); return; }
                 p.diamond -= TurnCost * 10;
                 p.turnJackpot += 100;
+                p.turnsPaid += 10;
+                BuildingModule.SendCurrencies(s, 1);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteInt32(1);
                 b.WriteByte(10);
@@ -345,11 +354,11 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>A turn's place (the jackpot one time in a hundred): its reward kept in the player's state (the client shows and adds it itself).</summary>
+        /// <summary>A turn's place (the jackpot one time in a hundred, once ten turns were paid): its reward kept in the player's state (the client shows and adds it itself).</summary>
         static int Spin(PlayerState p)
         {
             int pos;
-            lock (random) pos = random.Next(100) == 0 ? 13 : random.Next(13);
+            lock (random) pos = p.turnsPaid >= 10 && random.Next(100) == 0 ? 13 : random.Next(13);
             if (pos == 13)
             {
                 p.diamond += p.turnJackpot;
