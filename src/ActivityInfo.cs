@@ -1,7 +1,7 @@
 /// <summary>
-/// 活动公告: 标题、内容和序号
+/// 活动公告: 标题、内容和序号 (sorted by the index)
 /// </summary>
-public class ActivityInfo
+public class ActivityInfo : System.IComparable<ActivityInfo>
 {
     /// <summary>公告里提到的活动</summary>
     public enum ActivityType : byte
@@ -12,4 +12,9 @@ public class ActivityInfo
     public string title;
     public string context;
     public byte index;
+
+    public int CompareTo(ActivityInfo other)
+    {
+        return index.CompareTo(other.index);
+    }
 }

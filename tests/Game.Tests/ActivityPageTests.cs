@@ -143,4 +143,29 @@ namespace Game.Tests
             }
         }
     }
+
+    public class ActivityNoticeTests
+    {
+        [Fact]
+        public void TheNoticeListsTheActivitiesWithARewardWaitingInTheirOrder()
+        {
+            using (var game = new GameSession())
+            {
+                try
+                {
+                    game.StartServer();
+                    game.EnterMainCity("7425");
+                    game.Command("send PlayerPanel OnShowOption");
+                    game.WaitFor("SystemOptionPanel", 10);
+                    game.Command("send SystemOptionPanel OnNotice");
+                    string screen = game.WaitFor("ActivityItem0002", 10);
+                    Assert.Contains("labTitle: label \"Seven-day login\"", GameSession.Part(screen, "ActivityItem0000", "ActivityItem0001"));
+                    Assert.Contains("labContext: label \"A drink gives 50 energy now.\"", GameSession.Part(screen, "ActivityItem0001", "ActivityItem0002"));
+                    Assert.Contains("labTitle: label \"Monthly sign-in\"", screen.Substring(screen.IndexOf("ActivityItem0002")));
+                    Assert.Equal(0, game.Quit());
+                }
+                finally { ActivityDump.Save(game, "notice"); }
+            }
+        }
+    }
 }
