@@ -104,6 +104,7 @@ public class AttendancePanel : BasePanel
                 info = tInfo.DataList[(int)ac.MonthCheckCount];
                 AttendanceButton.gameObject.SetActive(true);
             }
+            info.IsCheck = ac.IsMonthChecked;
             monthCheckItem.SetItemValue(info);
         }
         

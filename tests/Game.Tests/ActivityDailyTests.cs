@@ -30,6 +30,7 @@ namespace Game.Tests
                     game.Command("send monthCheckItem OnClick");
                     screen = game.WaitFor("labGold: label \"21K\"", 10);
                     Assert.DoesNotContain("AttendanceButton", screen);
+                    Assert.Contains("State", GameSession.Part(screen, "monthCheckItem", "MoneyTable"));     // the day shows checked
 
                     game.Command("send monthCheckItem OnClick");       // checked today: no second check-in
                     game.Command("wait 2");
