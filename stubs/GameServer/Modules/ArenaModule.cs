@@ -198,7 +198,7 @@ namespace GameServer
         }
 
         /// <summary>A rival player's ship as WarshipAction.OnApplyEnemyShipData reads it: id, reform, awakening, parts (type, number, id), no souls, no captain, no cabins.</summary>
-        static void EnemyShip(ByteBuffer b, Ship ship)
+        public static void EnemyShip(ByteBuffer b, Ship ship)
         {
             b.WriteUInt16(ship.id);
             b.WriteInt32(ship.reformId);
