@@ -37,7 +37,7 @@ public class GuildWarPlayerItem : MonoBehaviour
         //重置状态
         fightBtn.SetActive(false);
         fightBtn.SetActive(true);
-        if (player.guildWarPlayerState == GuildWarPlayerState.Player)
+        if (player.guildWarPlayerState == GuildWarPlayerState.Normal)
         {
             nameLabel.text = "[ffff00]" + player.Name;
             posLabel.text = player.GetPosName();

@@ -6,5 +6,4 @@ public enum GuildWarPlayerState
     Normal,
     Fighting,
     Dead,
-    Player,
 }
