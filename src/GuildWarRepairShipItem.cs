@@ -18,9 +18,12 @@ public class GuildWarRepairShipItem : MonoBehaviour
         nameLabel.text = data.ship != null ? data.ship.shipName : string.Empty;
         hpLabel.text = (data.hp / 100f).ToString("f0") + "%";
         List<string> costs = new List<string>();
-        foreach (Currency currency in data.currencyList)
+        if (data.hp < 10000)
         {
-            costs.Add(currency.type + " " + currency.restAmount);
+            foreach (Currency currency in data.currencyList)
+            {
+                costs.Add(currency.type + " " + currency.restAmount);
+            }
         }
         costLabel.text = string.Join(", ", costs.ToArray());
     }
