@@ -93,10 +93,10 @@ namespace Game.Tests
                 Assert.Contains("nameLabel: label \"Albatross\"", GameSession.Part(screen, "GuildWarIslandItem0000", "GuildWarIslandItem0001"));
                 game.Command("send GuildWarPanel ShowRank");
                 screen = game.WaitFor("guildRankLabel: label \"1", 15);
-                Assert.True(screen.Contains("guildRankLabel: label \"1 Albatross 1 10\n2 Kraken 1 0\n\""), screen);
+                Assert.Contains("guildRankLabel: label \"1 Albatross 1 10\\n2 Kraken 1 0\\n\"", screen);
                 string damage = Label(screen, "selfPlayerLabel").Substring("1 test7812 ".Length);
                 Assert.True(int.Parse(damage) > 0);
-                Assert.Contains("playerRankLabel: label \"1 test7812 Albatross " + damage + "\n\"", screen);
+                Assert.Contains("playerRankLabel: label \"1 test7812 Albatross " + damage + "\\n\"", screen);
                 Assert.Contains("selfGuildLabel: label \"1 Albatross 10\"", screen);
 
                 game.Command("send GuildWarRankPanel ReturnBack");
@@ -119,7 +119,7 @@ namespace Game.Tests
                 Assert.Contains("killNameLabel: label \"test7812\"", record);
                 game.Command("send GuildWarPDefenseRecordItem0000 View");
                 screen = game.WaitFor("recordLabel: label \"test7812 - test7811 Won", 15);
-                Assert.Contains("\nFubuki 900 100% > 0%\n\"", screen);
+                Assert.Contains("\\nFubuki 900 100% > 0%\\n\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
