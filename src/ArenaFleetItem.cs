@@ -7,6 +7,7 @@ public class ArenaFleetItem : MonoBehaviour
 {
     public UIIcon icon;
     public UILabel label_name;
+    public UILabel label_fightPower;
     int index;
     AbsWarship ship;
 
@@ -20,6 +21,19 @@ public class ArenaFleetItem : MonoBehaviour
         {
             icon.SetIcon(ship);
         }
+    }
+
+    /// <summary>
+    /// 查看的对手舰队中的一艘：名字与战力
+    /// </summary>
+    public void SetEnemy(int tIndex, ushort shipId, int fightPower)
+    {
+        index = tIndex;
+        ship = null;
+        WarshipInfo info = WarshipPool.GetWarshipInfo(shipId);
+        icon.gameObject.SetActive(false);
+        label_name.text = info != null ? info.chineseName : shipId.ToString();
+        label_fightPower.text = fightPower.ToString();
     }
 
     public int GetIndex()

@@ -14,13 +14,20 @@ public class ArenaPanel : BasePanel
     public UILabel label_times;
     public UILabel label_cd;
     public UILabel label_fightPower;
+    //竞技场积分，买挑战次数、清CD的钻石价
+    public UILabel label_point;
+    public UILabel label_timePrice;
+    public UILabel label_cdPrice;
     public UIGrid playerGrid;
+    //查看的对手舰队
+    public UIGrid enemyGrid;
     public UIGrid fleetGrid;
     public UIGrid storeGrid;
     public ArenaShipItemGroup shipGroup;
     UIItemListPool playerPool = new UIItemListPool();
     UIItemListPool fleetPool = new UIItemListPool();
     UIItemListPool storePool = new UIItemListPool();
+    UIItemListPool enemyPool = new UIItemListPool();
     static ArenaPanel instance;
 
     protected ArenaController arenaController
@@ -49,6 +56,7 @@ public class ArenaPanel : BasePanel
         playerPool.Init("ArenaPlayerItem", 0, playerGrid.gameObject);
         fleetPool.Init("ArenaFleetItem", 5, fleetGrid.gameObject);
         storePool.Init(Config.ArenaStoreItem, 0, storeGrid.gameObject);
+        enemyPool.Init("ArenaFleetItem", 0, enemyGrid.gameObject);
         shipGroup.Init();
         yield break;
     }
@@ -82,7 +90,17 @@ public class ArenaPanel : BasePanel
             label_fightPower.text = arenaController.GetSelfArenaShipTeamFightPower().ToString();
             playerPool.Refresh(arenaController.GetArenaPlayerList(), "SetItemValue");
             fleet = arenaController.GetSelfWarshipIdList();
+            label_timePrice.text = arenaController.challengeTimePrice.ToString();
+            label_cdPrice.text = Config.ResetArenaCdTimeCost.ToString();
+            List<ushort> enemyIds = arenaController.GetEnemyWarshipIdlist();
+            List<int> enemyPowers = arenaController.GetEnemyShipFightPowerList();
+            List<GameObject> enemySlots = enemyPool.Refresh(enemyIds.Count);
+            for (int i = 0; i < enemySlots.Count; i++)
+            {
+                enemySlots[i].GetComponent<ArenaFleetItem>().SetEnemy(i, enemyIds[i], enemyPowers[i]);
+            }
         }
+        label_point.text = player.pvpPoint.ToString();
         List<GameObject> slots = fleetPool.Refresh(5);
         for (int i = 0; i < slots.Count; i++)
         {
@@ -125,13 +143,35 @@ public class ArenaPanel : BasePanel
         }
     }
 
+    /// <summary>
+    /// 买挑战次数：先问价（label_timePrice），SureBuyChallengeTime确认购买
+    /// </summary>
     public void BuyChallengeTime()
     {
-        arenaController.ApplyBuyingChallegeTime();
+        arenaController.ApplyChallegeTimeDiamond();
     }
 
+    public void SureBuyChallengeTime()
+    {
+        if (GameManager.GetInstance().GetPlayer().Diamond < arenaController.challengeTimePrice)
+        {
+            TipManager.GetInstance().ShowRechargeTip();
+            return;
+        }
+        arenaController.ApplyBuyingChallegeTime();
+        arenaController.ApplyChallegeTimeDiamond();
+    }
+
+    /// <summary>
+    /// 花钻石清挑战CD（价格Config.ResetArenaCdTimeCost，见label_cdPrice）
+    /// </summary>
     public void BuyChallengeCdTime()
     {
+        if (GameManager.GetInstance().GetPlayer().Diamond < Config.ResetArenaCdTimeCost)
+        {
+            TipManager.GetInstance().ShowRechargeTip();
+            return;
+        }
         arenaController.ApplyBuyingChallengeCdTime();
     }
 }

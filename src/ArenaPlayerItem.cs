@@ -31,6 +31,23 @@ public class ArenaPlayerItem : MonoBehaviour, IItemValue
         return info;
     }
 
+    /// <summary>
+    /// 查看对手舰队（竞技场按名次，巅峰对决按玩家id）
+    /// </summary>
+    public void CheckFleet()
+    {
+        PeakArenaController peak = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.PeakArena) as PeakArenaController;
+        if (peak.enterPeakArena)
+        {
+            peak.ApplyCheckEnemyFleet(info.playerId);
+        }
+        else
+        {
+            ArenaController arena = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Arena) as ArenaController;
+            arena.ApplyCheckEnemyFleet(info.playerRanking);
+        }
+    }
+
     public void Challenge()
     {
         PeakArenaController peak = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.PeakArena) as PeakArenaController;

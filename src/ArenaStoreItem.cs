@@ -79,6 +79,7 @@ public class ArenaStoreItem : MonoBehaviour,IItemValue {
 	void Refresh ()
 	{
 		if (shopGoodsForPlayer != null) {
+			buyButtonObj.SetActive(!shopGoodsForPlayer.IsBuy);
 
 			if(shopGoodsForPlayer.shopGoodInfo.typeID == RewardType.WARSHIP)
 			{

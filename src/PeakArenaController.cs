@@ -102,6 +102,15 @@ public class PeakArenaController : IHandler
         PeakArenaAction.GetInstance().ApplySaveSelfFleet(team, team == 1 ? selfTeam1 : selfTeam2);
     }
 
+    /// <summary>
+    /// 查看对手的两支舰队（CheckFleetTeam显示）
+    /// </summary>
+    public void ApplyCheckEnemyFleet(int playerId)
+    {
+        isArenaRanking = true;
+        PeakArenaAction.GetInstance().ApplyCheckEnemyFleet(playerId);
+    }
+
     public void ApplyChallenge(int playerRanking, int playerId)
     {
         challengeEnemyId = playerId;

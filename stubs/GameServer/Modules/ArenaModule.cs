@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the arena (ArenaAction 5301-5320): one ranking a server of its players and of rivals made from Data/enemyShip and Data/nickname, the defending fleet, challenges and results that swap ranks.
+// Stands in for the game's logic server: the arena (ArenaAction 5301-5320): one ranking a server of its players and of rivals made from Data/enemyShip and Data/nickname, the defending fleet, a rival's fleet, challenges and results that swap ranks, challenges and the cooldown bought for diamonds, the ranking's top.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -21,12 +21,16 @@ namespace GameServer
         /// <summary>Arena: challenges left, end of the cooldown after a lost challenge, best rank, the defending fleet (5 places, 0 empty), the challenged rival's id (0 none).</summary>
         public byte arenaChallenges = 5;
         public int arenaCdEnd, arenaBest, arenaRival;
+        /// <summary>Arena: challenges bought today and that day.</summary>
+        public int arenaBuys, arenaBuyDay;
         public ushort[] arenaFleet = new ushort[5];
     }
 
     public static class ArenaModule
     {
         const int Cooldown = 600, WinGold = 1000, LoseGold = 200, WinPoints = 20, LosePoints = 5, DiamondsARank = 10;
+        /// <summary>A buy gives 5 challenges for 20 diamonds more than the day's buy before; the cooldown is cleared for the client's Config.ResetArenaCdTimeCost; the ranking shows its top 10.</summary>
+        const int ChallengesABuy = 5, BuyPriceStep = 20, CdPrice = 50, RankingTop = 10;
         /// <summary>Logic server id → its ranking, best first.</summary>
         static readonly Dictionary<int, List<ArenaEntry>> rankings = new Dictionary<int, List<ArenaEntry>>();
 
@@ -71,6 +75,84 @@ namespace GameServer
                 }
                 s.player.arenaFleet = fleet;
                 s.Send(5304, Fleet(s.player));
+            });
+            // 5307 a rival's fleet by its rank → 5308 count, then each ship: id, fight power, reform id, awakening (a rival of the data: its enemyShip's power)
+            LogicServer.On(5307, (s, r) =>
+            {
+                int rank;
+                r.ReadInt32(out rank);
+                List<ArenaEntry> ranks = Ranking(s.player);
+                if (rank < 1 || rank > ranks.Count) { s.Tip(2); return; }
+                ArenaEntry e = Refresh(ranks[rank - 1]);
+                List<ushort> ships = new List<ushort>(e.ships);
+                ships.RemoveAll(id => id == 0 || e.player != null && e.player.GetShip(id) == null);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte((byte)ships.Count);
+                foreach (ushort id in ships)
+                {
+                    Ship ship = e.player != null ? e.player.GetShip(id) : null;
+                    b.WriteUInt16(id);
+                    b.WriteInt32(ship != null ? Tables.Int(Tables.Find("warship", "id", id.ToString()), "allCombat") : Tables.Int(Tables.Find("enemyShip", "id", id.ToString()), "allCombat"));
+                    b.WriteInt32(ship != null ? ship.reformId : 0);
+                    b.WriteInt32(ship != null ? ship.awaken : 0);
+                }
+                s.Send(5308, b);
+            });
+            // 5311 → 5312 the diamonds the next buy of challenges costs
+            LogicServer.On(5311, (s, r) =>
+            {
+                ByteBuffer b = new ByteBuffer();
+                b.WriteUInt16((ushort)BuyPrice(s.player));
+                s.Send(5312, b);
+            });
+            // 5313 buy challenges for that price → diamonds (445), then 5314 the challenges now; too few diamonds → 444
+            LogicServer.On(5313, (s, r) =>
+            {
+                PlayerState p = s.player;
+                int price = BuyPrice(p);
+                if (p.diamond < price) { s.Tip(3); return; }
+                p.diamond -= price;
+                p.arenaBuys++;
+                p.arenaChallenges = (byte)Math.Min(255, p.arenaChallenges + ChallengesABuy);
+                BuildingModule.SendCurrencies(s, 1);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte(p.arenaChallenges);
+                s.Send(5314, b);
+            });
+            // 5315 → 5316 the ranking's top: count, each icon, name, level, guild, fight power, id; then my rank
+            LogicServer.On(5315, (s, r) =>
+            {
+                List<ArenaEntry> ranks = Ranking(s.player);
+                int n = Math.Min(RankingTop, ranks.Count);
+                ByteBuffer b = new ByteBuffer();
+                b.WriteUInt16((ushort)n);
+                for (int i = 0; i < n; i++)
+                {
+                    ArenaEntry e = Refresh(ranks[i]);
+                    b.WriteByte(e.icon);
+                    b.WriteStringByInt16(e.name);
+                    b.WriteByte(e.level);
+                    b.WriteStringByInt16(e.player != null ? GuildName(e.player) : string.Empty);
+                    b.WriteInt32(e.power);
+                    b.WriteInt32(e.id);
+                }
+                b.WriteInt32(Rank(s.player));
+                s.Send(5316, b);
+            });
+            // 5317 clear the cooldown for diamonds → diamonds (445), then 5318 the cooldown left (0); too few diamonds → 444
+            LogicServer.On(5317, (s, r) =>
+            {
+                PlayerState p = s.player;
+                if (p.arenaCdEnd > World.Now)
+                {
+                    if (p.diamond < CdPrice) { s.Tip(3); return; }
+                    p.diamond -= CdPrice;
+                    p.arenaCdEnd = 0;
+                    BuildingModule.SendCurrencies(s, 1);
+                }
+                ByteBuffer b = new ByteBuffer();
+                b.WriteByte(0);
+                s.Send(5318, b);
             });
             // 5309 challenge the rival at a rank → 5310 its id, robot flag, its ships (a rival of the data: ids; a player: each ship's data, then its level); no challenge left or the cooldown → 444
             LogicServer.On(5309, (s, r) =>
@@ -129,8 +211,7 @@ namespace GameServer
                 }
                 if (win != 1) p.arenaCdEnd = World.Now + Cooldown;
                 int gold = win == 1 ? WinGold : LoseGold, points = win == 1 ? WinPoints : LosePoints;
-                p.pvpPoint += points;
-                ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds });
+                ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds, 1, 15, points });
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(win);
                 b.WriteUInt16((ushort)diamonds);
@@ -168,6 +249,20 @@ namespace GameServer
                 p.arenaBest = ranks.Count;
             }
             return ranks;
+        }
+
+        /// <summary>The next buy's price: 20 diamonds more for each buy of the day.</summary>
+        static int BuyPrice(PlayerState p)
+        {
+            if (p.arenaBuyDay != World.Now / 86400) { p.arenaBuyDay = World.Now / 86400; p.arenaBuys = 0; }
+            return BuyPriceStep * (p.arenaBuys + 1);
+        }
+
+        /// <summary>The name of the player's guild, empty without one.</summary>
+        public static string GuildName(PlayerState p)
+        {
+            GuildRecord g;
+            return p.guildId != 0 && GuildModule.Guilds.TryGetValue(p.guildId, out g) ? g.name : string.Empty;
         }
 
         static int Rank(PlayerState p)

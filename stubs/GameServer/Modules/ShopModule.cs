@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the shop, the mall and the trade shop (ShopAction 2000-2099, 2300-2399): their lists, buying and refreshing, paid from the player's currencies.
+// Stands in for the game's logic server: the shop, the arena store, the mall and the trade shop (ShopAction 2000-2099, 2300-2399): their lists, buying and refreshing, paid from the player's currencies.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -16,6 +16,8 @@ namespace GameServer
     {
         /// <summary>The shop's goods by position (1..), rolled each hour and on a paid refresh.</summary>
         public List<ShopSlot> shopSlots = new List<ShopSlot>();
+        /// <summary>The arena store's goods by position (1..): the rows of Data/shopGoods paid in arena points, each bought once.</summary>
+        public List<ShopSlot> arenaShopSlots = new List<ShopSlot>();
         public int shopHour, shopRolls, shopDay;
         /// <summary>Today's buys: mall goods id → count; trade shop currency type → free and paid tries.</summary>
         public Dictionary<int, int> mallBought = new Dictionary<int, int>(), tradeFree = new Dictionary<int, int>(), tradePaid = new Dictionary<int, int>();
@@ -26,6 +28,8 @@ namespace GameServer
     public static class ShopModule
     {
         const int RefreshCost = 20, TradeFreeTries = 2, Unlimited = 99, EnergyPerBuy = 60;
+        /// <summary>The arena store's shop type (the client's ArenaPanel.ArenaShopType) and its currency, arena points.</summary>
+        const byte ArenaStore = 2, ArenaPoints = 15;
         /// <summary>Trade shop: currency type and what one try gives a level.</summary>
         static readonly int[,] Trade = { { 2, 5000 }, { 3, 5000 }, { 4, 5000 }, { 5, 1000 }, { 6, 500 } };
 
@@ -96,7 +100,7 @@ namespace GameServer
                 byte type;
                 r.ReadByte(out type);
                 if (type > 2) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
-                if (s.player.shopHour != World.Now / 3600) Roll(s.player);
+                if (type != ArenaStore && s.player.shopHour != World.Now / 3600) Roll(s.player);
                 s.Send(ShopAction.ON_APPLY_SHOPLIST, ShopList(s.player, type));
             });
             // 2303 (shop type, position, goods id, isDim) → currencies, items, then 2304 shop type, position, goods id; a refusal is a tip (444)
@@ -110,7 +114,8 @@ namespace GameServer
                 r.ReadByte(out isDim);
                 if (type > 2) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
                 PlayerState p = s.player;
-                ShopSlot slot = pos >= 1 && pos <= p.shopSlots.Count ? p.shopSlots[pos - 1] : null;
+                List<ShopSlot> slots = Slots(p, type);
+                ShopSlot slot = pos >= 1 && pos <= slots.Count ? slots[pos - 1] : null;
                 if (slot == null || slot.goodsId != id) { s.Tip(2); return; }
                 if (slot.bought) { s.Tip(7008); return; }
                 Dictionary<string, string> row = Tables.Find("shopGoods", "id", id.ToString());
@@ -193,24 +198,37 @@ namespace GameServer
             b.WriteStringByInt16(DateTime.Now.AddHours(1).Hour.ToString("00"));
             b.WriteByte((byte)p.shopRolls);
             b.WriteInt32(RefreshCost);
-            b.WriteByte((byte)p.shopSlots.Count);
-            for (int i = 0; i < p.shopSlots.Count; i++)
+            List<ShopSlot> slots = Slots(p, type);
+            b.WriteByte((byte)slots.Count);
+            for (int i = 0; i < slots.Count; i++)
             {
-                b.WriteUInt16(p.shopSlots[i].goodsId);
-                b.WriteByte(p.shopSlots[i].num);
+                b.WriteUInt16(slots[i].goodsId);
+                b.WriteByte(slots[i].num);
                 b.WriteInt32(3600 - World.Now % 3600);
                 b.WriteByte((byte)(i + 1));
-                b.WriteByte((byte)(p.shopSlots[i].bought ? 1 : 0));
+                b.WriteByte((byte)(slots[i].bought ? 1 : 0));
             }
             return b;
         }
 
-        /// <summary>New goods: each row of Data/shopGoods (six at most), its pack size turning with each roll.</summary>
+        /// <summary>A shop type's goods: the arena store's (each row paid in arena points, its first pack size), else the shop's.</summary>
+        static List<ShopSlot> Slots(PlayerState p, byte type)
+        {
+            if (type != ArenaStore) return p.shopSlots;
+            if (p.arenaShopSlots.Count == 0)
+                foreach (Dictionary<string, string> row in Tables.Rows("shopGoods"))
+                    if (Tables.Int(row, "currencyTypeId") == ArenaPoints)
+                        p.arenaShopSlots.Add(new ShopSlot { goodsId = (ushort)Tables.Int(row, "id"), num = byte.Parse(row["goodsNums"].Split('$')[0]) });
+            return p.arenaShopSlots;
+        }
+
+        /// <summary>New goods: each row of Data/shopGoods not of the arena store (six at most), its pack size turning with each roll.</summary>
         static void Roll(PlayerState p)
         {
             p.shopSlots.Clear();
             foreach (Dictionary<string, string> row in Tables.Rows("shopGoods"))
             {
+                if (Tables.Int(row, "currencyTypeId") == ArenaPoints) continue;
                 string[] nums = row["goodsNums"].Split('$');
                 if (p.shopSlots.Count < 6) p.shopSlots.Add(new ShopSlot { goodsId = (ushort)Tables.Int(row, "id"), num = byte.Parse(nums[(p.shopRolls + p.shopSlots.Count) % nums.Length]) });
             }
