@@ -154,7 +154,7 @@ namespace GameServer
                 b.WriteByte(0);
                 s.Send(5318, b);
             });
-            // 5309 challenge the rival at a rank → 5310 its id, robot flag, its ships (a rival of the data: ids; a player: each ship's data, then its level); no challenge left or the cooldown → 444
+            // 5309 challenge the rival at a rank → 5310 its id, robot flag, its ships (a rival of the data: ids; a player: each ship's data, then its level); no challenge left (24003) or the cooldown (10091) → 444
             LogicServer.On(5309, (s, r) =>
             {
                 int rank;
@@ -162,7 +162,7 @@ namespace GameServer
                 PlayerState p = s.player;
                 List<ArenaEntry> ranks = Ranking(p);
                 ushort code = rank < 1 || rank > ranks.Count || ranks[rank - 1].player == p ? (ushort)2
-                    : p.arenaChallenges == 0 ? (ushort)27008 : p.arenaCdEnd > World.Now ? (ushort)10091 : (ushort)0;
+                    : p.arenaChallenges == 0 ? (ushort)24003 : p.arenaCdEnd > World.Now ? (ushort)10091 : (ushort)0;
                 if (code != 0)
                 {
                     s.Tip(code);
@@ -293,7 +293,7 @@ namespace GameServer
         }
 
         /// <summary>A rival player's ship as WarshipAction.OnApplyEnemyShipData reads it: id, reform, awakening, parts (type, number, id), no souls, no captain, no cabins.</summary>
-        static void EnemyShip(ByteBuffer b, Ship ship)
+        public static void EnemyShip(ByteBuffer b, Ship ship)
         {
             b.WriteUInt16(ship.id);
             b.WriteInt32(ship.reformId);
