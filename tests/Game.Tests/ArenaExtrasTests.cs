@@ -22,9 +22,10 @@ namespace Game.Tests
                 game.Command("send ArenaPanel ReturnBack");
                 game.Command("send PlayerPanel OnRank");
                 game.Command("send RankPanel OnClickToggle -1");   // the arena toggle (RankType 3)
-                string rank = game.WaitFor("labName: label \"[b]Henry Lv.1\"", 10);
-                Assert.Contains("labName: label \"[b]Smith Lv.7\"", GameSession.Part(rank, "RankItem0000", "RankItem0001"));
-                Assert.Contains("labName: label \"[b]test7611 Lv.30\"", rank);
+                string rank = game.WaitFor("labName: label \"Henry Lv.1\"", 10);
+                Assert.Contains("labName: label \"Smith Lv.7\"", GameSession.Part(rank, "RankItem0000", "RankItem0001"));
+                Assert.Contains("labArenaFightPower: label \"2350\"", GameSession.Part(rank, "RankItem0000", "RankItem0001"));
+                Assert.Contains("labName: label \"test7611 Lv.30\"", rank);
                 Assert.Equal(0, game.Quit());
             }
         }
