@@ -49,7 +49,9 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exeter", GameSession.Part(peak, "fleetGrid", "storeGrid"));
 
                 game.Command("send ArenaPlayerItem0000 CheckFleet");   // John, rank 4: the Mogami and the patrol boat
-                string check = GameSession.Part(game.WaitFor("CheckFleetTeam", 10), "CheckFleetTeam", "sailorGrid");
+                string check = game.WaitFor("CheckFleetTeam", 10);
+                Assert.True(check.Contains("team2Grid"), check);
+                check = GameSession.Part(check, "CheckFleetTeam", "sailorGrid");
                 Assert.Contains("label: label \"Mogami\"", GameSession.Part(check, "team1Grid", "team2Grid"));
                 Assert.Contains("label: label \"Patrol boat\"", GameSession.Part(check, "team2Grid", "sailorGrid"));
                 Assert.Contains("label_combat: label \"300\"", check);
@@ -80,8 +82,8 @@ namespace Game.Tests
                 game.Command("send PlayerPanel OnRank");
                 game.Command("send RankPanel OnClickToggle 2");   // the peak arena toggle (RankType 6)
                 string rank = game.WaitFor("labName: label \"test7622 Lv.30\"", 10);
-                Assert.Contains("labName: label \"test7622 Lv.30\"", GameSession.Part(rank, "RankItem0006", "RankItem0007"));
-                Assert.Contains("labName: label \"Arthur Lv.1\"", GameSession.Part(rank, "RankItem0007", "SelfRankItem"));
+                Assert.Contains("labName: label \"test7622 Lv.30\"", GameSession.Part(rank, "RankItem0006", "labAlliance"));
+                Assert.Contains("labName: label \"Arthur Lv.1\"", GameSession.Part(rank, "RankItem0007", "labAlliance"));
                 Assert.Equal(0, game.Quit());
             }
         }
