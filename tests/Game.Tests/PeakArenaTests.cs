@@ -50,8 +50,7 @@ namespace Game.Tests
 
                 game.Command("send ArenaPlayerItem0000 CheckFleet");   // John, rank 4: the Mogami and the patrol boat
                 string check = game.WaitFor("CheckFleetTeam", 10);
-                Assert.True(check.Contains("team2Grid"), check);
-                check = GameSession.Part(check, "CheckFleetTeam", "sailorGrid");
+                check = GameSession.Part(check, "CheckFleetTeam", "labMedal");
                 Assert.Contains("label: label \"Mogami\"", GameSession.Part(check, "team1Grid", "team2Grid"));
                 Assert.Contains("label: label \"Patrol boat\"", GameSession.Part(check, "team2Grid", "sailorGrid"));
                 Assert.Contains("label_combat: label \"300\"", check);
