@@ -123,4 +123,34 @@ namespace Game.Tests
             }
         }
     }
+
+    public class ArenaNoChallengesLeftTests
+    {
+        [Fact]
+        public void TheSixthChallengeOfTheDayShowsNoAttemptsLeft()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                Arena.Open(game, "7616", "8");
+                for (int left = 4; left >= 0; left--)
+                {
+                    game.Command("send ArenaPlayerItem0000 Challenge");
+                    game.WaitFor("FightPanel", 60);
+                    game.Command("send FightPanel ExitFight");
+                    game.Command("send ExitFightTips Exit");
+                    game.WaitFor("labFail: label \"Defeat\"", 30);
+                    game.Command("send ArenaFightBalancePanel ReturnBack");
+                    game.WaitFor("label_times: label \"" + left + "\"", 60);
+                    if (left > 0) game.Command("send ArenaPanel BuyChallengeCdTime");
+                    game.WaitFor("label_cd: label \"0\"", 10);
+                }
+                game.Command("send ArenaPlayerItem0000 Challenge");
+                string arena = game.WaitFor("No attempts left today.", 10);
+                Assert.Contains("No attempts left today.", arena);
+                Assert.DoesNotContain("FightPanel", arena);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }

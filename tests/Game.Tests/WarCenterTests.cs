@@ -30,6 +30,16 @@ namespace Game.Tests
                 string peak = game.WaitFor("label_name: label \"Arthur\"", 10);
                 Assert.Contains("PeakArenaPanel", peak);
                 Assert.Contains("label_fightPower: label \"1480\"", GameSession.Part(peak, "ArenaPlayerItem0000", "ArenaPlayerItem0001"));   // John: Mogami 1180 and the patrol boat 300
+
+                game.Command("send PeakArenaPanel ReturnBack");
+                game.Command("send PlayerPanel OnClimbingTower");
+                game.WaitFor("WarCenterPanel", 10);
+                game.Command("click MilitaryRank");
+                Assert.Contains("MilitaryRankPanel", game.WaitFor("MilitaryRankPanel", 10));
+                game.Command("send MilitaryRankPanel ReturnBack");   // back to the war center
+                game.WaitFor("WarCenterPanel", 10);
+                game.Command("click ChampionGame");
+                Assert.Contains("ChampionGamePanel", game.WaitFor("ChampionGamePanel", 10));
                 Assert.Equal(0, game.Quit());
             }
         }
