@@ -2,11 +2,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The war center: the main city's combat center lists its modes and opens the arena and the peak arena.</summary>
+    /// <summary>The war center: the main city's combat center lists its modes and opens each one's panel.</summary>
     public class WarCenterTests
     {
         [Fact]
-        public void TheCenterListsItsModesAndOpensTheArenaAndThePeakArena()
+        public void TheCenterListsItsModesAndOpensEach()
         {
             using (var game = new GameSession())
             {
@@ -36,7 +36,7 @@ namespace Game.Tests
                 game.WaitFor("WarCenterPanel", 10);
                 game.Command("click MilitaryRank");
                 Assert.Contains("MilitaryRankPanel", game.WaitFor("MilitaryRankPanel", 10));
-                game.Command("send MilitaryRankPanel ReturnBack");   // back to the war center
+                game.Command("send MilitaryRankPanel OnClosePanel");   // back to the war center
                 game.WaitFor("WarCenterPanel", 10);
                 game.Command("click ChampionGame");
                 Assert.Contains("ChampionGamePanel", game.WaitFor("ChampionGamePanel", 10));
