@@ -16,7 +16,7 @@ namespace Game.Tests
                 string center = GameSession.Part(game.WaitFor("nameLabel: label \"Champion game\"", 10), "WarCenterPanel", "panelObj");
                 foreach (string name in new[] { "Arena", "Peak arena", "Climbing Tower", "Military rank", "Champion game" })
                     Assert.Contains("nameLabel: label \"" + name + "\"", center);
-                Assert.DoesNotContain("Label_Open", center);
+                Assert.DoesNotContain("Label_Open", GameSession.Part(center, "WarCenterPanel", "ShipFactory"));   // the modes after it open by level or by their own state
 
                 game.Command("click Arena");
                 string arena = game.WaitFor("label_name: label \"Henry\"", 10);
