@@ -63,6 +63,8 @@ public class GuildAction : IAction
             case 3710: OnGuildInvite(readBytes); break;
              //成功加入工会
             case 3718: SuccessJionGuild(readBytes); break;
+            //回应解雇工会成员
+            case 3716: OnFirePlayer(readBytes); break;
 
             //编辑工会描述回应
             case 3722: OnEditDis(readBytes); break;
