@@ -74,4 +74,99 @@ namespace Game.Tests
             }
         }
     }
+
+    public class GuildLeaveTests
+    {
+        [Fact]
+        public void AMemberCannotEditLeavesAndIsFiredAfterJoiningAgainThenThePresidentDisbands()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                GuildManagementJob.TwoMembers(game, "7421", "7422", "Petrel");
+                Assert.Equal(0, game.Quit());
+
+                GuildJob.OpenGuild(game, "7422", "Label_GuildName: label \"Petrel\"");
+                game.Command("send mainGroup ShowEdit");
+                Assert.Contains("contentLabel: label \"Only guild officers can do this.\"", game.WaitFor("Only guild officers can do this.", 10));
+                game.Command("send mainGroup ShowExit");
+                game.Command("send mainGroup ExitGuild");
+                string screen = game.WaitFor("GuildItem0000", 10);
+                Assert.Contains("label_name: label \"Petrel\"", GameSession.Part(screen, "GuildItem0000", "PageNum"));
+                Assert.Contains("label_number: label \"1/20\"", GameSession.Part(screen, "GuildItem0000", "PageNum"));
+                game.Command("send GuildItem0000 Join");
+                game.WaitFor("appliedObj", 10);
+                Assert.Equal(0, game.Quit());
+
+                GuildJob.OpenGuild(game, "7421", "Label_GuildName: label \"Petrel\"");
+                game.Command("send GuildPanel ShowApplyList");
+                game.WaitFor("GuildApplyItem0000", 10);
+                game.Command("send GuildApplyItem0000 Accept");
+                game.WaitFor("joined the guild.", 10);
+                GuildManagementJob.Members(game, "label_name: label \"test7422\"");
+                game.Command("send memberGroup PosSort");
+                Assert.Contains("label_name: label \"test7422\"", GameSession.Part(game.Command("screen"), "Member2", "guildGroup"));
+                game.Command("send Member2 Fire");
+                game.Command("send GuildPanel FireMember");
+                screen = game.WaitFor("The member was dismissed.", 10);
+                Assert.Contains("contentLabel: label \"The member was dismissed.\"", screen);
+                game.Command("send GuildPanel ShowMain");
+                Assert.Contains("Label_GuildMemberCount: label \"1/20\"", game.WaitFor("Label_GuildMemberCount: label \"1/20\"", 10));
+
+                game.Command("send mainGroup ShowDisband");
+                game.Command("type DisInput dismiss");
+                game.Command("send mainGroup Disband");
+                screen = game.WaitFor("The guild was disbanded.", 10);
+                Assert.Contains("contentLabel: label \"The guild was disbanded.\"", screen);
+                screen = game.WaitFor("PageNum: label \"1/1\"", 10);
+                Assert.Contains("guildListWin", screen);
+                Assert.DoesNotContain("GuildItem0000", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class GuildTechnologyTests
+    {
+        [Fact]
+        public void ContributionsInDiamondsAndGoldRaiseTheGuildLevelAndTooLittleGoldShowsItsTip()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                GuildJob.OpenGuild(game, "7431", "guildListWin");
+                GuildJob.Create(game, "Tern", false, "Label_GuildName: label \"Tern\"");   // 10000 gold of 20000 left
+                game.Command("send mainGroup Donate");
+                string screen = game.WaitFor("TechnologyItem0001", 10);
+                Assert.Contains("label_pro: label \"0/1000\"", GameSession.Part(screen, "TechnologyItem0000", "TechnologyItem0001"));
+                game.Command("click TechnologyItem0000");
+                screen = game.WaitFor("ContributionItem0001", 10);
+                Assert.Contains("label_cost: label \"10000\"", GameSession.Part(screen, "ContributionItem0000", "ContributionItem0001"));
+                Assert.Contains("label_cost: label \"20\"", GameSession.Part(screen, "ContributionItem0001", "label_times"));
+                game.Command("click ContributionItem0001");
+                screen = game.WaitFor("label_point: label \"200\"", 10);
+                Assert.Contains("label_cost: label \"50\"", GameSession.Part(screen, "ContributionItem0001", "label_times"));
+                Assert.Contains("labDiamond: label \"480\"", screen);
+                game.Command("send techGroup ShowTechnology");
+                Assert.Contains("label_pro: label \"200/1000\"", GameSession.Part(game.Command("screen"), "TechnologyItem0000", "TechnologyItem0001"));
+
+                game.Command("click TechnologyItem0000");
+                game.Command("click ContributionItem0000");
+                screen = game.WaitFor("label_point: label \"1200\"", 10);
+                Assert.Contains("Label_GuildLv: label \"2\"", screen);
+                Assert.Contains("Label_GuildMemberCount: label \"1/25\"", screen);
+                Assert.Contains("label_cost: label \"20000\"", GameSession.Part(screen, "ContributionItem0000", "ContributionItem0001"));
+                game.Command("click ContributionItem0000");
+                Assert.Contains("contentLabel: label \"Not enough gold.\"", game.WaitFor("Not enough gold.", 10));
+                game.Command("send techGroup ShowTechnology");
+                Assert.Contains("label_pro: label \"200/3000\"", GameSession.Part(game.Command("screen"), "TechnologyItem0000", "TechnologyItem0001"));
+
+                game.Command("send GuildPanel ShowEvent");
+                screen = game.WaitFor("Event3", 10);
+                Assert.Contains("label_word: label \"联盟等级 rose to level 2.\"", screen);
+                Assert.Contains("label_word: label \"test7431 gave 1000 points to 联盟等级.\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
