@@ -9,6 +9,9 @@ public class GuildGuankaPanel : BasePanel
     public GuildGuankaDetailItem detailItem;
     public UILabel label_times;
     public UILabel label_buyCost;
+    //领奖记录
+    public UIGrid rewardGrid;
+    UIItemListPool rewardPool = new UIItemListPool();
     static GuildGuankaPanel instance;
 
     GuildGuankaController guildGuankaController
@@ -24,6 +27,7 @@ public class GuildGuankaPanel : BasePanel
     public override IEnumerator Init()
     {
         instance = this;
+        rewardPool.Init(Config.GuildGuankaMemberRewardItem, 0, rewardGrid.gameObject);
         yield break;
     }
 
@@ -47,6 +51,7 @@ public class GuildGuankaPanel : BasePanel
         label_times.text = guildGuankaController.RestChallengeNum + "/" + guildGuankaController.ChallengeNum;
         label_buyCost.text = guildGuankaController.BuyNeedDiaNum.ToString();
         detailItem.Refresh();
+        rewardPool.Refresh(guildGuankaController.MemberRewardList, "SetItemValue");
     }
 
     /// <summary>

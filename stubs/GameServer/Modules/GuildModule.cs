@@ -487,6 +487,9 @@ namespace GameServer
             foreach (GuildRecord o in Guilds.Values) o.applicants.Remove(p.id);
         }
 
+        /// <summary>The player's guild, or null (for the other guild modules).</summary>
+        public static GuildRecord MyGuild(PlayerState p) { return Mine(p); }
+
         static GuildRecord Mine(PlayerState p)
         {
             GuildRecord g;
