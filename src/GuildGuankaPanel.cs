@@ -91,6 +91,7 @@ public class GuildGuankaPanel : BasePanel
         {
             guildGuankaController.curGuankaData = guildGuankaController.GuankaList[index];
             guildGuankaController.RewardPos = -1;
+            guildGuankaController.MemberRewardList.Clear();
             Refresh();
         }
     }
