@@ -87,6 +87,7 @@ namespace Game.Tests
                 Assert.Equal(0, game.Quit());
 
                 GuildJob.OpenGuild(game, "7422", "Label_GuildName: label \"Petrel\"");
+                game.Command("wait 2");                       // the guild's technology and nation answers refresh the panel first
                 game.Command("send mainGroup ShowEdit");
                 Assert.Contains("contentLabel: label \"Only guild officers can do this.\"", game.WaitFor("Only guild officers can do this.", 10));
                 game.Command("send mainGroup ShowExit");
@@ -113,6 +114,10 @@ namespace Game.Tests
                 game.Command("send GuildPanel ShowMain");
                 Assert.Contains("Label_GuildMemberCount: label \"1/20\"", game.WaitFor("Label_GuildMemberCount: label \"1/20\"", 10));
 
+                game.Command("send GuildPanel ShowEvent");
+                screen = game.WaitFor("Event5", 10);
+                Assert.Contains("label_word: label \"test7421 dismissed test7422 from the guild.\"", GameSession.Part(screen, "Event1", "Event2"));
+                Assert.Contains("label_word: label \"test7422 left the guild.\"", GameSession.Part(screen, "Event3", "Event4"));
                 game.Command("send mainGroup ShowDisband");
                 game.Command("type DisInput dismiss");
                 game.Command("send mainGroup Disband");
