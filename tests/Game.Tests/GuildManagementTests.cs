@@ -144,6 +144,9 @@ namespace Game.Tests
                 game.Command("send mainGroup Donate");
                 string screen = game.WaitFor("TechnologyItem0001", 10);
                 Assert.Contains("label_pro: label \"0/1000\"", GameSession.Part(screen, "TechnologyItem0000", "TechnologyItem0001"));
+                Assert.Contains("label_need: label \"Guild level required:2\"", GameSession.Part(screen, "TechnologyItem0002", "Btn_LvUp"));
+                game.Command("click TechnologyItem0002");
+                Assert.Contains("contentLabel: label \"Your guild level is too low.\"", game.WaitFor("Your guild level is too low.", 10));
                 game.Command("click TechnologyItem0000");
                 screen = game.WaitFor("ContributionItem0001", 10);
                 Assert.Contains("label_cost: label \"10000\"", GameSession.Part(screen, "ContributionItem0000", "ContributionItem0001"));
@@ -164,7 +167,9 @@ namespace Game.Tests
                 game.Command("click ContributionItem0000");
                 Assert.Contains("contentLabel: label \"Not enough gold.\"", game.WaitFor("Not enough gold.", 10));
                 game.Command("send techGroup ShowTechnology");
-                Assert.Contains("label_pro: label \"200/3000\"", GameSession.Part(game.Command("screen"), "TechnologyItem0000", "TechnologyItem0001"));
+                screen = game.Command("screen");
+                Assert.Contains("label_pro: label \"200/3000\"", GameSession.Part(screen, "TechnologyItem0000", "TechnologyItem0001"));
+                Assert.Contains("label_pro: label \"0/2000\"", GameSession.Part(screen, "TechnologyItem0002", "Btn_LvUp"));   // open at the guild's level 2
 
                 game.Command("send GuildPanel ShowEvent");
                 screen = game.WaitFor("Event3", 10);
