@@ -62,7 +62,7 @@ public class ShipHouseAction : IAction
 			this.OnRepairUnit(readBytes);
 			return;
 		case 1216:
-			this.OnRepairShip(readBytes);
+			this.OnRepairAllUnit(readBytes);
 			return;
 		case 1218:
 			this.OnEquipCaptain(readBytes);

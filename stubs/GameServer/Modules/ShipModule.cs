@@ -5,7 +5,7 @@ using Util;
 
 namespace GameServer
 {
-    public class Ship
+    public partial class Ship
     {
         public ushort id;                 // the Data/warship id (a player has one of each)
         public int reformId, captainId;
@@ -82,7 +82,7 @@ namespace GameServer
             return ship;
         }
 
-        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (type, number, id, level-up state, seconds left), souls (none), both cabins, equipment ids.</summary>
+        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (type, number, id, level-up state, seconds left), souls (id, level), both cabins, equipment ids.</summary>
         public static ByteBuffer Warships(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
@@ -104,7 +104,8 @@ namespace GameServer
                     b.WriteByte((byte)(u.upEnd > World.Now ? 1 : 0));
                     b.WriteInt32(Math.Max(0, u.upEnd - World.Now));
                 }
-                b.WriteByte(0);
+                b.WriteByte((byte)s.souls.Count);
+                foreach (KeyValuePair<byte, byte> soul in s.souls) { b.WriteByte(soul.Key); b.WriteByte(soul.Value); }
                 for (int c = 0; c < 2; c++)
                 {
                     b.WriteByte((byte)s.cabinState[c].Length);
