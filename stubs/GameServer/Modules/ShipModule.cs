@@ -82,7 +82,7 @@ namespace GameServer
             return ship;
         }
 
-        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (type, number, id, level-up state, seconds left), souls (id, level), both cabins, equipment ids.</summary>
+        /// <summary>1102: count, then per ship id, reform id, reform points, awaken level, captain id, parts (type, number, id, level-up state, seconds left), souls (each place of Data/warshipGhostLimit and its level), both cabins, equipment ids.</summary>
         public static ByteBuffer Warships(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
@@ -104,8 +104,9 @@ namespace GameServer
                     b.WriteByte((byte)(u.upEnd > World.Now ? 1 : 0));
                     b.WriteInt32(Math.Max(0, u.upEnd - World.Now));
                 }
-                b.WriteByte((byte)s.souls.Count);
-                foreach (KeyValuePair<byte, byte> soul in s.souls) { b.WriteByte(soul.Key); b.WriteByte(soul.Value); }
+                int souls = Tables.Rows("warshipGhostLimit").Count;
+                b.WriteByte((byte)souls);
+                for (byte i = 0; i < souls; i++) { b.WriteByte(i); b.WriteByte(ShipRefitModule.Soul(s, i)); }
                 for (int c = 0; c < 2; c++)
                 {
                     b.WriteByte((byte)s.cabinState[c].Length);

@@ -218,7 +218,7 @@ namespace GameServer
             s.Send(1244, o);
         }
 
-        /// <summary>1245 (ship, soul, level, diamonds): the ship's soul (one of its Data/warship warshipGhostIds, open from its Data/warshipGhostLimit reform level) goes a level up for the Data/warshipGhost row's sailor souls (currency 18: needSoldersNum times the next level; the lack from diamonds when diamonds is 1) and items (needItemIds, needItemNums each); 1246 (ship, soul, new level).</summary>
+        /// <summary>1245 (ship, soul, level, diamonds): the ship's soul (Data/warshipGhost id; its place, id - 1, opens at its Data/warshipGhostLimit reform level) goes a level up, to isFunctionOpen's warshipGhostMaxLevel at most, for what WarShipSoulData.GetNeedRewardItemList shows: sailor souls (currency 18; the lack from diamonds, 100 a diamond, when diamonds is 1) and items; 1246 (ship, place, new level).</summary>
         static void Soul(Session s, ByteBuffer r)
         {
             ushort id;
@@ -229,31 +229,41 @@ namespace GameServer
             r.ReadByte(out dim);
             PlayerState p = s.player;
             Ship ship = p.GetShip(id);
-            Dictionary<string, string> ws = Tables.Find("warship", "id", id.ToString()), row = Tables.Find("warshipGhost", "id", soul.ToString());
-            int index = Array.IndexOf(Split(ws, "warshipGhostIds"), soul.ToString()) + 1;
-            Dictionary<string, string> limit = Tables.Find("warshipGhostLimit", "id", index.ToString()), reform = ship == null ? null : Tables.Find("warshipReform", "id", ship.reformId.ToString());
-            if (ship == null || row == null || index == 0 || (ship.souls.ContainsKey(soul) ? ship.souls[soul] : 0) != level) { s.Tip(2); return; }
-            if (limit != null && (reform == null ? 0 : Tables.Int(reform, "level")) < Tables.Int(limit, "needReformLv")) { s.Tip(2); return; }
+            byte index = (byte)(soul - 1);
+            Dictionary<string, string> row = Tables.Find("warshipGhost", "id", soul.ToString()), limit = Tables.Find("warshipGhostLimit", "id", soul.ToString());
+            Dictionary<string, string> reform = ship == null ? null : Tables.Find("warshipReform", "id", ship.reformId.ToString());
+            List<Dictionary<string, string>> open = Tables.Rows("isFunctionOpen");
+            int max = open.Count == 0 ? 10 : Tables.Int(open[0], "warshipGhostMaxLevel");
+            if (ship == null || row == null || limit == null || reform == null || Soul(ship, index) != level || level >= max
+                || Tables.Int(reform, "level") < Tables.Int(limit, "needReformLv")) { s.Tip(2); return; }
+            int souls = (int)(Tables.Int(row, "needSoldersNum") / 100f * (10 * Math.Pow(level, 1.4f) - level * 12f + 10f));
+            int each = (int)(Tables.Int(row, "needItemNums") / 100f * Math.Max(0f, (level - 10) / 1.1f + 1f));
             string[] items = Split(row, "needItemIds");
-            int each = Tables.Int(row, "needItemNums");
             foreach (string it in items)
             {
                 int have;
                 p.items.TryGetValue(ushort.Parse(it), out have);
                 if (have < each) { s.Tip(16024); return; }
             }
-            string[] ids = { "18" }, nums = { (Tables.Int(row, "needSoldersNum") * (level + 1)).ToString() };
+            string[] ids = { "18" }, nums = { souls.ToString() };
             int lack = BuildingModule.LackInDiamonds(p, ids, nums);
             if (lack > 0 && dim == 0) { s.Tip(5); return; }
             if (lack > p.diamond) { s.Tip(3); return; }
             BuildingModule.Pay(s, ids, nums, lack);
-            foreach (string it in items) BackpackModule.Take(s, ushort.Parse(it), each);
-            ship.souls[soul] = (byte)(level + 1);
+            if (each > 0) foreach (string it in items) BackpackModule.Take(s, ushort.Parse(it), each);
+            ship.souls[index] = (byte)(level + 1);
             ByteBuffer o = new ByteBuffer();
             o.WriteUInt16(id);
-            o.WriteByte(soul);
+            o.WriteByte(index);
             o.WriteByte((byte)(level + 1));
             s.Send(1246, o);
+        }
+
+        /// <summary>The level of the ship's soul at a place (0 until raised).</summary>
+        public static byte Soul(Ship ship, byte index)
+        {
+            byte level;
+            return ship.souls.TryGetValue(index, out level) ? level : (byte)0;
         }
 
         /// <summary>1247 (ship, diamonds): the ship's next awakening (Data/warship awakeNeedItemId/awakeNeedItemNum ';' lists of '$' lists, awakeNeedGold '$' list) for its items (a lack from diamonds, one an item, when diamonds is 1) and gold; 1248 (ship, new awakening level).</summary>
@@ -331,7 +341,7 @@ namespace GameServer
 {
     public partial class Ship
     {
-        /// <summary>Soul id (Data/warshipGhost) → its level.</summary>
+        /// <summary>A soul's place (its Data/warshipGhost id - 1) → its level.</summary>
         public Dictionary<byte, byte> souls = new Dictionary<byte, byte>();
     }
 }
