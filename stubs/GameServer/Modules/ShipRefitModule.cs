@@ -51,10 +51,11 @@ namespace GameServer
         /// <summary>1209 (ship, type, part): a part the ship lacks of that type is made for its level-up cost; 1211: the ship's parts of that type become that part (of the same type, not above the ship's level); 1210/1212 (ship, type, part, 1).</summary>
         static void SetPart(Session s, ByteBuffer r, ushort reply, bool make)
         {
-            short id, type, info;
+            short id, type;
+            ushort info;   // written as a short: a gun's id is above 32767
             r.ReadInt16(out id);
             r.ReadInt16(out type);
-            r.ReadInt16(out info);
+            r.ReadUInt16(out info);
             PlayerState p = s.player;
             Ship ship = p.GetShip(id);
             Dictionary<string, string> row = Part(info), ws = Tables.Find("warship", "id", id.ToString());
@@ -66,13 +67,13 @@ namespace GameServer
                 string[] ids = Split(row, "upLevelNeedCurrencyTypeIds"), nums = Split(row, "upLevelNeedCurrencyNums");
                 if (BuildingModule.LackInDiamonds(p, ids, nums) > 0) { s.Tip(5); return; }
                 if (ids.Length > 0) BuildingModule.Pay(s, ids, nums, 0);
-                ship.units.Add(new ShipUnit { type = (byte)type, id = 1, infoId = (ushort)info });
+                ship.units.Add(new ShipUnit { type = (byte)type, id = 1, infoId = info });
             }
-            else foreach (ShipUnit u in units) u.infoId = (ushort)info;
+            else foreach (ShipUnit u in units) u.infoId = info;
             ByteBuffer o = new ByteBuffer();
             o.WriteUInt16((ushort)id);
             o.WriteUInt16((ushort)type);
-            o.WriteUInt16((ushort)info);
+            o.WriteUInt16(info);
             o.WriteByte(1);
             s.Send(reply, o);
         }
@@ -109,10 +110,11 @@ namespace GameServer
         /// <summary>1213 (ship, type, part): the ship's parts of that type are repaired for the part's repair cost; 1214 (ship, type, part, 1).</summary>
         static void RepairUnit(Session s, ByteBuffer r)
         {
-            short id, type, info;
+            short id, type;
+            ushort info;   // written as a short: a gun's id is above 32767
             r.ReadInt16(out id);
             r.ReadInt16(out type);
-            r.ReadInt16(out info);
+            r.ReadUInt16(out info);
             Ship ship = s.player.GetShip(id);
             if (ship == null || !ship.units.Exists(u => u.type == type)) { s.Tip(2); return; }
             List<string> ids = new List<string>(), nums = new List<string>();
@@ -121,7 +123,7 @@ namespace GameServer
             ByteBuffer o = new ByteBuffer();
             o.WriteUInt16((ushort)id);
             o.WriteUInt16((ushort)type);
-            o.WriteUInt16((ushort)info);
+            o.WriteUInt16(info);
             o.WriteByte(1);
             s.Send(1214, o);
         }
