@@ -77,8 +77,6 @@ namespace GameServer
             });
             // 1617 the battle was lost: the stage stays as it was
             LogicServer.On(1617, (s, r) => s.player.fightStage = 0);
-            // 9183 the advanced shells a fight spent (AdvancedShellAction.ApplyShellCost, sent at each battle's end; the stand-in keeps no advanced shells) → 9184, whose parser reads nothing and which ends the client's wait
-            LogicServer.On(9183, (s, r) => s.Send(9184, new ByteBuffer()));
             // 1609 the battle was won (int16 id, byte stars) → 1610 the rewards; the next stages open (1606), currencies (445), items (446), level (251)
             LogicServer.On(1609, (s, r) =>
             {
