@@ -1,0 +1,37 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AdvancedShellTests
+    {
+        const string Panel = Login.Window + "AdvancedShellPanel";
+
+        [Fact]
+        public void AShellIsBuiltForGoldSpedUpForDiamondsAndSetForAFightType()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "1015");
+                game.Command("send " + Login.Window + "PlayerPanel OnShell");
+                string screen = game.WaitFor("shellInfoLabel: label \"AP shell x0\"", 10);
+                game.Command("send " + Panel + " OnAddCount");                          // two AP shells: 2 x 2000 gold, 2 x 600 s
+                game.Command("send " + Panel + " OnBuild");
+                screen = game.WaitFor("shellInfoLabel: label \"AP shell x0 (0/2, 1200s)\"", 10);
+                Assert.Contains("labGold: label \"16K\"", screen);
+                game.Command("send " + Panel + " OnSpeedUp");                           // 20 diamonds, a minute each
+                screen = game.WaitFor("shellInfoLabel: label \"AP shell x2\"", 10);
+                Assert.Contains("AP shell x2\\nHE shell x0", screen);
+                game.Command("send UseTypeGroup0001 ShowSetPanel");                    // the arena's shell
+                game.Command("send " + Panel + " OnSetShell");
+                screen = game.WaitFor("selectShellName: label \"[00ff00]AP shell (2 left)\"", 10);
+                Assert.Contains("UseTypeGroup0000\n              selectShellName: label \"Normal shell\"", screen.Replace("\r", ""));
+                game.Command("send " + Panel + " OnLastShell");                          // two special shells: 20K gold, more than the 16K left
+                game.Command("send " + Panel + " OnBuild");
+                screen = game.WaitFor("CurrencyToDimTip", 10);
+                Assert.Contains("shellInfoLabel: label \"Special shell x0\"", screen);
+                Assert.Contains("labGold: label \"16K\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
