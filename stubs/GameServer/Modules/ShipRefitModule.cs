@@ -60,7 +60,7 @@ namespace GameServer
             Ship ship = p.GetShip(id);
             Dictionary<string, string> row = Part(info), ws = Tables.Find("warship", "id", id.ToString());
             List<ShipUnit> units = ship == null ? new List<ShipUnit>() : ship.units.FindAll(u => u.type == type);
-            if (ship == null || row == null || Tables.Int(row, "typeId") != type && units.Count == 0 || Tables.Int(row, "lv") > Tables.Int(ws, "maxLevel") || units.Exists(u => u.upEnd != 0)) { s.Tip(2); return; }
+            if (ship == null || row == null || Tables.Int(row, "typeId") != type || !make && units.Count == 0 || Tables.Int(row, "lv") > Tables.Int(ws, "maxLevel") || units.Exists(u => u.upEnd != 0)) { s.Tip(2); return; }
             if (make)
             {
                 if (units.Count > 0) { s.Tip(2); return; }
