@@ -36,21 +36,7 @@ namespace GameServer
             b.WriteByte((byte)n);
             for (int i = 0; i < n; i++)
             {
-                Ship ship = ShipModule.NewShip(rows[i]);
-                b.WriteUInt16(ship.id);
-                b.WriteInt32(ship.reformId);
-                b.WriteByte(ship.awaken);
-                b.WriteByte((byte)ship.units.Count);
-                foreach (ShipUnit u in ship.units)
-                {
-                    b.WriteByte(u.type);
-                    b.WriteByte(u.id);
-                    b.WriteUInt16(u.infoId);
-                }
-                b.WriteByte(0);   // souls
-                b.WriteInt32(0);  // captain
-                b.WriteByte(0);   // gunner cabin
-                b.WriteByte(0);   // seaman cabin
+                ArenaModule.EnemyShip(b, ShipModule.NewShip(rows[i]));
             }
             b.WriteByte((byte)Math.Min(255, p.awakenStage * 5));
             return b;
