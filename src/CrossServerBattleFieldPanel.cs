@@ -11,12 +11,21 @@ public class CrossServerBattleFieldPanel : CrossServerRankPanel
     public UIGrid enemyGrid;
     public UILabel labChat;
     public UIInput chatInput;
+    public UILabel labSelfRank;
+    public UILabel labBuffNum;
+    public UILabel labGiveBuffNum;
     UIItemListPool enemyPool = new UIItemListPool();
 
     public override IEnumerator Init()
     {
         enemyPool.Init("WarPlayerInfoItem", 0, enemyGrid.gameObject);
         return base.Init();
+    }
+
+    public override IEnumerator Show()
+    {
+        CrossServerWarAction.GetInstance().ApplyPlayerBuffNum();
+        return base.Show();
     }
 
     public override void Refresh()
@@ -29,6 +38,10 @@ public class CrossServerBattleFieldPanel : CrossServerRankPanel
             sb.AppendLine(info.title + info.context);
         }
         labChat.text = sb.ToString();
+        CrossServerWarData data = crossServerWarController.crossServerWarData;
+        labSelfRank.text = data.selfRank.ToString();
+        labBuffNum.text = data.receiveBuffNum.ToString();
+        labGiveBuffNum.text = data.giveBuffNum + "/" + data.maxGiveBuffNum;
     }
 
     public void OnToggleSelfServer()
