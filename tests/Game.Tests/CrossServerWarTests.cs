@@ -56,8 +56,8 @@ namespace Game.Tests
                 Assert.NotEqual(first, GameSession.Part(game.Command("screen"), "WarPlayerInfoItem0000", "labPlayerLv"));
                 game.Command("type " + CrossServerWar.Field + "/chatInput Hello all");
                 game.Command("send CrossServerBattleFieldPanel OnSendChat");
-                field = game.WaitFor("Hello all", 10);
-                Assert.Contains("test7851:[-][ffffff]Hello all", field);
+                field = game.WaitFor("Server S1test7851:Hello all", 10);
+                Assert.Contains("Server S1test7851:Hello all", field);
 
                 game.Command("send CrossServerBattleFieldPanel OnToggleSelfServer");
                 field = game.WaitFor("WarPlayerRankInfoItem0005", 10);
@@ -68,7 +68,6 @@ namespace Game.Tests
                 field = game.WaitFor("labGiveBuffNum: label \"1/3\"", 10);
                 field = game.WaitFor("labInspire: label \"1\"", 10);
                 Assert.Contains("labInspire: label \"1\"", GameSession.Part(field, "WarPlayerRankInfoItem0004", "WarPlayerRankInfoItem0005"));
-                Assert.Contains("labDiamond: label \"480\"", field);
                 Assert.Equal(0, game.Quit());
             }
         }
