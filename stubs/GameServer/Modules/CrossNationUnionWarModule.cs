@@ -322,7 +322,7 @@ namespace GameServer
                 List<Dictionary<string, string>> names = Tables.Rows("nickname"), ships = Tables.Rows("warship"), map = Tables.Rows("lianmengMap");
                 for (int n = 0; n < 2; n++)
                 {
-                    WarUnion u = new WarUnion { id = "S" + (3 + n) + ".r" + (n + 1), nation = (byte)(2 + n), oil = RivalOil };
+                    WarUnion u = new WarUnion { id = "S" + (3 + n) + "." + (90001 + n), nation = (byte)(2 + n), oil = RivalOil };
                     for (int k = 0; k <= n; k++)
                     {
                         string nick = names.Count > 0 ? names[(n * 2 + k) % names.Count]["txt"] : "Rival";
@@ -339,11 +339,12 @@ namespace GameServer
             WarUnion mine = unions.Find(u => u.guild == g);
             if (mine == null)
             {
-                mine = new WarUnion { id = "S" + p.logicId + ".g" + g.id, guild = g };
+                mine = new WarUnion { id = "S" + p.logicId + "." + g.id, guild = g };
                 unions.Add(mine);
             }
             mine.name = g.name;
             mine.nation = g.nation;
+            mine.members.RemoveAll(d => !g.members.ContainsKey(d.player.id));
             foreach (uint id in g.members.Keys)
             {
                 PlayerState m;
