@@ -11,7 +11,7 @@ namespace Game.Tests
             game.EnterMainCity(id);
             game.Command("send PlayerPanel OnClimbingTower");
             string center = game.WaitFor("nameLabel: label \"Climbing Tower\"", 10);
-            Assert.DoesNotContain("Label_Open", center);
+            Assert.DoesNotContain("nameLabel: label \"Climbing Tower\"\n              Label_Open", center.Replace("\r", ""));   // the tower's own lock label (the war center's other items show theirs)
             game.Command("click ClimbingTower");
             string camps = game.WaitFor("labAllySurplusCount: label \"10\"", 10);
             Assert.Contains("labAxisClearStageNum: label \"0\"", camps);
