@@ -82,7 +82,9 @@ namespace Game.Tests
             {
                 game.StartServer("--level 30");
                 game.EnterMainCity("7852");
-                CrossServerWar.Open(game, "buttonJoinFight");
+                string war = CrossServerWar.Open(game, "buttonJoinFight");
+                Assert.Contains("labName: label \"Edward\"\n              labServer: label \"@S3\"", GameSession.Part(war, "Player1", "Player2").Replace("\r", ""));
+                Assert.Contains("labName: label \"Arthur\"", GameSession.Part(war, "Player2", "Player3"));
                 game.Command("send CrossServerWarPanel OnShowRank");
                 string rank = game.WaitFor("WarPlayerRankInfoItem0005", 10);
                 Assert.Contains("labName: label \"Edward\"", GameSession.Part(rank, "WarPlayerRankInfoItem0000", "WarPlayerRankInfoItem0001"));
