@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The awaken challenge from the war center: its stage, tries and rival fleet, a won fight's result and reward, the exchange shop. One class a test.</summary>
+    public class AwakenChallengeTests
+    {
+        [Fact]
+        public void AWonStageGivesItsTokenAndOpensTheNextStage()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                game.EnterMainCity("7721");
+                game.Command("send PlayerPanel OnClimbingTower");
+                game.Command("click AwakenChallenge");
+                string screen = game.WaitFor("labEnemy: label \"Fubuki\"", 15);
+                Assert.Contains("labTimes: label \"3\"", screen);
+
+                game.Command("send AwakenChallengePanel OnExchange");
+                Assert.Matches("AwakenStoreItem0000\\s+labName: label \"Exp book x1\"\\s+labNeed: label \"Speed-up card x10\"", game.WaitFor("AwakenStoreItem0000", 10));
+
+                game.Command("send AwakenChallengePanel OnFight");
+                screen = game.WaitFor("labResult: label \"Victory\"", 150);
+                Assert.Contains("labReward: label \"Speed-up card x1\"", screen);
+                game.Command("send AwakenChallengeBalancePanel ReturnBack");
+                screen = game.WaitFor("labEnemy: label \"Fubuki Exeter\"", 60);
+                Assert.Contains("labStage: label \"2\"", screen);
+                Assert.Contains("labTimes: label \"2\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
