@@ -1,0 +1,54 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The military rank: from the war center, rivals of a rank are fought for exploits, exploits lead to a promotion fight, protection is bought, a rival player's resources are looked at, the ranking lists the server's players. One class a test.</summary>
+    static class MilitaryRank
+    {
+        /// <summary>Enters the main city (level 30, rank 1 opens at 15), opens the war center's military rank; returns the screen with the rivals of rank 1.</summary>
+        public static string Open(GameSession game, string id)
+        {
+            game.EnterMainCity(id);
+            game.Command("send PlayerPanel OnClimbingTower");
+            game.Command("click MilitaryRank");
+            return game.WaitFor("labCurrentRank: label \"Ensign\"", 15);
+        }
+    }
+
+    public class MilitaryRankTests
+    {
+        [Fact]
+        public void ARivalOfTheNextRankIsBeatenForExploitsThatPromote()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                string panel = MilitaryRank.Open(game, "9101");
+                Assert.Contains("labCurrentOrders: label \"10\"", panel);
+                Assert.Contains("labCurrentExploit: label \"0/1000\"", panel);
+                Assert.Contains("labFightPower: label \"300\"", GameSession.Part(panel, "MilitaryPlayer1", "MilitaryPlayer2"));
+
+                game.Command("send MilitaryRankItem0001 OnSelectMilitaryRank");
+                Assert.Contains("labFightPower: label \"760\"", game.WaitFor("labFightPower: label \"760\"", 10));
+                game.Command("send MilitaryPlayer1 OnFight");
+                string result = game.WaitFor("labExploit: label \"1100\"", 150);
+                Assert.Contains("MilitaryRankFightBalancePanel", result);
+                Assert.Contains("winObj", result);
+
+                game.Command("send MilitaryRankFightBalancePanel ReturnBack");
+                panel = game.WaitFor("labCurrentExploit: label \"1100/1000\"", 60);
+                Assert.Contains("labCurrentOrders: label \"8\"", panel);
+                game.Command("send MilitaryRankPanel OnPromoted");
+                Assert.Contains("labJinjiTip: label \"You can be promoted\"", game.WaitFor("You can be promoted", 5));
+                game.Command("send MilitaryRankPanel OnPromoteFight");
+                result = game.WaitFor("labRank: label \"Lieutenant\"", 150);
+                Assert.Contains("promoteObj", result);
+
+                game.Command("send MilitaryRankFightBalancePanel ReturnBack");
+                panel = game.WaitFor("labCurrentRank: label \"Lieutenant\"", 60);
+                Assert.Contains("labCurrentExploit: label \"1100/3000\"", panel);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
