@@ -51,4 +51,41 @@ namespace Game.Tests
             }
         }
     }
+
+    public class MilitaryRankRivalTests
+    {
+        [Fact]
+        public void ARivalPlayersResourcesAreSeenProtectionIsBoughtAndTheRankingListsBoth()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                game.EnterMainCity("9111");
+                Assert.Equal(0, game.Quit());
+                string panel = MilitaryRank.Open(game, "9112");
+                Assert.Contains("labName: label \"test9111\"", GameSession.Part(panel, "MilitaryPlayer1", "MilitaryPlayer2"));
+
+                game.Command("send MilitaryPlayer1 OnSpyOn");
+                game.Command("send MilitaryRankPanel OnSpyOn");
+                string tip = game.WaitFor("labPlayerName: label \"test9111\"", 10);
+                Assert.Contains("labCount: label \"2K\"", GameSession.Part(tip, "MilitaryPlayerResourceTip", "labPlayerName"));
+
+                game.Command("send MilitaryRankPanel OnOpenAvoidWar");
+                game.Command("send MilitaryRankPanel OnAvoidWar");
+                Assert.Contains("Choose a protection time first.", game.WaitFor("Choose a protection time first.", 5));
+                game.Command("send AvoidWar2 OnChecked");
+                game.Command("send MilitaryRankPanel OnAvoidWar");
+                Assert.Contains("labAvoidBuyCost: label \"60\"", game.WaitFor("labAvoidBuyCost: label \"60\"", 5));
+                game.Command("send MilitaryRankPanel OnConfrimAvoidWar");
+                panel = game.WaitFor("labTime: label \"07:59", 10);
+                Assert.Contains("Gift bought.", panel);
+
+                game.Command("send MilitaryRankPanel OnShowMilitaryRanking");
+                string ranking = game.WaitFor("labMilitaryExploit", 10);
+                Assert.Contains("test9111", ranking);
+                Assert.Contains("labMilitrayRank: label \"Ensign\"", ranking);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
