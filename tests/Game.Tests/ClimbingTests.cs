@@ -11,7 +11,7 @@ namespace Game.Tests
             game.EnterMainCity(id);
             game.Command("send PlayerPanel OnClimbingTower");
             string center = game.WaitFor("nameLabel: label \"Climbing Tower\"", 10);
-            Assert.DoesNotContain("Label_Open", center);
+            Assert.DoesNotContain("Label_Open", GameSession.Part(center, "ClimbingTower", "MilitaryRank"));   // the military rank and champion game open later
             game.Command("click ClimbingTower");
             string camps = game.WaitFor("labAllySurplusCount: label \"10\"", 10);
             Assert.Contains("labAxisClearStageNum: label \"0\"", camps);
