@@ -37,7 +37,7 @@ namespace Game.Tests
 
                 game.Command("send MilitaryRankFightBalancePanel ReturnBack");
                 panel = game.WaitFor("labCurrentExploit: label \"1100/1000\"", 60);
-                Assert.Contains("labCurrentOrders: label \"8\"", panel);
+                Assert.Contains("labCurrentOrders: label \"5\"", panel);
                 game.Command("send MilitaryRankPanel OnPromoted");
                 Assert.Contains("labJinjiTip: label \"You can be promoted\"", game.WaitFor("You can be promoted", 5));
                 game.Command("send MilitaryRankPanel OnPromoteFight");
@@ -84,6 +84,32 @@ namespace Game.Tests
                 string ranking = game.WaitFor("labMilitaryExploit", 10);
                 Assert.Contains("test9111", ranking);
                 Assert.Contains("labMilitrayRank: label \"Ensign\"", ranking);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class MilitaryRankOrdersTests
+    {
+        [Fact]
+        public void WithoutWarOrdersAFightShowsTheTip()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                MilitaryRank.Open(game, "9121");
+                for (int orders = 5; orders >= 0; orders -= 5)
+                {
+                    game.Command("send MilitaryPlayer1 OnFight");
+                    game.WaitFor("MilitaryRankFightBalancePanel", 150);
+                    game.Command("send MilitaryRankFightBalancePanel ReturnBack");
+                    game.WaitFor("labCurrentOrders: label \"" + orders + "\"", 60);
+                }
+                game.Command("send MilitaryPlayer1 OnFight");
+                string screen = game.WaitFor("No attempts left today.", 10);
+                Assert.Contains("contentLabel: label \"No attempts left today.\"", screen);
+                Assert.Contains("MilitaryRankPanel", screen);
+                Assert.DoesNotContain("FightPanel", screen);
                 Assert.Equal(0, game.Quit());
             }
         }

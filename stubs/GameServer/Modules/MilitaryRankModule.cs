@@ -17,7 +17,7 @@ namespace GameServer
     public static class MilitaryRankModule
     {
         public const ushort StartOrders = 10;
-        const byte FightCost = 2;
+        const byte FightCost = 5;
         const int Rivals = 5, PlunderPercent = 10;
         /// <summary>The protections on sale: hours and diamonds.</summary>
         static readonly int[][] avoidWar = { new[] { 2, 20 }, new[] { 8, 60 }, new[] { 24, 150 } };
