@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the military rank (MilitaryRankAction 4901-4924, and the players' nations 4931 that it forwards): ranks of Data/militaryRankLevel, exploits won from rivals (the server's players of a rank and robots made from Data/enemyShip and Data/nickname), war orders, protection bought with diamonds, promotion fights.
+// Stands in for the game's logic server: the military rank (MilitaryRankAction 4901-4924): ranks of Data/militaryRankLevel, exploits won from rivals (the server's players of a rank and robots made from Data/enemyShip and Data/nickname), war orders, protection bought with diamonds, promotion fights.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -252,29 +252,6 @@ namespace GameServer
                     b.WriteInt32(got[i]);
                 }
                 s.Send(4924, b);
-            });
-            // 4931 (count, player ids) → 4932 count, per player id and nation: the nation of the player's guild (none: 0)
-            LogicServer.On(4931, (s, r) =>
-            {
-                short n;
-                r.ReadInt16(out n);
-                ByteBuffer b = new ByteBuffer();
-                List<int[]> found = new List<int[]>();
-                for (int i = 0; i < n; i++)
-                {
-                    int id;
-                    PlayerState o;
-                    GuildRecord g;
-                    r.ReadInt32(out id);
-                    if (id > 0 && World.Players.TryGetValue((uint)id, out o) && GuildModule.Guilds.TryGetValue(o.guildId, out g) && g.nation != 0) found.Add(new[] { id, g.nation });
-                }
-                b.WriteInt16((short)found.Count);
-                foreach (int[] f in found)
-                {
-                    b.WriteInt32(f[0]);
-                    b.WriteByte((byte)f[1]);
-                }
-                s.Send(4932, b);
             });
         }
 
