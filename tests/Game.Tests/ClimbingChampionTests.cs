@@ -75,4 +75,29 @@ namespace Game.Tests
             }
         }
     }
+
+    public class ClimbingSkipRuleTests
+    {
+        [Fact]
+        public void AFloorIsSkippedOnlyWhileTheShipsOutweighItsEnemiesAndItsStarsGoByHowMuch()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 50");
+                Climbing.OpenTower(game, "7813", "OnCheckAxis");
+                string home = game.WaitFor("labName: label \"Fubuki\"", 10);
+                Assert.Contains("BtnJump", GameSession.Part(home, "ClimbingEnemy1", "ClimbingEnemy2"));
+                game.Command("send ClimbingEnemy1 JumpFight");           // the Fubuki (900) against 300: 3 stars
+                game.WaitFor("labCurrentStage: label \"Stage 2\"", 10);
+                game.Command("send ClimbingEnemy1 JumpFight");           // against 760: less than 1.5 times, 1 star
+                home = game.WaitFor("labCurrentStage: label \"Stage 3\"", 10);
+                Assert.Contains("labGotStar: label \"4\"", game.WaitFor("labGotStar: label \"4\"", 10));
+                home = game.Command("screen");
+                Assert.DoesNotContain("BtnJump", GameSession.Part(home, "ClimbingEnemy1", "ClimbingEnemy2"));   // 1180 outweighs it
+                game.Command("send ClimbingEnemy1 JumpFight");
+                Assert.Contains("labCurrentStage: label \"Stage 3\"", game.WaitFor("labCurrentStage", 3));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }
