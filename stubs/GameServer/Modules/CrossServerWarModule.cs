@@ -144,7 +144,7 @@ namespace GameServer
                 b.WriteStringByInt16(target);
                 List<Ship> ships = Ships(e);
                 b.WriteByte((byte)ships.Count);
-                foreach (Ship ship in ships) EnemyShip(b, ship);
+                foreach (Ship ship in ships) ArenaModule.EnemyShip(b, ship);
                 b.WriteByte(e.player != null ? e.player.level : e.level);
                 b.WriteUInt16(Improve(e.buffs, OnceAtk));
                 b.WriteUInt16(Improve(e.buffs, OnceHp));
@@ -321,25 +321,6 @@ namespace GameServer
             b.WriteUInt16(BuffCost);
             b.WriteByte(ChatCost);
             return b;
-        }
-
-        /// <summary>A ship as WarshipAction.OnApplyEnemyShipData reads it: id, reform, awakening, parts (type, number, id), no souls, no captain, no cabins.</summary>
-        public static void EnemyShip(ByteBuffer b, Ship ship)
-        {
-            b.WriteUInt16(ship.id);
-            b.WriteInt32(ship.reformId);
-            b.WriteByte(ship.awaken);
-            b.WriteByte((byte)ship.units.Count);
-            foreach (ShipUnit u in ship.units)
-            {
-                b.WriteByte(u.type);
-                b.WriteByte(u.id);
-                b.WriteUInt16(u.infoId);
-            }
-            b.WriteByte(0);
-            b.WriteInt32(0);
-            b.WriteByte(0);
-            b.WriteByte(0);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace GameServer
                 foreach (ushort ship in v.ships)
                 {
                     if (v.player == null) b.WriteUInt16(ship);
-                    else EnemyShip(b, v.player.GetShip(ship));
+                    else ArenaModule.EnemyShip(b, v.player.GetShip(ship));
                 }
                 if (v.player != null) b.WriteByte(v.player.level);
                 s.Send(4906, b);
@@ -352,25 +352,6 @@ namespace GameServer
         {
             GuildRecord g;
             return GuildModule.Guilds.TryGetValue(p.guildId, out g) ? g.name : string.Empty;
-        }
-
-        /// <summary>A rival player's ship as WarshipAction.OnApplyEnemyShipData reads it: id, reform, awakening, parts (type, number, id), no souls, no captain, no cabins.</summary>
-        static void EnemyShip(ByteBuffer b, Ship ship)
-        {
-            b.WriteUInt16(ship.id);
-            b.WriteInt32(ship.reformId);
-            b.WriteByte(ship.awaken);
-            b.WriteByte((byte)ship.units.Count);
-            foreach (ShipUnit u in ship.units)
-            {
-                b.WriteByte(u.type);
-                b.WriteByte(u.id);
-                b.WriteUInt16(u.infoId);
-            }
-            b.WriteByte(0);
-            b.WriteInt32(0);
-            b.WriteByte(0);
-            b.WriteByte(0);
         }
     }
 }
