@@ -84,11 +84,7 @@ namespace GameServer
                 b.WriteByte(type);
                 b.WriteUInt16((ushort)id);
                 b.WriteByte(p.resourceTries[id]);
-                b.WriteInt32(exp);
-                b.WriteByte((byte)gains.Count);
-                foreach (KeyValuePair<byte, int> g in gains) { b.WriteByte(g.Key); b.WriteInt32(g.Value); }
-                b.WriteUInt16((ushort)drops.Count);
-                foreach (ushort d in drops) { b.WriteUInt16(d); b.WriteUInt16(1); }
+                WriteWin(b, exp, gains, drops);
                 s.Send(7606, b);
                 GuankaModule.SendWin(s, gains, drops);
             });
@@ -134,11 +130,8 @@ namespace GameServer
                     Dictionary<byte, int> gains;
                     List<ushort> drops;
                     GuankaModule.Win(p, row, out exp, out gains, out drops);
-                    b.WriteInt32(exp);
-                    b.WriteByte((byte)gains.Count);
-                    foreach (KeyValuePair<byte, int> g in gains) { b.WriteByte(g.Key); b.WriteInt32(g.Value); all[g.Key] = g.Value; }
-                    b.WriteUInt16((ushort)drops.Count);
-                    foreach (ushort d in drops) { b.WriteUInt16(d); b.WriteUInt16(1); }
+                    WriteWin(b, exp, gains, drops);
+                    foreach (KeyValuePair<byte, int> g in gains) all[g.Key] = g.Value;
                     allDrops.AddRange(drops);
                 }
                 b.WriteByte(0);
@@ -146,6 +139,16 @@ namespace GameServer
                 s.Send(7610, b);
                 GuankaModule.SendWin(s, all, allDrops);
             });
+        }
+
+        /// <summary>A won fight's part of 7606 and of each sweep in 7610: exp, currencies (byte type, int32 each), items (uint16 id and count each).</summary>
+        static void WriteWin(ByteBuffer b, int exp, Dictionary<byte, int> gains, List<ushort> drops)
+        {
+            b.WriteInt32(exp);
+            b.WriteByte((byte)gains.Count);
+            foreach (KeyValuePair<byte, int> g in gains) { b.WriteByte(g.Key); b.WriteInt32(g.Value); }
+            b.WriteUInt16((ushort)drops.Count);
+            foreach (ushort d in drops) { b.WriteUInt16(d); b.WriteUInt16(1); }
         }
     }
 }
