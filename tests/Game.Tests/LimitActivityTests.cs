@@ -6,8 +6,9 @@ namespace Game.Tests
     static class LimitJob
     {
         /// <summary>Buttons in the list's order (by the activities' sequence).</summary>
-        public const string Spring = "LimitActivityButtonItem0000", Rebate = "LimitActivityButtonItem0001", ScoreShop = "LimitActivityButtonItem0002", VipWeek = "LimitActivityButtonItem0003",
-            EnergyHalved = "LimitActivityButtonItem0004", VipDay = "LimitActivityButtonItem0005", Lottery = "LimitActivityButtonItem0006", Shop = "LimitActivityButtonItem0007";
+        public const string Spring = "LimitActivityButtonItem0000", Ship = "LimitActivityButtonItem0001", Captain = "LimitActivityButtonItem0002", Rebate = "LimitActivityButtonItem0003",
+            ScoreShop = "LimitActivityButtonItem0004", VipWeek = "LimitActivityButtonItem0005", EnergyHalved = "LimitActivityButtonItem0006", VipDay = "LimitActivityButtonItem0007",
+            Lottery = "LimitActivityButtonItem0008", Shop = "LimitActivityButtonItem0009";
 
         /// <summary>Enters the main city as a level 30 player and opens the limited activities; returns the screen once the list and the first page show.</summary>
         public static string Open(GameSession game, string id)

@@ -81,7 +81,7 @@ namespace GameServer
         }
 
         /// <summary>The limited captain's (Data/captain id) and ship's (Data/warship id) activities: a week from the server's start.</summary>
-        const ushort LimitCaptain = 1001, LimitShip = 1;
+        const ushort LimitCaptain = 1001, LimitShip = 10051;
         static readonly DateTime from = DateTime.UtcNow.Date;
 
         /// <summary>9752/9754: start, end, seconds left, own rank and score, free draws, one and ten draws' diamonds, level, the captain or ship, not ended (1), the rank list of the players by score (count, each rank, name, score).</summary>

@@ -26,8 +26,9 @@ namespace GameServer
         /// <summary>The level from which the pages run.</summary>
         public const int Level = 10;
 
-        /// <summary>The activity types whose page runs (ActivityType): limited shop 33, purchase lottery 32, energy halved 34, VIP day 38, VIP week 39, score shop 40, recharge rebate 41, spring festival 42, tiro 22.</summary>
-        public static readonly byte[] Pages = { 33, 32, 34, 38, 39, 40, 41, 42, 22 };
+        /// <summary>The activity types whose page runs (ActivityType): limited shop 33, purchase lottery 32, energy halved 34, VIP day 38, VIP week 39, score shop 40, recharge rebate 41, spring festival 42, tiro 22,
+        /// the limited captain 19 and ship 29 (their pages are CaptainExerciseModule's 9751/9753).</summary>
+        public static readonly byte[] Pages = { 33, 32, 34, 38, 39, 40, 41, 42, 22, 19, 29 };
 
         /// <summary>The limited shop: goods id (an item, type 3), count, original price, price (diamonds), limit.</summary>
         static readonly int[][] shop = { new[] { 2002, 2, 100, 60, 2 }, new[] { 2001, 5, 80, 40, 1 } };
