@@ -268,7 +268,7 @@ namespace GameServer
             return ship.souls.TryGetValue(index, out level) ? level : (byte)0;
         }
 
-        /// <summary>1247 (ship, diamonds): the ship's next awakening (Data/warship awakeNeedItemId/awakeNeedItemNum ';' lists of '$' lists, awakeNeedGold '$' list) for its items (a lack from diamonds, one an item, when diamonds is 1) and gold; 1248 (ship, new awakening level).</summary>
+        /// <summary>1247 (ship, diamonds): the ship's next awakening (Data/warship awakeNeedItemId/awakeNeedItemNum ';' lists of '$' lists, awakeNeedGold '$' list) for its items (a lack from diamonds, CurrencyController.ItemDiamond an item as its ItemToDiamondTip shows, when diamonds is 1) and gold; 1248 (ship, new awakening level).</summary>
         static void Awaken(Session s, ByteBuffer r)
         {
             ushort id;
@@ -290,7 +290,7 @@ namespace GameServer
             {
                 int have;
                 p.items.TryGetValue(ushort.Parse(items[i]), out have);
-                lack += Math.Max(0, int.Parse(nums[i]) - have);
+                lack += Math.Max(0, int.Parse(nums[i]) - have) * CurrencyController.ItemDiamond;
             }
             if (lack > 0 && dim == 0) { s.Tip(16024); return; }
             if (lack > p.diamond) { s.Tip(3); return; }
