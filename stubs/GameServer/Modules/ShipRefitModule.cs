@@ -48,7 +48,7 @@ namespace GameServer
             return Tables.Find("part", "id", infoId.ToString()) ?? Tables.Find("cannon", "id", infoId.ToString());
         }
 
-        /// <summary>1209 (ship, type, part): a part the ship lacks of that type is made for its level-up cost; 1211: the ship's parts of that type become that part (of the same type, not above the ship's level); 1210/1212 (ship, type, part, 1).</summary>
+        /// <summary>1209 (ship, type, part): the ship's parts of that type, being that part (the one OnCreatUnit looks up), are made for its level-up cost; 1211: the ship's parts of that type become that part (of the same type, not above the ship's level); 1210/1212 (ship, type, part, 1).</summary>
         static void SetPart(Session s, ByteBuffer r, ushort reply, bool make)
         {
             short id, type;
@@ -63,11 +63,10 @@ namespace GameServer
             if (ship == null || row == null || Tables.Int(row, "typeId") != type || !make && units.Count == 0 || Tables.Int(row, "lv") > Tables.Int(ws, "maxLevel") || units.Exists(u => u.upEnd != 0)) { s.Tip(2); return; }
             if (make)
             {
-                if (units.Count > 0) { s.Tip(2); return; }
+                if (!units.Exists(u => u.infoId == info)) { s.Tip(2); return; }
                 string[] ids = Split(row, "upLevelNeedCurrencyTypeIds"), nums = Split(row, "upLevelNeedCurrencyNums");
                 if (BuildingModule.LackInDiamonds(p, ids, nums) > 0) { s.Tip(5); return; }
                 if (ids.Length > 0) BuildingModule.Pay(s, ids, nums, 0);
-                ship.units.Add(new ShipUnit { type = (byte)type, id = 1, infoId = info });
             }
             else foreach (ShipUnit u in units) u.infoId = info;
             ByteBuffer o = new ByteBuffer();
