@@ -589,6 +589,7 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
             skillNameLabel.text = Config.GetColorNotShip(curSelectSkill.spellInfo.quality) + curSelectSkill.spellInfo.name + "[-]";
             skillLevelLabel.text = "Lv." + curSelectSkill.level;
             skillDesLabel.text = curSelectSkill.GetDes();
+            refreshSkillNeedNum.text = captainController.GetRefreshSkillNeedNum().ToString();
             SpellUpInfo skillUpInfo = SpellPool.GetSkillUpInfo(curSelectSkill.level);
 
             int itemId = skillUpInfo.needItemId;
@@ -749,6 +750,7 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
     /// <summary>技能刷新按钮</summary>
     public void SkillRefreshBtn()
     {
+        OfficerAction.GetInstance().RefreshSkill(tCap.id, tCap.GetSkillIndex(curSelectSkill.id));
     }
     #endregion
 
