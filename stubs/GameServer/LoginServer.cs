@@ -140,6 +140,12 @@ namespace GameServer
                     return ChannelLogin("huawei", f["accessToken"], f);
                 case "kugou/handleLogin":
                     return ChannelLogin("kugou", f["openId"], f);
+                case "tencent/handleLogin":
+                    return ChannelLogin("tencent", f["openId"], f);
+                case "kuaiyong/handleLogin":
+                    return ChannelLogin("kuaiyong", f["token"], f);
+                case "moyoyo/handleLogin":
+                    return ChannelLogin("fenvito", f["username"], f);
                 case "handleDelete":
                     {
                         Account a;

@@ -96,6 +96,47 @@ namespace Game.Tests
         }
     }
 
+    public class TencentLoginTests
+    {
+        [Fact]
+        public void TheTencentSdksOpenIdLogsInAndItsPayEndsUnpaid()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "107");
+                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":{\"openId\":\"2310\",\"openKey\":\"k\",\"sessionId\":\"s\",\"sessionType\":\"t\",\"pf\":\"p\",\"pfKey\":\"pk\",\"platform\":2,\"pay_token\":\"pt\",\"access_token\":\"at\"}}");
+                Assert.Contains("Unity3D getPersonInfo calling...", game.AllOutput);
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"tencent:2310\"", game.WaitFor("PlayerTitle", 60));
+                game.Command("send PlayerPanel OnRecharge");
+                game.WaitFor("ChongZhiItem0004", 20);
+                game.Command("send ChongZhiItem0002 ChongZhi");
+                Assert.Contains("Unity3D pay calling...", game.AllOutput);
+                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-1,\"data\":1}");
+                string screen = game.WaitFor("Payment failed.", 20);
+                Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
+                Assert.Contains("labDiamond: label \"500\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class FenviToLoginTests
+    {
+        [Fact]
+        public void TheFenviToSdksUserLogsInAndEntersTheGame()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "301");
+                game.Command("send FenviToSDK OnFenviToSDKInit {\"userid\":\"2311\",\"username\":\"fv\"}");
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"fenvito:2311\"", game.WaitFor("PlayerTitle", 60));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class OppoLoginTests
     {
         [Fact]
