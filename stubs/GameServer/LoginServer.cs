@@ -146,6 +146,8 @@ namespace GameServer
                     return ChannelLogin("kuaiyong", f["token"], f);
                 case "moyoyo/handleLogin":
                     return ChannelLogin("fenvito", f["username"], f);
+                case "milanor/handleFacebookLogin":
+                    return ChannelLogin("milanor", f["accessToken"], f);
                 case "handleDelete":
                     {
                         Account a;
@@ -162,6 +164,18 @@ namespace GameServer
                         if (a.password != f["oldPassword"]) return "2";
                         a.password = f["newPassword"] ?? string.Empty;
                         return "1";
+                    }
+                case "getConfig":
+                    return JsonSerializer.Serialize(new { billing_url = "http://127.0.0.1:" + Port + "/billing", pay_url = "http://127.0.0.1:" + Port + "/pay" });
+                case "billing":
+                    {
+                        // A channel pay's order: made unpaid on the player; its id is the order's number
+                        PlayerState p;
+                        uint id;
+                        int type;
+                        if (!uint.TryParse(f["player_id"], out id) || !World.Players.TryGetValue(id, out p) || !int.TryParse(f["recharge_type"], out type)) return string.Empty;
+                        RechargeModule.NewOrder(p, type);
+                        return p.id + "-" + p.orders.Count;
                     }
                 case "getExamineSign":
                     return "0";

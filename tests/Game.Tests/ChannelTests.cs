@@ -137,6 +137,34 @@ namespace Game.Tests
         }
     }
 
+    public class MilaNorLoginTests
+    {
+        [Fact]
+        public void TheMilaNorFacebookLoginEntersTheGameAndItsPayOrderStaysUnpaid()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.WaitForServerList();
+                game.Command("type ChosePlatform/channleInput 203");
+                game.Command("send ChosePlatform ChangeChannel");
+                game.Command("send BravoVel LoginFaceBook");
+                Assert.Contains("Unity3D Login calling...", game.AllOutput);
+                game.Command("send BravoVel OnGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":\"2313\"}");
+                game.Command("send StartPanel StartGame");
+                Assert.Contains("labName: label \"milanor:2313\"", game.WaitFor("PlayerTitle", 60));
+                game.Command("send PlayerPanel OnRecharge");
+                game.WaitFor("ChongZhiItem0004", 20);
+                game.Command("send ChongZhiItem0002 ChongZhi");
+                game.WaitFor("oriderID=", 20);     // the login server made the order, unpaid
+                game.Command("send BravoVel OnGameSdkCallback {\"callbackType\":\"Pay\",\"code\":1,\"data\":\"\"}");
+                Assert.Contains("labDiamond: label \"500\"", game.Command("screen"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class OppoLoginTests
     {
         [Fact]
