@@ -128,4 +128,30 @@ namespace Game.Tests
             }
         }
     }
+
+    public class CrossServerWarViewerTests
+    {
+        [Fact]
+        public void APlayerUnderTheFightLevelViewsTheRankAndChatAndGivesABuff()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 16");
+                game.EnterMainCity("7854");
+                string war = CrossServerWar.Open(game, "buttonViewFight");
+                Assert.DoesNotContain("buttonJoinFight", war);
+                game.Command("send CrossServerWarPanel OnViewFight");
+                string field = game.WaitFor("WarPlayerRankInfoItem0004", 10);
+                Assert.Contains("labName: label \"Edward\"", GameSession.Part(field, "WarPlayerRankInfoItem0000", "WarPlayerRankInfoItem0001"));
+                Assert.DoesNotContain("WarPlayerRankInfoItem0005", field);
+                Assert.Contains("labGiveBuffNum: label \"0/3\"", field);
+                game.Command("send WarPlayerRankInfoItem0000 OnGiveBuff");
+                game.Command("send CrossServerBattleFieldPanel OnConfirmGiveBuff");
+                field = game.WaitFor("labGiveBuffNum: label \"1/3\"", 10);
+                field = game.WaitFor("labInspire: label \"1\"", 10);
+                Assert.Contains("labInspire: label \"1\"", GameSession.Part(field, "WarPlayerRankInfoItem0000", "WarPlayerRankInfoItem0001"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }

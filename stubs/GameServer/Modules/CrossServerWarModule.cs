@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the cross-server war (CrossServerWarAction 8001-8025): one ranking of every server's fighters (the players, joining at the end when they first look, and rivals of other servers made from Data/warship and Data/nickname), the enemies ranked above, fights that swap ranks, buffs given to a fighter for diamonds, and the war's chat; `--cross-war-closed` keeps the battlefield locked (its opening an hour away), so that a fight is refused with the code's tip 16025.
+// Stands in for the game's logic server: the cross-server war (CrossServerWarAction 8001-8025): one ranking of every server's fighters (the players, joining at the end when they first look, and rivals of other servers made from Data/warship and Data/nickname), the enemies ranked above, fights that swap ranks, buffs given to a fighter for diamonds, and the war's chat; `--cross-war-closed` keeps the battlefield locked (its opening an hour away), so that a fight is refused with the code's tip 16025; a player under FightLevel views the war (field state 3): not ranked, sees the rank and the chat, gives buffs.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -29,7 +29,7 @@ namespace GameServer
     {
         public const ushort OnceAtk = 500, OnceHp = 500, MaxImprove = 5000, BuffCost = 20, Locked = 16025;
         public const byte MaxBuffs = 3, ChatCost = 0, Enemies = 3;
-        public const int OpensIn = 3600, WarLasts = 7200;
+        public const int OpensIn = 3600, WarLasts = 7200, FightLevel = 20;
         /// <summary>Whether the battlefield is locked (`--cross-war-closed`).</summary>
         public static bool Closed;
         static readonly List<CrossWarEntry> ranking = new List<CrossWarEntry>();
@@ -47,14 +47,14 @@ namespace GameServer
                 b.WriteByte((byte)(s.player.level >= Tables.Int(Tables.Find("constructionOpen", "id", "27"), "lv") ? 1 : 0));
                 s.Send(8026, b);
             });
-            // 8001 → 8002 war state (2 fighting, 0 closed), last rank (-1 none), field state (1 fighting, 0 locked), seconds to the opening, buff sizes, the ranking's first three (sign, id, name@server)
+            // 8001 → 8002 war state (2 fighting, 0 closed), last rank (-1 none), field state (1 fighting, 0 locked, 3 viewing), seconds to the opening, buff sizes, the ranking's first three (sign, id, name@server)
             LogicServer.On(8001, (s, r) =>
             {
                 List<CrossWarEntry> ranks = Ranking(s.player);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte((byte)(Closed ? 0 : 2));
                 b.WriteInt16(s.player.cswLastRank);
-                b.WriteByte((byte)(Closed ? 0 : 1));
+                b.WriteByte((byte)(Closed ? 0 : Views(s.player) ? 3 : 1));
                 b.WriteInt32(Closed ? OpensIn : 0);
                 b.WriteUInt16(OnceAtk);
                 b.WriteUInt16(OnceHp);
@@ -262,12 +262,15 @@ namespace GameServer
                         ships = new[] { (ushort)Tables.Int(ships[i], "id") },
                     });
             }
-            if (!ranking.Exists(e => e.player == p))
+            if (!Views(p) && !ranking.Exists(e => e.player == p))
                 ranking.Add(new CrossWarEntry { id = p.id.ToString(), server = Server(p), player = p });
             return ranking;
         }
 
-        static CrossWarEntry Me(PlayerState p) { return Ranking(p).Find(e => e.player == p); }
+        static CrossWarEntry Me(PlayerState p) { return Ranking(p).Find(e => e.player == p) ?? new CrossWarEntry { server = Server(p), player = p }; }
+
+        /// <summary>A player under FightLevel who has not joined the ranking only views the war.</summary>
+        public static bool Views(PlayerState p) { return p.level < FightLevel && !ranking.Exists(e => e.player == p); }
 
         static int Rank(PlayerState p) { return Ranking(p).FindIndex(e => e.player == p) + 1; }
 
