@@ -14,11 +14,6 @@ public class CrossNationUnionWarAction : IAction
         get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.CrossNationUnionWar) as CrossNationUnionWarController; }
     }
 
-    ShopNew crossNationShop
-    {
-        get { return (GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShopNew) as ShopNewController).GetShop(ShopType.CrossNationUnionWar); }
-    }
-
     public static CrossNationUnionWarAction GetInstance()
     {
         if (instance == null)
@@ -36,8 +31,8 @@ public class CrossNationUnionWarAction : IAction
             case 8104: OnApplyCrossNationUnionWarData(readBytes); break;
             case 8106: OnApplyCrossNationMission(readBytes); break;
             case 8108: OnApplyClaimMissionReward(readBytes); break;
-            case 8110: crossNationShop.OnApplyShopList(readBytes); PanelManager.GetInstance().RefrushCurrentPanel(); break;
-            case 8112: crossNationShop.OnBuyShopGoods(readBytes); PanelManager.GetInstance().RefrushCurrentPanel(); break;
+            case 8110: OnApplyCrossNationStore(readBytes); break;
+            case 8112: ApplyCrossNationStore(); break;
             case 8114: OnApplyCrossNationUnionRank(readBytes); break;
             case 8116: OnApplyCheckUnionDetail(readBytes); break;
             case 8118: OnApplyAttackUnionPlayer(readBytes); break;
@@ -180,15 +175,41 @@ public class CrossNationUnionWarAction : IAction
     }
 
     /// <summary>
-    /// 联盟商店 8109（回复同ShopNew的商店列表）
+    /// 联盟商店 8109
     /// </summary>
     public void ApplyCrossNationStore()
     {
         NetMsg.SendMsg(8109, null, true);
     }
 
+    //数量，[位置，奖励类型，物品id，数量，联盟石油价格，剩余购买次数]
+    void OnApplyCrossNationStore(ByteBuffer readBytes)
+    {
+        byte count;
+        readBytes.ReadByte(out count);
+        List<ShopWares> list = (GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Shop) as ShopController).shopWaresList;
+        list.Clear();
+        for (int i = 0; i < count; i++)
+        {
+            ShopWares wares = new ShopWares();
+            byte pos, buyLimit;
+            readBytes.ReadByte(out pos);
+            readBytes.ReadByte(out wares.rewardType);
+            readBytes.ReadUInt16(out wares.rewardId);
+            readBytes.ReadInt32(out wares.waresCount);
+            readBytes.ReadInt32(out wares.needCurrency.restAmount);
+            readBytes.ReadByte(out buyLimit);
+            wares.positionIndex = pos;
+            wares.id = wares.rewardId;
+            wares.buyLimit = buyLimit;
+            wares.needCurrency.type = Currency.CURRENCY_TYPE.UNION_OIL;
+            list.Add(wares);
+        }
+        PanelManager.GetInstance().RefrushCurrentPanel();
+    }
+
     /// <summary>
-    /// 购买联盟商店物品 8111：位置，物品id（回复同ShopNew的购买）
+    /// 购买联盟商店物品 8111：位置，物品id（回复8112后再请求商店）
     /// </summary>
     public void ApplyBuyStoreGood(int positionIndex, int goodsId)
     {

@@ -125,6 +125,43 @@ namespace Game.Tests
         }
     }
 
+    public class CrossNationUnionWarStoreTests
+    {
+        [Fact]
+        public void TheStoreSellsForPlunderedUnionOilAndRefusesWhatItCannotPay()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                UnionWar.Open(game, "7885", "Petrel", "Union3");
+                game.Command("click Union1");
+                game.WaitFor("CrossNationUnionMemberItem0000", 10);
+                game.Command("send CrossNationUnionMemberItem0000 OnFight");
+                game.WaitFor("winObj", 150);
+                UnionWar.LeaveReport(game, "plunderButton");
+                game.Command("send CrossNationUnionMemberItem0000 OnPlunder");
+                game.WaitFor("labPlunderOil", 10);
+                game.Command("send CrossNationIslandDetailPanel OnConfirmPlunder");
+                game.WaitFor("labOil: label \"50\"", 10);
+                UnionWar.LeaveReport(game, "CrossNationIslandDetailPanel");
+                UnionWar.Reopen(game, "CrossNationIslandDetailPanel", "Union3");
+
+                game.Command("send CrossNationUnionWarPanel OnShop");
+                string store = game.WaitFor("ShopGoodsItem0001", 10);
+                Assert.Contains("labCurrency: label \"50\"", store);
+                string item = store.Substring(store.IndexOf("ShopGoodsItem0001"));
+                Assert.Contains("Label_Name: label \"Exp book\"", item);
+                Assert.Contains("cost: label \"300\"", item);
+                game.Command("send ShopGoodsItem0001 Buy");
+                Assert.Contains("Not enough union oil.", game.WaitFor("Not enough union oil.", 10));
+                game.Command("send ShopGoodsItem0000 Buy");
+                store = game.WaitFor("Left today: [ADFF2F]4", 10);
+                Assert.Contains("labCurrency: label \"0\"", game.WaitFor("labCurrency: label \"0\"", 10));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class CrossNationUnionWarClosedTests
     {
         [Fact]

@@ -50,7 +50,7 @@ namespace GameServer
         /// <summary>The avoidances: hours and diamonds, by index from 1.</summary>
         public static readonly int[][] Avoid = { new[] { 2, 20 }, new[] { 4, 40 }, new[] { 8, 80 } };
         /// <summary>The store: reward type (3 an item), id, count, price in union oil, most buys.</summary>
-        public static readonly int[][] Store = { new[] { 3, 2001, 1, 100, 5 }, new[] { 3, 2002, 2, 300, 1 } };
+        public static readonly int[][] Store = { new[] { 3, 2001, 1, 50, 5 }, new[] { 3, 2002, 2, 300, 1 } };
         public static bool Closed;
         static readonly List<WarUnion> unions = new List<WarUnion>();
 
@@ -159,9 +159,9 @@ namespace GameServer
                 b.WriteInt32(id);
                 s.Send(8108, b);
             });
-            // 8109 → 8110 the store as ShopNew reads it: time, next refresh, refreshes, refresh cost, goods (id, count, price, position, bought out)
+            // 8109 → 8110 the store: count, goods (position, reward type, id, count, price in union oil, buys left)
             LogicServer.On(8109, (s, r) => s.Send(8110, StoreList(s.player)));
-            // 8111 (position, goods id) → union oil taken, the goods to the backpack; 8112 position, goods id; too little oil 8002, none left 7002
+            // 8111 (position, goods id) → union oil taken (445), the goods to the backpack; 8112 position, goods id; too little oil 8002, none left 7002
             LogicServer.On(8111, (s, r) =>
             {
                 byte pos;
@@ -179,6 +179,11 @@ namespace GameServer
                 s.player.unionStoreBought[pos] = bought + 1;
                 ActivityModule.Give(s, new[] { Store[pos][0], Store[pos][1], Store[pos][2] });
                 ByteBuffer b = new ByteBuffer();
+                b.WriteInt16(1);
+                b.WriteByte((byte)Currency.CURRENCY_TYPE.UNION_OIL);
+                b.WriteInt32(me.oil);
+                s.Send(445, b);
+                b = new ByteBuffer();
                 b.WriteByte(pos);
                 b.WriteUInt16((ushort)goods);
                 s.Send(8112, b);
@@ -507,20 +512,17 @@ namespace GameServer
         static ByteBuffer StoreList(PlayerState p)
         {
             ByteBuffer b = new ByteBuffer();
-            b.WriteInt32(World.Now);
-            b.WriteStringByInt16(string.Empty);
-            b.WriteByte(0);
-            b.WriteInt32(0);
             b.WriteByte((byte)Store.Length);
             for (int i = 0; i < Store.Length; i++)
             {
                 int bought;
                 p.unionStoreBought.TryGetValue((byte)i, out bought);
-                b.WriteUInt16((ushort)Store[i][1]);
-                b.WriteByte((byte)Store[i][2]);
-                b.WriteInt32(Store[i][3]);
                 b.WriteByte((byte)i);
-                b.WriteByte((byte)(bought >= Store[i][4] ? 1 : 0));
+                b.WriteByte((byte)Store[i][0]);
+                b.WriteUInt16((ushort)Store[i][1]);
+                b.WriteInt32(Store[i][2]);
+                b.WriteInt32(Store[i][3]);
+                b.WriteByte((byte)(Store[i][4] - bought));
             }
             return b;
         }
