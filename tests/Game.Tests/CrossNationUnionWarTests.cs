@@ -162,6 +162,28 @@ namespace Game.Tests
         }
     }
 
+    /// <summary>The guild's store, the other shop of ShopNewController and its ShopNewPanel (the captain store goes the same way).</summary>
+    public class GuildStoreTests
+    {
+        [Fact]
+        public void TheGuildStoreListsItsGoodsAndABuyWithoutGuildPointsShowsTheCurrencyTip()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                GuildJob.OpenGuild(game, "7886", "PageNum");
+                GuildJob.Create(game, "Tern", false, "Label_GuildName: label \"Tern\"");
+                game.Command("send mainGroup Shop");
+                string store = game.WaitFor("ShopGoodsItem0000", 10);
+                Assert.Contains("Label_Name: label \"Skill book\"", store);
+                Assert.DoesNotContain("ShopGoodsItem0001", store);
+                game.Command("send ShopGoodsItem0000 Buy");
+                Assert.Contains("CurrencyTip", game.WaitFor("CurrencyTip", 10));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class CrossNationUnionWarClosedTests
     {
         [Fact]

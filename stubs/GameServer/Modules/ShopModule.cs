@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the shop, the arena store, the mall and the trade shop (ShopAction 2000-2099, 2300-2399): their lists, buying and refreshing, paid from the player's currencies.
+// Stands in for the game's logic server: the shop, the arena, guild and captain stores, the mall and the trade shop (ShopAction 2000-2099, 2300-2399): their lists, buying and refreshing, paid from the player's currencies.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -16,8 +16,8 @@ namespace GameServer
     {
         /// <summary>The shop's goods by position (1..), rolled each hour and on a paid refresh.</summary>
         public List<ShopSlot> shopSlots = new List<ShopSlot>();
-        /// <summary>The arena store's goods by position (1..): the rows of Data/shopGoods paid in arena points, each bought once.</summary>
-        public List<ShopSlot> arenaShopSlots = new List<ShopSlot>();
+        /// <summary>The arena, guild and captain stores' goods by shop type, then position (1..): the rows of Data/shopGoods paid in the store's currency, each bought once.</summary>
+        public Dictionary<byte, List<ShopSlot>> storeSlots = new Dictionary<byte, List<ShopSlot>>();
         public int shopHour, shopRolls, shopDay;
         /// <summary>Today's buys: mall goods id → count; trade shop currency type → free and paid tries.</summary>
         public Dictionary<int, int> mallBought = new Dictionary<int, int>(), tradeFree = new Dictionary<int, int>(), tradePaid = new Dictionary<int, int>();
@@ -28,8 +28,8 @@ namespace GameServer
     public static class ShopModule
     {
         const int RefreshCost = 20, TradeFreeTries = 2, Unlimited = 99, EnergyPerBuy = 60;
-        /// <summary>The arena store's shop type (the client's ArenaPanel.ArenaShopType) and its currency, arena points.</summary>
-        const byte ArenaStore = 2, ArenaPoints = 15;
+        /// <summary>The stores by shop type (ArenaPanel.ArenaShopType 2, ShopType.Guild 3, ShopType.Captain 4) and their currencies: arena, guild and captain points.</summary>
+        static readonly Dictionary<byte, byte> StoreCurrency = new Dictionary<byte, byte> { { 2, 15 }, { 3, 16 }, { 4, 17 } };
         /// <summary>Trade shop: currency type and what one try gives a level.</summary>
         static readonly int[,] Trade = { { 2, 5000 }, { 3, 5000 }, { 4, 5000 }, { 5, 1000 }, { 6, 500 } };
 
@@ -99,8 +99,8 @@ namespace GameServer
             {
                 byte type;
                 r.ReadByte(out type);
-                if (type > 2) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
-                if (type != ArenaStore && s.player.shopHour != World.Now / 3600) Roll(s.player);
+                if (type > 4) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
+                if (!StoreCurrency.ContainsKey(type) && s.player.shopHour != World.Now / 3600) Roll(s.player);
                 s.Send(ShopAction.ON_APPLY_SHOPLIST, ShopList(s.player, type));
             });
             // 2303 (shop type, position, goods id, isDim) → currencies, items, then 2304 shop type, position, goods id; a refusal is a tip (444)
@@ -112,7 +112,7 @@ namespace GameServer
                 r.ReadByte(out pos);
                 r.ReadInt16(out id);
                 r.ReadByte(out isDim);
-                if (type > 2) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
+                if (type > 4) { Console.WriteLine("logic: shop " + type + " is not kept here"); return; }
                 PlayerState p = s.player;
                 List<ShopSlot> slots = Slots(p, type);
                 ShopSlot slot = pos >= 1 && pos <= slots.Count ? slots[pos - 1] : null;
@@ -211,15 +211,20 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>A shop type's goods: the arena store's (each row paid in arena points, its first pack size), else the shop's.</summary>
+        /// <summary>A shop type's goods: a store's (each row paid in its currency, its first pack size), else the shop's.</summary>
         static List<ShopSlot> Slots(PlayerState p, byte type)
         {
-            if (type != ArenaStore) return p.shopSlots;
-            if (p.arenaShopSlots.Count == 0)
+            byte currency;
+            if (!StoreCurrency.TryGetValue(type, out currency)) return p.shopSlots;
+            List<ShopSlot> slots;
+            if (!p.storeSlots.TryGetValue(type, out slots))
+            {
+                p.storeSlots[type] = slots = new List<ShopSlot>();
                 foreach (Dictionary<string, string> row in Tables.Rows("shopGoods"))
-                    if (Tables.Int(row, "currencyTypeId") == ArenaPoints)
-                        p.arenaShopSlots.Add(new ShopSlot { goodsId = (ushort)Tables.Int(row, "id"), num = byte.Parse(row["goodsNums"].Split('$')[0]) });
-            return p.arenaShopSlots;
+                    if (Tables.Int(row, "currencyTypeId") == currency)
+                        slots.Add(new ShopSlot { goodsId = (ushort)Tables.Int(row, "id"), num = byte.Parse(row["goodsNums"].Split('$')[0]) });
+            }
+            return slots;
         }
 
         /// <summary>New goods: each row of Data/shopGoods not of the arena store (six at most), its pack size turning with each roll.</summary>
@@ -228,7 +233,7 @@ namespace GameServer
             p.shopSlots.Clear();
             foreach (Dictionary<string, string> row in Tables.Rows("shopGoods"))
             {
-                if (Tables.Int(row, "currencyTypeId") == ArenaPoints) continue;
+                if (StoreCurrency.ContainsValue((byte)Tables.Int(row, "currencyTypeId"))) continue;
                 string[] nums = row["goodsNums"].Split('$');
                 if (p.shopSlots.Count < 6) p.shopSlots.Add(new ShopSlot { goodsId = (ushort)Tables.Int(row, "id"), num = byte.Parse(nums[(p.shopRolls + p.shopSlots.Count) % nums.Length]) });
             }
