@@ -36,29 +36,8 @@ namespace GameServer
 
         public static void Register()
         {
-            // 5301 → 5302 my rank, challenges left, cooldown, then the (up to 4) rivals ranked just above me (at rank 1 those below): id, icon, level, rank, fight power, name
-            LogicServer.On(5301, (s, r) =>
-            {
-                List<ArenaEntry> ranks = Ranking(s.player);
-                int me = Rank(s.player);
-                int from = me > 1 ? Math.Max(1, me - 4) : 2, to = me > 1 ? me - 1 : Math.Min(5, ranks.Count);
-                ByteBuffer b = new ByteBuffer();
-                b.WriteInt32(me);
-                b.WriteByte(s.player.arenaChallenges);
-                b.WriteUInt16((ushort)Math.Max(0, s.player.arenaCdEnd - World.Now));
-                b.WriteByte((byte)Math.Max(0, to - from + 1));
-                for (int i = from; i <= to; i++)
-                {
-                    ArenaEntry e = Refresh(ranks[i - 1]);
-                    b.WriteInt32(e.id);
-                    b.WriteByte(e.icon);
-                    b.WriteByte(e.level);
-                    b.WriteInt32(i);
-                    b.WriteInt32(e.power);
-                    b.WriteStringByInt16(e.name);
-                }
-                s.Send(5302, b);
-            });
+            // 5301 → 5302 my rank, challenges left, cooldown, then the rivals just above me
+            LogicServer.On(5301, (s, r) => Rivals(s, 5302, Ranking(s.player), Refresh, s.player.arenaChallenges, s.player.arenaCdEnd));
             // 5303 → 5304 the defending fleet: count, ship ids
             LogicServer.On(5303, (s, r) => s.Send(5304, Fleet(s.player)));
             // 5305 the new defending fleet (count, ship ids; only the player's ships are kept) → 5304
@@ -87,15 +66,7 @@ namespace GameServer
                 List<ushort> ships = new List<ushort>(e.ships);
                 ships.RemoveAll(id => id == 0 || e.player != null && e.player.GetShip(id) == null);
                 ByteBuffer b = new ByteBuffer();
-                b.WriteByte((byte)ships.Count);
-                foreach (ushort id in ships)
-                {
-                    Ship ship = e.player != null ? e.player.GetShip(id) : null;
-                    b.WriteUInt16(id);
-                    b.WriteInt32(ship != null ? Tables.Int(Tables.Find("warship", "id", id.ToString()), "allCombat") : Tables.Int(Tables.Find("enemyShip", "id", id.ToString()), "allCombat"));
-                    b.WriteInt32(ship != null ? ship.reformId : 0);
-                    b.WriteInt32(ship != null ? ship.awaken : 0);
-                }
+                CheckTeam(b, e, ships);
                 s.Send(5308, b);
             });
             // 5311 → 5312 the diamonds the next buy of challenges costs
@@ -119,26 +90,8 @@ namespace GameServer
                 b.WriteByte(p.arenaChallenges);
                 s.Send(5314, b);
             });
-            // 5315 → 5316 the ranking's top: count, each icon, name, level, guild, fight power, id; then my rank
-            LogicServer.On(5315, (s, r) =>
-            {
-                List<ArenaEntry> ranks = Ranking(s.player);
-                int n = Math.Min(RankingTop, ranks.Count);
-                ByteBuffer b = new ByteBuffer();
-                b.WriteUInt16((ushort)n);
-                for (int i = 0; i < n; i++)
-                {
-                    ArenaEntry e = Refresh(ranks[i]);
-                    b.WriteByte(e.icon);
-                    b.WriteStringByInt16(e.name);
-                    b.WriteByte(e.level);
-                    b.WriteStringByInt16(e.player != null ? GuildName(e.player) : string.Empty);
-                    b.WriteInt32(e.power);
-                    b.WriteInt32(e.id);
-                }
-                b.WriteInt32(Rank(s.player));
-                s.Send(5316, b);
-            });
+            // 5315 → 5316 the ranking's top, then my rank
+            LogicServer.On(5315, (s, r) => Top(s, 5316, Ranking(s.player), Refresh));
             // 5317 clear the cooldown for diamonds → diamonds (445), then 5318 the cooldown left (0); too few diamonds → 444
             LogicServer.On(5317, (s, r) =>
             {
@@ -176,50 +129,13 @@ namespace GameServer
                 b.WriteByte((byte)(e.player == null ? 1 : 0));
                 List<ushort> ships = new List<ushort>(e.ships);
                 ships.RemoveAll(id => id == 0 || e.player != null && e.player.GetShip(id) == null);
-                b.WriteByte((byte)ships.Count);
-                foreach (ushort id in ships)
-                {
-                    if (e.player == null) b.WriteUInt16(id);
-                    else EnemyShip(b, e.player.GetShip(id));
-                }
+                RivalShips(b, e, ships);
                 if (e.player != null) b.WriteByte(e.level);
                 s.Send(5310, b);
             });
-            // 5319 the challenge's end (win, rival id, best ship and its damage) → a win over a better rank swaps the two; gold and diamonds (445), then 5320 win, diamonds, best rank, gold, arena points
-            LogicServer.On(5319, (s, r) =>
-            {
-                byte win;
-                int rival;
-                r.ReadByte(out win);
-                r.ReadInt32(out rival);
-                PlayerState p = s.player;
-                if (rival == 0 || rival != p.arenaRival)
-                {
-                    s.Tip(2);
-                    return;
-                }
-                p.arenaRival = 0;
-                List<ArenaEntry> ranks = Ranking(p);
-                int me = Rank(p), them = ranks.FindIndex(x => x.id == rival) + 1, diamonds = 0;
-                if (win == 1 && them > 0 && them < me)
-                {
-                    ArenaEntry t = ranks[them - 1];
-                    ranks[them - 1] = ranks[me - 1];
-                    ranks[me - 1] = t;
-                    if (them < p.arenaBest) diamonds = (p.arenaBest - them) * DiamondsARank;
-                    p.arenaBest = Math.Min(p.arenaBest, them);
-                }
-                if (win != 1) p.arenaCdEnd = World.Now + Cooldown;
-                int gold = win == 1 ? WinGold : LoseGold, points = win == 1 ? WinPoints : LosePoints;
-                ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds, 1, 15, points });
-                ByteBuffer b = new ByteBuffer();
-                b.WriteByte(win);
-                b.WriteUInt16((ushort)diamonds);
-                b.WriteInt32(p.arenaBest);
-                b.WriteInt32(gold);
-                b.WriteUInt16((ushort)points);
-                s.Send(5320, b);
-            });
+            // 5319 the challenge's end → a win over a better rank swaps the two; gold and diamonds (445), then 5320
+            LogicServer.On(5319, (s, r) => End(s, r, 5320, Ranking, ref s.player.arenaRival, ref s.player.arenaBest, ref s.player.arenaCdEnd,
+                Cooldown, WinGold, LoseGold, WinPoints, LosePoints, DiamondsARank));
         }
 
         /// <summary>The ranking of the player's server: the rivals of the data first (the strongest at rank 1), the players joining at the end when they first look.</summary>
@@ -243,10 +159,16 @@ namespace GameServer
                     });
                 rankings[p.logicId] = ranks;
             }
+            return Join(ranks, p, ref p.arenaBest);
+        }
+
+        /// <summary>The player joins the ranking's end when first looking; that place is its best rank so far.</summary>
+        public static List<T> Join<T>(List<T> ranks, PlayerState p, ref int best) where T : ArenaEntry, new()
+        {
             if (!ranks.Exists(e => e.player == p))
             {
-                ranks.Add(new ArenaEntry { id = (int)p.id, player = p });
-                p.arenaBest = ranks.Count;
+                ranks.Add(new T { id = (int)p.id, player = p });
+                best = ranks.Count;
             }
             return ranks;
         }
@@ -265,9 +187,90 @@ namespace GameServer
             return p.guildId != 0 && GuildModule.Guilds.TryGetValue(p.guildId, out g) ? g.name : string.Empty;
         }
 
-        static int Rank(PlayerState p)
+        static int Rank<T>(List<T> ranks, PlayerState p) where T : ArenaEntry
         {
-            return Ranking(p).FindIndex(e => e.player == p) + 1;
+            return ranks.FindIndex(e => e.player == p) + 1;
+        }
+
+        /// <summary>5302 (5332 of the peak arena): my rank, challenges left, cooldown, then the (up to 4) rivals ranked just above me (at rank 1 those below): id, icon, level, rank, fight power, name.</summary>
+        public static void Rivals<T>(Session s, ushort reply, List<T> ranks, Func<T, T> refresh, byte challenges, int cdEnd) where T : ArenaEntry
+        {
+            int me = Rank(ranks, s.player);
+            int from = me > 1 ? Math.Max(1, me - 4) : 2, to = me > 1 ? me - 1 : Math.Min(5, ranks.Count);
+            ByteBuffer b = new ByteBuffer();
+            b.WriteInt32(me);
+            b.WriteByte(challenges);
+            b.WriteUInt16((ushort)Math.Max(0, cdEnd - World.Now));
+            b.WriteByte((byte)Math.Max(0, to - from + 1));
+            for (int i = from; i <= to; i++)
+            {
+                T e = refresh(ranks[i - 1]);
+                b.WriteInt32(e.id);
+                b.WriteByte(e.icon);
+                b.WriteByte(e.level);
+                b.WriteInt32(i);
+                b.WriteInt32(e.power);
+                b.WriteStringByInt16(e.name);
+            }
+            s.Send(reply, b);
+        }
+
+        /// <summary>5316 (5344 of the peak arena): the ranking's top: count, each icon, name, level, guild, fight power, id; then my rank.</summary>
+        public static void Top<T>(Session s, ushort reply, List<T> ranks, Func<T, T> refresh) where T : ArenaEntry
+        {
+            int n = Math.Min(RankingTop, ranks.Count);
+            ByteBuffer b = new ByteBuffer();
+            b.WriteUInt16((ushort)n);
+            for (int i = 0; i < n; i++)
+            {
+                T e = refresh(ranks[i]);
+                b.WriteByte(e.icon);
+                b.WriteStringByInt16(e.name);
+                b.WriteByte(e.level);
+                b.WriteStringByInt16(e.player != null ? GuildName(e.player) : string.Empty);
+                b.WriteInt32(e.power);
+                b.WriteInt32(e.id);
+            }
+            b.WriteInt32(Rank(ranks, s.player));
+            s.Send(reply, b);
+        }
+
+        /// <summary>A challenge's end (win, rival id, best ship and its damage; 5319, 5341 of the peak arena), the challenged rival's id, best rank and cooldown's end given: a win over a better rank swaps the two;
+        /// gold, diamonds and arena points (445), then the reply: win, diamonds, best rank, gold, arena points.</summary>
+        public static void End<T>(Session s, ByteBuffer r, ushort reply, Func<PlayerState, List<T>> ranking, ref int challenged, ref int best, ref int cdEnd,
+            int cooldown, int winGold, int loseGold, int winPoints, int losePoints, int diamondsARank) where T : ArenaEntry
+        {
+            byte win;
+            int rival;
+            r.ReadByte(out win);
+            r.ReadInt32(out rival);
+            PlayerState p = s.player;
+            if (rival == 0 || rival != challenged)
+            {
+                s.Tip(2);
+                return;
+            }
+            challenged = 0;
+            List<T> ranks = ranking(p);
+            int me = Rank(ranks, p), them = ranks.FindIndex(x => x.id == rival) + 1, diamonds = 0;
+            if (win == 1 && them > 0 && them < me)
+            {
+                T t = ranks[them - 1];
+                ranks[them - 1] = ranks[me - 1];
+                ranks[me - 1] = t;
+                if (them < best) diamonds = (best - them) * diamondsARank;
+                best = Math.Min(best, them);
+            }
+            if (win != 1) cdEnd = World.Now + cooldown;
+            int gold = win == 1 ? winGold : loseGold, points = win == 1 ? winPoints : losePoints;
+            ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds, 1, 15, points });
+            ByteBuffer b = new ByteBuffer();
+            b.WriteByte(win);
+            b.WriteUInt16((ushort)diamonds);
+            b.WriteInt32(best);
+            b.WriteInt32(gold);
+            b.WriteUInt16((ushort)points);
+            s.Send(reply, b);
         }
 
         /// <summary>A player's place with its current name, icon, level, fleet and fight power (the ships' Data/warship allCombat).</summary>
@@ -309,6 +312,37 @@ namespace GameServer
             b.WriteInt32(0);
             b.WriteByte(0);
             b.WriteByte(0);
+        }
+
+        /// <summary>A rival's ships as a challenge's reply (5310, 5340) holds them: count, then a rival of the data's ship ids or a player's ships' data.</summary>
+        public static void RivalShips(ByteBuffer b, ArenaEntry e, List<ushort> ships)
+        {
+            b.WriteByte((byte)ships.Count);
+            foreach (ushort id in ships)
+            {
+                if (e.player == null) b.WriteUInt16(id);
+                else EnemyShip(b, e.player.GetShip(id));
+            }
+        }
+
+        /// <summary>A ship's fight power: Data/warship allCombat for a player's, Data/enemyShip's for a rival of the data.</summary>
+        public static int Power(ArenaEntry e, ushort id)
+        {
+            return Tables.Int(Tables.Find(e.player != null ? "warship" : "enemyShip", "id", id.ToString()), "allCombat");
+        }
+
+        /// <summary>A rival's team as the arena's rival fleet (5308) and PeakArenaAction.ReadCheckTeam read it: count, then per ship id, fight power, reform id, awakening.</summary>
+        public static void CheckTeam(ByteBuffer b, ArenaEntry e, List<ushort> team)
+        {
+            b.WriteByte((byte)team.Count);
+            foreach (ushort id in team)
+            {
+                Ship ship = e.player != null ? e.player.GetShip(id) : null;
+                b.WriteUInt16(id);
+                b.WriteInt32(Power(e, id));
+                b.WriteInt32(ship != null ? ship.reformId : 0);
+                b.WriteInt32(ship != null ? ship.awaken : 0);
+            }
         }
     }
 }

@@ -6,14 +6,9 @@ using Util;
 namespace GameServer
 {
     /// <summary>A place of the peak arena's ranking: a player of the server, or a rival made from the data (player null), with its two teams.</summary>
-    public class PeakEntry
+    public class PeakEntry : ArenaEntry
     {
-        public int id;
-        public string name;
-        public byte icon, level;
         public List<ushort> team1 = new List<ushort>(), team2 = new List<ushort>();
-        public int power;
-        public PlayerState player;
     }
 
     public partial class PlayerState
@@ -26,7 +21,7 @@ namespace GameServer
 
     public static class PeakArenaModule
     {
-        const int Cooldown = 600, WinGold = 2000, LoseGold = 400, WinPoints = 30, LosePoints = 10, DiamondsARank = 20, TeamSize = 5, RankingTop = 10;
+        const int Cooldown = 600, WinGold = 2000, LoseGold = 400, WinPoints = 30, LosePoints = 10, DiamondsARank = 20, TeamSize = 5;
         /// <summary>A rival of the data gets a second team: the ship this many places weaker, when there is one.</summary>
         const int SecondTeamStep = 3;
         /// <summary>Logic server id → its ranking, best first.</summary>
@@ -34,29 +29,8 @@ namespace GameServer
 
         public static void Register()
         {
-            // 5331 → 5332 my rank, challenges left, cooldown, then the (up to 4) rivals ranked just above me (at rank 1 those below): id, icon, level, rank, fight power, name
-            LogicServer.On(5331, (s, r) =>
-            {
-                List<PeakEntry> ranks = Ranking(s.player);
-                int me = Rank(s.player);
-                int from = me > 1 ? Math.Max(1, me - 4) : 2, to = me > 1 ? me - 1 : Math.Min(5, ranks.Count);
-                ByteBuffer b = new ByteBuffer();
-                b.WriteInt32(me);
-                b.WriteByte(s.player.peakChallenges);
-                b.WriteUInt16((ushort)Math.Max(0, s.player.peakCdEnd - World.Now));
-                b.WriteByte((byte)Math.Max(0, to - from + 1));
-                for (int i = from; i <= to; i++)
-                {
-                    PeakEntry e = Refresh(ranks[i - 1]);
-                    b.WriteInt32(e.id);
-                    b.WriteByte(e.icon);
-                    b.WriteByte(e.level);
-                    b.WriteInt32(i);
-                    b.WriteInt32(e.power);
-                    b.WriteStringByInt16(e.name);
-                }
-                s.Send(5332, b);
-            });
+            // 5331 → 5332 my rank, challenges left, cooldown, then the rivals just above me
+            LogicServer.On(5331, (s, r) => ArenaModule.Rivals(s, 5332, Ranking(s.player), Refresh, s.player.peakChallenges, s.player.peakCdEnd));
             // 5333 → 5334 my two teams: each count, ship ids
             LogicServer.On(5333, (s, r) =>
             {
@@ -96,8 +70,8 @@ namespace GameServer
                 if (e == null) { s.Tip(2); return; }
                 Refresh(e);
                 ByteBuffer b = new ByteBuffer();
-                CheckTeam(b, e, e.team1);
-                CheckTeam(b, e, e.team2);
+                ArenaModule.CheckTeam(b, e, e.team1);
+                ArenaModule.CheckTeam(b, e, e.team2);
                 b.WriteByte(0);
                 s.Send(5338, b);
             });
@@ -123,73 +97,16 @@ namespace GameServer
                 ByteBuffer b = new ByteBuffer();
                 b.WriteInt32(e.id);
                 b.WriteByte((byte)(e.player == null ? 1 : 0));
-                foreach (List<ushort> team in new[] { e.team1, e.team2 })
-                {
-                    b.WriteByte((byte)team.Count);
-                    foreach (ushort id in team)
-                    {
-                        if (e.player == null) b.WriteUInt16(id);
-                        else ArenaModule.EnemyShip(b, e.player.GetShip(id));
-                    }
-                }
+                ArenaModule.RivalShips(b, e, e.team1);
+                ArenaModule.RivalShips(b, e, e.team2);
                 if (e.player != null) b.WriteByte(e.level);
                 s.Send(5340, b);
             });
-            // 5341 the challenge's end (win, rival id, best ship and its damage) → a win over a better rank swaps the two; gold, diamonds and arena points (445), then 5342 win, diamonds, best rank, gold, arena points
-            LogicServer.On(5341, (s, r) =>
-            {
-                byte win;
-                int rival;
-                r.ReadByte(out win);
-                r.ReadInt32(out rival);
-                PlayerState p = s.player;
-                if (rival == 0 || rival != p.peakRival)
-                {
-                    s.Tip(2);
-                    return;
-                }
-                p.peakRival = 0;
-                List<PeakEntry> ranks = Ranking(p);
-                int me = Rank(p), them = ranks.FindIndex(x => x.id == rival) + 1, diamonds = 0;
-                if (win == 1 && them > 0 && them < me)
-                {
-                    PeakEntry t = ranks[them - 1];
-                    ranks[them - 1] = ranks[me - 1];
-                    ranks[me - 1] = t;
-                    if (them < p.peakBest) diamonds = (p.peakBest - them) * DiamondsARank;
-                    p.peakBest = Math.Min(p.peakBest, them);
-                }
-                if (win != 1) p.peakCdEnd = World.Now + Cooldown;
-                int gold = win == 1 ? WinGold : LoseGold, points = win == 1 ? WinPoints : LosePoints;
-                ActivityModule.Give(s, new[] { 1, 2, gold, 1, 1, diamonds, 1, 15, points });
-                ByteBuffer b = new ByteBuffer();
-                b.WriteByte(win);
-                b.WriteUInt16((ushort)diamonds);
-                b.WriteInt32(p.peakBest);
-                b.WriteInt32(gold);
-                b.WriteUInt16((ushort)points);
-                s.Send(5342, b);
-            });
-            // 5343 → 5344 the ranking's top: count, each icon, name, level, guild, fight power, id; then my rank
-            LogicServer.On(5343, (s, r) =>
-            {
-                List<PeakEntry> ranks = Ranking(s.player);
-                int n = Math.Min(RankingTop, ranks.Count);
-                ByteBuffer b = new ByteBuffer();
-                b.WriteUInt16((ushort)n);
-                for (int i = 0; i < n; i++)
-                {
-                    PeakEntry e = Refresh(ranks[i]);
-                    b.WriteByte(e.icon);
-                    b.WriteStringByInt16(e.name);
-                    b.WriteByte(e.level);
-                    b.WriteStringByInt16(e.player != null ? ArenaModule.GuildName(e.player) : string.Empty);
-                    b.WriteInt32(e.power);
-                    b.WriteInt32(e.id);
-                }
-                b.WriteInt32(Rank(s.player));
-                s.Send(5344, b);
-            });
+            // 5341 the challenge's end → a win over a better rank swaps the two; gold, diamonds and arena points (445), then 5342
+            LogicServer.On(5341, (s, r) => ArenaModule.End(s, r, 5342, Ranking, ref s.player.peakRival, ref s.player.peakBest, ref s.player.peakCdEnd,
+                Cooldown, WinGold, LoseGold, WinPoints, LosePoints, DiamondsARank));
+            // 5343 → 5344 the ranking's top, then my rank
+            LogicServer.On(5343, (s, r) => ArenaModule.Top(s, 5344, Ranking(s.player), Refresh));
         }
 
         /// <summary>The ranking of the player's server: the rivals of the data first (the strongest at rank 1, its second team the ship three places weaker), the players joining at the end when they first look.</summary>
@@ -218,17 +135,7 @@ namespace GameServer
                 }
                 rankings[p.logicId] = ranks;
             }
-            if (!ranks.Exists(e => e.player == p))
-            {
-                ranks.Add(new PeakEntry { id = (int)p.id, player = p });
-                p.peakBest = ranks.Count;
-            }
-            return ranks;
-        }
-
-        static int Rank(PlayerState p)
-        {
-            return Ranking(p).FindIndex(e => e.player == p) + 1;
+            return ArenaModule.Join(ranks, p, ref p.peakBest);
         }
 
         /// <summary>A player's place with its current name, icon, level, teams and fight power (the ships' Data/warship allCombat).</summary>
@@ -241,35 +148,15 @@ namespace GameServer
             e.team1 = e.player.peakTeam1.FindAll(id => e.player.GetShip(id) != null);
             e.team2 = e.player.peakTeam2.FindAll(id => e.player.GetShip(id) != null);
             e.power = 0;
-            foreach (ushort id in e.team1) e.power += Power(e, id);
-            foreach (ushort id in e.team2) e.power += Power(e, id);
+            foreach (ushort id in e.team1) e.power += ArenaModule.Power(e, id);
+            foreach (ushort id in e.team2) e.power += ArenaModule.Power(e, id);
             return e;
-        }
-
-        /// <summary>A ship's fight power: Data/warship allCombat for a player's, Data/enemyShip's for a rival of the data.</summary>
-        static int Power(PeakEntry e, ushort id)
-        {
-            return Tables.Int(Tables.Find(e.player != null ? "warship" : "enemyShip", "id", id.ToString()), "allCombat");
         }
 
         static void Ids(ByteBuffer b, List<ushort> ids)
         {
             b.WriteByte((byte)ids.Count);
             foreach (ushort id in ids) b.WriteUInt16(id);
-        }
-
-        /// <summary>A team as PeakArenaAction.ReadCheckTeam reads it: count, then per ship id, fight power, reform id, awakening.</summary>
-        static void CheckTeam(ByteBuffer b, PeakEntry e, List<ushort> team)
-        {
-            b.WriteByte((byte)team.Count);
-            foreach (ushort id in team)
-            {
-                Ship ship = e.player != null ? e.player.GetShip(id) : null;
-                b.WriteUInt16(id);
-                b.WriteInt32(Power(e, id));
-                b.WriteInt32(ship != null ? ship.reformId : 0);
-                b.WriteInt32(ship != null ? ship.awaken : 0);
-            }
         }
     }
 }
