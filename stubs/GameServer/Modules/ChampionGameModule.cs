@@ -78,8 +78,7 @@ namespace GameServer
                     b.WriteStringByInt16(o.name);
                     b.WriteByte(o.iconId);
                     b.WriteByte(o.level);
-                    GuildRecord g;
-                    b.WriteStringByInt16(GuildModule.Guilds.TryGetValue(o.guildId, out g) ? g.name : string.Empty);
+                    b.WriteStringByInt16(ArenaModule.GuildName(o));
                     b.WriteInt32(o.champWins);
                 }
                 s.Send(6406, b);

@@ -334,8 +334,8 @@ namespace GameServer
                     unions.Add(u);
                 }
             }
-            GuildRecord g;
-            if (p.guildId == 0 || !GuildModule.Guilds.TryGetValue(p.guildId, out g) || !g.members.ContainsKey(p.id)) return null;
+            GuildRecord g = GuildModule.MyGuild(p);
+            if (g == null) return null;
             WarUnion mine = unions.Find(u => u.guild == g);
             if (mine == null)
             {

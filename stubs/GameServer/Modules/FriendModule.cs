@@ -297,8 +297,8 @@ namespace GameServer
 
         public static string Guild(PlayerState p)
         {
-            GuildRecord g;
-            return GuildModule.Guilds.TryGetValue(p.guildId, out g) && g.members.ContainsKey(p.id) ? g.name : string.Empty;
+            GuildRecord g = GuildModule.MyGuild(p);
+            return g != null ? g.name : string.Empty;
         }
     }
 }

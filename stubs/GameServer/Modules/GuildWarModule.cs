@@ -40,7 +40,7 @@ namespace GameServer
             // 6301 → 6302 the guilds of the war (id, name, rank, fighting, level, combat), my guild's attack order (id, place), seconds to the war (0: on)
             LogicServer.On(6301, (s, r) =>
             {
-                GuildRecord mine = GuildOf(s.player);
+                GuildRecord mine = GuildModule.MyGuild(s.player);
                 if (mine == null) { s.Tip(1623); return; }
                 lock (gate)
                 {
@@ -86,7 +86,7 @@ namespace GameServer
                 byte index;
                 r.ReadInt32(out id);
                 r.ReadByte(out index);
-                GuildRecord mine = GuildOf(s.player);
+                GuildRecord mine = GuildModule.MyGuild(s.player);
                 if (mine == null) { s.Tip(1623); return; }
                 if (mine.members[s.player.id] < 2) { s.Tip(1624); return; }
                 if (id == mine.id || !GuildModule.Guilds.ContainsKey(id) || index > 5) { s.Tip(2); return; }
@@ -191,10 +191,10 @@ namespace GameServer
                 lock (gate)
                 {
                     PlayerState e;
-                    GuildRecord mine = GuildOf(p);
-                    if (p.warTarget == 0 || !World.Players.TryGetValue(p.warTarget, out e) || mine == null || GuildOf(e) == null) return;
+                    GuildRecord mine = GuildModule.MyGuild(p);
+                    if (p.warTarget == 0 || !World.Players.TryGetValue(p.warTarget, out e) || mine == null || GuildModule.MyGuild(e) == null) return;
                     p.warTarget = 0;
-                    GuildWarFight f = new GuildWarFight { time = World.Now, attackGuild = mine.id, defenseGuild = GuildOf(e).id, attacker = p.id, defender = e.id, win = win == 1 };
+                    GuildWarFight f = new GuildWarFight { time = World.Now, attackGuild = mine.id, defenseGuild = GuildModule.MyGuild(e).id, attacker = p.id, defender = e.id, win = win == 1 };
                     foreach (ushort ship in Team(p)) f.attackBefore.Add(new KeyValuePair<ushort, int>(ship, Hp(p, ship)));
                     foreach (ushort ship in Team(e)) f.defenseBefore.Add(new KeyValuePair<ushort, int>(ship, Hp(e, ship)));
                     ReadHps(r, p);
@@ -386,7 +386,7 @@ namespace GameServer
                 lock (gate)
                 {
                     List<PlayerState> all = new List<PlayerState>();
-                    foreach (PlayerState p in World.Players.Values) if (p.warDamage > 0 && GuildOf(p) != null) all.Add(p);
+                    foreach (PlayerState p in World.Players.Values) if (p.warDamage > 0 && GuildModule.MyGuild(p) != null) all.Add(p);
                     all.Sort((x, y) => x.warDamage != y.warDamage ? y.warDamage.CompareTo(x.warDamage) : x.id.CompareTo(y.id));
                     ByteBuffer b = new ByteBuffer();
                     b.WriteInt16((short)all.Count);
@@ -394,7 +394,7 @@ namespace GameServer
                     for (int i = page * RanksAPage; i < Math.Min(page * RanksAPage + RanksAPage, all.Count); i++)
                     {
                         PlayerState p = all[i];
-                        GuildRecord g = GuildOf(p);
+                        GuildRecord g = GuildModule.MyGuild(p);
                         b.WriteStringByInt16(g.name);
                         b.WriteInt32((int)p.id);
                         b.WriteStringByInt16(p.name);
@@ -413,7 +413,7 @@ namespace GameServer
             {
                 short page;
                 r.ReadInt16(out page);
-                GuildRecord mine = GuildOf(s.player);
+                GuildRecord mine = GuildModule.MyGuild(s.player);
                 if (mine == null) { s.Tip(1623); return; }
                 lock (gate)
                 {
@@ -433,13 +433,6 @@ namespace GameServer
                     s.Send(6330, b);
                 }
             });
-        }
-
-        /// <summary>The player's guild (null: none).</summary>
-        public static GuildRecord GuildOf(PlayerState p)
-        {
-            GuildRecord g;
-            return GuildModule.Guilds.TryGetValue(p.guildId, out g) && g.members.ContainsKey(p.id) ? g : null;
         }
 
         /// <summary>The guilds in the war (Data/GuildWarCondition 0: level and members), best score first, then by age.</summary>
@@ -582,7 +575,7 @@ namespace GameServer
         /// <summary>The player that the requester may attack: of another guild of the war, with a fleet afloat and not attacked now; else a tip (2) and null.</summary>
         static PlayerState Rival(Session s, int guild, int playerId)
         {
-            GuildRecord mine = GuildOf(s.player), g;
+            GuildRecord mine = GuildModule.MyGuild(s.player), g;
             PlayerState e;
             if (mine == null) { s.Tip(1623); return null; }
             if (guild == mine.id || !GuildModule.Guilds.TryGetValue(guild, out g) || !g.members.ContainsKey((uint)playerId)

@@ -49,7 +49,7 @@ namespace GameServer
                     b.WriteInt32(v.power);
                     b.WriteByte(v.icon);
                     b.WriteByte(v.level);
-                    b.WriteStringByInt16(v.player == null ? string.Empty : Guild(v.player));
+                    b.WriteStringByInt16(v.player == null ? string.Empty : ArenaModule.GuildName(v.player));
                     b.WriteByte((byte)(v.player != null && v.player.milProtectEnd > World.Now ? 1 : 0));
                 }
                 s.Send(4904, b);
@@ -212,14 +212,14 @@ namespace GameServer
                     b.WriteInt32((int)o.id);
                     b.WriteStringByInt16(o.name);
                     b.WriteByte(o.level);
-                    b.WriteStringByInt16(Guild(o));
+                    b.WriteStringByInt16(ArenaModule.GuildName(o));
                     b.WriteByte(o.milRank);
                     b.WriteInt32(o.milExploit);
                 }
                 b.WriteInt32(list.IndexOf(p) + 1);
                 b.WriteByte(p.milRank);
                 b.WriteInt32(p.milExploit);
-                b.WriteStringByInt16(Guild(p));
+                b.WriteStringByInt16(ArenaModule.GuildName(p));
                 s.Send(4922, b);
             });
             // 4923 a rival player's resources (id, rank), for the rank's search price in gold → 4924 count, per currency what a win plunders; a robot or too little gold → 2 or 3
@@ -346,12 +346,6 @@ namespace GameServer
             for (int i = 0; i < plunder.Length; i++)
                 got[i] = v.player != null ? BuildingModule.Amount(v.player, plunder[i]) * PlunderPercent / 100 : new[] { award * 4, award * 2, award * 2, award / 2, award / 4 }[i];
             return got;
-        }
-
-        static string Guild(PlayerState p)
-        {
-            GuildRecord g;
-            return GuildModule.Guilds.TryGetValue(p.guildId, out g) ? g.name : string.Empty;
         }
     }
 }

@@ -47,12 +47,11 @@ namespace GameServer
                     for (int k = 0; k < Math.Min(10, players.Count); k++)
                     {
                         PlayerState p = World.Players[players[k]];
-                        GuildRecord g = GuildWarModule.GuildOf(p);
                         b.WriteInt32((int)p.id);
                         b.WriteStringByInt16(p.name);
                         b.WriteByte(p.iconId);
                         b.WriteByte(p.level);
-                        b.WriteStringByInt16(g != null ? g.name : string.Empty);
+                        b.WriteStringByInt16(FriendModule.Guild(p));
                         b.WriteInt32(damage[p.id]);
                     }
                     List<GuildRecord> guilds = new List<GuildRecord>();
