@@ -83,9 +83,9 @@ namespace Game.Tests
                     game.StartServer();
                     game.EnterMainCity("7419");
                     game.Command("wait 2");
-                    string first = Label(game.Command("screen"), "getNextDayReward");
+                    string first = GameSession.Label(game.Command("screen"), "getNextDayReward");
                     game.Command("wait 3");
-                    string second = Label(game.Command("screen"), "getNextDayReward");
+                    string second = GameSession.Label(game.Command("screen"), "getNextDayReward");
                     int left = (int)(86400 - DateTimeOffset.UtcNow.ToUnixTimeSeconds() % 86400);
                     Assert.NotEqual(first, second);
                     Assert.Contains((left / 3600).ToString("00") + ":", second);
@@ -93,14 +93,6 @@ namespace Game.Tests
                 }
                 finally { ActivityDump.Save(game, "nextday"); }
             }
-        }
-
-        static string Label(string screen, string name)
-        {
-            int a = screen.IndexOf(name + ": label \"");
-            Assert.True(a >= 0, name + " not shown");
-            a += name.Length + 9;
-            return screen.Substring(a, screen.IndexOf('"', a) - a);
         }
     }
 }

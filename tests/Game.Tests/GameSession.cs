@@ -185,6 +185,15 @@ namespace Game.Tests
             return screen.Substring(a, screen.IndexOf(to, a + from.Length) - a);
         }
 
+        /// <summary>The text of the first label named `name` on a screen.</summary>
+        public static string Label(string screen, string name)
+        {
+            int a = screen.IndexOf(name + ": label \"");
+            Xunit.Assert.True(a >= 0, name + " not shown");
+            a += name.Length + 9;
+            return screen.Substring(a, screen.IndexOf('"', a) - a);
+        }
+
         /// <summary>Quits the player and returns its exit code.</summary>
         public int Quit()
         {

@@ -32,13 +32,6 @@ namespace Game.Tests
 
     public class GuildWarTests
     {
-        /// <summary>The text of the first label of that name.</summary>
-        static string Label(string screen, string name)
-        {
-            int a = screen.IndexOf(name + ": label \"") + name.Length + 9;
-            return screen.Substring(a, screen.IndexOf('"', a) - a);
-        }
-
         [Fact]
         public void AnAttackOrderAFightToTheEndItsRecordsAndTheRanks()
         {
@@ -71,7 +64,7 @@ namespace Game.Tests
 
                 game.Command("send GuildWarReadyPanel ChangeShipTeam");
                 screen = game.WaitFor("GuildWarChangeMyShipItem0000", 15);
-                string added = Label(GameSession.Part(screen, "GuildWarChangeMyShipItem0000", "bgSprite"), "labName");
+                string added = GameSession.Label(GameSession.Part(screen, "GuildWarChangeMyShipItem0000", "bgSprite"), "labName");
                 game.Command("drag GuildWarChangeMyShipItem0000 GuildWarChangeShipItem0001");
                 screen = game.WaitFor("labName: label \"" + added + "\"", 10);
                 Assert.Contains("labName: label \"" + added + "\"", GameSession.Part(screen, "GuildWarChangeShipItem0001", "GuildWarChangeShipItem0002"));
@@ -94,7 +87,7 @@ namespace Game.Tests
                 game.Command("send GuildWarPanel ShowRank");
                 screen = game.WaitFor("guildRankLabel: label \"1", 15);
                 Assert.Contains("guildRankLabel: label \"1 Albatross 1 10\\n2 Kraken 1 0\\n\"", screen);
-                string damage = Label(screen, "selfPlayerLabel").Substring("1 test7812 ".Length);
+                string damage = GameSession.Label(screen, "selfPlayerLabel").Substring("1 test7812 ".Length);
                 Assert.True(int.Parse(damage) > 0);
                 Assert.Contains("playerRankLabel: label \"1 test7812 Albatross " + damage + "\\n\"", screen);
                 Assert.Contains("selfGuildLabel: label \"1 Albatross 10\"", screen);
@@ -153,9 +146,9 @@ namespace Game.Tests
                 game.Command("send GuildWarReadyPanel Repair");
                 string screen = game.WaitFor("repairCountLabel: label \"3\"", 15);
                 string ship = GameSession.Part(screen, "GuildWarRepairShipItem0000", "repairCountLabel");
-                int hp = int.Parse(Label(ship, "hpLabel").TrimEnd('%'));
+                int hp = int.Parse(GameSession.Label(ship, "hpLabel").TrimEnd('%'));
                 Assert.True(hp < 100, ship);
-                string cost = Label(ship, "costLabel");
+                string cost = GameSession.Label(ship, "costLabel");
                 Assert.StartsWith("GOLD ", cost);
                 int gold = int.Parse(cost.Substring(5, cost.IndexOf(',') - 5));
                 Assert.True(gold > 0);
@@ -169,12 +162,6 @@ namespace Game.Tests
                 Assert.Contains("labGold: label \"" + Currency.ToChineseK(10000 - gold) + "\"", game.WaitFor("islandPanel", 15));
                 Assert.Equal(0, game.Quit());
             }
-        }
-
-        static string Label(string screen, string name)
-        {
-            int a = screen.IndexOf(name + ": label \"") + name.Length + 9;
-            return screen.Substring(a, screen.IndexOf('"', a) - a);
         }
     }
 

@@ -26,7 +26,7 @@ namespace Game.Tests
                 game.Command("send FightPanel ExitFight");
                 game.Command("send ExitFightTips Exit");
                 screen = game.WaitFor("WorldBossFightBalancePanel", 20);
-                string damage = Label(GameSession.Part(screen, "WorldBossFightBalancePanel", "label_Rank"), "damage");
+                string damage = GameSession.Label(GameSession.Part(screen, "WorldBossFightBalancePanel", "label_Rank"), "damage");
                 Assert.True(int.Parse(damage) > 0);
                 Assert.Contains("label_Rank: label \"1\"", screen);
                 Assert.Contains("label_Gold: label \"" + Currency.ToChineseK(int.Parse(damage) / 10) + "\"", screen);
@@ -42,13 +42,6 @@ namespace Game.Tests
                 Assert.Contains("label_member: label \"1 test7701 President " + damage, game.WaitFor("label_member: label \"1 test7701", 10));
                 Assert.Equal(0, game.Quit());
             }
-        }
-
-        /// <summary>The text of the first label of that name on the screen.</summary>
-        static string Label(string screen, string name)
-        {
-            int a = screen.IndexOf(name + ": label \"") + name.Length + 9;
-            return screen.Substring(a, screen.IndexOf('"', a) - a);
         }
     }
 
