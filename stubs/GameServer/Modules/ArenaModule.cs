@@ -110,23 +110,9 @@ namespace GameServer
             // 5309 challenge the rival at a rank → 5310 its id, robot flag, its ships (a rival of the data: ids; a player: each ship's data, then its level); no challenge left (24003) or the cooldown (10091) → 444
             LogicServer.On(5309, (s, r) =>
             {
-                int rank;
-                r.ReadInt32(out rank);
-                PlayerState p = s.player;
-                List<ArenaEntry> ranks = Ranking(p);
-                ushort code = rank < 1 || rank > ranks.Count || ranks[rank - 1].player == p ? (ushort)2
-                    : p.arenaChallenges == 0 ? (ushort)24003 : p.arenaCdEnd > World.Now ? (ushort)10091 : (ushort)0;
-                if (code != 0)
-                {
-                    s.Tip(code);
-                    return;
-                }
-                ArenaEntry e = Refresh(ranks[rank - 1]);
-                p.arenaChallenges--;
-                p.arenaRival = e.id;
                 ByteBuffer b = new ByteBuffer();
-                b.WriteInt32(e.id);
-                b.WriteByte((byte)(e.player == null ? 1 : 0));
+                ArenaEntry e = Challenge(s, r, b, Ranking, Refresh, ref s.player.arenaChallenges, ref s.player.arenaRival, s.player.arenaCdEnd, 0);
+                if (e == null) return;
                 List<ushort> ships = new List<ushort>(e.ships);
                 ships.RemoveAll(id => id == 0 || e.player != null && e.player.GetShip(id) == null);
                 RivalShips(b, e, ships);
@@ -233,6 +219,28 @@ namespace GameServer
             }
             b.WriteInt32(Rank(ranks, s.player));
             s.Send(reply, b);
+        }
+
+        /// <summary>A challenge of the rival at a rank (5309, 5339 of the peak arena), refused (444) with 2 (no such rival, or myself), 24003 (no challenge left),
+        /// 10091 (the cooldown), else with the caller's refusal when not 0; else a challenge is taken, the rival is the challenged one and the reply starts: its id, robot flag.</summary>
+        public static T Challenge<T>(Session s, ByteBuffer r, ByteBuffer b, Func<PlayerState, List<T>> ranking, Func<T, T> refresh, ref byte challenges, ref int challenged, int cdEnd, ushort refusal) where T : ArenaEntry
+        {
+            int rank;
+            r.ReadInt32(out rank);
+            List<T> ranks = ranking(s.player);
+            ushort code = rank < 1 || rank > ranks.Count || ranks[rank - 1].player == s.player ? (ushort)2
+                : challenges == 0 ? (ushort)24003 : cdEnd > World.Now ? (ushort)10091 : refusal;
+            if (code != 0)
+            {
+                s.Tip(code);
+                return null;
+            }
+            T e = refresh(ranks[rank - 1]);
+            challenges--;
+            challenged = e.id;
+            b.WriteInt32(e.id);
+            b.WriteByte((byte)(e.player == null ? 1 : 0));
+            return e;
         }
 
         /// <summary>A challenge's end (win, rival id, best ship and its damage; 5319, 5341 of the peak arena), the challenged rival's id, best rank and cooldown's end given: a win over a better rank swaps the two;

@@ -79,24 +79,11 @@ namespace GameServer
             // no challenge left (24003), the cooldown (10091) or both my teams empty (27205) → 444
             LogicServer.On(5339, (s, r) =>
             {
-                int rank;
-                r.ReadInt32(out rank);
                 PlayerState p = s.player;
-                List<PeakEntry> ranks = Ranking(p);
-                ushort code = rank < 1 || rank > ranks.Count || ranks[rank - 1].player == p ? (ushort)2
-                    : p.peakChallenges == 0 ? (ushort)24003 : p.peakCdEnd > World.Now ? (ushort)10091
-                    : p.peakTeam1.Count + p.peakTeam2.Count == 0 ? (ushort)27205 : (ushort)0;
-                if (code != 0)
-                {
-                    s.Tip(code);
-                    return;
-                }
-                PeakEntry e = Refresh(ranks[rank - 1]);
-                p.peakChallenges--;
-                p.peakRival = e.id;
                 ByteBuffer b = new ByteBuffer();
-                b.WriteInt32(e.id);
-                b.WriteByte((byte)(e.player == null ? 1 : 0));
+                PeakEntry e = ArenaModule.Challenge(s, r, b, Ranking, Refresh, ref p.peakChallenges, ref p.peakRival, p.peakCdEnd,
+                    p.peakTeam1.Count + p.peakTeam2.Count == 0 ? (ushort)27205 : (ushort)0);
+                if (e == null) return;
                 ArenaModule.RivalShips(b, e, e.team1);
                 ArenaModule.RivalShips(b, e, e.team2);
                 if (e.player != null) b.WriteByte(e.level);
