@@ -14,7 +14,10 @@ public class NoticeRollItem : MonoBehaviour,IItemValue
     public void SetItemValue(object item)
     {
         NoticeInfo Info = (NoticeInfo)item;
+        RollingLabel.text = Info.Text;
         Tween.duration = Speed;
+        Tween.ResetToBeginning();
+        Tween.PlayForward();
     }
     public object GetItemValue()
     {
@@ -25,8 +28,15 @@ public class NoticeRollItem : MonoBehaviour,IItemValue
     {
         noticeController = (NoticeController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Notice);
     }
+    /// <summary>Every CD seconds the next rolling notice crosses the label, MaxCount times in all.</summary>
     void Update()
     {
-        
+        if (noticeController == null || noticeController.NoticeRoll.Count == 0 || count >= MaxCount) return;
+        Times -= Time.deltaTime;
+        if (Times > 0) return;
+        Times = CD;
+        SetItemValue(noticeController.NoticeRoll[Next % noticeController.NoticeRoll.Count]);
+        Next = (Next + 1) % noticeController.NoticeRoll.Count;
+        count++;
     }
 }
