@@ -28,3 +28,25 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>The rolling message (2151), sent only by the test panel's Roll: the server rolls it to everyone on the server, the sender too (RollTextItem).</summary>
+    public class RollMessageTests
+    {
+        [Fact]
+        public void TheTestPanelsRollRollsTheMessage()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.EnterMainCity("4732");
+                game.Command("send TestBtn Show");
+                game.Command("type " + TestPanelTests.Panel + "MsgText Storm ahead");
+                game.Command("send TestBtn Roll");
+                Assert.Contains("word: label \"Storm ahead\"", GameSession.Part(game.WaitFor("Storm ahead", 10), "RollTextItem", "staticTipInstance"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

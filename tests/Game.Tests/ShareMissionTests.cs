@@ -18,7 +18,7 @@ namespace Game.Tests
                 Assert.Contains("curNums: label \"0/3\"", screen);
                 Assert.Contains("diaCount: label \"50\"", screen);
                 game.Command("send ShareMissionPanel getReward");
-                Assert.Contains("contentLabel: label \"Shared successfully\"", game.WaitFor("Shared successfully", 5));   // string 3540, the code's tip
+                Assert.Contains("contentLabel: label \"Finish all the shares first.\"", game.WaitFor("Finish all the shares first.", 5));   // string 3540, the code's tip
                 Assert.Equal(0, game.Quit());
             }
         }
