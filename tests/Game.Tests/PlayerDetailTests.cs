@@ -49,6 +49,9 @@ namespace Game.Tests
                 game.Command("send playerDetail Show");
                 game.Command("send playerDetail Refresh");
                 Assert.Contains("selectObj", GameSession.Part(game.Command("screen"), "PlayerIconItem0002", "PlayerIconItem0003"));
+                game.Command("send SystemOptionPanel OnClose");
+                game.Command("send PlayerPanel OnShowFleet");               // the title bar with the player's name
+                Assert.Contains("labName: label \"Seawolf\"", game.WaitFor("labName", 10));
                 Assert.Equal(0, game.Quit());
 
                 FriendJob.OpenFriends(game, "5821");
