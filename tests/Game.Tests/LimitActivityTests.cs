@@ -6,9 +6,9 @@ namespace Game.Tests
     static class LimitJob
     {
         /// <summary>Buttons in the list's order (by the activities' sequence).</summary>
-        public const string Spring = "LimitActivityButtonItem0000", Ship = "LimitActivityButtonItem0001", Captain = "LimitActivityButtonItem0002", Rebate = "LimitActivityButtonItem0003",
-            ScoreShop = "LimitActivityButtonItem0004", VipWeek = "LimitActivityButtonItem0005", EnergyHalved = "LimitActivityButtonItem0006", VipDay = "LimitActivityButtonItem0007",
-            Lottery = "LimitActivityButtonItem0008", Shop = "LimitActivityButtonItem0009";
+        public const string Spring = "LimitActivityButtonItem0000", Ship = "LimitActivityButtonItem0002", Captain = "LimitActivityButtonItem0003", Rebate = "LimitActivityButtonItem0004",
+            ScoreShop = "LimitActivityButtonItem0005", VipWeek = "LimitActivityButtonItem0006", EnergyHalved = "LimitActivityButtonItem0007", VipDay = "LimitActivityButtonItem0008",
+            Lottery = "LimitActivityButtonItem0009", Shop = "LimitActivityButtonItem0010";     // 0001 the limited buy
 
         /// <summary>Enters the main city as a level 30 player and opens the limited activities; returns the screen once the list and the first page show.</summary>
         public static string Open(GameSession game, string id)

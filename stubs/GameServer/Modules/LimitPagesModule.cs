@@ -17,6 +17,9 @@ namespace GameServer
         public DateTime scoreLoginDay;
         /// <summary>The VIP day and week gifts bought (VIP level; the week's as 100 + level).</summary>
         public HashSet<int> vipDateGiftBought = new HashSet<int>();
+        /// <summary>The limited buys: id, value, recharge type (Data/recharge), limit, reward item id, count; their names in buyNames.</summary>
+        static readonly int[][] buys = { new[] { 1, 3, 1, 1, 2002, 5 }, new[] { 2, 2, 2, 2, 2001, 3 } };
+        static readonly string[] buyNames = { "Starter pack", "Captain pack" };
         /// <summary>The spring festival rows exchanged (row id → count).</summary>
         public Dictionary<int, int> springExchanged = new Dictionary<int, int>();
     }
@@ -27,8 +30,8 @@ namespace GameServer
         public const int Level = 10;
 
         /// <summary>The activity types whose page runs (ActivityType): limited shop 33, purchase lottery 32, energy halved 34, VIP day 38, VIP week 39, score shop 40, recharge rebate 41, spring festival 42, tiro 22,
-        /// the limited captain 19 and ship 29 (their pages are CaptainExerciseModule's 9751/9753).</summary>
-        public static readonly byte[] Pages = { 33, 32, 34, 38, 39, 40, 41, 42, 22, 19, 29 };
+        /// the limited captain 19 and ship 29 (their pages are CaptainExerciseModule's 9751/9753), the limited buy 71 (6821).</summary>
+        public static readonly byte[] Pages = { 33, 32, 34, 38, 39, 40, 41, 42, 22, 19, 29, 71 };
 
         /// <summary>The limited shop: goods id (an item, type 3), count, original price, price (diamonds), limit.</summary>
         static readonly int[][] shop = { new[] { 2002, 2, 100, 60, 2 }, new[] { 2001, 5, 80, 40, 1 } };
@@ -38,6 +41,9 @@ namespace GameServer
         static readonly int[][] vipGifts = { new[] { 0, 100, 50, 2002, 1 }, new[] { 1, 300, 150, 2001, 3 } };
         /// <summary>The purchase lottery: money recharged for a draw, then the prizes (type, id, count).</summary>
         static readonly int[][] lottery = { new[] { 60, 1, 1, 100, 3, 2002, 2 }, new[] { 300, 1, 1, 600, 3, 2001, 5 } };
+        /// <summary>The limited buys: id, value, recharge type (Data/recharge), limit, reward item id, count; their names in buyNames.</summary>
+        static readonly int[][] buys = { new[] { 1, 3, 1, 1, 2002, 5 }, new[] { 2, 2, 2, 2, 2001, 3 } };
+        static readonly string[] buyNames = { "Starter pack", "Captain pack" };
         /// <summary>The spring festival rows: row id, the items asked (id, count), then the reward (item id, count) and the times it can be exchanged.</summary>
         static readonly int[][] spring = { new[] { 1, 2002, 2, 2001, 1, 3 }, new[] { 2, 2001, 3, 2002, 5, 1 } };
         /// <summary>The tiro: diamonds a take (the first; each later one 50 more), times.</summary>
@@ -178,19 +184,22 @@ namespace GameServer
             LogicServer.On(6821, (s, r) =>
             {
                 ByteBuffer b = new ByteBuffer();
-                bool on = s.player.level >= Level;
-                b.WriteByte((byte)(on ? 1 : 0));
-                if (on)
+                bool on = Runs(s.player, 71);
+                b.WriteByte((byte)(on ? buys.Length : 0));
+                for (int i = 0; on && i < buys.Length; i++)
                 {
-                    b.WriteInt32(1);
-                    b.WriteStringByInt16("Starter pack");
-                    b.WriteInt16(300);
+                    b.WriteInt32(buys[i][0]);
+                    b.WriteStringByInt16(buyNames[i]);
+                    b.WriteInt16((short)buys[i][1]);
                     b.WriteInt32((int)(from.AddDays(1) - DateTime.UtcNow).TotalSeconds);
+                    b.WriteByte((byte)buys[i][2]);
                     b.WriteByte(1);
-                    b.WriteByte(1);
-                    b.WriteByte(3); b.WriteUInt16(2002); b.WriteInt32(5);
-                    b.WriteInt32(1);
-                    b.WriteByte(1);
+                    b.WriteByte(3); b.WriteUInt16((ushort)buys[i][4]); b.WriteInt32(buys[i][5]);
+                }
+                foreach (int[] g in on ? buys : new int[0][])
+                {
+                    b.WriteInt32(g[0]);
+                    b.WriteByte((byte)g[3]);
                     b.WriteByte(0);
                 }
                 s.Send(6822, b);

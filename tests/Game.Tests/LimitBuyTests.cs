@@ -1,0 +1,51 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The limited buy (activity type 71): from level 10 the limited activities list it, and once the list is known the main city has its button;
+    /// its page shows the server's buys (value, time left, price, rewards, buys left), and a buy is a recharge, which here ends unpaid.</summary>
+    public class LimitBuyTests
+    {
+        [Fact]
+        public void TheLimitedBuyShowsTheServersBuysAndABuyEndsUnpaid()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                game.StartPlayer("--scene Picker");
+                game.WaitForServerList();
+                game.Command("type ChosePlatform/channleInput 107");     // a channel whose SDK answers the pay (Tencent)
+                game.Command("send ChosePlatform ChangeChannel");
+                game.Command("send StartPanel ToLogin");
+                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":{\"openId\":\"7194\",\"openKey\":\"k\",\"sessionId\":\"s\",\"sessionType\":\"t\",\"pf\":\"p\",\"pfKey\":\"pk\",\"platform\":2,\"pay_token\":\"pt\",\"access_token\":\"at\"}}");
+                game.Command("send StartPanel StartGame");
+                game.WaitFor("PlayerTitle", 60);
+                game.Command("send PlayerPanel OnLimitActivity");
+                game.WaitFor("SpringFestivalItem0001", 30);
+                game.Command("send LimitActivityPanel OnClose");
+                Assert.Contains("dayLabel: label \"Day 1\"", GameSession.Part(game.WaitFor("limitBuyItem", 20), "limitBuyItem", "sGrid"));
+                game.Command("send PlayerPanel ShowLimitBuy");
+                string screen = game.WaitFor("LimitBuyItem0001", 20);
+                string first = GameSession.Part(screen, "LimitBuyItem0000", "LimitBuyItem0001"), second = GameSession.Part(screen, "LimitBuyItem0001", "tweenSprite");
+                Assert.Contains("proLabel: label \"300% off\"", first);
+                Assert.Matches("timeLabel: label \"\\d\\d:\\d\\d:\\d\\d\"", first);
+                Assert.Contains("labName: label \"Exp book\"", first);
+                Assert.Contains("labCount: label \"x5\"", first);
+                Assert.Contains("moneyLabel: label \"$0.99\"", first);
+                Assert.Contains("leftLabel: label \"1\"", first);
+                Assert.Contains("labName: label \"Speed-up card\"", second);
+                Assert.Contains("moneyLabel: label \"$4.99\"", second);
+                Assert.Contains("leftLabel: label \"2\"", second);
+
+                game.Command("send LimitBuyItem0000 Buy");
+                Assert.Contains("Unity3D pay calling...", game.AllOutput);
+                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-1,\"data\":1}");
+                screen = game.WaitFor("Payment failed.", 20);
+                Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
+                Assert.Contains("labDiamond: label \"500\"", screen);
+                Assert.Contains("leftLabel: label \"1\"", GameSession.Part(screen, "LimitBuyItem0000", "LimitBuyItem0001"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
