@@ -109,7 +109,7 @@ namespace Game.Tests
     public class CrossServerWarClosedTests
     {
         [Fact]
-        public void AFightWhileTheBattlefieldIsLockedShowsItsTip()
+        public void ABuffFromTheRankWhileTheBattlefieldIsLockedShowsItsTipOnce()
         {
             using (var game = new GameSession())
             {
@@ -118,12 +118,13 @@ namespace Game.Tests
                 string war = CrossServerWar.Open(game, "openTimeObj");
                 Assert.Contains("labOpenTime: label \"00:59:", war);
                 Assert.DoesNotContain("buttonJoinFight", war);
-                game.Command("send CrossServerWarPanel OnJoinFight");
-                game.WaitFor("WarPlayerInfoItem0000", 10);
-                game.Command("send WarPlayerInfoItem0000 OnFight");
+                Assert.DoesNotContain("buttonViewFight", war);
+                game.Command("send CrossServerWarPanel OnShowRank");
+                game.WaitFor("WarPlayerRankInfoItem0000", 10);
+                game.Command("send WarPlayerRankInfoItem0000 OnGiveBuff");
                 string screen = game.WaitFor("The battlefield is locked.", 10);
-                Assert.Contains("The battlefield is locked.", screen);
-                Assert.Contains("CrossServerBattleFieldPanel", screen);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "The battlefield is locked."));
+                Assert.DoesNotContain("giveBuffTip", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
