@@ -27,6 +27,30 @@ namespace Game.Tests
             game.Command("send FireCaptainItem SureToFire");
             return game.WaitFor("labCount: label \"1/200\"", 20);
         }
+
+        /// <summary>From the captain list, uses the backpack's exp book (500 exp) on 哈尔西 (the first captain of the US toggle): he goes to level 3; returns the exp panel's screen, then opens him in the list again.</summary>
+        public static string UseExpBook(GameSession game)
+        {
+            game.Command("send ManagCaptainSailorPanel OnReturnBack");
+            game.Command("send PlayerPanel OnBackpack");
+            string screen = game.WaitFor("name: label \"Exp book\"", 20);
+            int at = screen.IndexOf("name: label \"Exp book\"");
+            int from = screen.LastIndexOf("BackpackItem", at);
+            game.Command("send " + screen.Substring(from, screen.IndexOf('\n', from) - from).Trim() + " ClickOnItem");
+            game.Command("send BackpackPanel OnUse");
+            game.WaitFor("CaptainExpPanel", 20);
+            game.Command("click " + Login.Window + "CaptainExpPanel/toggleUS");
+            game.Command("send " + Login.Window + "CaptainExpPanel OnCheckToggle");
+            game.WaitFor("CaptainExpItem0000", 20);
+            game.Command("send CaptainExpItem0000 OnUseExp");
+            screen = game.WaitFor("labLv: label \"Lv3\"", 20);
+            game.Command("send " + Login.Window + "CaptainExpPanel OnClose");
+            game.Command("send BackpackPanel ReturnBack");
+            game.Command("send PlayerPanel OnShowCaptains");
+            game.WaitFor("ShiphouseCaptainItem0000", 20);
+            game.Command("click ShiphouseCaptainItem0000");
+            return screen;
+        }
     }
 
     public class CaptainTests
@@ -53,24 +77,7 @@ namespace Game.Tests
                 Assert.Contains("count_label: label \"0/2\"", screen);
 
                 // an exp book (500 exp) takes him to level 3; then his first skill rises for a skill book and 1000 gold
-                game.Command("send ManagCaptainSailorPanel OnReturnBack");
-                game.Command("send PlayerPanel OnBackpack");
-                screen = game.WaitFor("name: label \"Exp book\"", 20);
-                int at = screen.IndexOf("name: label \"Exp book\"");
-                int from = screen.LastIndexOf("BackpackItem", at);
-                game.Command("send " + screen.Substring(from, screen.IndexOf('\n', from) - from).Trim() + " ClickOnItem");
-                game.Command("send BackpackPanel OnUse");
-                game.WaitFor("CaptainExpPanel", 20);
-                game.Command("click " + Login.Window + "CaptainExpPanel/toggleUS");
-                game.Command("send " + Login.Window + "CaptainExpPanel OnCheckToggle");
-                game.WaitFor("CaptainExpItem0000", 20);
-                game.Command("send CaptainExpItem0000 OnUseExp");
-                Assert.Contains("labExp: label \"200/300\"", game.WaitFor("labLv: label \"Lv3\"", 20));
-                game.Command("send " + Login.Window + "CaptainExpPanel OnClose");
-                game.Command("send BackpackPanel ReturnBack");
-                game.Command("send PlayerPanel OnShowCaptains");
-                game.WaitFor("ShiphouseCaptainItem0000", 20);
-                game.Command("click ShiphouseCaptainItem0000");
+                Assert.Contains("labExp: label \"200/300\"", Captains.UseExpBook(game));
                 game.WaitFor("labItemNum: label \"4/1\"", 20);
                 game.Command("send " + Captains.Operate + " SkillUpBtn");
                 screen = game.WaitFor("labItemNum: label \"3/2\"", 20);
@@ -85,7 +92,7 @@ namespace Game.Tests
     public class CaptainErrorTests
     {
         [Fact]
-        public void ASkillStopsAtItsCaptainsLevelAndAStarWantsItsBooks()
+        public void ASkillStopsAtItsCaptainsLevelThenWantsABookAndItsGoldAndAStarWantsItsBooks()
         {
             using (var game = new GameSession())
             {
@@ -101,6 +108,39 @@ namespace Game.Tests
                 game.Command("send " + Captains.Operate + " OpenSkill");
                 screen = game.WaitFor("Not enough items.", 20);
                 Assert.Contains("noOpenObj", GameSession.Part(screen, "SkillItem1", "skillNameLabel"));
+
+                // at level 3 his first skill wants a skill book (the star's tip is clicked away first)
+                game.Command("click FloatTip065534");
+                Captains.UseExpBook(game);
+                game.WaitFor("labItemNum: label \"0/1\"", 20);
+                game.Command("send " + Captains.Operate + " SkillUpBtn");
+                screen = game.WaitFor("Not enough items.", 20);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Not enough items."));
+                Assert.Contains("skillLevelLabel: label \"Lv.1\"", screen);
+
+                // auto-recruiting leaves 1000 gold; firing 邓尼茨 (quality 3) gives 1500 gold and 3 skill books: Lv2 for 1000 gold, Lv3 wants 2000
+                game.Command("send ManagCaptainSailorPanel OnRecruitCaptain");
+                game.WaitFor("labCost: label \"2000\"", 20);
+                game.Command("click autoToggle");
+                game.Command("send basicItem OnPrimaryRecruit");
+                game.WaitFor("CurrencyTip", 40);
+                game.Command("send CurrencyTip OnClick");
+                game.Command("send SchoolPanel OnClose");
+                game.Command("send PlayerPanel OnShowCaptains");
+                game.WaitFor("labCount: label \"6/200\"", 20);
+                game.Command("click ShiphouseCaptainItem0004");
+                game.WaitFor("capNameLabel: label \"邓尼茨\"", 20);
+                game.Command("send " + Captains.Operate + " FireBtnMethod");
+                game.Command("send FireCaptainItem SureToFire");
+                game.Command("send FireCaptainResultItem Closed");
+                game.Command("click ShiphouseCaptainItem0000");
+                game.WaitFor("labItemNum: label \"3/1\"", 20);
+                game.Command("send " + Captains.Operate + " SkillUpBtn");
+                game.WaitFor("labItemNum: label \"2/2\"", 20);
+                game.Command("send " + Captains.Operate + " SkillUpBtn");
+                screen = game.WaitFor("CurrencyToDimTip", 20);
+                Assert.Contains("labCount: label \"500\"", GameSession.Part(screen, "CurrencyToDimTip", "staticTipInstance"));
+                Assert.Contains("skillLevelLabel: label \"Lv.2\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -140,7 +180,7 @@ namespace Game.Tests
     public class CaptainPromoteTests
     {
         [Fact]
-        public void APromotionWantsAMedalWhichAnExerciseGives()
+        public void APromotionWantsAMedalWhichAnExerciseGivesThenASameNamedCaptain()
         {
             using (var game = new GameSession())
             {
@@ -174,6 +214,11 @@ namespace Game.Tests
                 game.Command("send CaptainPromotePanel OnPromote");
                 // the next star wants a same-named captain and two medals
                 screen = game.WaitFor("labNeedItem: label \"0/2\"", 20);
+                Assert.Contains("labNeedCaptain: label \"0/1\"", screen);
+                game.Command("send CaptainPromotePanel OnPromote");
+                // without a same-named captain a promotion opens the picker of same-named captains (none)
+                screen = game.WaitFor("addCaptainObj", 20);
+                Assert.DoesNotContain("Item0000", GameSession.Part(screen, "addCaptainGrid", "uicamera"));
                 Assert.Contains("labNeedCaptain: label \"0/1\"", screen);
                 Assert.Equal(0, game.Quit());
             }
