@@ -23,6 +23,14 @@ namespace Game.Tests
                 screen = game.WaitFor("CurrencyToDimTip", 10);                           // the code's offer to cover the lack with diamonds
                 Assert.Contains("labGold: label \"17K\"", screen);
                 Assert.Contains("labCurLv: label \"Lv1\"", screen);
+                game.Command("send CurrencyToDimTip PayDim");                            // 130 diamonds cover it; a try at Lv2 fails without a success point
+                screen = game.WaitFor("slider: slider 0.20", 10);
+                Assert.Contains("Reform failed: success point +1", screen);
+                Assert.Contains("labCurLv: label \"Lv1\"", screen);
+                game.Command("send " + Login.Window + "WarshipReformPanel OnReform");   // with a point, the next try succeeds
+                game.Command("send CurrencyToDimTip PayDim");
+                screen = game.WaitFor("labCurLv: label \"Lv2\"", 10);
+                Assert.Contains("slider: slider 0.00", screen);
                 Assert.Equal(0, game.Quit());
             }
         }

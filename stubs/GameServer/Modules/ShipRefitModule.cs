@@ -174,7 +174,10 @@ namespace GameServer
             s.Send(1232, o);
         }
 
-        /// <summary>1241 (ship, promote, diamonds): the ship goes to its next Data/warshipReform row for that row's cost and pages (Data/item 2301 + the row's warshipStar; the lack of currencies from diamonds when diamonds is 1); a row to be promoted to needs promote 1. 1242 (ship, reform id, success points).</summary>
+        /// <summary>The success points that fill WarshipReformPanel's slider (0.2 a point).</summary>
+        const int FullPoints = 5;
+
+        /// <summary>1241 (ship, promote, diamonds): a try at the ship's next Data/warshipReform row for that row's cost and pages (Data/item 2301 + the row's warshipStar; the lack of currencies from diamonds when diamonds is 1); a row to be promoted to needs promote 1. The try succeeds once the ship has the row's level - 1 success points (FullPoints at most), and the points go back to 0; a failed one adds a point. 1242 (ship, reform id, success points).</summary>
         static void Reform(Session s, ByteBuffer r)
         {
             ushort id;
@@ -197,8 +200,8 @@ namespace GameServer
             if (lack > p.diamond) { s.Tip(3); return; }
             BuildingModule.Pay(s, ids, nums, lack);
             if (pages > 0) BackpackModule.Take(s, page, pages);
-            ship.reformId = Tables.Int(next, "id");
-            ship.successPoint = 0;
+            if (ship.successPoint >= Math.Min(Tables.Int(next, "level") - 1, FullPoints)) { ship.reformId = Tables.Int(next, "id"); ship.successPoint = 0; }
+            else ship.successPoint++;
             ByteBuffer o = new ByteBuffer();
             o.WriteUInt16(id);
             o.WriteInt32(ship.reformId);
