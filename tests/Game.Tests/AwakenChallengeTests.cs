@@ -27,6 +27,17 @@ namespace Game.Tests
                 screen = game.WaitFor("labEnemy: label \"Fubuki Exeter\"", 60);
                 Assert.Contains("labStage: label \"2\"", screen);
                 Assert.Contains("labTimes: label \"2\"", screen);
+                for (int left = 1; left >= 0; left--)                                  // the two tries left, each fight skipped to its end
+                {
+                    game.Command("send AwakenChallengePanel OnFight");
+                    game.WaitFor("FightPanel", 60);
+                    game.Command("send FightPanel JumpFight");
+                    game.WaitFor("labResult: label \"Victory\"", 30);
+                    game.Command("send AwakenChallengeBalancePanel ReturnBack");
+                    screen = game.WaitFor("labTimes: label \"" + left + "\"", 60);
+                }
+                game.Command("send AwakenChallengePanel OnFight");
+                Assert.Contains("No attempts left today.", game.WaitFor("No attempts left today.", 5));
                 Assert.Equal(0, game.Quit());
             }
         }
