@@ -30,6 +30,19 @@ namespace Game.Tests
                 screen = game.WaitFor("CurrencyToDimTip", 10);
                 Assert.Contains("shellInfoLabel: label \"Special shell x0\"", screen);
                 Assert.Contains("labGold: label \"16K\"", screen);
+                game.Command("send CurrencyToDimTip OnClick");
+                game.Command("send " + Panel + " ReturnBack");
+                game.Command("send PlayerPanel OnArena");                                // an arena fight: its start's 9182 arms the AP shells
+                game.WaitFor("ArenaPlayerItem0003", 15);
+                game.Command("send ArenaPlayerItem0003 Challenge");
+                Assert.Contains("shellCount: label \"x2\"", game.WaitFor("shellCount: label \"x2\"", 30));
+                game.Command("send FightPanel JumpFight");                               // ended before a spell fires one
+                game.WaitFor("labWin", 20);
+                game.Command("send ArenaFightBalancePanel ReturnBack");
+                game.WaitFor("label_rank", 30);
+                game.Command("send ArenaPanel ReturnBack");
+                game.Command("send PlayerPanel OnShell");
+                Assert.Contains("AP shell x2\\nHE shell x0", game.WaitFor("shellListLabel", 15));   // 9183: none fired, none gone
                 Assert.Equal(0, game.Quit());
             }
         }
