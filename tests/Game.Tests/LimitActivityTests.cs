@@ -118,3 +118,46 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    public class PurchaseLotteryDrawTests
+    {
+        [Fact]
+        public void APaidRechargeEarnsTheLotterysDrawsAndTheRebateAndADrawGivesItsPrize()
+        {
+            using (var game = new GameSession())
+            {
+                game.HttpPort = InProcessServer.Http;
+                game.EnterMainCity("1906");
+                lock (GameServer.World.Lock)
+                {
+                    GameServer.PlayerState p = GameServer.World.Accounts[1906].players[1];
+                    p.level = 30;
+                    GameServer.RechargeModule.NewOrder(p, 2).paid = true;      // the payment service's word; only a test gives it: 330 diamonds recharged
+                    GameServer.RechargeModule.CreditPaid(p);
+                }
+                Assert.Equal(0, game.Quit());
+                game.EnterMainCity("1906");
+                game.Command("send PlayerPanel OnLimitActivity");
+                game.WaitFor("SpringFestivalItem0001", 15);
+                Assert.Contains("labCurRebateDiam: label \"33\"", LimitJob.Page(game, LimitJob.Rebate, "labTip: label \"Recharge rebate 10%\""));   // 10% of 330
+
+                string screen = LimitJob.Page(game, LimitJob.Lottery, "PurchaseLotteryDataItem0001");   // 60 a draw: 3 draws; 300: one
+                Assert.Contains("redPointObj", GameSession.Part(screen, "PurchaseLotteryGradeItem0001", "canObj"));
+                game.Command("send PurchaseLotteryGradeItem0001 Select");
+                screen = game.WaitFor("infoLabel: label \"Recharge 300 to draw\"", 10);
+                Assert.Contains("labCount: label \"x600\"", GameSession.Part(screen, "PurchaseLotteryDataItem0000", "PurchaseLotteryDataItem0001"));
+                game.Command("send 32Activity GetReward");
+                screen = game.WaitFor("noObj", 10);                            // no draw left on this tier, three on the other
+                Assert.DoesNotContain("redPointObj", GameSession.Part(screen, "PurchaseLotteryGradeItem0001", "noObj"));
+                Assert.Contains("redPointObj", GameSession.Part(screen, "PurchaseLotteryGradeItem0000", "PurchaseLotteryGradeItem0001"));
+                game.Command("wait 8");                                        // the wheel turns to the first prize: 600 diamonds
+                game.Command("send LimitActivityPanel OnClose");
+                game.Command("send PlayerPanel OnRecharge");                  // the title bar shows the diamonds anew
+                Assert.Contains("labDiamond: label \"1.43K\"", game.WaitFor("labDiamond: label \"1.43K\"", 10));   // 830 and 600
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}

@@ -22,6 +22,8 @@ namespace GameServer
         static readonly string[] buyNames = { "Starter pack", "Captain pack" };
         /// <summary>The spring festival rows exchanged (row id → count).</summary>
         public Dictionary<int, int> springExchanged = new Dictionary<int, int>();
+        /// <summary>The purchase lottery's draws taken (tier money → count).</summary>
+        public Dictionary<int, int> lotteryDrawn = new Dictionary<int, int>();
     }
 
     public static class LimitPagesModule
@@ -92,7 +94,7 @@ namespace GameServer
                 p.tiroTaken++;
                 s.Send(6704, Tiro(p, false));
             });
-            // 6802: per tier its money, prizes (pos, type, id, count), draws left (a draw a recharge of its money: none, payment never succeeds), draws still to earn (LotteryDraws a tier)
+            // 6802: per tier its money, prizes (pos from 0, type, id, count), draws left (a draw each recharge of its money, LotteryDraws at most, less those taken), draws still to earn
             LogicServer.On(6801, (s, r) =>
             {
                 ByteBuffer b = new ByteBuffer();
@@ -101,25 +103,36 @@ namespace GameServer
                 {
                     b.WriteInt32(t[0]);
                     b.WriteByte((byte)((t.Length - 1) / 3));
-                    for (int i = 1, pos = 1; i + 2 < t.Length; i += 3, pos++)
+                    for (int i = 1, pos = 0; i + 2 < t.Length; i += 3, pos++)
                     {
                         b.WriteByte((byte)pos);
                         b.WriteByte((byte)t[i]);
                         b.WriteUInt16((ushort)t[i + 1]);
                         b.WriteInt32(t[i + 2]);
                     }
-                    b.WriteByte((byte)(Recharged(s.player) / t[0]));
-                    b.WriteByte((byte)Math.Max(0, LotteryDraws - Recharged(s.player) / t[0]));
+                    b.WriteByte((byte)(Earned(s.player, t) - Bought(s.player.lotteryDrawn, t[0])));
+                    b.WriteByte((byte)(LotteryDraws - Earned(s.player, t)));
                 }
                 s.Send(6802, b);
             });
-            // 6803 tier money: a draw needs a recharge of the tier's money; with none it is tip 5003
+            // 6803 tier money: with no draw left tip 5003; else the tier's prizes in turn (the n-th draw the n-th prize), given to the state
+            // (the client adds it itself), 6804 the money, the prize's pos and the draws left
             LogicServer.On(6803, (s, r) =>
             {
                 int money;
                 r.ReadInt32(out money);
+                PlayerState p = s.player;
                 int[] t = Array.Find(lottery, x => x[0] == money);
-                if (t == null || Recharged(s.player) / t[0] == 0) { s.Tip(5003); return; }
+                if (t == null || Earned(p, t) - Bought(p.lotteryDrawn, money) <= 0) { s.Tip(5003); return; }
+                int pos = Bought(p.lotteryDrawn, money) % ((t.Length - 1) / 3), i = 1 + 3 * pos;
+                if (t[i] == 1) BuildingModule.SetAmount(p, (byte)t[i + 1], BuildingModule.Amount(p, (byte)t[i + 1]) + t[i + 2]);
+                else p.AddItem((ushort)t[i + 1], t[i + 2]);
+                p.lotteryDrawn[money] = Bought(p.lotteryDrawn, money) + 1;
+                ByteBuffer b = new ByteBuffer();
+                b.WriteInt32(money);
+                b.WriteByte((byte)pos);
+                b.WriteByte((byte)(Earned(p, t) - p.lotteryDrawn[money]));
+                s.Send(6804, b);
             });
             LogicServer.On(6805, (s, r) => s.Send(6806, VipGifts(s.player, false)));
             LogicServer.On(6807, (s, r) => s.Send(6808, VipGifts(s.player, true)));
@@ -171,13 +184,13 @@ namespace GameServer
                 if (g == null || !Runs(s.player, 40)) { s.Tip(2); return; }
                 Buy(s, s.player.scoreShopBought, id, g[4], 10, g[3], g[1], 6818);
             });
-            // 6820: the rebate percent, its cap and the diamonds rebated so far (of recharges: none)
+            // 6820: the rebate percent, its cap and the diamonds rebated so far (the percent of the diamonds recharged)
             LogicServer.On(6819, (s, r) =>
             {
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(10);
                 b.WriteInt32(5000);
-                b.WriteInt32(Math.Min(5000, Recharged(s.player) * 10 / 10));
+                b.WriteInt32(Math.Min(5000, Recharged(s.player) * 10 / 100));
                 s.Send(6820, b);
             });
             // 6822: the limited buys (id, name, value, seconds left, recharge type, rewards), then per buy its id, limit and times bought (a buy is a recharge: none)
@@ -244,8 +257,11 @@ namespace GameServer
         /// <summary>Whether the tiro has diamonds to take.</summary>
         public static bool TiroCanGet(PlayerState p) => Runs(p, 22) && p.tiroTaken < TiroTimes;
 
-        /// <summary>The money the player recharged: a recharge never succeeds on this server.</summary>
-        static int Recharged(PlayerState p) => 0;
+        /// <summary>The diamonds the player recharged (only a paid order adds to them: RechargeModule.CreditPaid).</summary>
+        static int Recharged(PlayerState p) => p.recharged;
+
+        /// <summary>The draws a lottery tier's recharges earned: one each recharge of its money, LotteryDraws at most.</summary>
+        static int Earned(PlayerState p, int[] tier) => Math.Min(LotteryDraws, Recharged(p) / tier[0]);
 
         static int Bought<T>(Dictionary<T, int> bought, T id) => bought.TryGetValue(id, out int n) ? n : 0;
 
