@@ -48,6 +48,8 @@ namespace Game.Tests
                 Assert.Contains("limitCountLabel: label \"0\"", GameSession.Part(screen, "LimitShopGoodsItem0000", "LimitShopGoodsItem0001"));
                 game.Command("send LimitShopGoodsItem0000 Buy");     // past its limit
                 Assert.Contains("labDiamond: label \"380\"", game.WaitFor("Sold out.", 10));
+                game.Command("send LimitShopGoodsItem0001 Buy");     // 400 diamonds asked
+                Assert.Contains("labDiamond: label \"380\"", game.WaitFor("Not enough diamonds.", 10));
 
                 screen = LimitJob.Page(game, LimitJob.ScoreShop, "ScoreShopGoodsItem0001");   // the day's login gives 30 score
                 Assert.Contains("wayLabel: label \"Win 10 arena battles\\nLog in 1 days\"", screen);
@@ -64,6 +66,8 @@ namespace Game.Tests
                 game.Command("send LimitVipDayGiftItem0000 OnBuyVipGift");
                 screen = game.WaitFor("labDiamond: label \"330\"", 10);
                 Assert.Contains("buyDisable", GameSession.Part(screen, "LimitVipDayGiftItem0000", "LimitVipDayGiftItem0001"));
+                game.Command("send LimitVipDayGiftItem0000 OnBuyVipGift");   // bought today
+                Assert.Contains("labDiamond: label \"330\"", game.WaitFor("Already bought.", 10));
 
                 screen = LimitJob.Page(game, LimitJob.VipWeek, "LimitVipWeekGiftItem0001");   // the week's gift: three times the day's
                 Assert.Contains("labVipPrice: label \"150\"", GameSession.Part(screen, "LimitVipWeekGiftItem0000", "LimitVipWeekGiftItem0001"));

@@ -17,6 +17,11 @@ namespace Game.Tests
                 Assert.Contains("title: label \"Lucky draw\"", screen);
                 Assert.Contains("TenCostDiamond: label \"450\"", screen);
                 Assert.Contains("luckyDrawCreditLabel: label \"Costs 100 prestige\"", screen);
+                game.Command("send LuckyDrawPanel ShowDrawListPanel");        // the prize pool
+                screen = game.WaitFor("RewardItem0003", 10);
+                Assert.Contains("labCount: label \"x1K\"", GameSession.Part(screen, "RewardItem0001", "RewardItem0002"));
+                Assert.Contains("labName: label \"diamonds\"", GameSession.Part(screen, "RewardItem0003", "jackpotPanel"));
+                game.Command("send LuckyDrawPanel CloseDrawListPanel");
 
                 game.Command("send LuckyDrawPanel DrawOne");     // the free one: the pool's first prize
                 screen = game.WaitFor("playerCredit: label \"10\"", 10);

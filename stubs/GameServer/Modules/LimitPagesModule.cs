@@ -36,7 +36,7 @@ namespace GameServer
         public static readonly byte[] Pages = { 33, 32, 34, 38, 39, 40, 41, 42, 22, 19, 29, 71 };
 
         /// <summary>The limited shop: goods id (an item, type 3), count, original price, price (diamonds), limit.</summary>
-        static readonly int[][] shop = { new[] { 2002, 2, 100, 60, 2 }, new[] { 2001, 5, 80, 40, 1 } };
+        static readonly int[][] shop = { new[] { 2002, 2, 100, 60, 2 }, new[] { 2001, 5, 800, 400, 1 } };
         /// <summary>The score shop: item id, count, original score, score, limit.</summary>
         static readonly int[][] scoreShop = { new[] { 2002, 1, 30, 20, 3 }, new[] { 2001, 2, 60, 50, 1 } };
         /// <summary>The VIP gifts: VIP level, original price, price (diamonds), reward item id, count; the week's cost three times the day's.</summary>
