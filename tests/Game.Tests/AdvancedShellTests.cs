@@ -23,7 +23,8 @@ namespace Game.Tests
                 Assert.Contains("AP shell x2\\nHE shell x0", screen);
                 game.Command("send UseTypeGroup0001 ShowSetPanel");                    // the arena's shell
                 game.Command("send " + Panel + " OnSetShell");
-                screen = game.WaitFor("selectShellName: label \"[00ff00]AP shell (2 left)\"", 10);
+                screen = game.WaitFor("selectShellName: label \"AP shell (2", 10);  // the screen drops the colour code
+                Assert.Contains("UseTypeGroup0001\n              selectShellName: label \"AP shell (2", screen.Replace("\r", ""));
                 Assert.Contains("UseTypeGroup0000\n              selectShellName: label \"Normal shell\"", screen.Replace("\r", ""));
                 game.Command("send " + Panel + " OnLastShell");                          // two special shells: 20K gold, more than the 16K left
                 game.Command("send " + Panel + " OnBuild");

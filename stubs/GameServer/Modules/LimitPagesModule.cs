@@ -75,14 +75,14 @@ namespace GameServer
                 }
                 s.Send(6602, b);
             });
-            // 6603 goods id: past its limit tip 7002, too few diamonds tip 3; else the price taken, the goods given (445/446), 6604 id and the limit left
+            // 6603 goods id: past its limit tip 7002, too few diamonds tip 3; else the price taken (445), the goods given to the state, 6604 id and the limit left
             LogicServer.On(6603, (s, r) =>
             {
                 ushort id;
                 r.ReadUInt16(out id);
                 int[] g = Array.Find(shop, x => x[0] == id);
                 if (g == null || !Runs(s.player, 33)) { s.Tip(2); return; }
-                Buy(s, s.player.limitShopBought, id, g[4], 1, g[3], g[1], 6604);
+                Buy(s, s.player.limitShopBought, id, g[4], 1, g[3], g[1], 6604, false);   // the client adds the goods itself (OnBuyLimitShopGoods)
             });
             LogicServer.On(6701, (s, r) => s.Send(6702, Tiro(s.player, true)));
             // 6703: a take left gives its diamonds (445) and 6704 can-get, the next take's diamonds, the takes left; none left is tip 5003
@@ -265,8 +265,8 @@ namespace GameServer
 
         static int Bought<T>(Dictionary<T, int> bought, T id) => bought.TryGetValue(id, out int n) ? n : 0;
 
-        /// <summary>A buy of count of an item (its id) for price of a currency, limit times; replies reply with the id and the limit left.</summary>
-        static void Buy(Session s, Dictionary<ushort, int> bought, ushort id, int limit, byte currency, int price, int count, ushort reply)
+        /// <summary>A buy of count of an item (its id) for price of a currency, limit times; the item is pushed (446) unless the client adds it itself; replies reply with the id and the limit left.</summary>
+        static void Buy(Session s, Dictionary<ushort, int> bought, ushort id, int limit, byte currency, int price, int count, ushort reply, bool push = true)
         {
             PlayerState p = s.player;
             if (Bought(bought, id) >= limit) { s.Tip(7002); return; }
@@ -274,7 +274,8 @@ namespace GameServer
             BuildingModule.SetAmount(p, currency, BuildingModule.Amount(p, currency) - price);
             BuildingModule.SendCurrencies(s, currency);
             bought[id] = Bought(bought, id) + 1;
-            ActivityModule.Give(s, new[] { 3, id, count });
+            if (push) ActivityModule.Give(s, new[] { 3, id, count });
+            else p.AddItem(id, count);
             ByteBuffer b = new ByteBuffer();
             b.WriteUInt16(id);
             b.WriteInt16((short)(limit - bought[id]));
