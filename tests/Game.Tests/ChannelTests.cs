@@ -261,6 +261,28 @@ namespace Game.Tests
         }
     }
 
+    /// <summary>The VK native side answers a share through RussCallbackMessage, which hands it to VkCallbackMessage (a VK login can't enter the game here: VkSdk.GetUserId() has no user).</summary>
+    public class VkShareTests
+    {
+        [Fact]
+        public void AFailedVkShareAnswerThroughTheRussCallbackShowsSharingFailed()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                game.StartPlayer("--scene Picker");
+                game.WaitForServerList();
+                game.Command("type ChosePlatform/channleInput 1003");
+                game.Command("send ChosePlatform ChangeChannel");
+                Assert.DoesNotContain("Sharing failed.", game.Command("screen"));
+                game.Command("send RussCallbackMessage OnGameSdkCallback {\"RussChannel\":2,\"callbackType\":\"SharePicture\",\"code\":1,\"data\":\"\"}");
+                Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 20));
+                Assert.Contains("VkCallbackMessage: jsonstr=", game.AllOutput);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     /// <summary>The rules the channel jobs rest on, in-process: the picker's channel is the game's channel, and the channel decides whether a share has a social SDK.</summary>
     public class ChannelRuleTests
     {
