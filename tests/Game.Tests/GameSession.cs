@@ -46,13 +46,17 @@ namespace Game.Tests
         /// <summary>Starts the server stand-in on free loopback ports and waits until it listens; it makes a new account's role on entry unless rolesOnEntry is false (then the client creates it: demo fight, CreatePlayerPanel), and starts new players with the guides finished unless guidesDone is false (then the guide leads them).</summary>
         public void StartServer(string args = "", bool rolesOnEntry = true, bool guidesDone = true)
         {
-            HttpPort = FreePort();
-            int tcp = FreePort();
-            server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp + " " + args + (rolesOnEntry ? " --roles-on-entry" : "") + (guidesDone ? " --guides-done" : ""), dir, null);
-            for (int i = 0; i < 100; i++)
+            // Another test's server can take a free port before this one binds it: this server then exits, and starts again on other ports.
+            for (int attempt = 0; attempt < 5; attempt++)
             {
-                try { using (new TcpClient("127.0.0.1", HttpPort)) return; }
-                catch (SocketException) { Thread.Sleep(100); }
+                HttpPort = FreePort();
+                int tcp = FreePort();
+                string listening = "login server on http://127.0.0.1:" + HttpPort + "/";   // printed once both ports are bound
+                var started = new ManualResetEventSlim();
+                server = Start("GameServer.dll", "--http " + HttpPort + " --tcp " + tcp + " " + args + (rolesOnEntry ? " --roles-on-entry" : "") + (guidesDone ? " --guides-done" : ""), dir, line => { if (line == listening) started.Set(); });
+                for (int i = 0; i < 200 && !server.HasExited; i++)
+                    if (started.Wait(100)) return;
+                if (!server.HasExited) server.Kill();
             }
             throw new TimeoutException("the server stand-in did not start");
         }
