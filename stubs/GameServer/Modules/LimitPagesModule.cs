@@ -17,9 +17,6 @@ namespace GameServer
         public DateTime scoreLoginDay;
         /// <summary>The VIP day and week gifts bought (VIP level; the week's as 100 + level).</summary>
         public HashSet<int> vipDateGiftBought = new HashSet<int>();
-        /// <summary>The limited buys: id, value, recharge type (Data/recharge), limit, reward item id, count; their names in buyNames.</summary>
-        static readonly int[][] buys = { new[] { 1, 3, 1, 1, 2002, 5 }, new[] { 2, 2, 2, 2, 2001, 3 } };
-        static readonly string[] buyNames = { "Starter pack", "Captain pack" };
         /// <summary>The spring festival rows exchanged (row id → count).</summary>
         public Dictionary<int, int> springExchanged = new Dictionary<int, int>();
         /// <summary>The purchase lottery's draws taken (tier money → count).</summary>
