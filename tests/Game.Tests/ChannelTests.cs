@@ -5,16 +5,31 @@ namespace Game.Tests
     /// <summary>Channel SDKs: a login through the channel chosen in the picker, a pay and a share; the native side answers through `send` to its callback object (one class a test, so that they run side by side).</summary>
     static class ChannelJob
     {
-        /// <summary>Chooses the channel in the picker and starts the StartPanel's login; the channel's wrapper calls its native side.</summary>
-        public static void StartLogin(GameSession game, string channel)
+        /// <summary>Starts the server (with serverArgs) and the picker, and chooses the channel.</summary>
+        public static void Choose(GameSession game, string channel, string serverArgs = "")
         {
-            game.StartServer();
+            game.StartServer(serverArgs);
             game.StartPlayer("--scene Picker");
             game.WaitForServerList();
             game.Command("type ChosePlatform/channleInput " + channel);
             game.Command("send ChosePlatform ChangeChannel");
+        }
+
+        /// <summary>Chooses the channel in the picker and starts the StartPanel's login; the channel's wrapper calls its native side.</summary>
+        public static void StartLogin(GameSession game, string channel, string serverArgs = "")
+        {
+            Choose(game, channel, serverArgs);
             game.Command("send StartPanel ToLogin");
             Assert.Contains("Unity3D login calling...", game.AllOutput);
+        }
+
+        /// <summary>The Tencent SDK reports a login with the user's openId and asks the person's info; StartGame logs in with it; returns the main city's screen.</summary>
+        public static string EnterAsTencentUser(GameSession game, string openId)
+        {
+            game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":{\"openId\":\"" + openId + "\",\"openKey\":\"k\",\"sessionId\":\"s\",\"sessionType\":\"t\",\"pf\":\"p\",\"pfKey\":\"pk\",\"platform\":2,\"pay_token\":\"pt\",\"access_token\":\"at\"}}");
+            Assert.Contains("Unity3D getPersonInfo calling...", game.AllOutput);
+            game.Command("send StartPanel StartGame");
+            return game.WaitFor("PlayerTitle", 60);
         }
 
         /// <summary>The Oppo SDK reports a login, then the user's ssoid and token; StartGame logs in with them; returns the main city's screen.</summary>
@@ -104,10 +119,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 ChannelJob.StartLogin(game, "107");
-                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":{\"openId\":\"2310\",\"openKey\":\"k\",\"sessionId\":\"s\",\"sessionType\":\"t\",\"pf\":\"p\",\"pfKey\":\"pk\",\"platform\":2,\"pay_token\":\"pt\",\"access_token\":\"at\"}}");
-                Assert.Contains("Unity3D getPersonInfo calling...", game.AllOutput);
-                game.Command("send StartPanel StartGame");
-                Assert.Contains("labName: label \"tencent:2310\"", game.WaitFor("PlayerTitle", 60));
+                Assert.Contains("labName: label \"tencent:2310\"", ChannelJob.EnterAsTencentUser(game, "2310"));
                 game.Command("send PlayerPanel OnRecharge");
                 game.WaitFor("ChongZhiItem0004", 20);
                 game.Command("send ChongZhiItem0002 ChongZhi");
@@ -144,11 +156,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.WaitForServerList();
-                game.Command("type ChosePlatform/channleInput 203");
-                game.Command("send ChosePlatform ChangeChannel");
+                ChannelJob.Choose(game, "203");
                 game.Command("send BravoVel LoginFaceBook");
                 Assert.Contains("Unity3D Login calling...", game.AllOutput);
                 game.Command("send BravoVel OnGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":\"2313\"}");
@@ -241,11 +249,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.WaitForServerList();
-                game.Command("type ChosePlatform/channleInput 202");
-                game.Command("send ChosePlatform ChangeChannel");
+                ChannelJob.Choose(game, "202");
                 game.Command("type LoginTest/idInput 2306");
                 game.Command("send LoginTest Login");
                 game.WaitFor("PlayerTitle", 60);
@@ -269,11 +273,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.WaitForServerList();
-                game.Command("type ChosePlatform/channleInput 1003");
-                game.Command("send ChosePlatform ChangeChannel");
+                ChannelJob.Choose(game, "1003");
                 Assert.DoesNotContain("Sharing failed.", game.Command("screen"));
                 game.Command("send RussCallbackMessage OnGameSdkCallback {\"RussChannel\":2,\"callbackType\":\"SharePicture\",\"code\":1,\"data\":\"\"}");
                 Assert.Contains("contentLabel: label \"Sharing failed.\"", game.WaitFor("Sharing failed.", 20));

@@ -11,15 +11,8 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.StartServer("--level 30");
-                game.StartPlayer("--scene Picker");
-                game.WaitForServerList();
-                game.Command("type ChosePlatform/channleInput 107");     // a channel whose SDK answers the pay (Tencent)
-                game.Command("send ChosePlatform ChangeChannel");
-                game.Command("send StartPanel ToLogin");
-                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Login\",\"code\":0,\"data\":{\"openId\":\"7194\",\"openKey\":\"k\",\"sessionId\":\"s\",\"sessionType\":\"t\",\"pf\":\"p\",\"pfKey\":\"pk\",\"platform\":2,\"pay_token\":\"pt\",\"access_token\":\"at\"}}");
-                game.Command("send StartPanel StartGame");
-                game.WaitFor("PlayerTitle", 60);
+                ChannelJob.StartLogin(game, "107", "--level 30");     // a channel whose SDK answers the pay (Tencent)
+                ChannelJob.EnterAsTencentUser(game, "7194");
                 game.Command("send PlayerPanel OnLimitActivity");
                 game.WaitFor("SpringFestivalItem0001", 30);
                 game.Command("send LimitActivityPanel OnClose");
