@@ -21,7 +21,8 @@ namespace Game.Tests
                 Assert.Matches("AwakenStoreItem0000\\s+labName: label \"Exp book x1\"\\s+labNeed: label \"Speed-up card x10\"", game.WaitFor("AwakenStoreItem0000", 10));
 
                 game.Command("send AwakenChallengePanel OnFight");
-                screen = game.WaitFor("labResult: label \"Victory\"", 150);
+                screen = game.WaitFor("labReward: label \"Speed-up card x1\"", 150);   // the reward may fill a frame after the result
+                Assert.Contains("labResult: label \"Victory\"", screen);
                 Assert.Contains("labReward: label \"Speed-up card x1\"", screen);
                 game.Command("send AwakenChallengeBalancePanel ReturnBack");
                 screen = game.WaitFor("labEnemy: label \"Fubuki Exeter\"", 60);
