@@ -603,6 +603,7 @@ public class ShipHouseAction : IAction
 		byte isDim;
 		buffer.ReadByte(out isDim);
 		this.shiphouseController.StartLevelUp((int)num, (UnitType)((byte)num2), (UnitState)isDim);
+		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
 
 	public void CancelLevelUp(int shipID, UnitType type)

@@ -33,6 +33,26 @@ namespace Game.Tests
             game.Command("send ManagerBlueMapPanel OnCheckList");
             return game.WaitFor("FactoryBlueMapItem0000", 10);
         }
+
+        /// <summary>Builds the Enterprise (a five-star carrier) from the carrier pages of those draws and opens the fleet; returns its screen once the third ship shows.</summary>
+        public static string BuildEnterprise(GameSession game, string id)
+        {
+            DrawAndOpenList(game, id, 6);
+            game.Command("send ManagerBlueMapPanel ShowAircraftCarrier");
+            game.Command("type GameManager/uiRoot/PanelManager/baseWindow/ManagerBlueMapPanel/AircraftCarrier/silderNum 1");
+            game.Command("send AircraftCarrier OnSliderChange");
+            game.Command("send AircraftCarrier OnExchange");
+            game.WaitFor("buttonConvert", 10);
+            game.Command("send FactoryBlueMapItem0000 OnConvert");
+            game.Command("send ManagerBlueMapPanel OnExchange");
+            game.WaitFor("buttonBuild", 10);
+            game.Command("send FactoryBlueMapItem0000 OnBuild");
+            game.Command("send ManagerBlueMapPanel OnBuildShip");
+            game.WaitFor("haveObj", 10);
+            game.Command("send ManagerBlueMapPanel ReturnBack");
+            game.Command("send PlayerPanel OnShowFleet");
+            return game.WaitFor("ShipItem002", 10);
+        }
     }
 
     public class FactoryTests

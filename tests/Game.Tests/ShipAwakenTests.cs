@@ -11,21 +11,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                Factory.DrawAndOpenList(game, "1247", 6);                       // the Enterprise (a five-star carrier) from its blueprint
-                game.Command("send ManagerBlueMapPanel ShowAircraftCarrier");
-                game.Command("type GameManager/uiRoot/PanelManager/baseWindow/ManagerBlueMapPanel/AircraftCarrier/silderNum 1");
-                game.Command("send AircraftCarrier OnSliderChange");
-                game.Command("send AircraftCarrier OnExchange");
-                game.WaitFor("buttonConvert", 10);
-                game.Command("send FactoryBlueMapItem0000 OnConvert");
-                game.Command("send ManagerBlueMapPanel OnExchange");
-                game.WaitFor("buttonBuild", 10);
-                game.Command("send FactoryBlueMapItem0000 OnBuild");
-                game.Command("send ManagerBlueMapPanel OnBuildShip");
-                game.WaitFor("haveObj", 10);
-                game.Command("send ManagerBlueMapPanel ReturnBack");
-                game.Command("send PlayerPanel OnShowFleet");
-                game.WaitFor("ShipItem002", 10);
+                Factory.BuildEnterprise(game, "1247");                          // the Enterprise (a five-star carrier) from its blueprint
                 game.Command("send ShipItem001 ClickShip");
                 game.Command("send " + Ships.House + " OnReform");
                 game.WaitFor("WarshipReformPanel", 10);

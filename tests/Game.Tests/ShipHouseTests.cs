@@ -36,6 +36,58 @@ namespace Game.Tests
 
 namespace Game.Tests
 {
+    public class ShipUnitSpeedUpTests
+    {
+        [Fact]
+        public void APressWhileAPartLevelsOpensTheSpeedUpTipWhoseDiamondsFinishItThenTheOtherShipsPartLevels()
+        {
+            using (var game = new GameSession())
+            {
+                Ships.Open(game, "1229");
+                game.Command("click " + Ships.House + "/toggleUnit");
+                game.Command("send " + Ships.House + " ShipRefitOnClick");
+                game.WaitFor("TitleLabel: label \"356mm gun\"", 10);
+                foreach (string left in new[] { "18K", "16K" })   // the main gun of the Fubuki, then of the Exeter
+                {
+                    game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");
+                    game.WaitFor("labGold: label \"" + left + "\"", 10);
+                    game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");   // while it levels
+                    Assert.Contains("labDim: label \"10\"", game.WaitFor("TimeToDimTip", 5));
+                    game.Command("send TimeToDimTip PayDim");
+                    Assert.Contains("TitleLabel: label \"406mm gun\"", game.WaitFor("DescribeLabel: label \"Lv2\"", 10));
+                    game.Command("send " + Ships.Refit + " NextShip");
+                }
+                Assert.Contains("labDiamond: label \"480\"", game.Command("screen"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
+
+namespace Game.Tests
+{
+    public class ShipHouseCarrierTests
+    {
+        [Fact]
+        public void WithTheEnterpriseTheFleetListsEveryShipAndItsPartsShow()
+        {
+            using (var game = new GameSession())
+            {
+                Assert.Contains("NameLabel: label \"Exeter\"", Factory.BuildEnterprise(game, "1244"));
+                game.Command("send ShipItem001 ClickShip");
+                game.Command("click " + Ships.House + "/toggleUnit");
+                game.Command("send " + Ships.House + " ShipRefitOnClick");
+                game.Command("click " + Ships.Refit + "/unit0/UnitItem");
+                Assert.Contains("Label_LV: label \"LV1\"", game.WaitFor("TitleLabel: label \"Dive bombers\"", 10));
+                Assert.DoesNotContain("Exception", game.AllOutput);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+}
+
+namespace Game.Tests
+{
     public class ShipSaleTests
     {
         [Fact]

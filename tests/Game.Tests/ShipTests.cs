@@ -79,6 +79,10 @@ namespace Game.Tests
                 screen = game.WaitFor("labDiamond: label \"487\"", 10);
                 Assert.Contains("labGold: label \"17K\"", screen);
                 Assert.DoesNotContain("CurrencyToDimTip", screen);
+                game.Command("send " + Ships.Refit + "/unitDetailedItemItem Finish");
+                game.Command("send TimeToDimTip PayDim");
+                screen = game.WaitFor("TitleLabel: label \"Secondary gun Mk2\"", 10);
+                Assert.Contains("Label_Time: label \"00:10:00\"", screen);   // the time of the Mk2's own recipe row
                 Assert.Equal(0, game.Quit());
             }
         }
