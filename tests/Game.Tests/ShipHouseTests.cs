@@ -39,7 +39,7 @@ namespace Game.Tests
     public class ShipUnitSpeedUpTests
     {
         [Fact]
-        public void APressWhileAPartLevelsOpensTheSpeedUpTipWhoseDiamondsFinishItThenTheOtherShipsPartLevels()
+        public void APressWhileAPartLevelsOpensTheSpeedUpTipWhoseDiamondsFinishItThenTheNextLevelAndTheOtherShipsPartLevel()
         {
             using (var game = new GameSession())
             {
@@ -47,17 +47,20 @@ namespace Game.Tests
                 game.Command("click " + Ships.House + "/toggleUnit");
                 game.Command("send " + Ships.House + " ShipRefitOnClick");
                 game.WaitFor("TitleLabel: label \"356mm gun\"", 10);
-                foreach (string left in new[] { "18K", "16K" })   // the main gun of the Fubuki, then of the Exeter
+                string[] left = { "18K", "14K", "12K", "8K" }, gun = { "406mm gun", "460mm gun" };   // Lv2 (2K gold) and Lv3 (4K) of the Fubuki's main gun, then of the Exeter's
+                for (int i = 0; i < 4; i++)
                 {
                     game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");
-                    game.WaitFor("labGold: label \"" + left + "\"", 10);
+                    game.WaitFor("labGold: label \"" + left[i] + "\"", 10);
                     game.Command("send " + Ships.Refit + "/unit0/UnitItem LevelUpOrSpeed");   // while it levels
                     Assert.Contains("labDim: label \"10\"", game.WaitFor("TimeToDimTip", 5));
                     game.Command("send TimeToDimTip PayDim");
-                    Assert.Contains("TitleLabel: label \"406mm gun\"", game.WaitFor("DescribeLabel: label \"Lv2\"", 10));
-                    game.Command("send " + Ships.Refit + " NextShip");
+                    Assert.Contains("TitleLabel: label \"" + gun[i % 2] + "\"", game.WaitFor("DescribeLabel: label \"Lv" + (2 + i % 2) + "\"", 10));
+                    if (i == 1) game.Command("send " + Ships.Refit + " NextShip");
                 }
-                Assert.Contains("labDiamond: label \"480\"", game.Command("screen"));
+                string screen = game.Command("screen");
+                Assert.Contains("labGold: label \"8K\"", screen);
+                Assert.Contains("labDiamond: label \"460\"", screen);
                 Assert.Equal(0, game.Quit());
             }
         }
