@@ -32,6 +32,17 @@ namespace Game.Tests
             return game.WaitFor("PlayerTitle", 60);
         }
 
+        /// <summary>After a pay was started: the Tencent SDK was called; its failed answer shows "Payment failed." and the diamonds stay 500; returns that screen.</summary>
+        public static string FailTencentPay(GameSession game)
+        {
+            Assert.Contains("Unity3D pay calling...", game.AllOutput);
+            game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-1,\"data\":1}");
+            string screen = game.WaitFor("Payment failed.", 20);
+            Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
+            Assert.Contains("labDiamond: label \"500\"", screen);
+            return screen;
+        }
+
         /// <summary>The Oppo SDK reports a login, then the user's ssoid and token; StartGame logs in with them; returns the main city's screen.</summary>
         public static string EnterAsOppoUser(GameSession game, string ssoid)
         {
@@ -123,11 +134,7 @@ namespace Game.Tests
                 game.Command("send PlayerPanel OnRecharge");
                 game.WaitFor("ChongZhiItem0004", 20);
                 game.Command("send ChongZhiItem0002 ChongZhi");
-                Assert.Contains("Unity3D pay calling...", game.AllOutput);
-                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-1,\"data\":1}");
-                string screen = game.WaitFor("Payment failed.", 20);
-                Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
-                Assert.Contains("labDiamond: label \"500\"", screen);
+                ChannelJob.FailTencentPay(game);
                 Assert.Equal(0, game.Quit());
             }
         }

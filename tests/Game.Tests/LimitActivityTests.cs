@@ -132,20 +132,14 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.HttpPort = InProcessServer.Http;
-                game.EnterMainCity("1906");
-                lock (GameServer.World.Lock)
+                InProcessServer.EnterAgainAfter(game, "1906", p =>
                 {
-                    GameServer.PlayerState p = GameServer.World.Accounts[1906].players[1];
                     p.level = 30;
-                    GameServer.RechargeModule.NewOrder(p, 2).paid = true;      // the payment service's word; only a test gives it: 330 diamonds recharged
-                    GameServer.RechargeModule.CreditPaid(p);
-                }
-                Assert.Equal(0, game.Quit());
-                game.EnterMainCity("1906");
+                    RechargeJob.Pay(p, 2);      // 330 diamonds recharged
+                });
                 game.Command("send PlayerPanel OnLimitActivity");
                 game.WaitFor("SpringFestivalItem0001", 15);
-                Assert.Contains("labCurRebateDiam: label \"33\"", LimitJob.Page(game, LimitJob.Rebate, "labTip: label \"Recharge rebate 10%\""));   // 10% of 330
+                Assert.Contains("labTip: label \"Recharge rebate 10%\"", LimitJob.Page(game, LimitJob.Rebate, "labCurRebateDiam: label \"33\""));   // 10% of 330; the page can show before the server's rebate
 
                 string screen = LimitJob.Page(game, LimitJob.Lottery, "PurchaseLotteryDataItem0001");   // 60 a draw: 3 draws; 300: one
                 Assert.Contains("redPointObj", GameSession.Part(screen, "PurchaseLotteryGradeItem0001", "canObj"));

@@ -31,11 +31,7 @@ namespace Game.Tests
                 Assert.Contains("leftLabel: label \"2\"", second);
 
                 game.Command("send LimitBuyItem0000 Buy");
-                Assert.Contains("Unity3D pay calling...", game.AllOutput);
-                game.Command("send TencentGameSdkManager OnTencentGameSdkCallback {\"callbackType\":\"Pay\",\"code\":-1,\"data\":1}");
-                screen = game.WaitFor("Payment failed.", 20);
-                Assert.Contains("contentLabel: label \"Payment failed.\"", screen);
-                Assert.Contains("labDiamond: label \"500\"", screen);
+                screen = ChannelJob.FailTencentPay(game);
                 Assert.Contains("leftLabel: label \"1\"", GameSession.Part(screen, "LimitBuyItem0000", "LimitBuyItem0001"));
                 Assert.Equal(0, game.Quit());
             }

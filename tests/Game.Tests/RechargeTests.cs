@@ -28,6 +28,13 @@ namespace Game.Tests
             game.Command("send " + System.Text.RegularExpressions.Regex.Match(screen, "PayTip\\d+").Value + " OnSure");     // each PayTip is named with the next float number
             return game.WaitFor("labDiamond: label \"" + diamonds + "\"", 10);
         }
+
+        /// <summary>Marks a recharge of that type paid on the in-process server stand-in, the payment service's word, which only a test gives; and credits it.</summary>
+        public static void Pay(PlayerState p, int rechargeType)
+        {
+            RechargeModule.NewOrder(p, rechargeType).paid = true;
+            RechargeModule.CreditPaid(p);
+        }
     }
 
     public class RechargeTests
@@ -80,6 +87,24 @@ namespace Game.Tests
         }
     }
 
+    public class EnergyRecoveryTests
+    {
+        [Fact]
+        public void EnergyRecoveredSinceTheLastCountShowsAtTheNextLogin()
+        {
+            using (var game = new GameSession())
+            {
+                InProcessServer.EnterAgainAfter(game, "1710", p =>
+                {
+                    p.energy = 50;                  // 12 of the level's 62 spent,
+                    p.energyAt -= 2 * 360;          // counted 12 minutes ago: two points (Config.EnergySecond each) have come back since
+                });
+                Assert.Contains("labEnergy: label \"52/62\"", game.WaitFor("labEnergy: label \"52/62\"", 10));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class VipTests
     {
         [Fact]
@@ -107,7 +132,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>The server stand-in run in this test process (once), so that a test can mark a payment paid as the payment service would.</summary>
+    /// <summary>The server stand-in run in this test process (once), so that a test can mark a payment paid as the payment service would (or set a count back as time would).</summary>
     static class InProcessServer
     {
         static int http;
@@ -129,6 +154,16 @@ namespace Game.Tests
                 }
             }
         }
+
+        /// <summary>Enters the main city against this server, changes the player's state there as `change` does (a payment marked paid, time gone by), quits and enters again.</summary>
+        public static void EnterAgainAfter(GameSession game, string id, Action<PlayerState> change)
+        {
+            game.HttpPort = Http;
+            game.EnterMainCity(id);
+            lock (World.Lock) change(World.Accounts[uint.Parse(id)].players[1]);
+            Assert.Equal(0, game.Quit());
+            game.EnterMainCity(id);
+        }
     }
 
     public class VipGiftTests
@@ -138,16 +173,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.HttpPort = InProcessServer.Http;
-                game.EnterMainCity("1708");
-                lock (World.Lock)
-                {
-                    PlayerState p = World.Accounts[1708].players[1];
-                    RechargeModule.NewOrder(p, 2).paid = true;      // the payment service's word; only a test gives it
-                    RechargeModule.CreditPaid(p);
-                }
-                Assert.Equal(0, game.Quit());
-                game.EnterMainCity("1708");
+                InProcessServer.EnterAgainAfter(game, "1708", p => RechargeJob.Pay(p, 2));
                 game.Command("send PlayerPanel OnActivity");
                 game.WaitFor("ActivityOpenItem0003", 10);
                 game.Command("click ActivityOpenItem0003");
@@ -164,6 +190,26 @@ namespace Game.Tests
                 game.Command("send ActivityPanel OnBuyVipGift");
                 screen = game.WaitFor("Already bought.", 5);
                 Assert.Contains("labDiamond: label \"780\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class VipLevelTests
+    {
+        [Fact]
+        public void APaidRechargesVipLevelIsTheOneWhoseTotalOnTheVipPageItReaches()
+        {
+            using (var game = new GameSession())
+            {
+                InProcessServer.EnterAgainAfter(game, "1711", p => RechargeJob.Pay(p, 4));      // 3280 VIP exp
+                game.Command("send PlayerPanel OnRecharge");
+                game.WaitFor("ChongZhiItem0004", 10);
+                game.Command("send ChongZhiPanel ShowVipPanel");
+                string screen = game.WaitFor("sumDimLabel", 5);
+                Assert.Contains("VipTitleLabel: label \"VIP3\"", screen);
+                Assert.Contains("sumDimLabel: label \"Recharge 1600 diamonds in total to reach this VIP level\"", screen);
+                Assert.Contains("nextVipNeedCurrencyLabel: label \"320\"", screen);      // VIP4's total of 3600, less 3280
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -238,16 +284,7 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.HttpPort = InProcessServer.Http;
-                game.EnterMainCity("1709");
-                lock (World.Lock)
-                {
-                    PlayerState p = World.Accounts[1709].players[1];
-                    RechargeModule.NewOrder(p, 6).paid = true;      // the payment service's word; only a test gives it
-                    RechargeModule.CreditPaid(p);
-                }
-                Assert.Equal(0, game.Quit());
-                game.EnterMainCity("1709");
+                InProcessServer.EnterAgainAfter(game, "1709", p => RechargeJob.Pay(p, 6));
                 game.Command("send PlayerPanel OnRecharge");                // the recharge panel asks the card's state
                 game.WaitFor("ChongZhiItem0004", 10);
                 game.Command("send ChongZhiPanel ReturnBack");
@@ -265,6 +302,27 @@ namespace Game.Tests
                 game.Command("send YueKaItemGroup GetReward");
                 screen = game.WaitFor("Not claimable yet.", 5);
                 Assert.Contains("labDiamond: label \"900\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class LuxuryCardTests
+    {
+        [Fact]
+        public void TheLuxuryMonthlyCardsPurchaseEndsUnpaid()
+        {
+            using (var game = new GameSession())
+            {
+                ChannelJob.StartLogin(game, "107");     // a channel whose SDK answers the pay (Tencent)
+                ChannelJob.EnterAsTencentUser(game, "7195");
+                game.Command("send PlayerPanel OnActivity");
+                game.WaitFor("ActivityOpenItem0004", 10);
+                game.Command("click ActivityOpenItem0004");
+                Assert.Contains("labPrice: label \"$9.99\"", game.WaitFor("DaojuYuekaItemGroup", 10));
+                game.Command("send DaojuYuekaItemGroup ToRurchase");
+                ChannelJob.FailTencentPay(game);
+                Assert.DoesNotContain("Exception", game.AllOutput);
                 Assert.Equal(0, game.Quit());
             }
         }
@@ -306,7 +364,7 @@ namespace Game.Tests
             diamonds.paid = card.paid = true;                  // what the payment service would report; only a test sets it
             Assert.True(RechargeModule.CreditPaid(p));
             Assert.Equal(500 + 680 + 80 + 300, p.diamond);
-            Assert.Equal(680 + 300, p.vipExp);
+            Assert.Equal(680 + 300 - 100 - 500, p.vipExp);   // VIP1 and VIP2 take their needMoney
             Assert.Equal(2, p.vipLevel);
             Assert.Equal(30, p.yueKaDays);
             Assert.Equal(680 + 80 + 300, p.recharged);

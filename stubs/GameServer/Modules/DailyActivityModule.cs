@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the smaller activities of ActivityAction and their neighbours: drinking (5601→5602, 5603 drink: energy, 445, and the time again), the medal award (5611→5612, 5613→5614 prestige), the seven-day discount bought (5625, the list 5622 again), treasure boxes opened with keys (5631→5632), the activities' notice (5633→5634), the slot machine (5651→5652, 5653→5654), the turntable (5701→5702, 5703→5704 one turn, 5705→5706 ten), the first purchase (5719→5720; its reward 5721 only after a recharge, which never credits here), the VIP exp bonus (5723→5724, 5725 claim: 3202 and 5724 again), the regression seven days (5741→5742, 5743→5744, 5745 a day's reward, 5744 again), the next-day reward's timer (3505→3506) and energy recovery over time (1109→1110, pushed on entering too).
+// Stands in for the game's logic server: the smaller activities of ActivityAction and their neighbours: drinking (5601→5602, 5603 drink: energy, 445, and the time again), the medal award (5611→5612, 5613→5614 prestige), the seven-day discount bought (5625, the list 5622 again), treasure boxes opened with keys (5631→5632), the activities' notice (5633→5634), the slot machine (5651→5652, 5653→5654), the turntable (5701→5702, 5703→5704 one turn, 5705→5706 ten), the first purchase (5719→5720; its reward 5721 only after a recharge, which never credits here), the VIP exp bonus (5723→5724, 5725 claim: 3202 and 5724 again), the regression seven days (5741→5742, 5743→5744, 5745 a day's reward, 5744 again), the next-day reward's timer (3505→3506) and energy recovery over time (1109→449, pushed on entering and when energy is spent).
 using System;
 using System.Collections.Generic;
 using Util;
@@ -266,9 +266,9 @@ namespace GameServer
                 s.Send(3506, b);
             });
 
-            // energy: one point each 6 minutes up to the level's maxEnergy (Data/playerLevel); told on entering and when the client's timer asks
-            LogicServer.OnEnter.Add(s => s.Send(1110, Energy(s.player)));
-            LogicServer.On(1109, (s, r) => s.Send(1110, Energy(s.player)));
+            // energy: one point each 6 minutes up to the level's maxEnergy (Data/playerLevel); told on entering, when energy is spent and when the client's timer asks
+            LogicServer.OnEnter.Add(s => s.Send(CodeAction.TILI_RETIME, Energy(s.player)));
+            LogicServer.On(1109, (s, r) => s.Send(CodeAction.TILI_RETIME, Energy(s.player)));
         }
 
         static ByteBuffer Byte(byte v)
@@ -410,7 +410,15 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>1110: the energy after what recovered since the last count (one point each 6 minutes below the level's maxEnergy).</summary>
+        /// <summary>Takes energy: what recovered until now is counted first, then 449 tells the energy left, which starts the client's recovery timer.</summary>
+        public static void SpendEnergy(Session s, int n)
+        {
+            Energy(s.player);
+            s.player.energy -= (short)n;
+            s.Send(CodeAction.TILI_RETIME, Energy(s.player));
+        }
+
+        /// <summary>449: the energy after what recovered since the last count (one point each 6 minutes below the level's maxEnergy).</summary>
         static ByteBuffer Energy(PlayerState p)
         {
             int max = Tables.Int(Tables.Find("playerLevel", "level", p.level.ToString()), "maxEnergy");

@@ -68,7 +68,7 @@ namespace GameServer
                     s.Tip(code);
                     return;
                 }
-                p.energy -= (short)Tables.Int(row, "costEnergy");
+                DailyActivityModule.SpendEnergy(s, Tables.Int(row, "costEnergy"));
                 p.fightStage = (short)id;
                 BuildingModule.SendCurrencies(s, 11);
                 ByteBuffer b = new ByteBuffer();
@@ -145,7 +145,7 @@ namespace GameServer
                     s.Tip(code);
                     return;
                 }
-                p.energy -= (short)cost;
+                DailyActivityModule.SpendEnergy(s, cost);
                 st.challenges -= times;
                 p.sweepCount += times;
                 ByteBuffer b = new ByteBuffer();

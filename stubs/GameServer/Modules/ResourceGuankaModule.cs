@@ -53,7 +53,7 @@ namespace GameServer
                     s.Tip(code);
                     return;
                 }
-                p.energy -= (short)Tables.Int(row, "needEnergy");
+                DailyActivityModule.SpendEnergy(s, Tables.Int(row, "needEnergy"));
                 p.resourceFight = id;
                 BuildingModule.SendCurrencies(s, 11);
                 ByteBuffer b = new ByteBuffer();
@@ -118,7 +118,7 @@ namespace GameServer
                     s.Tip(code);
                     return;
                 }
-                p.energy -= (short)(Tables.Int(row, "needEnergy") * times);
+                DailyActivityModule.SpendEnergy(s, Tables.Int(row, "needEnergy") * times);
                 p.resourceTries[id] = 0;
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(times);

@@ -52,12 +52,12 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>Adds VIP exp; the level is the highest of Data/vip whose needMoney the exp reaches.</summary>
+        /// <summary>Adds VIP exp; each next level of Data/vip takes its needMoney from the exp, so that a level's total is the sum of needMoney up to it (the VIP page's) and the exp left counts toward the next.</summary>
         public static void AddExp(PlayerState p, int exp)
         {
             p.vipExp += exp;
-            foreach (Dictionary<string, string> row in Tables.Rows("vip"))
-                if (Tables.Int(row, "needMoney") <= p.vipExp) p.vipLevel = Math.Max(p.vipLevel, Tables.Int(row, "level"));
+            for (Dictionary<string, string> next; (next = Tables.Find("vip", "level", (p.vipLevel + 1).ToString())) != null && Tables.Int(next, "needMoney") <= p.vipExp; p.vipLevel++)
+                p.vipExp -= Tables.Int(next, "needMoney");
         }
     }
 }
