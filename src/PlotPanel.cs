@@ -368,9 +368,10 @@ public class PlotPanel : BasePanel
     public IEnumerator SpecialEvent()
     {
         BattleController battle = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController;
-        // Acts only on time id 2 plots. Modes other than the demo battle just end the battle. The
-        // demo ends only when the last line was reached: it ends the battle, clears ships, unloads
-        // panels, sends a system point, shows CreatePlayerPanel and loads the Login scene.
+        // Acts only on time id 2 plots. In modes other than the demo battle the closing lines end
+        // the battle as won (the stage's scripted end). The demo ends only when the last line was
+        // reached: it ends the battle, clears ships, unloads panels, sends a system point, shows
+        // CreatePlayerPanel and loads the Login scene.
         if (plotController.CurTimeId != 2) yield break;
         if (battle.battleMode == BattleMode.FightDemo)
         {
@@ -391,6 +392,7 @@ public class PlotPanel : BasePanel
         }
         else
         {
+            battle.IsWin = true;
             battle.EndBattle();
         }
     }

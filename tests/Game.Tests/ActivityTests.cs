@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -73,6 +75,40 @@ namespace Game.Tests
                 Assert.Contains("contentLabel: label \"Not claimable yet.\"", screen);
                 Assert.Contains("labClaim: label \"Not reached\"", GameSession.Part(screen, "LimitActivityItem0001", "LimitActivityItem0002"));
                 Assert.Contains("labGold: label \"20K\"", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
+    public class ActivityNameTests
+    {
+        /// <summary>The texts of the labels `label` on a screen, from the line holding `from` to the next holding `to`, in order.</summary>
+        static string[] Names(string screen, string from, string to, string label)
+        {
+            return Regex.Matches(GameSession.Part(screen, from, to), "\\s" + label + ": label \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        [Fact]
+        public void EachButtonOfTheActivitiesTheLimitedActivitiesAndTheTiroPageNamesItsPage()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                game.EnterMainCity("7403");
+                game.Command("send PlayerPanel OnActivity");
+                string screen = game.WaitFor("ActivityOpenItem0015", 15);
+                Assert.Equal(new[] { "Seven-day login", "Growth fund", "Super monthly card", "VIP gifts", "Luxury monthly card", "Energy supply", "Level rewards", "Star rewards",
+                    "Arena rewards", "Building rewards", "Prestige award", "Treasure boxes", "Turntable", "First recharge", "VIP experience", "Captain recruitment" },
+                    Names(screen, "ActivityOpenItem0000", "groupParent", "nameLabel"));
+                game.Command("send ActivityPanel OnClose");
+                game.Command("send PlayerPanel OnLimitActivity");
+                screen = game.WaitFor("LimitActivityButtonItem0012", 15);
+                Assert.Equal(new[] { "Spring festival", "Limited buy", "Limited warship", "Limited captain", "Recharge rebate", "Score shop", "VIP weekly gift", "Energy discount",
+                    "VIP daily gift", "Recharge draw", "Turntable", "Limited shop", "Level gift" }, Names(screen, "LimitActivityButtonItem0000", "activityGrid", "labName"));
+                game.Command("send LimitActivityPanel OnClose");
+                game.Command("send PlayerPanel OnShowSlotMachine");
+                screen = game.WaitFor("TiroButtonItem0001", 15);
+                Assert.Equal(new[] { "Newcomer diamonds", "Slot machine" }, Names(screen, "TiroButtonItem0000", "timeLabel", "labName"));
                 Assert.Equal(0, game.Quit());
             }
         }

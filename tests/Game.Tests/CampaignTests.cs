@@ -131,6 +131,31 @@ namespace Game.Tests
         }
     }
 
+    public class HighLevelStageTests
+    {
+        [Fact]
+        public void ALevel30PlayerHasItsEnergyMaximumAReportThatThrowsNothingAndWinsTheSecondStageInALaterRun()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                Battle.OpenStageMap(game, "1205");
+                Assert.Contains("labEnergy: label \"120/120\"", game.Command("screen"));   // Data/playerLevel's row of level 30
+                Campaign.FightFirstStage(game);
+                game.Command("wait 6");                                                    // the report's exp bar fills: a second, then a step a frame
+                Assert.DoesNotContain("Exception", game.AllOutput);
+                game.Command("send BattleReportPanel Exit");
+                game.WaitFor("Label_StarNum: label \"3/18\"", 60);
+                Assert.Equal(0, game.Quit());
+
+                Battle.OpenStageMap(game, "1205");                                          // the second stage's closing lines end it as won in a new run too
+                Campaign.WinSecondStage(game);
+                Assert.Contains("Label_StarNum: label \"6/18\"", game.Command("screen"));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class PauseAndExitTests
     {
         [Fact]

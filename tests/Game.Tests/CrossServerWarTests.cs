@@ -49,7 +49,7 @@ namespace Game.Tests
                 CrossServerWar.Open(game, "buttonJoinFight");
                 game.Command("send CrossServerWarPanel OnJoinFight");
                 field = game.WaitFor("labSelfRank: label \"5\"", 10);
-                Assert.Contains("test7851@S1 won", field);
+                Assert.Contains("[Fight report]test7851@S1 won", field);   // the chat line: its title (string 3579) and the report
                 string first = GameSession.Part(field, "WarPlayerInfoItem0000", "labPlayerLv");
                 game.Command("send CrossServerBattleFieldPanel OnRefreshEnemy");
                 game.Command("wait 2");

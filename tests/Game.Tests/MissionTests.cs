@@ -48,7 +48,7 @@ namespace Game.Tests
 
 namespace Game.Tests
 {
-    /// <summary>Daily missions: a refresh for diamonds puts new daily missions in the place of the unfinished ones.</summary>
+    /// <summary>Daily missions: their reward is the player level's (level 30 here); a refresh for diamonds puts new daily missions in the place of the unfinished ones.</summary>
     public class DailyMissionRefreshTests
     {
         [Fact]
@@ -56,13 +56,14 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                game.StartServer();
+                game.StartServer("--level 30");
                 game.EnterMainCity("2001");
                 game.Command("send PlayerPanel OnMissionMain");
                 game.WaitFor("MissionItem0000", 10);
                 game.Command("send MissionPanel OnDaily");
                 string screen = game.Command("screen");
                 Assert.Contains("titlle: label \"Daily battle\"", screen);
+                Assert.Contains("labCount: label \"3K\"", GameSession.Part(screen, "MissionItem0000", "MissionItem0001"));   // Data/dayMissionReward's reward at level 30
                 string diamonds = GameSession.Part(screen, "labDiamond", "\n");
 
                 game.Command("send MissionPanel OnRefresh");
