@@ -83,6 +83,7 @@ public class DraviTraCallbackController
         if (code == 0) {
             log("FB Share Picture Sucess");
             TipManager.GetInstance().ShowTip(1645, null, null, null, null);
+            ShareManager.GetInstance().OnShared();
         } else {
             TipManager.GetInstance().ShowTip(1646, null, null, null, null);
             //分享失败

@@ -180,6 +180,7 @@ public class NoticePanel : BasePanel
             GameManager.GetInstance().goMainAnnounnce();
             yield return GameManager.GetInstance().StartCoroutine(GameManager.GetInstance().OnLoginSendMsgEnumerator());
 
+            limitActivityController.isFirstLogin = true;
             yield return GameManager.GetInstance().StartCoroutine(PanelManager.GetInstance().ShowPanelCoroutine(Config.PlayerPanel, false, false));
             
             if (limitActivityController.isWaitCreateActivityPanel)

@@ -154,6 +154,7 @@ public class PlayerDetail : MonoBehaviour
 
     void Update()
     {
+        if (GameManager.GetInstance().GetPlayer() == null) return;
         if (currencyController.enemyRecoveryTime != null)
         {
             // The remaining time is truncated to a whole number; with no timer the label shows 0

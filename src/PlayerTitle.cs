@@ -1,4 +1,4 @@
-// The title bar over the panels: the player's name, level, VIP and resources (Prefabs/Items/PlayerTitle, created under the UI root on first use).
+// The title bar over the panels: the player's name, level, VIP and resources (Prefabs/Items/PlayerTitle, created under the UI root on first use); a click on the player's info opens the player's detail.
 using UnityEngine;
 
 public class PlayerTitle : MonoBehaviour
@@ -15,6 +15,8 @@ public class PlayerTitle : MonoBehaviour
     public UILabel labIron;
     public UILabel labOil;
     public UILabel labEnergy;
+    /// <summary>The player's detail, opened by a click on playerInfoObj.</summary>
+    public PlayerDetail playerDetail;
 
     public static bool IsHave()
     {
@@ -39,6 +41,12 @@ public class PlayerTitle : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>The detail's Init, once (its icon list is made there).</summary>
+    void Start()
+    {
+        playerDetail.Init();
+    }
+
     void OnDestroy()
     {
         if (instance == this) instance = null;
@@ -49,6 +57,14 @@ public class PlayerTitle : MonoBehaviour
         gameObject.SetActive(true);
         if (playerInfoObj != null) playerInfoObj.SetActive(isShowPlayerInfo);
         Refresh();
+    }
+
+    /// <summary>A click on the player's info: the detail, shown and filled.</summary>
+    public void ShowPlayerDetail()
+    {
+        playerDetail.gameObject.SetActive(true);
+        playerDetail.Show();
+        playerDetail.Refresh();
     }
 
     public void HidePlayerTitle()

@@ -25,11 +25,14 @@ namespace Game.Tests
                 Login.Register(game, "rodney", "pw1");
                 Login.AssertMainCity(EnterFirstServer(game), "rodney");
 
+                PlayerDetailTests.OpenDetail(game);                 // the player's detail stays open in the title bar
+                game.Command("send ShipHousePanel ReturnBack");
                 game.Command("send PlayerPanel OnShowOption");
                 game.Command("send SystemOptionPanel OnChengePlayer");
                 string screen = game.WaitFor("StartPanel", 10);
                 Assert.Contains("accountLabel: label \"rodney\"", screen);
                 Assert.DoesNotContain("PlayerTitle", screen);
+                Assert.DoesNotContain("Exception", game.AllOutput);   // the detail does not run without a player
 
                 game.Command("send StartPanel ToLogin");
                 game.Command("send LoginPanel ToRegister");

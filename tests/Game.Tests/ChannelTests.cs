@@ -249,10 +249,8 @@ namespace Game.Tests
         {
             using (var game = new GameSession())
             {
-                ChannelJob.Choose(game, "202");
-                game.Command("type LoginTest/idInput 2306");
-                game.Command("send LoginTest Login");
-                game.WaitFor("PlayerTitle", 60);
+                game.StartServer();
+                game.PickerLogin("2306", "202");
                 game.Command("send PlayerPanel OnShowOption");
                 game.Command("send SystemOptionPanel ShareApp");
                 game.Command("wait 1");     // the share starts at the end of the frame

@@ -212,21 +212,19 @@ namespace Game.Tests
             {
                 game.StartServer();
                 game.EnterMainCity("7884");
-                game.Command("send PlayerPanel OnShowOption");
-                game.WaitFor("playerDetail", 10);
-                game.Command("send playerDetail Init");
-                game.Command("send playerDetail Show");
-                game.Command("send playerDetail Refresh");
-                Assert.Contains("nationSelect", game.Command("screen"));
-                game.Command("send playerDetail ShowNationSelect");
+                game.Command("send PlayerPanel OnShowFleet");
+                game.Command("click playerInfo");
+                game.Command("click nationSelectBtn");
                 game.WaitFor("NationItem0004", 10);
-                game.Command("send NationItem0001 OnClick");
+                game.Command("click NationItem0001");
                 game.Command("wait 2");
-                game.Command("send playerDetail Refresh");
-                string detail = GameSession.Part(game.Command("screen"), "playerDetail", "ChangeNamePanel");
-                Assert.Contains("nationIcon\n              icon: texture \"TY_GQ_02\"", detail.Replace("\r", ""));
-                Assert.DoesNotContain("nationSelect", detail);
-                Assert.DoesNotContain("NationSelectTip", game.Command("screen"));
+                game.Command("click closeDetailBtn");                      // closed and opened again: the chosen nation
+                game.Command("click playerInfo");
+                string screen = game.Command("screen");
+                string detail = GameSession.Part(screen, "playerDetail", "playerInfo");
+                Assert.Matches("nationIcon\\s+icon: texture \"TY_GQ_02\"", detail);
+                Assert.DoesNotContain("nationSelectBtn", detail);
+                Assert.DoesNotContain("NationSelectTip", screen);
                 Assert.Equal(0, game.Quit());
             }
         }

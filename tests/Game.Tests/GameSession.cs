@@ -169,17 +169,38 @@ namespace Game.Tests
             return WaitFor("labChannelServer: label \"S1 Atlantic\"", 90);
         }
 
-        /// <summary>Starts the player with the picker and logs in as account id; returns the screen once the main city shows.</summary>
-        public string EnterMainCity(string id)
+        /// <summary>Starts the player with the picker and logs in as account id (on the channel typed in the picker, if given: its SDK is not asked); returns the screen once the title bar shows.</summary>
+        public string PickerLogin(string id, string channel = null)
         {
             StartPlayer("--scene Picker");
             WaitForServerList();
+            if (channel != null)
+            {
+                Command("type ChosePlatform/channleInput " + channel);
+                Command("send ChosePlatform ChangeChannel");
+            }
             Command("type LoginTest/idInput " + id);
             Command("send LoginTest Login");
-            string screen = WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made
+            return WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made
+        }
+
+        /// <summary>Starts the player with the picker and logs in as account id; returns the screen once the main city shows.</summary>
+        public string EnterMainCity(string id)
+        {
+            string screen = LeaveLimitedPages(PickerLogin(id));
             string output = AllOutput;
             Xunit.Assert.True(screen.Contains("PlayerPanel"), "no main city; the player's last lines:\n" + output.Substring(Math.Max(0, output.Length - 6000)));
             return screen;
+        }
+
+        /// <summary>With the limited captain, ship and buy open (the server's pages from level 10; the PlayerPanel shows their items), a login first shows their pages,
+        /// the buy's last: back from it to the main city. Returns the main city's screen.</summary>
+        public string LeaveLimitedPages(string screen)
+        {
+            if (!screen.Contains("limitBuyItem") && !screen.Contains("LimitCaptainPanel") && !screen.Contains("LimitShipPanel") && !screen.Contains("LimitBuyPanel")) return screen;
+            WaitFor("LimitBuyPanel", 20);
+            Command("send LimitBuyPanel ReturnBack");
+            return WaitFor("PlayerPanel", 20);
         }
 
         /// <summary>The lines of a screen from one object's line to the next line holding `to`.</summary>

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The limited buy (activity type 71): from level 10 the limited activities list it, and once the list is known the main city has its button;
+    /// <summary>The limited buy (activity type 71): from level 10 the limited activities list it, a login shows its page first and the main city has its button;
     /// its page shows the server's buys (value, time left, price, rewards, buys left), and a buy is a recharge, which here ends unpaid.</summary>
     public class LimitBuyTests
     {
@@ -12,10 +12,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 ChannelJob.StartLogin(game, "107", "--level 30");     // a channel whose SDK answers the pay (Tencent)
-                ChannelJob.EnterAsTencentUser(game, "7194");
-                game.Command("send PlayerPanel OnLimitActivity");
-                game.WaitFor("SpringFestivalItem0001", 30);
-                game.Command("send LimitActivityPanel OnClose");
+                game.LeaveLimitedPages(ChannelJob.EnterAsTencentUser(game, "7194"));
                 Assert.Contains("dayLabel: label \"Day 1\"", GameSession.Part(game.WaitFor("limitBuyItem", 20), "limitBuyItem", "sGrid"));
                 game.Command("send PlayerPanel ShowLimitBuy");
                 string screen = game.WaitFor("LimitBuyItem0001", 20);

@@ -29,4 +29,29 @@ namespace Game.Tests
             }
         }
     }
+
+    /// <summary>A login with the limited captain, ship and buy open (level 30) shows their pages once, the buy's last; back in the main city, the limited activities
+    /// (whose list would show them again) and a return from them show none.</summary>
+    public class LimitPagesAtLoginTests
+    {
+        [Fact]
+        public void ALoginShowsTheLimitedPagesOnceAndAReturnToTheCityDoesNot()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer("--level 30");
+                game.PickerLogin("6194");
+                Assert.Contains("LimitBuyPanel", game.WaitFor("LimitBuyItem0001", 20));
+                game.Command("send LimitBuyPanel ReturnBack");
+                game.Command("send PlayerPanel OnLimitActivity");
+                Assert.Contains("LimitActivityPanel", game.WaitFor("SpringFestivalItem0001", 15));
+                game.Command("send LimitActivityPanel OnClose");
+                game.Command("wait 3");
+                string screen = game.Command("screen");
+                Assert.Contains("PlayerPanel", screen);
+                Assert.DoesNotContain("LimitBuyPanel", screen);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
 }

@@ -2,26 +2,23 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The player's own detail (PlayerDetail, at its stand-in spot under the settings panel): a new name through the ChangeNamePanel (a rename card from the friend shop) and a new icon, seen by a friend.</summary>
+    /// <summary>The player's own detail (PlayerDetail, in the title bar): opened by a click on the player's info, a new name through its ChangeNamePanel (a rename card from the friend shop) and a new icon, seen by a friend.</summary>
     public class PlayerDetailTests
     {
-        const string Name = Login.Window + "SystemOptionPanel/playerDetail/changeNameWindow/name";
+        const string Name = Login.Window + "PlayerTitle/playerDetail/changeNameWindow/name";
 
-        /// <summary>From the main city: the settings panel, the detail's Init, Show and Refresh (sent by hand), and its name window.</summary>
+        /// <summary>From the main city: the ship house's title bar, a click on the player's info (the detail) and on its rename button.</summary>
         internal static void OpenDetail(GameSession game)
         {
-            game.Command("send PlayerPanel OnShowOption");
-            game.WaitFor("playerDetail", 10);
-            game.Command("send playerDetail Init");
-            game.Command("send playerDetail Show");
-            game.Command("send playerDetail Refresh");
-            game.Command("send playerDetail ShowChangeName");
+            game.Command("send PlayerPanel OnShowFleet");
+            game.Command("click playerInfo");
+            game.Command("click changeNameBtn");
         }
 
         internal static string Rename(GameSession game, string name, string waitFor)
         {
             game.Command("type " + Name + " " + name);
-            game.Command("send changeNameWindow ApplyChangeName");
+            game.Command("click applyNameBtn");
             return game.WaitFor(waitFor, 10);
         }
 
@@ -44,14 +41,14 @@ namespace Game.Tests
                 OpenDetail(game);
                 Assert.Contains("This name is already taken.", Rename(game, "test5821", "This name is already taken."));
                 Assert.Contains("contentLabel: label \"Name changed.\"", Rename(game, "Seawolf", "Name changed."));
-                game.Command("send PlayerIconItem0002 Select");
+                game.Command("click closeNameBtn");
+                game.Command("click PlayerIconItem0002");
                 game.Command("wait 1");
-                game.Command("send playerDetail Show");
-                game.Command("send playerDetail Refresh");
-                Assert.Contains("selectObj", GameSession.Part(game.Command("screen"), "PlayerIconItem0002", "PlayerIconItem0003"));
-                game.Command("send SystemOptionPanel OnClose");
-                game.Command("send PlayerPanel OnShowFleet");               // the title bar with the player's name
-                Assert.Contains("labName: label \"Seawolf\"", game.WaitFor("labName", 10));
+                game.Command("click closeDetailBtn");                      // closed and opened again: the player's own icon
+                game.Command("click playerInfo");
+                string screen = game.Command("screen");
+                Assert.Contains("selectObj", GameSession.Part(screen, "PlayerIconItem0002", "PlayerIconItem0003"));
+                Assert.Contains("labName: label \"Seawolf\"", screen);    // the title bar
                 Assert.Equal(0, game.Quit());
 
                 FriendJob.OpenFriends(game, "5821");
@@ -73,7 +70,7 @@ namespace Game.Tests
                 game.StartServer();
                 game.EnterMainCity("5823");
                 PlayerDetailTests.OpenDetail(game);
-                game.Command("send changeNameWindow ApplyChangeName");
+                game.Command("click applyNameBtn");
                 Assert.Contains("contentLabel: label \"Please enter a name.\"", game.WaitFor("Please enter a name.", 10));
                 Assert.Contains("contentLabel: label \"You need a rename card.\"", PlayerDetailTests.Rename(game, "Seawolf", "You need a rename card."));
                 Assert.Equal(0, game.Quit());

@@ -1,4 +1,4 @@
-// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102, claim 6103→6104, red points 6827, 6829 the tiro's): a level gift whose tiers open with the player's level, and from level 10 the pages of LimitPagesModule.
+// Stands in for the game's logic server: the limited-time activities (LimitActivityAction: list 6101→6102 (and on entry), claim 6103→6104, red points 6827, 6829 the tiro's): a level gift whose tiers open with the player's level, and from level 10 the pages of LimitPagesModule.
 using System;
 using System.Collections.Generic;
 using Util;
@@ -23,6 +23,7 @@ namespace GameServer
         public static void Register()
         {
             LogicServer.On(6101, (s, r) => s.Send(6102, List(s.player)));
+            LogicServer.OnEnter.Add(s => s.Send(6102, List(s.player)));
             // 6103 activity id: a tier reached and not taken gives its rewards (445/446) and 6104 the id; else a tip (444)
             LogicServer.On(6103, (s, r) =>
             {
