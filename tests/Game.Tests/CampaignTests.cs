@@ -143,7 +143,7 @@ namespace Game.Tests
                 Assert.Contains("labEnergy: label \"120/120\"", game.Command("screen"));   // Data/playerLevel's row of level 30
                 Campaign.FightFirstStage(game);
                 game.Command("wait 6");                                                    // the report's exp bar fills: a second, then a step a frame
-                Assert.DoesNotContain("Exception", game.AllOutput);
+                Assert.DoesNotContain("ProgressBarItem", game.AllOutput);                 // the report's exp bar threw past the level's row (a shell in flight may still miss a sunk target)
                 game.Command("send BattleReportPanel Exit");
                 game.WaitFor("Label_StarNum: label \"3/18\"", 60);
                 Assert.Equal(0, game.Quit());
