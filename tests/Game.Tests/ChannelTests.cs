@@ -9,10 +9,7 @@ namespace Game.Tests
         public static void Choose(GameSession game, string channel, string serverArgs = "")
         {
             game.StartServer(serverArgs);
-            game.StartPlayer("--scene Picker");
-            game.WaitForServerList();
-            game.Command("type ChosePlatform/channleInput " + channel);
-            game.Command("send ChosePlatform ChangeChannel");
+            game.StartPicker(channel);
         }
 
         /// <summary>Chooses the channel in the picker and starts the StartPanel's login; the channel's wrapper calls its native side.</summary>

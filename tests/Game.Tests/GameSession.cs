@@ -169,8 +169,8 @@ namespace Game.Tests
             return WaitFor("labChannelServer: label \"S1 Atlantic\"", 90);
         }
 
-        /// <summary>Starts the player with the picker and logs in as account id (on the channel typed in the picker, if given: its SDK is not asked); returns the screen once the title bar shows.</summary>
-        public string PickerLogin(string id, string channel = null)
+        /// <summary>Starts the player with the picker, waits for the server list and chooses the channel, if given.</summary>
+        public void StartPicker(string channel = null)
         {
             StartPlayer("--scene Picker");
             WaitForServerList();
@@ -179,6 +179,12 @@ namespace Game.Tests
                 Command("type ChosePlatform/channleInput " + channel);
                 Command("send ChosePlatform ChangeChannel");
             }
+        }
+
+        /// <summary>Starts the player with the picker and logs in as account id (on the channel typed in the picker, if given: its SDK is not asked); returns the screen once the title bar shows.</summary>
+        public string PickerLogin(string id, string channel = null)
+        {
+            StartPicker(channel);
             Command("type LoginTest/idInput " + id);
             Command("send LoginTest Login");
             return WaitFor("PlayerTitle", 40);   // the PlayerPanel shows it once shown, not while it is made

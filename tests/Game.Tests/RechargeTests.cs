@@ -45,13 +45,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer();
-                game.StartPlayer("--scene Picker");
-                game.WaitForServerList();
-                game.Command("type ChosePlatform/channleInput 102");     // a channel whose SDK takes the pay (UC)
-                game.Command("send ChosePlatform ChangeChannel");
-                game.Command("type LoginTest/idInput 1701");
-                game.Command("send LoginTest Login");
-                game.WaitFor("PlayerTitle", 40);
+                game.PickerLogin("1701", "102");     // a channel whose SDK takes the pay (UC)
                 game.Command("send PlayerPanel OnRecharge");
                 string screen = game.WaitFor("ChongZhiItem0004", 10);
                 Assert.Contains("extraDimLabel: label \"Extra 80 diamondsLimited to 3 purchases\"", GameSession.Part(screen, "ChongZhiItem0003", "ChongZhiItem0004"));
