@@ -197,9 +197,21 @@ public class ActivityPanel : BasePanel
     {
         if (type == ActivityType.NONE)
             return;
+        if (type == ActivityType.CAPTAIN_RECORD)
+        {
+            PanelManager.GetInstance().StartCoroutine(ShowCaptainRecord());
+            return;
+        }
         viewType = type;
         RequestData(type);
         RefreshView();
+    }
+
+    /// <summary>名将录的页面在学院里 (SchoolPanel.captainRecordItemGroup, 也收十连招募的结果)</summary>
+    IEnumerator ShowCaptainRecord()
+    {
+        yield return PanelManager.GetInstance().StartCoroutine(PanelManager.GetInstance().ShowPanelCoroutine(Config.SchoolPanel, true));
+        SchoolPanel.GetInstance().OnShowCaptainRecord();
     }
 
     /// <summary>该活动的按钮, 没有则为null</summary>

@@ -34,7 +34,7 @@ namespace Game.Tests
     public class CaptainRecordTests
     {
         [Fact]
-        public void TheRecordRecruitsForGoldAndTenForDiamondsAndIsRefreshed()
+        public void TheActivityListsRecordRecruitsForGoldAndTenForDiamondsAndIsRefreshed()
         {
             using (var game = new GameSession())
             {
@@ -42,10 +42,9 @@ namespace Game.Tests
                 {
                     game.StartServer();
                     game.EnterMainCity("7418");
-                    game.Command("send PlayerPanel OnShowCaptains");
-                    game.Command("send ManagCaptainSailorPanel OnRecruitCaptain");
-                    game.WaitFor("SchoolPanel", 10);
-                    game.Command("send SchoolPanel OnShowCaptainRecord");
+                    game.Command("send PlayerPanel OnActivity");
+                    game.WaitFor("ActivityOpenItem0015", 15);
+                    game.Command("click ActivityOpenItem0015");                      // the list's Captain recruitment: the school's record
                     string screen = game.WaitFor("labGoldNum: label \"3\"", 10);
                     Assert.Contains("labDiamondPriceTen: label \"450\"", screen);
 
@@ -62,6 +61,8 @@ namespace Game.Tests
                     game.Command("send captainRecordItemGroup OnRefreshRecord");
                     screen = game.WaitFor("Not enough diamonds.", 10);
                     game.Command("send SchoolPanel OnClose");
+                    game.WaitFor("ActivityPanel", 10);
+                    game.Command("send ActivityPanel OnClose");
                     screen = game.WaitFor("labDiamond: label \"10\"", 10);
                     Assert.Contains("labGold: label \"10K\"", screen);
                     Assert.Equal(0, game.Quit());

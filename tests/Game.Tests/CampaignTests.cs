@@ -58,7 +58,7 @@ namespace Game.Tests
                 game.Command("send MapCheckItem CleanOut");
                 game.Command("send MapCheckItem CleanOutForMany");
                 string screen = game.WaitFor("labFightNum: label \"Battle 10\"", 20);
-                Assert.Contains("labEnergy: label \"28/100\"", screen);   // 100, the fight 6, eleven sweeps 66
+                Assert.Contains("labEnergy: label \"31/100\"", screen);   // 100, the fight 3 (halved by the energy discount from level 10), eleven sweeps 66
                 Assert.Contains("labGold: label \"32K\"", screen);        // 20K, 1K a win
                 Assert.Matches("labExp: label \"50\"\\s+currencyGrid\\s+CurrencyOrItem0000\\s+currencySprite: sprite \"z_jinbi0\"\\s+labName: label \"Gold\"\\s+labCount: label \"1K\"\\s+good0\\s+icon: texture \"item2002\"", screen);
                 Assert.Contains("labChallengeNum: label \"0\"", screen);
@@ -141,11 +141,13 @@ namespace Game.Tests
                 game.StartServer("--level 30");
                 Battle.OpenStageMap(game, "1205");
                 Assert.Contains("labEnergy: label \"120/120\"", game.Command("screen"));   // Data/playerLevel's row of level 30
+                game.Command("click " + Battle.Map + "Map1/MapItem");
+                Assert.Contains("label_CostEnery: label \"3\"", game.WaitFor("label_CostEnery: label \"3\"", 10));   // the energy discount (from level 10) halves the fight's 6
                 Campaign.FightFirstStage(game);
                 game.Command("wait 6");                                                    // the report's exp bar fills: a second, then a step a frame
                 Assert.DoesNotContain("ProgressBarItem", game.AllOutput);                 // the report's exp bar threw past the level's row (a shell in flight may still miss a sunk target)
                 game.Command("send BattleReportPanel Exit");
-                game.WaitFor("Label_StarNum: label \"3/18\"", 60);
+                Assert.Contains("labEnergy: label \"117/120\"", game.WaitFor("Label_StarNum: label \"3/18\"", 60));   // the fight took what its detail showed
                 Assert.Equal(0, game.Quit());
 
                 Battle.OpenStageMap(game, "1205");                                          // the second stage's closing lines end it as won in a new run too

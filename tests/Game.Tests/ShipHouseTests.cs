@@ -72,7 +72,7 @@ namespace Game.Tests
     public class ShipHouseCarrierTests
     {
         [Fact]
-        public void WithTheEnterpriseTheFleetListsEveryShipAndItsPartsShow()
+        public void WithTheEnterpriseTheFleetListsEveryShipAndItsPartsShowAcrossShips()
         {
             using (var game = new GameSession())
             {
@@ -82,6 +82,9 @@ namespace Game.Tests
                 game.Command("send " + Ships.House + " ShipRefitOnClick");
                 game.Command("click " + Ships.Refit + "/unit0/UnitItem");
                 Assert.Contains("Label_LV: label \"LV1\"", game.WaitFor("TitleLabel: label \"Dive bombers\"", 10));
+                game.Command("send " + Ships.Refit + " NextShip");   // the open part's detail refreshed for a level-1 ship, then for the Enterprise (level 5) again
+                game.Command("send " + Ships.Refit + " PreShip");
+                game.Command("wait 1");
                 Assert.DoesNotContain("Exception", game.AllOutput);
                 Assert.Equal(0, game.Quit());
             }

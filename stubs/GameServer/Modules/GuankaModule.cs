@@ -61,14 +61,15 @@ namespace GameServer
                 PlayerState p = s.player;
                 Stage st;
                 Dictionary<string, string> row = Tables.Find("guanka", "id", id.ToString());
+                int cost = (Tables.Int(row, "costEnergy") * LimitPagesModule.Share(p, 34) + 9999) / 10000;   // the energy discount (34) halves a fight's energy, rounded up, as the stage's detail shows
                 ushort code = !p.stages.TryGetValue((short)id, out st) || st.state == 0 ? (ushort)24007
-                    : st.challenges == 0 ? (ushort)24003 : p.energy < Tables.Int(row, "costEnergy") ? (ushort)24001 : (ushort)0;
+                    : st.challenges == 0 ? (ushort)24003 : p.energy < cost ? (ushort)24001 : (ushort)0;
                 if (code != 0)
                 {
                     s.Tip(code);
                     return;
                 }
-                DailyActivityModule.SpendEnergy(s, Tables.Int(row, "costEnergy"));
+                DailyActivityModule.SpendEnergy(s, cost);
                 p.fightStage = (short)id;
                 BuildingModule.SendCurrencies(s, 11);
                 ByteBuffer b = new ByteBuffer();

@@ -142,7 +142,7 @@ namespace GameServer
                 r.ReadByte(out type);
                 ByteBuffer b = new ByteBuffer();
                 b.WriteByte(type);
-                b.WriteInt32(Runs(s.player, type) ? 5000 : 10000);
+                b.WriteInt32(Share(s.player, type));
                 s.Send(6814, b);
             });
             // 6815: the day's login score (LoginScore, once a day while the shop runs) given (445);
@@ -250,6 +250,9 @@ namespace GameServer
 
         /// <summary>Whether an activity type's page runs for the player.</summary>
         public static bool Runs(PlayerState p, byte type) => p.level >= Level && Array.IndexOf(Pages, type) >= 0;
+
+        /// <summary>The share of the price paid while a discount's activity runs (6814), in 1/10000: half, else all.</summary>
+        public static int Share(PlayerState p, byte type) => Runs(p, type) ? 5000 : 10000;
 
         /// <summary>Whether the tiro has diamonds to take.</summary>
         public static bool TiroCanGet(PlayerState p) => Runs(p, 22) && p.tiroTaken < TiroTimes;
