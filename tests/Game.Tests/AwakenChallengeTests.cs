@@ -12,6 +12,7 @@ namespace Game.Tests
             {
                 game.StartServer("--level 30");
                 game.EnterMainCity("7721");
+                Ships.AddExeter(game);
                 game.Command("send PlayerPanel OnClimbingTower");
                 game.Command("click AwakenChallenge");
                 string screen = game.WaitFor("labEnemy: label \"Fubuki\"", 15);

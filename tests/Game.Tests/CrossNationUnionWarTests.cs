@@ -5,10 +5,11 @@ namespace Game.Tests
     /// <summary>The cross-nation union war: from the guild's main page once the player has a guild, its data, a union's defenders, an attack, a plunder, a captured island, its missions, rank and avoidance. One class a test.</summary>
     static class UnionWar
     {
-        /// <summary>Enters the main city, creates a guild by name and opens the union war from the guild's main page; returns the screen once it shows `waitFor`.</summary>
-        public static string Open(GameSession game, string id, string guild, string waitFor)
+        /// <summary>Enters the main city, puts the Exeter into the fleet if asked (for a fight), creates a guild by name and opens the union war from the guild's main page; returns the screen once it shows `waitFor`.</summary>
+        public static string Open(GameSession game, string id, string guild, string waitFor, bool withExeter = false)
         {
             game.EnterMainCity(id);
+            if (withExeter) Ships.AddExeter(game);
             game.Command("send PlayerPanel OnGuild");
             game.WaitFor("PageNum", 10);
             GuildJob.Create(game, guild, false, "Label_GuildName: label \"" + guild + "\"");
@@ -44,7 +45,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer("--level 30");
-                string war = UnionWar.Open(game, "7881", "Albatross", "Union3");
+                string war = UnionWar.Open(game, "7881", "Albatross", "Union3", true);
                 Assert.Contains("labBaseOutput: label \"Base output: 100/h\"", war);
                 Assert.Contains("labTimeTip: label \"The union war is on\"", war);
                 Assert.Contains("labName: label \"Smith's Union\"\n              labIslandCount: label \"3\"", war.Replace("\r", ""));
@@ -133,7 +134,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer("--level 30");
-                UnionWar.Open(game, "7885", "Petrel", "Union3");
+                UnionWar.Open(game, "7885", "Petrel", "Union3", true);
                 game.Command("click Union1");
                 game.WaitFor("CrossNationUnionMemberItem0000", 10);
                 game.Command("send CrossNationUnionMemberItem0000 OnFight");

@@ -28,6 +28,7 @@ namespace Game.Tests
             {
                 game.StartServer("--level 30");
                 game.EnterMainCity("7851");
+                Ships.AddExeter(game);
                 string war = CrossServerWar.Open(game, "buttonJoinFight");
                 Assert.Contains("labRankText: label \"Rank\"", war);
                 Assert.DoesNotContain("openTimeObj", war);

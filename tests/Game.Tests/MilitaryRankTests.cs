@@ -9,15 +9,7 @@ namespace Game.Tests
         public static string Open(GameSession game, string id, bool withExeter = false)
         {
             game.EnterMainCity(id);
-            if (withExeter)
-            {
-                game.Command("send PlayerPanel OnShowFleet");
-                game.WaitFor("NameLabel: label \"Exeter\"", 10);
-                game.Command("send ShipItem001 ClickShip");
-                game.Command("send " + Ships.Team + " OnShipOnTeam");
-                game.WaitFor("label_cost: label \"50\"", 10);
-                game.Command("send ShipHousePanel ReturnBack");
-            }
+            if (withExeter) Ships.AddExeter(game);
             game.Command("send PlayerPanel OnClimbingTower");
             game.Command("click MilitaryRank");
             return game.WaitFor("labCurrentRank: label \"Ensign\"", 15);
@@ -32,7 +24,7 @@ namespace Game.Tests
             using (var game = new GameSession())
             {
                 game.StartServer("--level 30");
-                string panel = MilitaryRank.Open(game, "9101", true);   // the Fubuki alone sinks the next rank's rival near the fight's 90 seconds: a few misses lose it on time
+                string panel = MilitaryRank.Open(game, "9101", true);
                 Assert.Contains("labCurrentOrders: label \"10\"", panel);
                 Assert.Contains("labCurrentExploit: label \"0/1000\"", panel);
                 Assert.Contains("labFightPower: label \"300\"", GameSession.Part(panel, "MilitaryPlayer1", "MilitaryPlayer2"));

@@ -17,6 +17,18 @@ namespace Game.Tests
             Assert.Contains("pos0", screen);
             return screen;
         }
+
+        /// <summary>From the main city, puts the Exeter into the fleet beside the Fubuki and goes back: the Fubuki alone sinks a rival of its own weight
+        /// (the military rank's Akizuki; the awaken challenge's, the cross-server war's and the union war's Fubuki) only near a fight's 90 seconds, and a few misses lose it on time.</summary>
+        public static void AddExeter(GameSession game)
+        {
+            game.Command("send PlayerPanel OnShowFleet");
+            game.WaitFor("NameLabel: label \"Exeter\"", 10);
+            game.Command("send ShipItem001 ClickShip");
+            game.Command("send " + Team + " OnShipOnTeam");
+            game.WaitFor("label_cost: label \"50\"", 10);
+            game.Command("send ShipHousePanel ReturnBack");
+        }
     }
 
     public class ShipTests
