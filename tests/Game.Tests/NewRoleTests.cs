@@ -19,11 +19,21 @@ namespace Game.Tests
             Assert.Contains("FightPanel", opening);
             Assert.Contains("labWords: label \"Enemy fleet ahead, all ships open fire!\"", opening);
             for (int i = 0; i < 3; i++) game.Command("send PlotPanel ClickOn");
-            string guide = game.WaitFor("A captain's skill is ready: tap the captain.", 60);   // the UseSkill guide, once a ship's rage is full
-            Assert.Contains("GuidePanel", guide);
-            game.Command("send GuidePanel Next");
-            game.Command("wait 1");   // the guide then rings the captain's icon
-            game.Command("click " + Login.Window + "FightPanel/MyShipGrid/FightShipItemSelf0002/captainIcon");   // the Fubuki's captain
+            string guide = string.Empty;   // the UseSkill guide, once a ship's rage is full; misses may leave every rage short until the closing lines, which hold the fight
+            for (int i = 0; i < 60 && !guide.Contains("A captain's skill is ready: tap the captain.") && !guide.Contains("Fall back, we cannot hold them!"); i++)
+            {
+                game.Command("wait 1");
+                guide = game.Command("screen");
+            }
+            if (guide.Contains("Fall back, we cannot hold them!"))
+                Assert.DoesNotContain("rageLabel: label \"1000/1000\"", GameSession.Part(guide, "MyShipGrid", "timeNum"));
+            else
+            {
+                Assert.Contains("GuidePanel", guide);
+                game.Command("send GuidePanel Next");
+                game.Command("wait 1");   // the guide then rings the captain's icon
+                game.Command("click " + Login.Window + "FightPanel/MyShipGrid/FightShipItemSelf0002/captainIcon");   // the Fubuki's captain
+            }
             string closing = game.WaitFor("Fall back, we cannot hold them!", 90);   // the closing lines at 60 seconds left
             Assert.Matches("Label_Blood: label \"[0-9]+\\.[0-9]+/[0-9]+\"", closing);   // the ships have fought: a hull below its full strength
             game.Command("send PlotPanel ClickOn");
