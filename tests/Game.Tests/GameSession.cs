@@ -149,11 +149,11 @@ namespace Game.Tests
             throw new TimeoutException("no answer to " + command + "; output:\n" + AllOutput);
         }
 
-        /// <summary>Runs frames a second at a time until the screen shows text (at most maxSeconds); returns the last screen.</summary>
-        public string WaitFor(string text, int maxSeconds)
+        /// <summary>Runs frames a second at a time until the screen shows text, or orText if given (at most maxSeconds); returns the last screen.</summary>
+        public string WaitFor(string text, int maxSeconds, string orText = null)
         {
             string screen = string.Empty;
-            for (int i = 0; i < maxSeconds && !screen.Contains(text); i++)
+            for (int i = 0; i < maxSeconds && !screen.Contains(text) && (orText == null || !screen.Contains(orText)); i++)
             {
                 Command("wait 1");
                 screen = Command("screen");

@@ -19,12 +19,8 @@ namespace Game.Tests
             Assert.Contains("FightPanel", opening);
             Assert.Contains("labWords: label \"Enemy fleet ahead, all ships open fire!\"", opening);
             for (int i = 0; i < 3; i++) game.Command("send PlotPanel ClickOn");
-            string guide = string.Empty;   // the UseSkill guide, once a ship's rage is full; misses may leave every rage short until the closing lines, which hold the fight
-            for (int i = 0; i < 60 && !guide.Contains("A captain's skill is ready: tap the captain.") && !guide.Contains("Fall back, we cannot hold them!"); i++)
-            {
-                game.Command("wait 1");
-                guide = game.Command("screen");
-            }
+            // the UseSkill guide, once a ship's rage is full; misses may leave every rage short until the closing lines, which hold the fight
+            string guide = game.WaitFor("A captain's skill is ready: tap the captain.", 60, "Fall back, we cannot hold them!");
             if (guide.Contains("Fall back, we cannot hold them!"))
                 Assert.DoesNotContain("rageLabel: label \"1000/1000\"", GameSession.Part(guide, "MyShipGrid", "timeNum"));
             else
