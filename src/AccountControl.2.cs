@@ -217,6 +217,8 @@ public partial class AccountControl : MonoBehaviour {
                 }
                 default:
                 {
+					TipManager.GetInstance().ShowTip(22);
+					LoadingControl.GetInstance().EndLoading(1);
 					yield break;
                 }
 			}
@@ -521,7 +523,7 @@ public partial class AccountControl : MonoBehaviour {
 		else
 		{
 
-			JsonData jsonData = JsonMapper.ToObject(loginWWW.text);
+			JsonData jsonData = loginWWW.text.TrimStart().StartsWith("{") ? JsonMapper.ToObject(loginWWW.text) : null;
 			
 			string[] strList = loginWWW.text.Split(','); 
 			string status = string.Empty;
