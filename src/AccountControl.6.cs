@@ -73,7 +73,7 @@ public partial class AccountControl : MonoBehaviour {
                              isBdingDraviTraFB = true;
                          }
 
-                         if (!string.IsNullOrEmpty(strList[7]))
+                         if (strList.Length > 7 && !string.IsNullOrEmpty(strList[7]))
                          {
                              muguafbtoken = strList[7];
 
