@@ -404,6 +404,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(1);
                     break;
             }
 
@@ -633,6 +634,7 @@ public partial class AccountControl : MonoBehaviour
                     GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(144, "FENVONEX_LOGIN_WEIHU"));
 					break;
 				default:
+                    LoadingControl.GetInstance().EndLoading(1);
 				break;
             }
 
