@@ -64,7 +64,7 @@ public class ActivityOpenItem : MonoBehaviour
                     if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                     {
                         nameLabel.enabled = false;
-                        nameLabel2.enabled = false;
+                        if (nameLabel2 != null) nameLabel2.enabled = false;
 
                         nameLabel_US.text = Config.ConfigString[0x7da];
                         if (nameLabel2_US != null)
@@ -75,7 +75,7 @@ public class ActivityOpenItem : MonoBehaviour
                     else
                     {
                         nameLabel_US.enabled = false;
-                        nameLabel2_US.enabled = false;
+                        if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                     }
                 }
                 break;
@@ -117,7 +117,7 @@ public class ActivityOpenItem : MonoBehaviour
                     if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                     {
                         nameLabel.enabled = false;
-                        nameLabel2.enabled = false;
+                        if (nameLabel2 != null) nameLabel2.enabled = false;
 
                         nameLabel_US.text = Config.ConfigString[0x7d9];
                         if (nameLabel2_US != null)
@@ -128,7 +128,7 @@ public class ActivityOpenItem : MonoBehaviour
                     else
                     {
                         nameLabel_US.enabled = false;
-                        nameLabel2_US.enabled = false;
+                        if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                     }
                 }
                 break;
@@ -183,7 +183,7 @@ public class ActivityOpenItem : MonoBehaviour
                     if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                     {
                         nameLabel.enabled = false;
-                        nameLabel2.enabled = false;
+                        if (nameLabel2 != null) nameLabel2.enabled = false;
 
                         nameLabel_US.text = Config.ConfigString[0x7d8];
                         if (nameLabel2_US != null)
@@ -194,7 +194,7 @@ public class ActivityOpenItem : MonoBehaviour
                     else
                     {
                         nameLabel_US.enabled = false;
-                        nameLabel2_US.enabled = false;
+                        if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                     }
                 }
                 break;
@@ -215,7 +215,7 @@ public class ActivityOpenItem : MonoBehaviour
                     if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                     {
                         nameLabel.enabled = false;
-                        nameLabel2.enabled = false;
+                        if (nameLabel2 != null) nameLabel2.enabled = false;
 
                         nameLabel_US.text = Config.ConfigString[0xa7d];
                         if (nameLabel2_US != null)
@@ -226,7 +226,7 @@ public class ActivityOpenItem : MonoBehaviour
                     else
                     {
                         nameLabel_US.enabled = false;
-                        nameLabel2_US.enabled = false;
+                        if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                     }
                 }
                 break;
@@ -280,7 +280,7 @@ public class ActivityOpenItem : MonoBehaviour
                     if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                     {
                         nameLabel.enabled = false;
-                        nameLabel2.enabled = false;
+                        if (nameLabel2 != null) nameLabel2.enabled = false;
 
                         nameLabel_US.text = Config.ConfigString[0xe00];
                         if (nameLabel2_US != null)
@@ -291,7 +291,7 @@ public class ActivityOpenItem : MonoBehaviour
                     else
                     {
                         nameLabel_US.enabled = false;
-                        nameLabel2_US.enabled = false;
+                        if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                     }
                 }
                 break;
