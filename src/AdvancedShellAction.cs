@@ -330,7 +330,10 @@ public class AdvancedShellAction : IAction
             advancedShellController.groupInfoList.Add(tempInfo.FightId, tempInfo);
         }
         AdvancedShellPanel panel = (AdvancedShellPanel)PanelManager.GetInstance().GetPanel(Config.AdvancedShellPanel);
-        panel.SetGroup();
+        if (panel != null)
+        {
+            panel.SetGroup();
+        }
     }
     #endregion
 
@@ -359,7 +362,10 @@ public class AdvancedShellAction : IAction
         advancedShellController.groupInfoList[fightId].ShellId = shellId;
         advancedShellController.groupInfoList[fightId].haveCount = shellCount;
         AdvancedShellPanel panel = (AdvancedShellPanel)PanelManager.GetInstance().GetPanel(Config.AdvancedShellPanel);
-        panel.SetGroup();
+        if (panel != null)
+        {
+            panel.SetGroup();
+        }
     }
     #endregion
 
