@@ -98,10 +98,8 @@ public class ArenaFightBalancePanel : BasePanel
         }
         if (AccountControl.GetInstance().GetAreaType() == AreaType.Russian || AccountControl.GetInstance().GetAreaType() == AreaType.Europe)
         {
-            if (arenaController.gotDiamond!=0)
-            {
-                Btn_Share.SetActive(ShareManager.GetInstance().CanShare());
-            }
+            bool hasDiamond = peakarenaController.enterPeakArena ? peakarenaController.gotDiamond != 0 : arenaController.gotDiamond != 0;
+            Btn_Share.SetActive(hasDiamond && ShareManager.GetInstance().CanShare());
         }
         else
         {
@@ -124,6 +122,7 @@ public class ArenaFightBalancePanel : BasePanel
     public void Share()
     {
         int sharenumber = (int)AccountControl.Channel;
-        ShareManager.GetInstance().Share_ArenaFight(AccountControl.Channel, arenaController.bestRainging.ToString());
+        string ranking = peakarenaController.enterPeakArena ? peakarenaController.bestRainging.ToString() : arenaController.bestRainging.ToString();
+        ShareManager.GetInstance().Share_ArenaFight(AccountControl.Channel, ranking);
     }
 }
