@@ -65,10 +65,9 @@ public class AwardMedalsPool: IDatabase
 
     public override System.Collections.IEnumerator ReRead()
     {
-        // Read is started as its own coroutine and not waited on, so this coroutine ends at once.
-        // A caller yielding on ReRead resumes while the tables may still be empty or partly
-        // refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
+        // Read is started as its own coroutine and waited on, so a caller yielding on ReRead
+        // resumes only after both tables are refilled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
         yield break;
     }
 
