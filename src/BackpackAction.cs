@@ -307,7 +307,7 @@ public class BackpackAction : IAction
                                 data = instituteController.selectProjectData;
                             }
                         }
-                        if (data.surplusSecond != null)
+                        if (data != null && data.surplusSecond != null)
                         {
                             data.surplusSecond.currentTime = empoScuTime;
                             if (data.surplusSecond.currentTime <= 0)
