@@ -299,7 +299,11 @@ public class BackpackController : IHandler
             {
                 DataList[i].num += num;
                 isHad = true;
-                TipManager.GetInstance().GetCurrencyList().Add(DataList[i]);
+                WarshipEquipData tipData = new WarshipEquipData();
+                tipData.id = id;
+                tipData.infoId = infoId;
+                tipData.num = num;
+                TipManager.GetInstance().GetCurrencyList().Add(tipData);
                 break;
             }
         }
