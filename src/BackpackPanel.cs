@@ -25,7 +25,7 @@ public class BackpackPanel : BasePanel
     {
         if (instance == null)
         {
-            instance = new BackpackPanel();
+            instance = FindObjectOfType<BackpackPanel>();
         }
         return instance;
     }
@@ -227,6 +227,11 @@ public class BackpackPanel : BasePanel
             int num = (int)equipData.GetFightProperty().GetFightPropertyValue(fightType);
             labelPropertyNum2.text = "+" + num;
         }
+        else
+        {
+            labelPropertyName2.text = string.Empty;
+            labelPropertyNum2.text = string.Empty;
+        }
         tinyType.spriteName = Config.GetTinyTypeSprite(equipData.equipInfo.tinyType);
         if (equipPayCurrencySprite != null)
         {
@@ -280,6 +285,10 @@ public class BackpackPanel : BasePanel
             {
                 equipObj.SetActive(false);
                 labelShipName.text = string.Empty;
+            }
+            for (int i = 0; i < stars.Length; i++)
+            {
+                stars[i].SetActive(i < equipData.star);
             }
             RefreshProperty(equipData);
         }
