@@ -137,7 +137,7 @@ public class BattleController : IHandler
             yield return PanelManager.GetInstance().StartCoroutine(PanelManager.GetInstance().ShowPanelCoroutine(Config.FightPanel, false, true));
         }
 
-        if (!advancedShellController.getShellOver)
+        while (!advancedShellController.getShellOver && battleMode != BattleMode.FightDemo && !GameManager.GetInstance().IsTest)
         {
             
             yield return 1;
@@ -193,7 +193,7 @@ public class BattleController : IHandler
 
     public void EndBattle()
     {
-        if (battleMode != BattleMode.FightDemo)
+        if (battleMode != BattleMode.FightDemo && gameState != FightStatus.End)
         {
             AdvancedShellAction.GetInstance().ApplyShellCost((int)battleMode, advancedShellController.myFireCount, advancedShellController.enemyFireCount / 2);
         }
