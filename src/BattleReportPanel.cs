@@ -707,7 +707,7 @@ public class BattleReportPanel : BasePanel {
     {
         // Finds the current map among the maps of its level. If it is the last one, the same map
         // is started again. Otherwise a boss stage first moves CurrentSceneInfo to the next scene
-        // id, and then the battle is applied for CurrentMapInfo's id. If the map is not found,
+        // id, and then the battle is applied for the next map's id. If the map is not found,
         // nothing starts.
         List<GuankaMapInfo> lst = GuankaPool.GetInstance().GetMapListInfoForLv(guankaController.CurrentMapInfo.level);
         for (int i = 0; i < lst.Count; i++)
@@ -725,7 +725,7 @@ public class BattleReportPanel : BasePanel {
                     {
                         guankaController.CurrentSceneInfo = guankaController.GetSceneInfo(guankaController.CurrentSceneInfo.id + 1);
                     }
-                    GuankaAction.GetInstance().ApplyStartBattle((ushort)guankaController.CurrentMapInfo.id);
+                    GuankaAction.GetInstance().ApplyStartBattle((ushort)lst[i + 1].id);
                     break;
                 }
             }

@@ -53,6 +53,35 @@ namespace Game.Tests
         }
     }
 
+    public class NextStageTests
+    {
+        [Fact]
+        public void TheReportsNextButtonFightsTheFollowingStage()
+        {
+            using (var game = new GameSession())
+            {
+                game.StartServer();
+                Battle.OpenStageMap(game, "7103");
+                game.Command("click " + Battle.Map + "Map1/MapItem");
+                game.WaitFor("label_CostEnery: label \"6\"", 10);
+                game.Command("send MapCheckItem EnterIn");
+                game.WaitFor("labWords", 60);
+                for (int i = 0; i < 4; i++)
+                {
+                    game.Command("send PlotPanel ClickOn");
+                    game.Command("wait 1");
+                }
+                game.WaitFor("label_exp: label \"+50\"", 120);
+
+                // the second stage gives 60 on a win, 10 on a loss; the first stage again would give 50
+                game.Command("send BattleReportPanel NextGuanka");
+                string report = game.WaitFor("label_exp: label \"+60\"", 150, "label_exp: label \"+10\"");
+                Assert.DoesNotContain("label_exp: label \"+50\"", report);
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class LockedStageTests
     {
         [Fact]
