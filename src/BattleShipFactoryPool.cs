@@ -41,6 +41,7 @@ public class BattleShipFactoryPool : IDatabase
     {
         //清除
         factoryBlueMapTable.Clear();
+        drawBlueMapTable.Clear();
         //读取战舰工厂信息
         battleShipFactoryTable.Clear();
         // Read loads four tables in sequence: factory levels, blueprint conversions, blueprint
@@ -128,7 +129,7 @@ public class BattleShipFactoryPool : IDatabase
         foreach (System.Object obj in datas)
         {
             cvInfo = (CvPageConvertInfo)obj;
-            if (!cvPageConvertMapTable.ContainsKey(cvInfo.id))
+            if (!cvPageConvertMapTable.ContainsKey(cvInfo.convertNeedItemId))
             {
                 // Entries are stored under the row's convertNeedItemId.
                 cvPageConvertMapTable.Add(cvInfo.convertNeedItemId, cvInfo);
@@ -141,10 +142,8 @@ public class BattleShipFactoryPool : IDatabase
     /// </summary>
     public override System.Collections.IEnumerator ReRead()
     {
-        // Read is started without waiting, so this coroutine ends at once while the factory tables
-        // are still being rebuilt.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is awaited, so this coroutine ends only after the factory tables are rebuilt.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     #region 战舰工厂
