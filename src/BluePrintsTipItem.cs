@@ -97,11 +97,15 @@ public class BluePrintsTipItem : MonoBehaviour, IItemValue
 			Label_Con1.text = buildingController.GetName(5) + " Lv:" + ship.GetBluePrintsInfo.devNeedNavalPortLevel;
 			Label_Con2.text = Config.ConfigString[167] + ":" + ship.GetBluePrintsInfo.needPrestige;
 		}
+		SkillIcon.gameObject.SetActive(false);
+		Label_SkillName.text = string.Empty;
+		Label_SkillInfo.text = string.Empty;
 		if (ship.GetShipInfo.spell != 0)
 		{
 			SpellInfo info = SpellPool.GetInfo(ship.GetShipInfo.spell);
 			if (info != null)
 			{
+				SkillIcon.gameObject.SetActive(true);
 				SkillIcon.SetIcon(info);
 				Label_SkillName.text = info.name;
 				Label_SkillInfo.text = info.description;
