@@ -79,7 +79,7 @@ public class BuffInfoPool : IDatabase
 			}
 
 			//触发条件解析
-			string[] effectiveConditions = newObject.effectiveConditions.Split(',');
+			string[] effectiveConditions = newObject.effectiveConditions.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
 			for (var j = 0; j < effectiveConditions.Length; j++)
 			{
 				BuffTriggerConditionInfo buffTriggerConditionInfo = BuffTriggerConditionPool.GetInfo(int.Parse(effectiveConditions[j]));
