@@ -46,13 +46,14 @@ public class BuildView : MonoBehaviour {
 
 	public void OnClick()
 	{
-		if(showBuildingAni.GetComponent<Animation>().name.Equals("ShowBuild2") && this.showBuildingAni.isPlaying)
+		if(this.showBuildingAni.IsPlaying("ShowBuild2"))
 			return;
 		if(!guideController.CheckBuilding(buildingData))
 		{
 			TipManager.GetInstance().ShowTip(40013);
 			return;
 		}
+		bool handled = false;
 		if(BuildingCamera.instance.CanClick && IslandPanel.GetInstance() != null)
 		{
 			if(buildingData.GetBuildingState() == BuildingState.CLOSED)
@@ -60,12 +61,14 @@ public class BuildView : MonoBehaviour {
 				return;
 			}
 			IslandPanel.GetInstance().ClickBuildView(this);
+			handled = true;
 			PlayAni();
 		}
 		
 		if(ClickOnMe != null)
 		{
-			IslandPanel.GetInstance().ClickBuildView(this);
+			if(!handled && IslandPanel.GetInstance() != null && buildingData.GetBuildingState() != BuildingState.CLOSED)
+				IslandPanel.GetInstance().ClickBuildView(this);
 			ClickOnMe(this.gameObject);
 		}
 	}
