@@ -107,7 +107,7 @@ public class BuildingCamera : MonoBehaviour
 								Camera.main.transform.localEulerAngles.y, Camera.main.transform.localEulerAngles.z));
 							Camera.main.transform.localPosition = GetHeight (new Vector3 (Camera.main.transform.localPosition.x, Camera.main.transform.localPosition.y + (distance / 60), 
 								Camera.main.transform.localPosition.z));
-							curDis = orgDis;
+							orgDis = curDis;
 						}
 					}
 				} else {
@@ -166,7 +166,7 @@ public class BuildingCamera : MonoBehaviour
 										Camera.main.transform.localEulerAngles.y, Camera.main.transform.localEulerAngles.z));
 									Camera.main.transform.localPosition = GetHeight (new Vector3 (Camera.main.transform.localPosition.x, Camera.main.transform.localPosition.y + (distance / 40),
 										Camera.main.transform.localPosition.z));
-									curDis = orgDis;
+									orgDis = curDis;
 								}
 							}
 						} else {
@@ -216,7 +216,7 @@ public class BuildingCamera : MonoBehaviour
 								Camera.main.transform.localEulerAngles.y, Camera.main.transform.localEulerAngles.z));
 							Camera.main.transform.localPosition = GetHeight(new Vector3(Camera.main.transform.localPosition.x, Camera.main.transform.localPosition.y + (distance / 40),
 								Camera.main.transform.localPosition.z));
-							curDis = orgDis;
+							orgDis = curDis;
 						}
 					}
                  
@@ -251,7 +251,7 @@ public class BuildingCamera : MonoBehaviour
     {
         float temp = Camera.main.fieldOfView + num;
 
-        if (temp + num < 15)
+        if (temp < 15)
         {
             return 0;
         }
