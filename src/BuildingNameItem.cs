@@ -20,7 +20,7 @@ public class BuildingNameItem : MonoBehaviour,IItemValue {
     }
     public void SetItemValue(object item)
     {
-        BuildView view = (BuildView)item;
+        view = (BuildView)item;
         if (view != null)
         {
             if (view.Type == BuildingType.BAR)
