@@ -27,6 +27,10 @@ public class CameraControl : MonoBehaviour {
     private Vector2 curPos;
     
     private bool cancelShake = false;
+    private int shakeCount = 0;
+    private Vector3 shakeOrgPosition;
+    private Coroutine lookTargetRoutine;
+    private Coroutine changeScaleRoutine;
 
     public float minDistance, maxDistance;
     public float minField, maxField;
@@ -403,8 +407,8 @@ public class CameraControl : MonoBehaviour {
     }
 
     public void Stop(){
-        StopCoroutine("LookTarget");
-        StopCoroutine("ChangeScaleSize");
+        if (lookTargetRoutine != null) StopCoroutine(lookTargetRoutine);
+        if (changeScaleRoutine != null) StopCoroutine(changeScaleRoutine);
     }
 
     void Drag(Vector2 delta){
@@ -451,10 +455,10 @@ public class CameraControl : MonoBehaviour {
 
             if (curViewType == ViewType.ThirdPerson)
             {
-                StopCoroutine("LookTarget");
-                StartCoroutine(LookTarget());
-                StopCoroutine("ChangeScaleSize");
-                StartCoroutine(ChangeScaleSize());
+                if (lookTargetRoutine != null) StopCoroutine(lookTargetRoutine);
+                lookTargetRoutine = StartCoroutine(LookTarget());
+                if (changeScaleRoutine != null) StopCoroutine(changeScaleRoutine);
+                changeScaleRoutine = StartCoroutine(ChangeScaleSize());
 
             }
             
@@ -499,6 +503,7 @@ public class CameraControl : MonoBehaviour {
 
         float speed = 5;
         float velocity = 0;
+        float velocityY = 0;
 
         while (tTime < rotTime)
         {
@@ -513,7 +518,7 @@ public class CameraControl : MonoBehaviour {
 
             Vector3 v = Vector3.zero;
             v.x = Mathf.SmoothDamp(pos1.x, pos.x, ref velocity, t);
-            v.y = Mathf.SmoothDamp(pos1.y, pos.y, ref velocity, t);
+            v.y = Mathf.SmoothDamp(pos1.y, pos.y, ref velocityY, t);
             v.z = pos1.z;
             transform.localPosition = v;
             yield return 1;
@@ -719,7 +724,7 @@ public class CameraControl : MonoBehaviour {
         }
 
         float off = 0f;
-        while (off < 0.2f)
+        while (off < 0.4f)
         {
             off += Time.deltaTime * 1.5f;
             Camera2.rect = new Rect(1f - off, -0.7f, 1f, 1f);
@@ -849,13 +854,16 @@ public class CameraControl : MonoBehaviour {
     {
         var t = 0f;
         var speed = 1f / shakeTime;
-        Vector3 orgPosition = cam.transform.localPosition;
+        if (shakeCount == 0) shakeOrgPosition = cam.transform.localPosition;
+        shakeCount++;
+        Vector3 orgPosition = shakeOrgPosition;
         while (t < 1f && !cancelShake)
         {
             t += Time.deltaTime * speed;
             cam.transform.localPosition = orgPosition + (new Vector3(Mathf.Sin(rate * t), Mathf.Cos(rate * t), 0f) * Mathf.Lerp(shakeStrength, 0f, t));
             yield return null;
         }
+        shakeCount--;
         cancelShake = false;
         cam.transform.localPosition = orgPosition;
     }
@@ -1012,7 +1020,7 @@ public class CameraControl : MonoBehaviour {
         if (time != 0)
             initHash.Add("time", time);
 
-        initHash.Add("easeType", "linearTween");
+        initHash.Add("easeType", iTween.EaseType.linear);
         initHash.Add("loopType", "none");
         initHash.Add("delay", delay);
 
@@ -1278,7 +1286,7 @@ public class CameraControl : MonoBehaviour {
         yield return new WaitForSeconds(waitTime);
 
         moveObj.transform.localPosition = new Vector3(240f, 0f, 0);
-        moveObj.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        moveObj.transform.localRotation = Quaternion.identity;
     }
 
     /// <summary>
@@ -1946,7 +1954,7 @@ public class CameraControl : MonoBehaviour {
             case 2:
                 return 4;
             case 3:
-                return 0;
+                goto case 4;
             case 4:
                 return 3;
             case 5:
