@@ -237,7 +237,10 @@ public class Cannon : Unit, IComparable
                 {
                     yield return 1;
                 }
-                BulletController.Instance.Destroy(canball.gameObject);
+                if (canball != null)
+                {
+                    BulletController.Instance.Destroy(canball.gameObject);
+                }
                 CameraControl.Instance.StartShake(5, 300, 0.5f);
             }
         }
@@ -363,6 +366,7 @@ public class Cannon : Unit, IComparable
                         break;
                     case 4:
                         effectName = EffectConfig.heavyCannon;
+                        audioName = AudioConfig.heavyCannon;
                         break;
                     default:
                         Debug.LogError("Ship+++" + this.belongTo.name + "火炮发射位置数量不正确", gameObject);
@@ -477,7 +481,7 @@ public class Cannon : Unit, IComparable
     public Vector3 GetPointOutBounds(Vector3 firePos, WarShip target, float amount)
     {
         Vector3 dir, point;
-        dir = UnityEngine.Random.insideUnitSphere * target.boundOfMove * 1.2f;
+        dir = UnityEngine.Random.onUnitSphere * target.boundOfMove * 1.2f;
         point = target.transform.localToWorldMatrix.MultiplyPoint3x4(dir);
         return point;
     }
