@@ -778,7 +778,7 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
             num = data.num;
         }
         BackpackInfo bagInfo = ItemPool.GetBackPackInfo(itemID);
-        propIcon = ResManager.LoadExist(Config.PropsIconPath + bagInfo.icon) as UITexture;
+        propIcon.mainTexture = ResManager.LoadExist(Config.PropsIconPath + bagInfo.icon) as Texture;
         Label_LockSpellName.text = Config.GetColorNotShip(tCap.GetCaptianSkillListNoSpecial()[index].spellInfo.quality) + tCap.GetCaptianSkillListNoSpecial()[index].spellInfo.name + "[-]";
         Label_SkillDis.text = tCap.GetCaptianSkillListNoSpecial()[index].GetDes();
         SkillIcon.SetIcon(tCap.GetCaptianSkillListNoSpecial()[index].spellInfo);
