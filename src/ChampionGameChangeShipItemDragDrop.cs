@@ -34,7 +34,7 @@ public class ChampionGameChangeShipItemDragDrop : CommonDragDropItem
                             {
                                 if (shipList.Contains(orgWarship) && !shipList.Contains(warship))
                                 {
-                                    if (shipList.Count > 1)
+                                    if (shipList.FindAll(s => s != null).Count > 1)
                                     {
                                         shipList[orgItem.GetIndex()] = null;
                                     }
@@ -81,7 +81,7 @@ public class ChampionGameChangeShipItemDragDrop : CommonDragDropItem
                             AbsWarship wship = orgItem.GetItem() as AbsWarship;
                             if (wship != null && shipList.Contains(wship))
                             {
-                                if (shipList.Count > 1)
+                                if (shipList.FindAll(s => s != null).Count > 1)
                                 {
                                     shipList[orgItem.GetIndex()] = null;
                                     ChampionGameAction.GetInstance().SetShipTeam(shipList);
