@@ -27,7 +27,7 @@ public class ChampionGameChangeShipTeamPanel : BasePanel
     {
         base.Refresh();
 
-        shipCountLabel.text = Config.ConfigString[815] + "(" + (page+1) + "/" + MaxPage() + ")";
+        shipCountLabel.text = Config.ConfigString[815] + "(" + (page+1) + "/" + Mathf.Max(MaxPage(), 1) + ")";
         if (championGameController.myChampionGameTeam != null)
         {
             List<AbsWarship> shiplist = championGameController.myChampionGameTeam.fightShipList;
