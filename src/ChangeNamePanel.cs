@@ -9,7 +9,7 @@ public class ChangeNamePanel : MonoBehaviour {
     {
         if (instance == null)
         {
-            instance = new ChangeNamePanel();
+            instance = FindObjectOfType<ChangeNamePanel>();
         }
         return instance;
 
@@ -44,7 +44,7 @@ public class ChangeNamePanel : MonoBehaviour {
             return;
         }
         int useCout = backPackController.GetData(2616).num;
-        if (useCout < 0)
+        if (useCout <= 0)
         {
             TipManager.GetInstance().ShowTip(30003);
             return;
