@@ -114,13 +114,14 @@ public class ChatAction : IAction {
     /// <param name="readBytes"></param>
     private void AddTeamMsg(Util.ByteBuffer readBytes)
     {
-        ChatMsgInfo msginfo = new ChatMsgInfo();
+        ChatMsgInfo msginfo;
 
         byte count;
         readBytes.ReadByte(out count);
         UnityEngine.Debug.LogError("聊天个数+++" + count);
         for (int i = 0; i < count; i++)
         {
+            msginfo = new ChatMsgInfo();
             readBytes.ReadByte(out msginfo.playTeam);
             UnityEngine.Debug.LogError(msginfo.playTeam);
             readBytes.ReadInt32(out msginfo.playid);
