@@ -148,6 +148,10 @@ public class ConstructionAction : IAction
 
         byte IsError = 0;
         readBytes.ReadByte(out IsError);
+        if (IsError != 0)
+        {
+            return;
+        }
         short IslandID;
         readBytes.ReadInt16(out IslandID);
         byte ID = 0;
