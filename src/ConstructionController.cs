@@ -445,6 +445,7 @@ class ConstructionController : IHandler
             {
                 return true;
             }
+            return false;
         }
         if (building.GetBuildingInfo().upLevelNeedPlayerLevel > 0)
         {
@@ -538,7 +539,7 @@ class ConstructionController : IHandler
         float outIn = mine.GetInfo().outPut;
         float b = instituteController.GetBuildingPlusProperty(mine.getBuildingType());
         outIn += outIn * b > 1 ? outIn * b : 0;
-        int time = (int)((value * 1.0f / outIn)) * 3600;
+        int time = (int)((value * 1.0f / outIn) * 3600);
         return time;
     }
     public bool CheckLvUpCount()
