@@ -29,9 +29,9 @@ public class CrossNationUnionWarPool : IDatabase
 		}
 	}
 	public override IEnumerator ReRead(){
-		// Read runs as its own coroutine and this returns at once, so a caller yielding on ReRead
-		// does not wait for the reload.
-		GameManager.GetInstance().StartCoroutine(Read());
+		// Read runs as its own coroutine and this waits for it, so a caller yielding on ReRead
+		// waits for the reload.
+		yield return GameManager.GetInstance().StartCoroutine(Read());
 		yield break;
 	}
 	/// <summary>
