@@ -260,7 +260,7 @@ public class CrossServerWarChatInfo
             {
                 return name[0];
             }
-            return string.Empty;
+            return playerName;
         }
     }
 
