@@ -64,9 +64,9 @@ public class DaojuYuekaItemGroup : AbsActivityItemGroup
 
 			ChongZhiInfo chongzhiInfo =  RechargePool.GetChongZhiInfo(9);
 
+            data = fundController.WeekGoodsCardData;
 			if(chongzhiInfo != null)
 			{
-                data = fundController.WeekGoodsCardData;
 				labPrice.text = chongzhiInfo.fuhao + chongzhiInfo.money;
 			}
         }
@@ -97,9 +97,10 @@ public class DaojuYuekaItemGroup : AbsActivityItemGroup
         {
             buttonBuy.SetActive(true);
 
-            if (RechargePool.GetChongZhiInfo(8) != null)
+            int cardId = activityType == ActivityType.MONTH_ITEM_CARD ? 8 : 9;
+            if (RechargePool.GetChongZhiInfo(cardId) != null)
             {
-                labButton.text =  RechargePool.GetChongZhiInfo(8).fuhao + RechargePool.GetChongZhiInfo(8).money.ToString();
+                labButton.text =  RechargePool.GetChongZhiInfo(cardId).fuhao + RechargePool.GetChongZhiInfo(cardId).money.ToString();
             }
             else
             {
