@@ -78,7 +78,7 @@ public class DragHero : MonoBehaviour
     private void Drag()
     {
         drag = Input.GetAxis("Mouse X") * Time.deltaTime * 30;
-        if (drag > 0 && index == 0 || drag < 0 && index == transform.childCount - 1)
+        if (drag > 0 && index == 0 || drag < 0 && index == CellCount - 1)
         {
             drag /= 3;
         }
