@@ -85,7 +85,7 @@ public class DraviTraBdingFaceBook
                 registForm.AddField("password", password);
                 account.name = name;
                 registForm.AddField("channel", 1200);
-                WWW registWWW = new WWW("register/account?username=" + WWW.EscapeURL(name) +"&password="+ WWW.EscapeURL(password));
+                WWW registWWW = new WWW(Config.LoginServerURL + "register/account?username=" + WWW.EscapeURL(name) +"&password="+ WWW.EscapeURL(password));
                 yield return registWWW;
                 Debug.Log("ForciblyRegistered  URL   >>>>>>>>" + registWWW.url.Split('?')[0]);
                 Debug.Log("ForciblyRegistered  TEXT   >>>>>>>>" + registWWW.text);
@@ -192,14 +192,13 @@ public class DraviTraBdingFaceBook
                                 }
 
                                 //dravitra FB 绑定帐号后穿山甲登陆状态值
-                                if (strList [7].Equals("0")) {
+                                if (strList.Length <= 7 || strList [7].Equals("0")) {
                                         isBdingDraviTraFB = false;
                                         Debug.Log("DraviTra FB bding info 111 =  flase " + status);
                                 } else {
                                         isBdingDraviTraFB = true;
                                         Debug.Log("DraviTra FB bding info   111 =  true " + status);
                                 }
-                                LoadingControl.GetInstance().EndLoading(1);
                         }
                         break;
 
@@ -226,14 +225,13 @@ public class DraviTraBdingFaceBook
                                 }
 
                                 //dravitra FB 绑定帐号后穿山甲登陆状态值
-                                if (strList [7].Equals("0")) {
+                                if (strList.Length <= 7 || strList [7].Equals("0")) {
                                         isBdingDraviTraFB = false;
                                         Debug.Log("DraviTra FB bding info 111 =  flase " + status);
                                 } else {
                                         isBdingDraviTraFB = true;
                                         Debug.Log("DraviTra FB bding info   111 =  true " + status);
                                 }
-                                LoadingControl.GetInstance().EndLoading(1);
                         }
                         break;
 
@@ -242,10 +240,11 @@ public class DraviTraBdingFaceBook
                         Debug.Log("Account_Not_Exist");
                         TipManager.GetInstance().ShowTip(21, null, null, null, null);
                         LoadingControl.GetInstance().EndLoading(1);
-                        break;
+                        yield break;
                 
                 }
         
+                LoadingControl.GetInstance().EndLoading(1);
                 GameManager.GetInstance().StartCoroutine(isbinDingBegin());
         }
 
@@ -261,6 +260,12 @@ public class DraviTraBdingFaceBook
 
                 Debug.Log("http dravitra  return   bdingwww url" + bdingwww.url.Split('?')[0]);
                 Debug.Log("http dravitra  return bdingwww  text " + bdingwww.text);
+
+                //网络错误
+                if (!string.IsNullOrEmpty(bdingwww.error)) {
+                        TipManager.GetInstance().ShowTip(20054, null, null, null, null);
+                        yield break;
+                }
 
                 if (bdingwww != null) {
 
