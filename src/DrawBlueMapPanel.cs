@@ -361,7 +361,7 @@ public class DrawBlueMapPanel : BasePanel
 				failInfoId = result.perfectFailDic[0];
 				
 				BackpackInfo backInfo = ItemPool.GetBackPackInfo(failInfoId);
-				string tipString = Config.ConfigString[994].Replace("{ItemName}", Config.GetColorFormLv(shipFactoryController.selectDrawMapData.level) + backpackInfo.name + "[-]");
+				string tipString = Config.ConfigString[994].Replace("{ItemName}", Config.GetColorFormLv(shipFactoryController.selectDrawMapData.level) + (backpackInfo != null ? backpackInfo.name : string.Empty) + "[-]");
 				labPerfectFail.text = tipString.Replace("{ItemCount}", drawResultItemData.itemCount.ToString());
 
                 mapIcon.SetIcon(backInfo);
@@ -390,7 +390,7 @@ public class DrawBlueMapPanel : BasePanel
 			perfectObj.SetActive(false);
 
 			string tipString = Config.ConfigString[989].Replace("{Name}", Config.GetColorFormLv(result.level) 
-                + backpackInfo.name + "[-]");
+                + (backpackInfo != null ? backpackInfo.name : string.Empty) + "[-]");
 			labDrawResult.text = tipString.Replace("{Count}", drawResultItemData.itemCount.ToString());
 
             if (backpackInfo != null)
@@ -421,6 +421,7 @@ public class DrawBlueMapPanel : BasePanel
 		}
 
         isDrawing = false;
+        isJumpDraw = false;
         Refresh();
     }
 
