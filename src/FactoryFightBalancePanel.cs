@@ -65,6 +65,8 @@ public class FactoryFightBalancePanel : BasePanel
 
     public void Exit()
     {
+        if (IsEnd)
+            return;
         IsEnd = true;
         battleController.ChangeScene();  
         GuideFinish();
