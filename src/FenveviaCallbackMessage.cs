@@ -56,7 +56,7 @@ public class FenveviaCallbackMessage : MonoBehaviour
 			}
             else
             {
-				log("login succeeded: token=" + token);
+				log("login succeeded");
 				// 登录成功
 				AccountControl.GetInstance().IsLoginSdk = true;
 				if (RussCallbackMessage.IsBangDing)
@@ -71,9 +71,12 @@ public class FenveviaCallbackMessage : MonoBehaviour
         {
 			log(string.Format("Failed login, code={0}, msg={1}", code, msg));
 		}
-		// Cleared on every path, so a pending bind is dropped after any login result, not only
-		// after success.
-		RussCallbackMessage.IsBangDing = false;
+		// Cleared after a failed login, so a pending bind is dropped when login fails; a
+		// restarted login keeps it pending.
+		if (code != 0)
+		{
+			RussCallbackMessage.IsBangDing = false;
+		}
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
 
