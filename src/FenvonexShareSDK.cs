@@ -143,7 +143,9 @@ public class FenvonexShareSdk {
 				if (userInfo.ContainsKey ("uid")) {
 					user.userId = userInfo ["uid"].ToString ();
 				}
-				user.userName = userInfo ["userName"].ToString ();
+				if (userInfo ["userName"] != null) {
+					user.userName = userInfo ["userName"].ToString ();
+				}
 				Debug.Log("Get UserInfo token=" + (string.IsNullOrEmpty(user.token) ? "" : "***"));
 				Debug.Log("userName=" + user.userName);
 				Debug.Log("PlatformType:" + type);
