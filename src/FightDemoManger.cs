@@ -150,7 +150,7 @@ public class FightDemoManger
         {
             yield return new WaitForSeconds(0.1f);
         }
-        while (FightPanel.GetInstance().GuideBtn_list[0] == null && GameManager.GetInstance().GetPlayer() != null) 
+        while (GameManager.GetInstance().GetPlayer() != null && FightPanel.GetInstance().GuideBtn_list[0] == null) 
         {
             yield return new WaitForSeconds(0.1f);
         }
