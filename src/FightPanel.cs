@@ -141,6 +141,11 @@ public class FightPanel : BasePanel
             battleController.isSpellView = true;
 
         int isSpellCaptain = PlayerPrefs.GetInt(GameManager.GetInstance().GetPlayer().id + "isSpellCaptain", 1);
+        if (isSpellCaptain == 1)
+            toggleCaptain.value = false;
+        else
+            toggleCaptain.value = true;
+        battleController.isSpellCaptain = !toggleCaptain.value;
         int autoFight = PlayerPrefs.GetInt(GameManager.GetInstance().GetPlayer().id + "autoFight", 0);
         if (autoFight == 1)
             toggleFight.value = false;
