@@ -58,7 +58,7 @@ public class FightPropertyTable : FightProperty
 		return new FightProperty
 		{
 			hp = (spriteFightProperty.hp + this.hp) * (1f + this.hpPercent / 10000f),
-			hpVolume = (spriteFightProperty.hpVolume + this.hpVolume) * (1f + this.hpPercent / 10000f),
+			hpVolume = (spriteFightProperty.hpVolume + this.hpVolume) * (1f + this.hpVolumePercent / 10000f),
 			atk = (spriteFightProperty.atk + this.atk) * (1f + this.atkPercent / 10000f),
 			hit = (spriteFightProperty.hit + this.hit) * (1f + this.hitPercent / 10000f),
 			atkSpeed = (spriteFightProperty.atkSpeed + this.atkSpeed) * (1f + this.atkSpeedPercent / 10000f),
