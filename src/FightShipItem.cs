@@ -107,7 +107,7 @@ public class FightShipItem : MonoBehaviour, IItemValue
                 if (rankIcon)
                 {
                     rankIcon.gameObject.SetActive(true);
-                    CaptainRankInfo info = OfficerPool.GetCaptainRankInfo(ship.GetCaptain().rankLv, ship.GetCaptain().officerInfo.famousQuality);
+                    CaptainRankInfo info = ship.GetCaptain().officerInfo != null ? OfficerPool.GetCaptainRankInfo(ship.GetCaptain().rankLv, ship.GetCaptain().officerInfo.famousQuality) : null;
                     if (info != null)
                     {
                         rankIcon.SetIcon(Config.CaptainRankPath + info.icon, -1, -1, -1, -1, -1);
