@@ -24,7 +24,10 @@ public class FiltrateShipItem : MonoBehaviour, IItemValue {
 
     void Start()
     {
-        selectedObj.SetActive(false);
+        if (ship == null)
+        {
+            selectedObj.SetActive(false);
+        }
     }
 
     void Refresh()
