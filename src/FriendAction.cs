@@ -358,10 +358,7 @@ public class FriendAction : IAction
 	{
 		int i;
 		buffer.ReadInt32(out i);
-		foreach(FriendForPlayer f in friendController.GetApplyList())
-		{
-			friendController.AddInFriendsList(f);
-		}
+		GetFriendsInfo();
 		PanelManager.GetInstance().RefrushCurrentPanel();
 
 	}
@@ -370,10 +367,7 @@ public class FriendAction : IAction
     {
         buffer.ReadByte(out friendController.newFriendCount);
         buffer.ReadByte(out friendController.newFriendGive);
-        foreach (FriendForPlayer f in friendController.GetApplyList())
-        {
-            friendController.AddInFriendsList(f);
-        }
+        GetFriendsInfo();
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
