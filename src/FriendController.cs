@@ -391,7 +391,7 @@ public class FriendForPlayer : System.IComparable
 
         if (_obj.Get == Get)
         {
-            if (_obj.Give != Give)
+            if (_obj.Give == Give)
             {
                 return _obj.Combat.CompareTo(this.Combat);
             }
