@@ -25,7 +25,7 @@ public class GiftPackage : MonoBehaviour
 	{
 		if(exchangeInput.value!=null&&!exchangeInput.value.Equals(string.Empty))
 		{
-			SystemOptionAction.GetInstance().ApplyDuiHuan(exchangeInput.label.text);
+			SystemOptionAction.GetInstance().ApplyDuiHuan(exchangeInput.value);
 		}
 		else
 		{
