@@ -151,9 +151,10 @@ public class Gm0nlinepanel : BasePanel
             asknums.text = "0/10";
         }
 
+        bool replied = false;
         for (int i = 0; i < gmonlineController.myaskinfo.Count; i++)
         {
-            if (gmonlineController.myaskinfo[i].status == 0)
+            if (gmonlineController.myaskinfo[i].status == 0 && !replied)
             {
                 obj.SetActive(false);
                 gmonlineController.pubCurState = false;
@@ -161,6 +162,7 @@ public class Gm0nlinepanel : BasePanel
             }
             else
             {
+                replied = true;
                 obj.SetActive(true);
                 gmonlineController.pubCurState = true;
             }
@@ -279,14 +281,16 @@ public class Gm0nlinepanel : BasePanel
 
     public void goRefresh()
     {
+         bool replied = false;
          for (int i = 0; i < gmonlineController.myaskinfo.Count; i++)
          {
-             if (gmonlineController.myaskinfo[i].status == 0)
+             if (gmonlineController.myaskinfo[i].status == 0 && !replied)
              {
                  obj.SetActive(false);
              }
              else
              {
+                 replied = true;
                  obj.SetActive(true);
              }
          }
@@ -339,14 +343,29 @@ public class Gm0nlinepanel : BasePanel
         }
         else if (id == 1)
         {
+            if (questionsInfo1.value.Length >= 500)
+            {
+                questionsInfo1.value = questionsInfo1.value.Remove(500);
+            }
+
               _curNums = maxNums - questionsInfo1.value.Length;
         }
         else if (id == 2)
         {
+            if (questionsInfo2.value.Length >= 500)
+            {
+                questionsInfo2.value = questionsInfo2.value.Remove(500);
+            }
+
             _curNums = maxNums - questionsInfo2.value.Length;
         }
         else 
         {
+            if (questionsInfo3.value.Length >= 500)
+            {
+                questionsInfo3.value = questionsInfo3.value.Remove(500);
+            }
+
             _curNums = maxNums - questionsInfo3.value.Length;
         }
 
