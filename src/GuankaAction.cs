@@ -88,13 +88,17 @@ public class GuankaAction:IAction
 
 			byte state;
 			readBytes.ReadByte(out state);
-			scene.State = (GuankaState)state;
 			byte box1; byte box2; byte box3;
 			readBytes.ReadByte(out box1);
-			scene.BoxStateList[0] = box1;
 			readBytes.ReadByte(out box2);
-			scene.BoxStateList[1] = box2;
 			readBytes.ReadByte(out box3);
+			if (scene == null)
+			{
+				continue;
+			}
+			scene.State = (GuankaState)state;
+			scene.BoxStateList[0] = box1;
+			scene.BoxStateList[1] = box2;
 			scene.BoxStateList[2] = box3;
 			if (scene.State != GuankaState.CLOSE)
 			{
