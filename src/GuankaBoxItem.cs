@@ -61,6 +61,15 @@ public class GuankaBoxItem : MonoBehaviour
 
         //生成Icon和奖励数值
         SceneRewardInfo rewardInfo = GuankaPool.GetInstance().GetRewardInfo(sceneInfo.id);
+        int rewardCount = index == 0 ? rewardInfo.firstReward.Count : index == 1 ? rewardInfo.secondReward.Count : index == 2 ? rewardInfo.thirdReward.Count : 0;
+        if (goodsList.Count != rewardCount)
+        {
+            foreach (GoodsOrCurrencyItem goods in goodsList)
+            {
+                NGUITools.Destroy(goods.gameObject);
+            }
+            goodsList.Clear();
+        }
         if (goodsList.Count == 0)
         {
             switch (index)
