@@ -57,6 +57,7 @@ public class GuideForCaptainPromation : AbsGuide
         {
             guideController.Temp_GuideList.Remove(guideController.GetGuideFromType(GuideType.CaptainPromotion));
             guideController.FinishGuideOnClient(GuideType.CaptainPromotion);
+            guideController.CanGuide = true;
         }
     }
 }
