@@ -15,6 +15,7 @@ public class GuideForMineSteel : AbsGuide
         {
             guideController.Temp_GuideList.Remove(guideController.GetGuideFromType(GuideType.Mine_Steel));
             guideController.FinishGuide(GuideType.Mine_Steel);
+            guideController.CanGuide = true;
             if (guideController.Temp_GuideList.Count > 0)
             {
                 guideController.DoGuide(guideController.Temp_GuideList[0].GetGuideType());
