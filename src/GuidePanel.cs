@@ -612,7 +612,10 @@ public class GuidePanel : BasePanel
                 background.gameObject.SetActive(true);
             }
             Debug.Log("Info+++" + info.id);
-            CopyGo(T_Btn);
+            if (T_Btn != null)
+                CopyGo(T_Btn);
+            else
+                JumpTime = 0;
         }
 
         else if (type == 3)
