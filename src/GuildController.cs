@@ -142,9 +142,14 @@ public class GuildController:IHandler
         }
         else
         {
+            int oldAddNum = CurTecData.GetInfo.AddNum;
             CurTecData.NowNum = num;
             CurTecData.InfoId = id;
             curConData.SetTimes(times);
+            if (CurTecData.GetInfo.type == (byte)TecFightPropertyType.SetGuildLv)
+            {
+                MyGuild.MaxNumber = MyGuild.MaxNumber - oldAddNum + CurTecData.GetInfo.AddNum;
+            }
             ResetValueGuild();
         }
     }
@@ -158,7 +163,6 @@ public class GuildController:IHandler
             if (data.GetInfo.type == (byte)TecFightPropertyType.SetGuildLv)
             {
                 MyGuild.Level = data.GetInfo.lv;
-                MyGuild.MaxNumber = (ushort)(MyGuild.MaxNumber + data.GetInfo.AddNum);
             }
         }
     }
