@@ -19,11 +19,11 @@ public class GuildMapPool : IDatabase {
 		{
 			newInfo = (GuildMapInfo)alLst[i];
 			
-			// For example, "2$5" adds 2 and 5 to nextIdList, while an empty nextId splits into one
-			// empty piece that int.Parse rejects with FormatException.
+			// For example, "2$5" adds 2 and 5 to nextIdList, while an empty nextId adds nothing.
 			string[] nextIdStr = newInfo.nextId.Split('$');
 			foreach(string str in nextIdStr)
 			{
+				if(str.Length == 0) continue;
 				newInfo.nextIdList.Add(int.Parse(str));	
 			}
 			guildMapTable.Add(newInfo.id,newInfo);
@@ -32,8 +32,7 @@ public class GuildMapPool : IDatabase {
 
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     /// <summary>
