@@ -639,12 +639,13 @@ public class GuildPlayerItem: MonoBehaviour, IItemValue
     public void CheckMake()
     {
         IsShow = !IsShow;
-        if(gameObject == MemberListGroup.GetInstance().PlayerItem_list[4].gameObject && IsShow)
+        if(gameObject == MemberListGroup.GetInstance().PlayerItem_list[4].gameObject)
         {
+            float shift = IsShow ? 60 : -60;
             MemberListGroup.GetInstance().table.transform.localPosition = new Vector3( MemberListGroup.GetInstance().table.transform.localPosition.x
-                , MemberListGroup.GetInstance().table.transform.localPosition.y + 60, MemberListGroup.GetInstance().table.transform.localPosition.z);
+                , MemberListGroup.GetInstance().table.transform.localPosition.y + shift, MemberListGroup.GetInstance().table.transform.localPosition.z);
             MemberListGroup.GetInstance().table.GetComponent<UIPanel>().clipOffset =  new Vector2( MemberListGroup.GetInstance().table.GetComponent<UIPanel>().clipOffset.x
-                , MemberListGroup.GetInstance().table.GetComponent<UIPanel>().clipOffset.y - 60);
+                , MemberListGroup.GetInstance().table.GetComponent<UIPanel>().clipOffset.y - shift);
         }
     }
 }
