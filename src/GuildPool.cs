@@ -26,6 +26,7 @@ public class GuildPool : IDatabase
         
         rankAwardTable.Clear();
         LimitInfo.Clear();
+        ConTable.Clear();
         TecTable.Clear();
         TableInfo.Clear();
         //联盟科技数据表
