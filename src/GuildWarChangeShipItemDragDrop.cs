@@ -57,7 +57,7 @@ public class GuildWarChangeShipItemDragDrop : CommonDragDropItem {
                                 {
                                     if (shipList.Contains(ship) && !shipList.Contains(toShip))
                                     {
-                                        if (shipList.Count > 1)
+                                        if (shipList.FindAll(s => s != null).Count > 1)
                                         {
                                             shipList[shipItem.GetIndex()] = null;
                                         }
@@ -98,7 +98,7 @@ public class GuildWarChangeShipItemDragDrop : CommonDragDropItem {
                                 AbsWarship ship = shipItem.GetItem();
                                 if (ship != null && shipList.Contains(ship))
                                 {
-                                    if (shipList.Count > 1)
+                                    if (shipList.FindAll(s => s != null).Count > 1)
                                     {
                                         shipList[shipItem.GetIndex()] = null;
                                         GuildWarAction.GetInstance().SetShipTeam(shipList);
