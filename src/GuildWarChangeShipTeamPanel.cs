@@ -53,7 +53,8 @@ public class GuildWarChangeShipTeamPanel : BasePanel {
     {
         base.Refresh();
 
-        shipCountLabel.text = Config.ConfigString[815] + "(" + (page + 1) + "/" + MaxPage()+")";
+        page = Mathf.Clamp(page, 0, Mathf.Max(0, MaxPage() - 1));
+        shipCountLabel.text = Config.ConfigString[815] + "(" + (page + 1) + "/" + Mathf.Max(MaxPage(), 1) + ")";
 
         if(guildWarManager.myGuildWarTeam != null)
         {
