@@ -46,9 +46,9 @@ public class GuildWarDetailPanel : BasePanel
     public override IEnumerator Show()
     {
         Guild guild = guildWarManager.curSelectGuild;
-        if (guild.playerPage > MaxPage())
+        if (guild.playerPage >= MaxPage())
         {
-            guild.playerPage = MaxPage();
+            guild.playerPage = Mathf.Max(0, MaxPage() - 1);
         }
         GuildWarAction.GetInstance().ApplyGuildInfo(guildWarManager.curSelectGuild.id);
         GuildWarAction.GetInstance().ApplyGuildPlayerList(guildWarManager.curSelectGuild.id, (byte)guild.playerPage);
