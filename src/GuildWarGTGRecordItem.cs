@@ -48,7 +48,7 @@ public class GuildWarGTGRecordItem : MonoBehaviour
                 attackNationIcon.gameObject.SetActive(true);
                 attackNationIcon.SetIcon(data.attackGuild.nation);
             }
-            else
+            else if (attackNationIcon != null)
             {
                 attackNationIcon.gameObject.SetActive(false);
             }
@@ -58,7 +58,7 @@ public class GuildWarGTGRecordItem : MonoBehaviour
                 defenseNationIcon.gameObject.SetActive(true);
                 defenseNationIcon.SetIcon(data.DefenseGuild.nation);
             }
-            else
+            else if (defenseNationIcon != null)
             {
                 defenseNationIcon.gameObject.SetActive(false);
             }
