@@ -38,9 +38,9 @@ public class GuildWarPDefenseRecordPanel : BasePanel
 
     public override IEnumerator Show()
     {
-        if (page > MaxPage())
+        if (page >= MaxPage())
         {
-            page = MaxPage();
+            page = Mathf.Max(0, MaxPage() - 1);
         }
 
         GuildWarAction.GetInstance().ApplyGuildPlayerDefenseRecord(viewGuildWarGTGRecord.attackGuild.id, viewGuildWarGTGRecord.DefenseGuild.id, (byte)page);
