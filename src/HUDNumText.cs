@@ -91,6 +91,8 @@ public class HUDNumText : MonoBehaviour
 				b.time = Time.realtimeSinceStartup;
 
 				NGUITools.SetActive (b.obj, true);
+				if (b.label != null)
+					b.label.enabled = true;
 
 				b.offset = 0;
 				mList.Add (b);
@@ -278,7 +280,7 @@ public class HUDNumText : MonoBehaviour
 	void OnDisable ()
 	{
 		// Entries with a label only have the label disabled; entries without one (misses) are
-		// dropped from mList.
+		// returned to the pool.
 		for (int i = mList.Count; i > 0; )
 		{
 			EntryNum ent = mList [--i];
@@ -289,7 +291,7 @@ public class HUDNumText : MonoBehaviour
 			}
 			else
 			{
-				mList.RemoveAt (i);
+				Delete (ent);
 			}
 		}
 	}
