@@ -33,6 +33,7 @@ public class HuaweiCallbackMessage: MonoBehaviour {
 		
 		switch (callbackType) {
 		case "InitSDK":
+			OnInitResult(code, data);
 			break;
 		case "Login": 
 			OnLoginResult(code, data); 
