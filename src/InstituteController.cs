@@ -202,7 +202,7 @@ public class InstituteController : IHandler
 	public void OnApplyCompleteResearch(ushort oldInfoId, ushort newInfoId)
     {
         ProjectData oldProjectData = GetProjectData(oldInfoId);
-        oldProjectData.SetStateNormal();
+        if (oldProjectData != null) oldProjectData.SetStateNormal();
         ProjectData newProjectData = new ProjectData();
         newProjectData.infoId = newInfoId;
         newProjectData.SetStateNormal();
@@ -221,7 +221,7 @@ public class InstituteController : IHandler
 	public void OnApplyCompleteResearchError(UInt16 infoId, int second)
 	{
 		ProjectData data = GetProjectData(infoId);
-		data.surplusSecond.currentTime = second;
+		if (data != null) data.surplusSecond.currentTime = second;
 		selectProjectData.surplusSecond.currentTime = second;
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
@@ -675,7 +675,8 @@ public class InstituteController : IHandler
             }
             else if (projectData != null && projectData.isWaiting && projectData.projectInfo != null)
             {
-                timeQueue.Add(preTimeStamp + projectData.projectInfo.upLevelNeedTime * 1000);
+                preTimeStamp += projectData.projectInfo.upLevelNeedTime * 1000;
+                timeQueue.Add(preTimeStamp);
             }
         }
         return timeQueue;
