@@ -27,7 +27,7 @@ public class InstituteLineItem : MonoBehaviour
                             spriteList[0].spriteName = "yanjiusuo_jiant_4";
                         }
                         Vector3 pos = spriteList[0].transform.localPosition;
-                        Quaternion angle = spriteList[0].transform.localRotation; 
+                        Vector3 angle = spriteList[0].transform.localEulerAngles; 
                         
                         if (parentTypeList.IndexOf(curInfo.type) == 0)//如果当前节点是该节点父节点里的第一个
                         {
@@ -40,7 +40,7 @@ public class InstituteLineItem : MonoBehaviour
                             angle.y = 180;
                         }
                         spriteList[0].transform.localPosition = pos;
-                        spriteList[0].transform.localRotation = angle;
+                        spriteList[0].transform.localEulerAngles = angle;
                     }
                     else
                     {
