@@ -74,9 +74,9 @@ public class InstitutePool : IDatabase
 
     public override System.Collections.IEnumerator ReRead()
     {
-        // Read is started without being waited on, so this coroutine ends before the tables are
+        // Read is started and waited on, so this coroutine ends after the tables are
         // refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
+        yield return GameManager.GetInstance().StartCoroutine(Read());
         yield break;
     }
 
