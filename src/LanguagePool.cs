@@ -29,9 +29,7 @@ public class LanguagePool : IDatabase
     }
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static List<LanguageData> GetLanguageList()
