@@ -41,9 +41,8 @@ public class LoginServerPool : IDatabase {
 	public override IEnumerator ReRead()
 	{
 		infoTable.Clear();
-		// The new read is started but not awaited, so the table is still empty when ReRead
-		// finishes.
-		ChosePlatformController.GetInstance().StartCoroutine(Read());
+		// The new read is awaited, so the table is filled again when ReRead finishes.
+		yield return ChosePlatformController.GetInstance().StartCoroutine(Read());
 		yield break;
 	}
 	/// <summary>
