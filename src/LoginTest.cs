@@ -38,9 +38,12 @@ public class LoginTest : MonoBehaviour
 
 		PlayerPrefs.SetString("LoginTestAccountId",idInput.value);
 		PlayerPrefs.SetInt("logicid",AccountControl.GetInstance().currentServerId);
-		// uint.Parse throws for text that is not a non-negative whole number within uint range.
+		// Text that is not a non-negative whole number within uint range does not start the login.
 		// The coroutine runs on GameManager, so its lifetime follows that object rather than this
 		// panel.
-		GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().TestLogin(tInfo.Logicip, tInfo.LogicPort, uint.Parse(idInput.value)));
+		uint accountId;
+		if(!uint.TryParse(idInput.value, out accountId))
+			return;
+		GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().TestLogin(tInfo.Logicip, tInfo.LogicPort, accountId));
 	}
 }
