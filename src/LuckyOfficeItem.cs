@@ -62,6 +62,8 @@ public class LuckyOfficeItem : AbsLuckyTreasureActivityItem,IItemValue {
             {
                 NGUITools.SetActive(CurrentSprite.gameObject, true);
                 NGUITools.SetActive(FinishedBtn.gameObject, false);
+                NGUITools.SetActive(WinLab.gameObject, false);
+                NGUITools.SetActive(CurrentCount.gameObject, true);
                 // Shows progress against MaxCount, for example "12/50".
                 CurrentCount.text = TreasureData.Currentcount+ "/" + MaxCount;
                 NGUITools.SetActive(PlayBtn.gameObject, true);
@@ -71,6 +73,7 @@ public class LuckyOfficeItem : AbsLuckyTreasureActivityItem,IItemValue {
             {
                 NGUITools.SetActive(CurrentSprite.gameObject, false);
                 NGUITools.SetActive(FinishedBtn.gameObject, true);
+                NGUITools.SetActive(WinLab.gameObject, false);
                 NGUITools.SetActive(PlayBtn.gameObject, false);
                 NGUITools.SetActive(OverLab.gameObject, false);
                 NGUITools.SetActive(CurrentCount.gameObject, false);
