@@ -42,12 +42,14 @@ public class LuckyShowNum : MonoBehaviour {
         else if(ShowState == 1)
         {
             var list = luckTreasureController.OtherList;
+            this.NumItem.Refresh(0);
             var items = this.OtherNum.Refresh(list.Count);
             for (int i = 0; i < items.Count; i++)
             {
                 LuckyOtherStageNumItem item = items[i].GetComponent<LuckyOtherStageNumItem>();
                 item.SetItemValue(list[i]);
             }
+            this.NumGrid.Reposition();
         }
     }
 
