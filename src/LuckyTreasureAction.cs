@@ -300,7 +300,7 @@ public class LuckyTreasureAction : IAction
 
             luckTreasureController.OtherList.Add(data);
         }
-        LuckyTreasurePanel Panel = (LuckyTreasurePanel)PanelManager.GetInstance().GetCurrentPanel();
+        LuckyTreasurePanel Panel = PanelManager.GetInstance().GetCurrentPanel() as LuckyTreasurePanel;
         if (Panel != null)
         {
             GameObject obj = Panel.ChakeNum;
@@ -336,7 +336,7 @@ public class LuckyTreasureAction : IAction
             readBytes.ReadStringByInt16(out Num);
             luckTreasureController.PayNum.Add(Num);
         }
-        LuckyTreasurePanel Panel = (LuckyTreasurePanel)PanelManager.GetInstance().GetCurrentPanel();
+        LuckyTreasurePanel Panel = PanelManager.GetInstance().GetCurrentPanel() as LuckyTreasurePanel;
         if (Panel != null)
         {
             GameObject obj = Panel.ChakeNum;
@@ -370,7 +370,7 @@ public class LuckyTreasureAction : IAction
         // 16 bits.
         data.rewarData.rewardId = (ushort)temp.ItemID;  
         
-        LuckyTreasurePanel Panel = (LuckyTreasurePanel)PanelManager.GetInstance().GetCurrentPanel();
+        LuckyTreasurePanel Panel = PanelManager.GetInstance().GetCurrentPanel() as LuckyTreasurePanel;
 
         if (Panel != null)
         {
@@ -459,7 +459,7 @@ public class LuckyTreasureAction : IAction
 
     public Dictionary<int, LuckyTreasureInfo> GetLuckyTreasureDic()
     {
-        if (LuckyTreasureDic != null || LuckyTreasureDic.Count > 0)
+        if (LuckyTreasureDic != null && LuckyTreasureDic.Count > 0)
         {
             return LuckyTreasureDic;
         }
