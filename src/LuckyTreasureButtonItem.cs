@@ -62,7 +62,7 @@ public class LuckyTreasureButtonItem : MonoBehaviour,IItemValue {
 
             }
         }
-        else
+        else if (ButtonSpr != null)
         {
             NGUITools.SetActive(ButtonSpr.gameObject, false);
         }
