@@ -190,7 +190,7 @@ public class LuckyTreasureInfo : System.IComparable
         if (IsWin())
         {
              state = 2;
-        }else if (Currentcount == MaxCount / MaxStage)
+        }else if (Currentcount >= MaxCount / MaxStage)
         {
             state = 1;
         }
