@@ -66,10 +66,7 @@ public class MedalInfo
 
     public void AddBuyConditionNum(int val)
     {
-        if (!buyConditionNumList.Contains(val))
-        {
-            buyConditionNumList.Add(val);
-        }
+        buyConditionNumList.Add(val);
     }
 
     public List<int> GetBuyConditionNumList()
