@@ -126,9 +126,13 @@ public class MedalPanel : BasePanel
         {
             if (i > 0)
             {
-                while (itemList[i - 1].GetComponent<Animation>().isPlaying)
+                while (itemList[i - 1] != null && itemList[i - 1].GetComponent<Animation>().isPlaying)
                 {
                     yield return new WaitForSeconds(0.1f);
+                }
+                if (itemList[i - 1] == null)
+                {
+                    yield break;
                 }
             }
 
