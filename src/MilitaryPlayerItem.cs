@@ -70,7 +70,7 @@ public class MilitaryPlayerItem : MonoBehaviour, IItemValue {
 					nationIcon.gameObject.SetActive(false);
 				}
 			}
-		}else
+		}else if(nationIcon)
 		{
 			nationIcon.gameObject.SetActive(false);
 		}
