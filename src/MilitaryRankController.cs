@@ -257,7 +257,7 @@ public class MilitaryRankController : IHandler {
 		if(shieldState == FunctionShieldState.Open
 			&& GameManager.GetInstance().GetPlayer().level >= ConstructionPool.GetOpenInfo(21).lv
 			&&militaryRankData != null
-			&&militaryRankData.currentOrders > militaryRankData.fightCostOrders)
+			&&militaryRankData.currentOrders >= militaryRankData.fightCostOrders)
 		{
 			return true;
 		}
