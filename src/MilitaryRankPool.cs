@@ -18,6 +18,8 @@ public class MilitaryRankPool : IDatabase
         // holds the parsed rows only once parsing completes.
         yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(newObj, "Data/militaryRankLevel"));
         
+        militaryRankTable.Clear();
+        militaryRankInfoList.Clear();
         List<object> datas = XmlHelper.GetInstance().alList;
         foreach (object data in datas)
         {
@@ -35,8 +37,7 @@ public class MilitaryRankPool : IDatabase
     }
     
     public override IEnumerator ReRead() {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     /// <summary>
