@@ -94,6 +94,7 @@ public class MissionItem : MonoBehaviour ,IItemValue
 
         if (missionController.IsUpgradeBuildingMission(mission.missionInfo))
         {
+            titlle.text = mission.missionInfo.name;
             flag = true;
         }
         else
