@@ -246,8 +246,9 @@ public class NotificationManager
     string packageName = string.Empty;
 
     using (AndroidJavaClass cls2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-      AndroidJavaObject obj2 = cls2.GetStatic<AndroidJavaObject>("currentActivity");
-      packageName = obj2.Call<string>("getPackageName");
+      using (AndroidJavaObject obj2 = cls2.GetStatic<AndroidJavaObject>("currentActivity")) {
+        packageName = obj2.Call<string>("getPackageName");
+      }
     }
 
     return packageName;
@@ -376,7 +377,7 @@ public class NotificationManager
       {
         if (state == 0) {
           CancelMessage(id);
-        } else {
+        } else if (IsNotificationServerEnable() && IsNotificationFunctionOpen(info.id)) {
           AddRepeatMessage(info.id, info.title, info.content, GetPackageName(), info.fixedWeek, info.fixedHour, info.fixedMin, info.inteval);
         }
       }
@@ -386,6 +387,18 @@ public class NotificationManager
     {
       Debug.Log(e);
     }
+  }
+
+  private bool IsNotificationFunctionOpen(int id) {
+    FunctionShieldType type;
+    if (id == 10) {
+      type = FunctionShieldType.ChimpionGame;
+    } else if (id == 13 || id == 14) {
+      type = FunctionShieldType.CrossServerWar;
+    } else {
+      return true;
+    }
+    return GameManager.GetInstance().GetPlayer() != null && GameManager.GetInstance().GetPlayer().GetOpenFunctionState(type) == FunctionShieldState.Open;
   }
 
   private List<long> GetMessageTime(int id) {
