@@ -489,6 +489,10 @@ public class Officer : IComparable
             else
             {
                  SpellForPlayer spell= SpellFactory.CreatSpell(id);
+                if (spell == null)
+                {
+                    return;
+                }
                 spell.id= id;
                 spell.isOpen = 1;
                 spell.level = 1;
@@ -503,7 +507,7 @@ public class Officer : IComparable
     {
         for (int i = 0; i < spellList.Count; i++)
         {
-            if (spellList[i].id==Id)
+            if (spellList[i] != null && spellList[i].id==Id)
             {
                 return spellList[i];
             }
@@ -529,7 +533,10 @@ public class Officer : IComparable
         if (Id!= 0)
         {
             SpellForPlayer spell = SpellFactory.CreatSpell(Id);
-            spell.id = Id;
+            if (spell != null)
+            {
+                spell.id = Id;
+            }
             return spell;
         }
         else
@@ -677,7 +684,7 @@ public class Officer : IComparable
     {
         for (int i = 0; i < spellList.Count; i++)
         {
-            if (spellList[i].captainSpellType== CaptainSpellType.PROMOTE)
+            if (spellList[i] != null && spellList[i].captainSpellType== CaptainSpellType.PROMOTE)
             {
                 spellList[i].isOpen = 1;
                 break;
@@ -688,6 +695,10 @@ public class Officer : IComparable
     {
         foreach (var item in spellList)
         {
+            if (item == null)
+            {
+                continue;
+            }
             item.captainPrometLv = promotionLv;
         }
     }
