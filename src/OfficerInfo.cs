@@ -157,7 +157,7 @@ public class OfficerInfo
 
     public ushort GetPromoteNeedItemNum(byte starLv)
     {
-        if (starLv < promotionNeedCaptainNumsList.Count)
+        if (starLv < promotionNeedItemNumsList.Count)
         {
             return promotionNeedItemNumsList[starLv];
         }
