@@ -38,8 +38,9 @@ public class OfficerPool : IDatabase
     public override IEnumerator Read()
     {
         // These tables are emptied first so that a repeated Read does not throw on duplicate keys
-        // when Add runs.
+        // when Add runs, nor append the dismissal lines again.
         captainRankInfoTable.Clear();
+        CaptainWordList.Clear();
         captainExpInfoTable.Clear();
         captainExerciseInfoTable.Clear();
         tableInfo.Clear();
