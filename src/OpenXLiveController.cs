@@ -157,7 +157,7 @@ public class OpenXLiveController : MonoBehaviour {
     else if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WP8Player) {
       imagePath = Application.dataPath;
     }
-    else if (Application.platform == RuntimePlatform.WindowsEditor) {
+    else if (Application.isEditor) {
       imagePath = Application.dataPath;
       imagePath = imagePath.Replace("/Assets", null);
     }
@@ -170,7 +170,7 @@ public class OpenXLiveController : MonoBehaviour {
     while (!System.IO.File.Exists (imagePath + "/" + imageName)) {
       yield return 10;
     }
-    WWW www = new WWW (imagePath + "/" + imageName);
+    WWW www = new WWW ("file://" + imagePath + "/" + imageName);
     yield return www;
     byte[] imagebytes = www.bytes;
     string str = TipPool.GetTipInfo (42000).description;

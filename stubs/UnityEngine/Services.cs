@@ -94,6 +94,7 @@ namespace UnityEngine
     {
         static string persistent;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isEditor => false;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string persistentDataPath
         {
