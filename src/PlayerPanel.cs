@@ -465,7 +465,7 @@ public class PlayerPanel : BasePanel
         }
         else
         {
-            NGUITools.SetActive(MoreRedPoint, false);
+            NGUITools.SetActive(MoreRedPoint, friendController.IsNew);
             NGUITools.SetActive(setSprite, false);
         }
 
@@ -903,6 +903,20 @@ public class PlayerPanel : BasePanel
             }
         }
         
+        if (factoryShipBtn)
+        {
+            if (AccountControl.GetInstance().GetAreaType() == AreaType.Korea)
+            {
+                factoryShipBtn.SetActive(false);
+                factoryShipBg.width = 320;
+            }
+            else
+            {
+                factoryShipBtn.SetActive(true);
+                factoryShipBg.width = 430;
+            }
+        }
+
         btnGrid.Reposition();
         activityGrid.Reposition();
         sGrid.Reposition();
