@@ -420,6 +420,7 @@ public class PlotPanel : BasePanel
         path.pathNode.Add(new Vector3(9000, 0, -170));
         // Update places the camera at x - 60 and z + 212 from this root when lookType is Friend.
         FriendPos = FriendPath.transform.position;
+        lookType = LookType.Friend;
         battleController.StopBattle();
         // Target is set only after AddMyShip finishes, so the camera glide in Update starts only
         // once the ship exists.
@@ -440,7 +441,7 @@ public class PlotPanel : BasePanel
     /// <summary>
     /// Works like the friendly join but with no delay, plot or guide. The path starts 260 units
     /// right of the camera at z 750, is turned 180 degrees and runs to z 150. The ship takes team
-    /// slot 4. Update picks its camera offset from lookType, which neither join coroutine sets.
+    /// slot 4. Update picks its camera offset from lookType, which each join coroutine sets.
     /// </summary>
     public IEnumerator EnemyShipJionFight(AbsWarship warship)
     {
@@ -457,6 +458,7 @@ public class PlotPanel : BasePanel
         path.pathNode.Add(new Vector3(9050, 0, 150));
         warship.posInTeam = 4;
         EnemyPos = EnemyPath.transform.position;
+        lookType = LookType.Enemy;
         battleController.StopBattle();
         yield return GameManager.GetInstance().StartCoroutine(shipController.AddEnemyShip(warship, EnemyPath.transform));
         GameObject shipObj = shipController.GetShip(warship.id).gameObject;
