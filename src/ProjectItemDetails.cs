@@ -290,7 +290,7 @@ public class ProjectItemDetails : MonoBehaviour
                 darkButton.SetActive(false);
                 Label_Time.SetActive(true);
             }
-            if (projectData.isResearching)
+            else if (projectData.isResearching)
             {
                 finishButton.SetActive(true);
                 cancelButton.SetActive(false);
