@@ -52,7 +52,10 @@ public class PrometConsumeCaptainItem : MonoBehaviour, IItemValue
         }
         else
         {
-            captainRankIcon.gameObject.SetActive(false);
+            if (captainRankIcon != null)
+            {
+                captainRankIcon.gameObject.SetActive(false);
+            }
             captainObj.SetActive(false);
             emptyObj.SetActive(true);
         }
