@@ -15,6 +15,8 @@ public class RandomHelper
     /// </summary>
     private const int _maxNumber = 10000;
 
+    private static readonly Random _random = new Random();
+
     public static int RollNumeric(List<float> rollList, bool isMustWin)
     {
         List<int> tempRollList = new List<int>();
@@ -103,7 +105,7 @@ public class RandomHelper
             return 0;
         }
 
-        Random iRandom = new Random();
+        Random iRandom = _random;
 
         return iRandom.Next(maxNumber);
     }
