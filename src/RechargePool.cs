@@ -34,10 +34,9 @@ public class RechargePool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started but not waited on, so a caller waiting on ReRead resumes while the
-        // tables may still be empty or only partly filled.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is started and waited on, so a caller waiting on ReRead resumes once the
+        // tables are filled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ChongZhiInfo GetChongZhiInfo(int id)
