@@ -427,7 +427,7 @@ public class ResourceGuankaEndPanel : BasePanel {
                     {
                guankaController.CurrentSceneInfo = guankaController.GetSceneInfo(guankaController.CurrentSceneInfo.id+1);
                     }
-                    GuankaAction.GetInstance().ApplyStartBattle((ushort)guankaController.CurrentMapInfo.id);
+                    GuankaAction.GetInstance().ApplyStartBattle((ushort)infoList[i + 1].id);
                     return;
                 }
             }
