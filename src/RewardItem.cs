@@ -225,7 +225,10 @@ public class RewardItem : MonoBehaviour, IItemValue
                 }
                 else if (rewardInfo is VipRewardInfo)
                 {
-                    labCount.text = string.Empty;
+                    if (labCount != null)
+                    {
+                        labCount.text = string.Empty;
+                    }
                 }
                 else if (rewardInfo is Currency)
                 {
