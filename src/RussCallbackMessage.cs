@@ -685,7 +685,7 @@ public class RussCallbackMessage : MonoBehaviour {
         yield return bdingwww;
         if (bdingwww.error != null && !bdingwww.error.Equals(string.Empty))
         {
-
+            TipManager.GetInstance().ShowTip(22);
         }
         else
         {
