@@ -323,6 +323,7 @@ public class SailorController : IHandler {
 		sailorDataList.Clear();
 		sailorDataList.AddRange(newList);
 		this.totalReturnGold = totalReturnGold;	
+		this.returnSailorSoul = totalReturnSoul;
 		selectRemoveSailor = null;
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
@@ -373,8 +374,7 @@ public class SailorController : IHandler {
 	public void RemoveCheckQualitySailor(SailorQualityType type){
 		for(int i = 0; i < sailorDataList.Count; i++){
 			if(sailorDataList[i].sailorInfo.quality==(byte)type
-			   && checkedSailorDataList.Contains(sailorDataList[i])
-			   && warshipController.GetWarship(sailorDataList[i].shipId) == null){
+			   && checkedSailorDataList.Contains(sailorDataList[i])){
 				checkedSailorDataList.Remove(sailorDataList[i]);
 			}
 		}

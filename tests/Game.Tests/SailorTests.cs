@@ -56,6 +56,33 @@ namespace Game.Tests
         }
     }
 
+    public class SailorBatchDismissalTests
+    {
+        [Fact]
+        public void AQualityTickedAndUntickedLeavesTheBatchToTheOtherQuality()
+        {
+            using (var game = new GameSession())
+            {
+                Buildings.EnterMainCity(game, "1106");
+                game.Command("send PlayerPanel OnShowSailors");
+                game.WaitFor("labTotalSailors: label \"4\"", 20);
+                game.Command("send manageSailorsGroup BatchFire");
+                // quality A's two sailors are on the Fubuki: ticked and unticked again, they leave the batch
+                game.Command("click selectBatchFireA");
+                game.Command("send manageSailorsGroup SelectBatchFireA");
+                game.Command("click selectBatchFireA");
+                game.Command("send manageSailorsGroup SelectBatchFireA");
+                game.Command("click selectBatchFireB");
+                game.Command("send manageSailorsGroup SelectBatchFireB");
+                game.Command("send manageSailorsGroup SureBatchFire");
+                Assert.Contains("labCount: label \"1\"", GameSession.Part(game.WaitFor("batchFireSailorTip", 20), "batchFireSailorTip", "staticTipInstance"));
+                game.Command("send batchFireSailorTip OnConfirm");
+                Assert.Contains("labTotalSailors: label \"3\"", game.WaitFor("labTotalSailors: label \"3\"", 20));
+                Assert.Equal(0, game.Quit());
+            }
+        }
+    }
+
     public class SailorErrorTests
     {
         [Fact]
