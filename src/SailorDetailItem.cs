@@ -143,7 +143,7 @@ public class SailorDetailItem : MonoBehaviour {
 				sprBorder.spriteName = string.Empty;
 			}
 		}
-		if(currentSelect != null){
+		if(currentSelect != null && currentSelect.sailorInfo != null){
 			if(upgradeObj.activeSelf){
 				upgradeObj.GetComponent<SailorUpgradeLvItem>().SetItemValue(currentSelect);
 			}
