@@ -37,8 +37,8 @@ public class SailorPool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started without waiting, so callers resume before the tables are refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
+        // Read is awaited, so callers resume only after the tables are refilled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
         yield break;
     }
 
