@@ -50,7 +50,7 @@ public class SellItem : MonoBehaviour
         this.isSell = isSell;
         this.targetId = targetId;
         this.isHideLine = isHideLine;
-        silderNum.numberOfSteps = backpackControler.CurData.num + 1;
+        silderNum.numberOfSteps = backpackControler.CurData.num;
         Show();
     }
 
@@ -149,7 +149,7 @@ public class SellItem : MonoBehaviour
 
     public void OnVlueChange()
     {
-        sellNum = (int)(silderNum.value * 1d * (backpackControler.CurData.num - 1)) + 1;
+        sellNum = Mathf.RoundToInt(silderNum.value * (backpackControler.CurData.num - 1)) + 1;
         RefreshCurNum();
     }
     public void OnSale()
