@@ -175,7 +175,7 @@ public class ServersPanel : BasePanel
         int maxGroup = 0;
         if (AccountControl.GetInstance().serList.Count > 10)
         {
-            maxGroup = Mathf.FloorToInt(AccountControl.GetInstance().serList.Count / 10) + 1;
+            maxGroup = Mathf.CeilToInt(AccountControl.GetInstance().serList.Count / 10f);
         }
         else
         {
@@ -183,7 +183,7 @@ public class ServersPanel : BasePanel
         }
         int index = maxGroup - 1;
 
-        List<ServerInfo> serlist = AccountControl.GetInstance().serList;
+        List<ServerInfo> serlist = new List<ServerInfo>(AccountControl.GetInstance().serList);
         serlist.Reverse();
         for (int i = 0; i < maxGroup; i++)
         {
@@ -205,10 +205,10 @@ public class ServersPanel : BasePanel
         recommendGroup.isRecommend = true;
         if (AccountControl.GetInstance().serList.Count > 0)
         {
-            recommendGroup.InfoList.Add(AccountControl.GetInstance().serList[AccountControl.GetInstance().serList.Count - 1]);
+            recommendGroup.InfoList.Add(serlist[serlist.Count - 1]);
             if (AccountControl.GetInstance().serList.Count - 1 > 0)
             {
-                recommendGroup.InfoList.Add(AccountControl.GetInstance().serList[AccountControl.GetInstance().serList.Count - 2]);
+                recommendGroup.InfoList.Add(serlist[serlist.Count - 2]);
             }
         }
         list.Insert(0, recommendGroup);
