@@ -69,6 +69,7 @@ public class ShipBluePrintsController : IHandler
 		WarshipController warshipController = (WarshipController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP);
 		ShipState.Clear();
 		CanDev.Clear();
+		ship_list.Clear();
 		Player player = GameManager.GetInstance().GetPlayer();
 		ushort value;
 		buffer.ReadUInt16(out value);
