@@ -388,23 +388,23 @@ public class ShipBluePrintsPanel : BasePanel
         {
             case 1://右上
                 pos = new Vector3(215, 0, pos.z);
-                roa = new Quaternion(roa.x, 0, roa.z, roa.w);
+                roa = Quaternion.Euler(roa.eulerAngles.x, 0, roa.eulerAngles.z);
                 break;
             case 2://左上
                 pos = new Vector3(-215, 90, pos.z);
-                roa = new Quaternion(roa.x, 180, roa.z, roa.w);
+                roa = Quaternion.Euler(roa.eulerAngles.x, 180, roa.eulerAngles.z);
                 break;
             case 3://右下
                 pos = new Vector3(215, -230, pos.z);
-                roa = new Quaternion(roa.x, 0, roa.z, roa.w);
+                roa = Quaternion.Euler(roa.eulerAngles.x, 0, roa.eulerAngles.z);
                 break;
             case 4://左下
                 pos = new Vector3(-215, -140, pos.z);
-                roa = new Quaternion(roa.x, 180, roa.z, roa.w);
+                roa = Quaternion.Euler(roa.eulerAngles.x, 180, roa.eulerAngles.z);
                 break;
             case 5://右下
                 pos = new Vector3(215, -230, pos.z);
-                roa = new Quaternion(roa.x, 0, roa.z, roa.w);
+                roa = Quaternion.Euler(roa.eulerAngles.x, 0, roa.eulerAngles.z);
                 break;
         }
         lineAnimation.transform.localPosition = pos;
@@ -574,9 +574,9 @@ public class ShipBluePrintsPanel : BasePanel
 
     public void PageRightTop()
     {
-        if (PageIndex > 1)
+        if (PageIndex > 0)
         {
-            PageIndex = 1;                                    //这里可以修改向右滑动屏幕一直到顶部
+            PageIndex = 0;                                    //这里可以修改向右滑动屏幕一直到顶部
             this.Refresh();
             shipAni["BluePrintsPageLeft"].time = shipAni["BluePrintsPageLeft"].length;
             shipAni["BluePrintsPageLeft"].speed = -1.0f;
