@@ -27,9 +27,9 @@ public class ShipBookPool : IDatabase
     }
     public override IEnumerator ReRead()
     {
-        // This starts Read without waiting for it, so a caller that yields on ReRead can resume
-        // while the table is still empty or partly filled.
-        GameManager.GetInstance().StartCoroutine(Read());
+        // This runs Read and waits for it, so a caller that yields on ReRead resumes only
+        // after the table is filled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
         yield break;
     }
 
