@@ -46,7 +46,8 @@ public class ShipController : MonoBehaviour
 
     IEnumerator Start()
     {
-        battleController.StopBattle();
+        if (GameManager.GetInstance() != null)
+            battleController.StopBattle();
         if (isTest)//测试相关
         {
             isInitEnd = true;
