@@ -167,7 +167,11 @@ public class ShipFactoryAction:IAction {
         shipFactoryController.ResultList = resultList;
         //加载完成
         BasePanel panel = PanelManager.GetInstance().GetPanel(Config.BattleShipFactoryPanel);
-        (panel as BattleShipFactoryPanel).StartSaoDang();
+        BattleShipFactoryPanel factoryPanel = panel as BattleShipFactoryPanel;
+        if (factoryPanel != null)
+        {
+            factoryPanel.StartSaoDang();
+        }
     }
     /// <summary>
     /// 请求关卡战斗
