@@ -308,7 +308,7 @@ public class ShipFactoryController : IHandler
         {
             foreach (WarshipConvertData data in this.blueMapConvertDataList)
             {
-                if (data.warshipConvertInfo.warshipStar == star && data.IsHave && data.warshipConvertInfo.warshipInfo.typeId == WarshipType.LCARRIER)
+                if (data.IsHave && data.warshipConvertInfo.warshipInfo.typeId == WarshipType.LCARRIER)
                 {
                     count++;
                 }
