@@ -171,6 +171,7 @@ public class ShipHouseCamera : MonoBehaviour
 
                     Vector3 tmpPos = cam.transform.forward * (curDis - orgDis) * 0.5f;
                     ChangeZoom(tmpPos);
+                    orgDis = curDis;
                 }
             }
         }
@@ -486,7 +487,7 @@ public class ShipHouseCamera : MonoBehaviour
     {
         float t = 0;
         Vector3 nowPos = transform.position;
-        Vector3 tarPos = (target.transform.position - transform.position).normalized * 3;
+        Vector3 tarPos = target.transform.position - (target.transform.position - transform.position).normalized * 3;
         while (t < 1)
         {
             t += Time.deltaTime;
@@ -549,6 +550,7 @@ public class ShipHouseCamera : MonoBehaviour
 
     public void StartShake(float shakeStrength = 0.2f, float rate = 14, float shakeTime = 0.4f)
     {
+        cancelShake = false;
         StartCoroutine(ShakeCamera(shakeStrength, rate, shakeTime));
     }
 
