@@ -275,7 +275,7 @@ public class ShipHouseController : IHandler
 
     public void SetCurShip(AbsWarship ship, bool ResetPos = true)
     {
-        if (curSelectShip == null || curSelectShip == ship)
+        if (ship == null || curSelectShip == ship)
             return;
 
 
@@ -548,7 +548,7 @@ public class ShipHouseController : IHandler
         if (RuningTimeList.Count <= RuningCount)
         {
             RuningTimeList.Remove(timeData);
-            if (WaitingTimeList.Count > 0)
+            if (timeData2 != null)
             {
                 RuningTimeList.Add(timeData2);
                 AbsWarship oWarship = warshipController.GetWarship(timeData2.id);
