@@ -161,7 +161,7 @@ public class ShipHousePanel : BasePanel {
 
         isShowTeam = false;
         #region 清空临时加成
-        for (int i = 0; i < this.PropTextGrid.transform.childCount; i++) {
+        for (int i = this.PropTextGrid.transform.childCount - 1; i >= 0; i--) {
             DestroyImmediate(this.PropTextGrid.transform.GetChild(i).gameObject);
         }
         #endregion
@@ -710,8 +710,6 @@ public class ShipHousePanel : BasePanel {
             StartCoroutine(HideCaptain());
         } else if (allSailorsItemGroup.gameObject.activeSelf) {
             StartCoroutine(HideSailor());
-            allSailorsItemGroup.gameObject.SetActive(false);
-            Refresh();
         }
     }
 
