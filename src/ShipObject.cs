@@ -120,6 +120,8 @@ public class ShipObject : MonoBehaviour
 			ShipCamera.instance.StopCoroutine("RestNewTarget");
 			UnityEngine.Object.DestroyImmediate(this.shipObj);
 			this.shipObj = null;
+			UnityEngine.Object.DestroyImmediate(this.nextShipObj);
+			this.nextShipObj = null;
 		}
 		yield return GameManager.GetInstance().StartCoroutine(this.CreateShip(ship, false));
 		yield break;
