@@ -155,6 +155,8 @@ public class ShopAction : IAction
         buffer.ReadUInt16(out size);
         if (size == 0)
         {
+            shopController.Mall_GoodsList = new List<ShopGoodsForPlayer>();
+            PanelManager.GetInstance().RefrushCurrentPanel();
             return;
         }
         Player player = GameManager.GetInstance().GetPlayer();
