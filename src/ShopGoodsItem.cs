@@ -406,7 +406,7 @@ public class ShopGoodsItem : MonoBehaviour, IItemValue
     /// </summary>
     public void BuyShopGoods()
     {
-        ShopAction.GetInstance().BuyShopGoods(1, goods.Pos, goods.id, 0);
+        ShopAction.GetInstance().BuyShopGoods(goods.shopType, goods.Pos, goods.id, 0);
     }
 
     /// <summary>
@@ -414,7 +414,7 @@ public class ShopGoodsItem : MonoBehaviour, IItemValue
     /// </summary>
     public void BuyShopGoodsByDim()
     {
-        ShopAction.GetInstance().BuyShopGoods(1, goods.Pos, goods.id, 1);
+        ShopAction.GetInstance().BuyShopGoods(goods.shopType, goods.Pos, goods.id, 1);
     }
 
 
