@@ -84,12 +84,12 @@ public class SkillBtnItem : MonoBehaviour, IItemValue
 		}
 		else
 		{
-			// A closed skill leaves skillLevel.text as it was, so a reused button can still show
-			// the previous level.
+			// A closed skill clears skillLevel.text, so a reused button shows no level.
 			if (this.skill.isOpen != 1)
 			{
 				((Component)this.lockedPic).GetComponent<UISprite>().enabled = true;
 				((Component)this.capPic).GetComponent<UISprite>().color = Color.grey;
+				this.skillLevel.text = string.Empty;
 			}
 			else
 			{
