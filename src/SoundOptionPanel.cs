@@ -13,9 +13,11 @@ public class SoundOptionPanel : MonoBehaviour
 		soundEffect.IsOpen = PlayerPrefs.GetInt("SoundEffect",1) == 1;
 		soundBg.IsOpen = PlayerPrefs.GetInt("SoundBg",1) == 1;
 		soundFight.IsOpen = PlayerPrefs.GetInt("SoundFight",1) == 1;
+		CameraRotate.IsOpen = PlayerPrefs.GetInt("IslandRotate",1) == 1;
 		soundEffect.Refresh();
 		soundBg.Refresh();
 		soundFight.Refresh();
+		CameraRotate.Refresh();
 	}
 
 	public void ChangeSoundEffect()
