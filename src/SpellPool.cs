@@ -28,7 +28,7 @@ public class SpellPool : IDatabase
 					float[] valueGroup = new float[group.Length];
                     for (int j = 0; j < group.Length; j++)
                     {
-                        valueGroup[j] = float.Parse(group[j]);
+                        valueGroup[j] = float.Parse(group[j], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     newObj.levelUpValueList.Add(valueGroup);
                 }
