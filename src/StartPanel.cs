@@ -996,7 +996,7 @@ public class StartPanel : BasePanel
                 PlayerPrefs.SetString("loginPassword" + 0, string.Empty);
             }
         }
-        if (AccountControl.GetInstance().GetAreaType() != AreaType.China || AccountControl.Channel == ChannelType.Android_DraviTra || AccountControl.Channel == ChannelType.Android_DraviTraFB)
+        if (AccountControl.GetInstance().GetAreaType() != AreaType.China || AccountControl.Channel == ChannelType.Android_DraviTra || AccountControl.Channel == ChannelType.Android_DraviTraFB || AccountControl.Channel == ChannelType.WP_Gfinder)
         {
             CheckLabel.gameObject.SetActive(false);
         }
