@@ -399,7 +399,7 @@ public class SystemOptionPanel : BasePanel
             SecondPromptTipObj.SetActive(true);
             //拼接字符串
             strTip = Config.ConfigString[6683];
-            if (strTip != null || strTip != string.Empty)
+            if (!string.IsNullOrEmpty(strTip))
             {
                 string str = Config.ConfigString[6682];
                 string targetStr = str.Replace("{1}", strTip);
@@ -471,7 +471,12 @@ public class SystemOptionPanel : BasePanel
     /// </summary>
     public void SpreadClick()
     {
-        SystemOptionAction.GetInstance().SendSpread(int.Parse(Input_ID.value));
+        int spreadId;
+        if (!int.TryParse(Input_ID.value, out spreadId))
+        {
+            return;
+        }
+        SystemOptionAction.GetInstance().SendSpread(spreadId);
     }
 
     /// <summary>
