@@ -163,6 +163,7 @@ public class TencentCallbackMessage : MonoBehaviour
             // Logout clears the login flag kept in UCConfig and removes the floating button before
             // relogin starts.
             UCConfig.logined = false;
+            TencentConfig.logined = false;
 
             //销毁悬浮按钮
             UCGameSdk.destroyFloatButton();
