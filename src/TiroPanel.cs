@@ -97,7 +97,7 @@ public class TiroPanel : BasePanel {
                 activityItemGroupList[i].Refresh();
             }
         }
-        if (timeLabel) {
+        if (timeLabel && data != null && data.leftTime != null) {
             timeLabel.text = TimeManager.TimeToString((int)data.leftTime.currentTimeByDouble);
         }
         if (timeObj) {
