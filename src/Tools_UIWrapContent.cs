@@ -107,13 +107,14 @@ public class Tools_UIWrapContent : UIWrapContent
 		}
 
 		for (int i = 0 ; i < m_GameObjectList.Count; i++) {
-			// Each row receives the item at its position plus the current scroll index, but only
-			// if it is active.
+			// Each item from the current scroll index goes to the row at its index modulo the row
+			// count, but only if that row is active.
 			int index = i + the_realIndex;
+			int rowIndex = index % m_GameObjectList.Count;
 			if(index < list.Count)
 			{
-				if(m_GameObjectList[i].activeInHierarchy)
-				m_GameObjectList[i].SendMessage (itemFinishCall, m_list[index]);
+				if(m_GameObjectList[rowIndex].activeInHierarchy)
+				m_GameObjectList[rowIndex].SendMessage (itemFinishCall, m_list[index]);
 			}
 		}
 
