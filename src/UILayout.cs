@@ -441,11 +441,12 @@ public class UILayout : MonoBehaviour
 
         if (go != null)
         {
-            // Bounds are taken in the object's own space, and only their size is multiplied by
-            // scale below.
+            // Bounds are taken in the object's own space, and their size and center are multiplied
+            // by scale below.
             Bounds size = NGUIMath.CalculateRelativeWidgetBounds(go.transform);
 
             size.size *= scale;
+            size.center *= scale;
 
             switch (pvoit)
             {
