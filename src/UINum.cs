@@ -101,6 +101,7 @@ public class UINum : MonoBehaviour {
             if (isHit || isAdd)
             {
                 // The sign goes just past the highest digit, at index nTemp.
+                nTemp = Mathf.Max(nTemp, 1);
                 if (nTemp < spriteList.Length)
                 {
                     spriteList[nTemp].spriteName = Prefix + "J";
@@ -183,7 +184,7 @@ public class UINum : MonoBehaviour {
             // longer below max it is set to max.
             if (num < max)
             {
-                num += max / 29 + 1;
+                num = Mathf.Min(num + max / 29 + 1, max);
             }
             else
             {
@@ -224,10 +225,10 @@ public class UINum : MonoBehaviour {
 
                 if (isComma)
                 {
-                    // A comma, taking half its width, follows every third active sprite: sprite 2
+                    // A shown comma, taking half its width, follows every third active sprite: sprite 2
                     // places comma 0, sprite 5 comma 1.
                     int nTemp1 = (i + 1) / 3 - 1;
-                    if ((i + 1) % 3 == 0 && nTemp1 < commaList.Length)
+                    if ((i + 1) % 3 == 0 && nTemp1 < commaList.Length && commaList[nTemp1].gameObject.activeSelf)
                     {
                        commaList[nTemp1].transform.localPosition = new Vector3(-commaList[nTemp1].width / 4 + nx, 0, 0);
                        nx -= commaList[nTemp1].width / 2;
@@ -290,7 +291,7 @@ public class UINum : MonoBehaviour {
                 if (isComma)
                 {
                     int nTemp1 = (i + 1) / 3 - 1;
-                    if ((i + 1) % 3 == 0 && nTemp1 < commaList.Length)
+                    if ((i + 1) % 3 == 0 && nTemp1 < commaList.Length && commaList[nTemp1].gameObject.activeSelf)
                     {                       
                         nx -= commaList[nTemp1].width / 2;
                     }
