@@ -49,6 +49,10 @@ public class UniCloud : MonoBehaviour {
 
 	public static void testOnPause()
 	{
+		if (iUniCloud == null) {
+			return;
+		}
+
 		Dictionary<string, string> parameter = UCStats.CreateParameter();
 		iUniCloud.onPause(parameter);
 	}
