@@ -331,7 +331,7 @@ public abstract class UnitDecorator : IUnit
 
     public List<Currency> GetRepairCurrency()
     {
-        return UnitPool.GetUnitInfo(id).RepairNeedCurrencyList;
+        return UnitPool.GetUnitInfo(infoId).RepairNeedCurrencyList;
     }
 	#endregion
 
@@ -355,6 +355,11 @@ public abstract class UnitDecorator : IUnit
     public void CancelLevelUp()
     {
         SetLevelUpTime(0);
+        IsFinishLevelUp = false;
+        if (LevelUpTime != null)
+        {
+            LevelUpTime.currentTime = 0;
+        }
         unitState = UnitState.NORMAL;
     }
     public void SetLevelUpTime(float time)
