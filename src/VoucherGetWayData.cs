@@ -25,7 +25,7 @@ public class VoucherGetWayData
     {
         string text = string.Empty;
         // A way past the end of the table leaves text empty, so the result is an empty string.
-        if ((int)way - 1 < strList.Length)
+        if ((int)way >= 1 && (int)way - 1 < strList.Length)
         {
             text = Config.ConfigString[strList[(int)way - 1]];
         }
