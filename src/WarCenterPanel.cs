@@ -105,7 +105,7 @@ public class WarCenterPanel : BasePanel
       int realIndex = index - 1;
       if (realIndex < 0) realIndex = 0;
       curPanelPos = new Vector3(-(grid.GetComponent<UIGrid>().cellWidth * realIndex), -6, 0);
-      curClipOffsetPos = new Vector3(-320+(grid.GetComponent<UIGrid>().cellWidth * realIndex), -6, 0);
+      curClipOffsetPos = new Vector3(-320+(grid.GetComponent<UIGrid>().cellWidth * realIndex), 0, 0);
 
       panelObj.transform.localPosition = curPanelPos;
       panelObj.GetComponent<UIPanel>().clipOffset = curClipOffsetPos;
