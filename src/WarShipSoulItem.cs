@@ -16,7 +16,7 @@ public class WarShipSoulItem : MonoBehaviour
 		{
 			if(nameLabel != null)
 			{
-				nameLabel.name = warShipSoulData.warShipSoulInfo.name;
+				nameLabel.text = warShipSoulData.warShipSoulInfo.name;
 			}
 			if(icon != null)
 			{
