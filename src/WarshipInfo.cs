@@ -175,7 +175,7 @@ public class WarshipInfo
             case NationType.USA:
                 return AccountControl.isExamineMode ? "GQ_S_MG_H" : "TY_GQ_02_h";
             case NationType.RUSS:
-                return AccountControl.isExamineMode ? "GQ_S_ELS" : "TY_GQ_10_h";
+                return AccountControl.isExamineMode ? "GQ_S_ELS_H" : "TY_GQ_10_h";
             default:
                 return string.Empty;
         }
