@@ -42,6 +42,7 @@ public class WorldBossFightBalancePanel : BasePanel
 	{
 		damage.text = worldBossController.DamageValue.ToString();
 		label_Rank.text = worldBossController.MyRank.ToString();
+		label_Gold.text = label_Oil.text = label_Iron.text = label_Color.text = label_Part.text = label_Sw.text = Currency.ToChineseK(0);
 		for (int i = 0; i < worldBossController.EndBattleRewardList.Count; i++)
 		{
 			if (worldBossController.EndBattleRewardList[i].GetRewardInfo() is Currency)
