@@ -38,7 +38,7 @@ public class ShopGoodsPayItem : MonoBehaviour
     {
         this.isSell = isSell;
         this.isHideLine = isHideLine;
-        silderNum.numberOfSteps = shopController.CurShopGoods.buyTimes + 1;//加1，不然永远买不到最大数目
+        silderNum.numberOfSteps = shopController.CurShopGoods.buyTimes;
         Show();
     }
 
@@ -135,7 +135,7 @@ public class ShopGoodsPayItem : MonoBehaviour
     }
     public void OnVlueChange()
     {
-        sellNum =(int)(silderNum.value * (shopController.CurShopGoods.buyTimes - 1)) + 1;
+        sellNum = Mathf.RoundToInt(silderNum.value * (shopController.CurShopGoods.buyTimes - 1)) + 1;
         RefreshCurNum();
     }
 
