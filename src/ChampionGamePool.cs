@@ -27,9 +27,7 @@ public class ChampionGamePool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started, not awaited, so this returns before the table is refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ChampionGameAwardInfo GetInfo(int id)

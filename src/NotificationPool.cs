@@ -1,7 +1,7 @@
 /*
  * Notification definitions live in one static table, keyed by id and shared by every instance.
  * Read clears the table, waits for XmlHelper to parse the data file, then copies each parsed entry
- * in. ReRead starts Read on GameManager without waiting for it.
+ * in. ReRead runs Read on GameManager and waits for it.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -41,9 +41,7 @@ public class NotificationPool : IDatabase
 
     public override IEnumerator ReRead ()
     {
-        // ReRead ends at once, so the table stays empty until Read finishes.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     /// <summary>

@@ -54,9 +54,7 @@ public class UserTermsPool : IDatabase
 
 	public override IEnumerator ReRead()
 	{
-		// Returns at once; the table stays empty until the started Read finishes.
-		GameManager.GetInstance().StartCoroutine(Read());
-		yield break;
+		yield return GameManager.GetInstance().StartCoroutine(Read());
 	}
 
 }
