@@ -614,6 +614,7 @@ public partial class AccountControl : MonoBehaviour {
                     }
 				default:
 				{
+					LoadingControl.GetInstance().EndLoading(1);
 					yield break;
 				}
 			}
@@ -780,6 +781,7 @@ public partial class AccountControl : MonoBehaviour {
                     }
 				default:
 				{
+					LoadingControl.GetInstance().EndLoading(1);
 					yield break;
 				}
 			}
@@ -934,6 +936,7 @@ public partial class AccountControl : MonoBehaviour {
                     }
 				default:
 				{
+					LoadingControl.GetInstance().EndLoading(1);
 					yield break;
 				}
 			}

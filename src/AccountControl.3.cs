@@ -180,6 +180,9 @@ public partial class AccountControl : MonoBehaviour {
                 TipManager.GetInstance().ShowTip(50020);
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;
+            default:
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
         }
     }
     //爱拍用户登陆
@@ -307,6 +310,9 @@ public partial class AccountControl : MonoBehaviour {
                 break;
             case Server_WeiHu:
                 TipManager.GetInstance().ShowTip(50020);
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
+            default:
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;
         }
@@ -438,6 +444,9 @@ public partial class AccountControl : MonoBehaviour {
                 TipManager.GetInstance().ShowTip(50020);
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;			
+            default:
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
         }
     }
     //PYW用户登陆
@@ -562,6 +571,9 @@ public partial class AccountControl : MonoBehaviour {
                 TipManager.GetInstance().ShowTip(50020);
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;
+            default:
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
         }
     }
     //游龙用户登陆
@@ -672,6 +684,9 @@ public partial class AccountControl : MonoBehaviour {
                 break;
             case Server_WeiHu:
                 TipManager.GetInstance().ShowTip(50020);
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
+            default:
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;
         }
@@ -808,6 +823,9 @@ public partial class AccountControl : MonoBehaviour {
             // coroutine ends without another call.
             case Server_WeiHu:
                 TipManager.GetInstance().ShowTip(50020);
+                LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
+                break;
+            default:
                 LoadingControl.GetInstance().EndLoading(LoadingType.LoginLoading);
                 break;
         }

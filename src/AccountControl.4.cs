@@ -126,6 +126,9 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break; 
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
 	}
@@ -257,6 +260,9 @@ public partial class AccountControl : MonoBehaviour
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(1);
 				break; 
+			default:
+				LoadingControl.GetInstance().EndLoading(1);
+				break;
             }
         }
     }
@@ -387,6 +393,9 @@ public partial class AccountControl : MonoBehaviour
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(1);
 				break; 
+			default:
+				LoadingControl.GetInstance().EndLoading(1);
+				break;
 			}
 		}
 	}
@@ -513,6 +522,9 @@ public partial class AccountControl : MonoBehaviour
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(1);
 				break; 
+			default:
+				LoadingControl.GetInstance().EndLoading(1);
+				break;
 			}
 		}
 	}
@@ -638,6 +650,9 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break; 
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
 	}
@@ -766,6 +781,9 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break; 
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }

@@ -114,6 +114,9 @@ public partial class AccountControl : MonoBehaviour
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }
@@ -264,6 +267,9 @@ public partial class AccountControl : MonoBehaviour
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }
@@ -379,6 +385,9 @@ public partial class AccountControl : MonoBehaviour
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }
@@ -492,6 +501,9 @@ public partial class AccountControl : MonoBehaviour
                     break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
                     break;
             }
         }
@@ -643,6 +655,9 @@ public partial class AccountControl : MonoBehaviour
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }
@@ -790,6 +805,9 @@ public partial class AccountControl : MonoBehaviour
                     break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020); LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
                     break;
             }
         }

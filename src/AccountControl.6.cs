@@ -179,6 +179,9 @@ public partial class AccountControl : MonoBehaviour {
                      break;
 
 
+                 default:
+                     LoadingControl.GetInstance().EndLoading(1);
+                     break;
              }
 
 
@@ -356,6 +359,9 @@ public IEnumerator LoginMGFaceBook(string userId, int logicid)
                      break;
 
 
+                 default:
+                     LoadingControl.GetInstance().EndLoading(1);
+                     break;
              }
 
 
@@ -552,6 +558,9 @@ public IEnumerator LoginFaceBook(string userId, int logicid)
                 break;
 
                 
+            default:
+                LoadingControl.GetInstance().EndLoading(1);
+                break;
 		 }
 
 
@@ -712,6 +721,9 @@ public IEnumerator LoginFaceBook(string userId, int logicid)
 					 break;
 
 
+				 default:
+				     LoadingControl.GetInstance().EndLoading(1);
+				     break;
 			 }
 
 
@@ -889,6 +901,7 @@ public IEnumerator LoginFaceBook(string userId, int logicid)
                     break;
 
                 default:
+                    LoadingControl.GetInstance().EndLoading(1);
                     break;
             }
 
