@@ -43,7 +43,7 @@ public class AttendancePanel : BasePanel
     {
         if (null == instance)
         {
-            instance = new AttendancePanel();
+            instance = FindObjectOfType<AttendancePanel>();
         }
         return instance;
     }
