@@ -88,7 +88,7 @@ public class SkillItem : MonoBehaviour
                     else
                         num = itemData.num;
                     BackpackInfo _BPInfo = ItemPool.GetBackPackInfo(needItemId);
-                    propIcon = ResManager.LoadExist(Config.PropsIconPath + _BPInfo.icon) as UITexture;
+                    propIcon.mainTexture = ResManager.LoadExist(Config.PropsIconPath + _BPInfo.icon) as Texture;
                     if (captain.GetEquipSpellList().Count < index - 1)
                     {
                         count_label.text = "????";
