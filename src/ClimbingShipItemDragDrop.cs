@@ -51,7 +51,7 @@ public class ClimbingShipItemDragDrop : CommonDragDropItem
 	                        }
 	                        else if (climbingShipList.Contains(fromShip) && !climbingShipList.Contains(targetShip))
 	                        {
-	                            if (climbingShipList.Count > 1)
+	                            if (climbingShipList.FindAll(s => s != null).Count > 1)
 	                            {
 	                                climbingShipList[orgItem.GetIndex()] = null;
 	                            }
@@ -99,7 +99,7 @@ public class ClimbingShipItemDragDrop : CommonDragDropItem
 
                         if (fromShip != null && climbingShipList.Contains(fromShip))
                         {
-                            if (climbingShipList.Count > 1)
+                            if (climbingShipList.FindAll(s => s != null).Count > 1)
                             {
                                 climbingShipList[orgItem.GetIndex()] = null;
                                 climbingController.ApplySaveSelfClimbingShips();
