@@ -195,7 +195,10 @@ public class SpringItem : RewardItem
                 }
                 else if (rewardInfo is VipRewardInfo)
                 {
-                    labCount.text = string.Empty;
+                    if (labCount != null)
+                    {
+                        labCount.text = string.Empty;
+                    }
                 }
                 else if (rewardInfo is Currency)
                 {
