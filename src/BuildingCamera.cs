@@ -40,6 +40,7 @@ public class BuildingCamera : MonoBehaviour
     void Start()
     {
         instance = this;
+        CanRotate = PlayerPrefs.GetInt("IslandRotate", 1) == 1;
     }
 
     public void Init()
