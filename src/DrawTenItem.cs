@@ -58,7 +58,7 @@ public class DrawTenItem : MonoBehaviour, IItemValue
 		else
 		{
 			labTip.text = string.Empty;
-            labName.text = backpackInfo.name + "[00ff00]x" + drawResultItemData.itemCount;
+            labName.text = (backpackInfo != null ? backpackInfo.name : string.Empty) + "[00ff00]x" + drawResultItemData.itemCount;
 		}
 
         icon.SetIcon(backpackInfo);
