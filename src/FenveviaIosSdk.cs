@@ -47,7 +47,7 @@ public class FenveviaIosSdk : MonoBehaviour
 
     public void onloginFinish(string ucbsession)
     {
-        Debug.Log("onloginFinish=" + ucbsession);
+        Debug.Log("onloginFinish");
         // A null or empty session is ignored, which leaves the login flag and any pending bind
         // unchanged.
         if (!string.IsNullOrEmpty(ucbsession))
@@ -65,7 +65,7 @@ public class FenveviaIosSdk : MonoBehaviour
 
     public void onCheckSession(string Session)
     {
-        Debug.Log("onCheckSession=" + Session);
+        Debug.Log("onCheckSession");
         if (!string.IsNullOrEmpty(Session))
         {
             UCBSession = Session;
