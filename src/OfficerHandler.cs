@@ -300,7 +300,7 @@ public class OfficerHandler : IHandler
         OfficerAction.GetInstance().ApplyCaptainPromote(targetId, GetConsumeCaptainIdStr());
     }
 
-    public void OnApplyCaptainPromote(int targetId, string consumeIds, byte targetStarLv)
+    public void OnApplyCaptainPromote(int targetId, string consumeIds, byte isProMoteSkillOpen)
     {
         var captain = GetOfficer(targetId);
         if (captain != null)

@@ -372,13 +372,13 @@ public class ShopAction : IAction
         buffer.ReadInt32(out id);
         string time;
         buffer.ReadStringByInt16(out time);
-        byte num;
-        buffer.ReadByte(out num);
+        byte refreshCount;
+        buffer.ReadByte(out refreshCount);
         int refreshShopCost = 0;
         buffer.ReadInt32(out refreshShopCost);
-        byte isRfreshNum;
-        buffer.ReadByte(out isRfreshNum);
-        shopController.Refresh_Count = isRfreshNum;
+        byte goodsCount;
+        buffer.ReadByte(out goodsCount);
+        shopController.Refresh_Count = goodsCount;
         shopController.Next_Refresh_Time = time;
         if (shopType == 1 || shopType == 2)
         {
@@ -387,7 +387,7 @@ public class ShopAction : IAction
         shopController.Shop_GoodsList.Clear();
         Debug.Log("BEFORE : " + shopController.Shop_GoodsList.Count);
 
-        for (int i = 0; i < isRfreshNum; i++)
+        for (int i = 0; i < goodsCount; i++)
         {
             UInt16 goodId;
             buffer.ReadUInt16(out goodId);
