@@ -68,7 +68,6 @@ public class AwardMedalsPool: IDatabase
         // Read is started as its own coroutine and waited on, so a caller yielding on ReRead
         // resumes only after both tables are refilled.
         yield return GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
     }
 
     /// <summary>

@@ -1954,7 +1954,6 @@ public class CameraControl : MonoBehaviour {
             case 2:
                 return 4;
             case 3:
-                goto case 4;
             case 4:
                 return 3;
             case 5:

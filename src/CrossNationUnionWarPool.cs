@@ -32,7 +32,6 @@ public class CrossNationUnionWarPool : IDatabase
 		// Read runs as its own coroutine and this waits for it, so a caller yielding on ReRead
 		// waits for the reload.
 		yield return GameManager.GetInstance().StartCoroutine(Read());
-		yield break;
 	}
 	/// <summary>
 	/// 通过联盟岛的等级，获得该等级联盟信息。

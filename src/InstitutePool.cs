@@ -77,7 +77,6 @@ public class InstitutePool : IDatabase
         // Read is started and waited on, so this coroutine ends after the tables are
         // refilled.
         yield return GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
     }
 
     public static ProjectInfo GetProjectInfoById(ushort id)

@@ -39,7 +39,6 @@ public class SailorPool : IDatabase
     {
         // Read is awaited, so callers resume only after the tables are refilled.
         yield return GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
     }
 
     public static SailorInfo GetSailorInfo(ushort infoId)

@@ -30,7 +30,6 @@ public class ShipBookPool : IDatabase
         // This runs Read and waits for it, so a caller that yields on ReRead resumes only
         // after the table is filled.
         yield return GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
     }
 
     public static ShipBookInfo GetShipBookInfo(ushort id)
