@@ -41,27 +41,8 @@ public class NotificationManager
 
             if (info.isRepeatNotifi) {
 
-              if (info.id == 10) {
-                if (GameManager.GetInstance().GetPlayer() != null) {
-                  FunctionShieldState state = GameManager.GetInstance().GetPlayer().GetOpenFunctionState(FunctionShieldType.ChimpionGame);
-                  if (state != FunctionShieldState.Open) {
-                    continue;
-                  }
-                }
-                else {
-                  continue;
-                }
-              }
-              else if (info.id == 13 || info.id == 14) {
-                if (GameManager.GetInstance().GetPlayer() != null) {
-                  FunctionShieldState state = GameManager.GetInstance().GetPlayer().GetOpenFunctionState(FunctionShieldType.CrossServerWar);
-                  if (state != FunctionShieldState.Open) {
-                    continue;
-                  }
-                }
-                else {
-                  continue;
-                }
+              if (!IsNotificationFunctionOpen(info.id)) {
+                continue;
               }
 
               /// calender add repeat notification.
