@@ -14,6 +14,19 @@ namespace Game.Tests
             game.Command("send PlayerPanel OnGuanka");
             game.WaitFor("GuankaMapPanel", 20);
         }
+
+        /// <summary>From the first stage's detail: enters the fight, goes through the story panel before it and returns the report once it shows the win's 50 exp (at most 120 seconds).</summary>
+        public static string FightFirstStage(GameSession game)
+        {
+            game.Command("send MapCheckItem EnterIn");
+            Assert.Contains("labWords", game.WaitFor("labWords", 60));
+            for (int i = 0; i < 4; i++)
+            {
+                game.Command("send PlotPanel ClickOn");
+                game.Command("wait 1");
+            }
+            return game.WaitFor("label_exp: label \"+50\"", 120);
+        }
     }
 
     public class BattleTests
@@ -31,14 +44,7 @@ namespace Game.Tests
                 Assert.Contains("label_Exp: label \"50\"", detail);
                 Assert.Contains("labEnergy: label \"62/62\"", detail);
 
-                game.Command("send MapCheckItem EnterIn");
-                Assert.Contains("labWords", game.WaitFor("labWords", 60));
-                for (int i = 0; i < 4; i++)
-                {
-                    game.Command("send PlotPanel ClickOn");
-                    game.Command("wait 1");
-                }
-                string report = game.WaitFor("label_exp: label \"+50\"", 120);
+                string report = Battle.FightFirstStage(game);
                 Assert.Contains("Game Over Win", game.AllOutput);
                 Assert.Contains("BattleReportPanel", report);
                 Assert.Contains("name: label \"Exp book\"", report);
@@ -64,14 +70,7 @@ namespace Game.Tests
                 Battle.OpenStageMap(game, "7103");
                 game.Command("click " + Battle.Map + "Map1/MapItem");
                 game.WaitFor("label_CostEnery: label \"6\"", 10);
-                game.Command("send MapCheckItem EnterIn");
-                game.WaitFor("labWords", 60);
-                for (int i = 0; i < 4; i++)
-                {
-                    game.Command("send PlotPanel ClickOn");
-                    game.Command("wait 1");
-                }
-                game.WaitFor("label_exp: label \"+50\"", 120);
+                Assert.Contains("label_exp: label \"+50\"", Battle.FightFirstStage(game));
 
                 // the second stage gives 60 on a win, 10 on a loss; the first stage again would give 50
                 game.Command("send BattleReportPanel NextGuanka");
