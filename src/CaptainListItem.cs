@@ -107,8 +107,13 @@ public class CaptainListItem : MonoBehaviour,IItemValue
         //从其他国家选择了军官返回后，把该军官设定为当前国家军官
         captainList.Clear();
         Officer targetCaptain = null;
+        UIToggle[] showToggles = { toggleCaptainD, toggleCaptainC, toggleCaptainB, toggleCaptainA, toggleCaptainS };
         foreach (var item in tempList)
         {
+            if (!showToggles[item.officerInfo.quality - 1].value)
+            {
+                continue;
+            }
             if (shipHouseController.curSelectShip.GetCaptain() != null && item.id == shipHouseController.curSelectShip.GetCaptain().id)
             {
                 targetCaptain = item;

@@ -195,7 +195,10 @@ public class ChampionGameController : IHandler
     public List<AbsWarship> GetNoTeamShip()
     {
         List<AbsWarship> retList = new List<AbsWarship>();
-
+        if (myChampionGameTeam == null)
+        {
+            return retList;
+        }
         List<AbsWarship> teamlist = myChampionGameTeam.fightShipList;
         foreach (AbsWarship ship in warshipController.GetWarshipList(true))
         {

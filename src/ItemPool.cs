@@ -27,7 +27,7 @@ public class ItemPool : IDatabase
 		backpackInfo.Clear();
 		ItemInfo iteminfo = new ItemInfo();
         BackpackInfo info = new BackpackInfo();
-		yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(info,"Data/item",true));
+		yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(iteminfo,"Data/item",true));
 		List<object> datas = XmlHelper.GetInstance().alList;
 		for(int i =0;i<datas.Count;i++)
 		{
@@ -55,6 +55,7 @@ public class ItemPool : IDatabase
 			
 			// Add throws ArgumentException on a duplicate id and stops the load.
 			backpackInfo.Add(info.id,info);
+			tableInfo.Add(info.id,(ItemInfo)info);
 
         }
        

@@ -70,11 +70,11 @@ public class MonthCheckItem : MonoBehaviour
             if (tInfo.quality == 5)
             {
                 Sailor_Property.gameObject.SetActive(true);
+                Sailor_Property.spriteName = tInfo.GetTinyTypeSpriteName();
             }
             else
             {
                 Sailor_Property.gameObject.SetActive(false);
-                Sailor_Property.spriteName = tInfo.GetTinyTypeSpriteName();
             }
             //捕卒品质
             Sailor_Quality.spriteName = tInfo.GetQualitySpriteName();

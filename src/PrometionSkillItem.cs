@@ -37,9 +37,9 @@ public class PrometionSkillItem : MonoBehaviour, IItemValue
                 icon.SetIcon(Config.SkillIconPath + skill.spellInfo.icon, 84, 84);
                 icon.icon.color = new Color(1.0f, 1.0f, 1.0f);
                 NGUITools.SetActive(noOpenObj, false);
-                bgSprite.color = Color.white;
                 if (bgSprite)
                 {
+                    bgSprite.color = Color.white;
                     bgSprite.color = Config.GetBorderColor(skill.spellInfo.quality);
                 }
             }

@@ -46,12 +46,12 @@ public class ShiphouseCaptainItem : MonoBehaviour, IItemValue
             {
                 shipObj.SetActive(true);
                 labShip.text = Config.GetColorFormLv(captain.ship.warshipInfo.lv) + captain.ship.shipName;
-                buttonXieRen.SetActive(false);
+                buttonXieRen.SetActive(true);
             }
             else
             {
                 shipObj.SetActive(false);
-                buttonXieRen.SetActive(true);
+                buttonXieRen.SetActive(false);
             }
             spriteBg.spriteName = Config.GetBorderSpriteName(captain.officerInfo.quality, true);
             for (int i = 0; i < starList.Count; i++)

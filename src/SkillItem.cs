@@ -61,13 +61,14 @@ public class SkillItem : MonoBehaviour
                 }
                 if (captainOperateItem.curSelectSkill == skill)
                 {
-                    NGUITools.SetActive(selectObj, false);
+                    NGUITools.SetActive(selectObj, true);
                 }
                 else
                 {
-                    NGUITools.SetActive(selectObj, true);
+                    NGUITools.SetActive(selectObj, false);
                 }
-                bgSprite.color = Color.white;
+                if(bgSprite)
+                    bgSprite.color = Color.white;
                 if(bgSprite)
                     bgSprite.color = Config.GetBorderColor(skill.spellInfo.quality);
             }

@@ -95,6 +95,7 @@ public class SpellAimHorizontalPlusOneRandom : DrivingSpell
 			{
 				yield return GameManager.GetInstance().StartCoroutine(UpdateCannonBall(myShip,targetList));
 			}
+			AddBuffToTargetNoDamage(myShip, targetList);
 			yield return GameManager.GetInstance().StartCoroutine(ReSetCamera(myShip, targetList, false, isSpellView));
 			
 			battleController.EndUseSkill(myShip.warShip.team == FightCamp.Self, isSpellView);

@@ -97,6 +97,7 @@ public class SpellAimVerticalPlusOneRandom : DrivingSpell
 			{
 				yield return GameManager.GetInstance().StartCoroutine(UpdateCannonBall(myShip,targetList));
 			}
+			AddBuffToTargetNoDamage(myShip, targetList);
 			yield return GameManager.GetInstance().StartCoroutine(ReSetCamera(myShip, targetList, false, isSpellView));
 			
 			battleController.EndUseSkill(myShip.warShip.team == FightCamp.Self, isSpellView);

@@ -136,6 +136,13 @@ namespace Game.Tests
                 game.Command("send " + Ships.House + " ClickOnCaptain");   // no captain now: the list of the ship's nation
                 string screen = game.WaitFor("labName: label \"山本\"", 10);
                 Assert.Contains("ShiphouseCaptainItem0000", screen);
+                Assert.DoesNotContain("buttonXieRen", GameSession.Part(screen, "ShiphouseCaptainItem0000", "labPage"));   // on no ship: nothing to unload
+                game.Command("click " + Ships.House + "/captainListItem/toggleCaptainA");   // quality A (山本) not shown
+                game.Command("send " + Ships.House + "/captainListItem CheckFilterCaptainList");
+                Assert.Contains("labPage: label \"0 / 0\"", game.WaitFor("labPage: label \"0 / 0\"", 10));
+                game.Command("click " + Ships.House + "/captainListItem/toggleCaptainA");
+                game.Command("send " + Ships.House + "/captainListItem CheckFilterCaptainList");
+                Assert.Contains("labPage: label \"1 / 1\"", game.WaitFor("labPage: label \"1 / 1\"", 10));
 
                 game.Command("send ShiphouseCaptainItem0000 ShangRen");
                 screen = game.WaitFor("Label_CaptainLv: label \"1\"", 10);
