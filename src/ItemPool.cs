@@ -26,7 +26,7 @@ public class ItemPool : IDatabase
         tableInfo.Clear();
 		backpackInfo.Clear();
 		ItemInfo iteminfo = new ItemInfo();
-        BackpackInfo info = new BackpackInfo();
+        BackpackInfo info;
 		yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(iteminfo,"Data/item",true));
 		List<object> datas = XmlHelper.GetInstance().alList;
 		for(int i =0;i<datas.Count;i++)

@@ -68,9 +68,10 @@ public class SkillItem : MonoBehaviour
                     NGUITools.SetActive(selectObj, false);
                 }
                 if(bgSprite)
+                {
                     bgSprite.color = Color.white;
-                if(bgSprite)
                     bgSprite.color = Config.GetBorderColor(skill.spellInfo.quality);
+                }
             }
             else
             {
